@@ -1,0 +1,7 @@
+namespace PnConfigLib.HWCNBL.Constants.Methods
+{
+    internal static class GetDataRecordsConfDockedDev
+    {
+        public const string Name = "GetDataRecordsConfDockedDev";
+    }
+}

@@ -1,0 +1,7 @@
+namespace PnConfigLib.HWCNBL.Constants.Methods
+{
+    internal static class GetDataRecordsConfLipSupervisor
+    {
+        public const string Name = "GetDataRecordsConfLipSupervisor";
+    }
+}

@@ -1,0 +1,7 @@
+namespace PnConfigLib.HWCNBL.Constants.Methods
+{
+    internal static class GetDockingPort
+    {
+        public const string Name = "GetDockingPort";
+    }
+}

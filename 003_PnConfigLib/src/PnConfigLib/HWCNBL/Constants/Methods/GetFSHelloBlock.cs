@@ -1,0 +1,9 @@
+namespace PnConfigLib.HWCNBL.Constants.Methods
+{
+    internal static class GetFSHelloBlock
+    {
+        public const string Name = "GetFSHelloBlock";
+        public const string FSHelloBlock = "FSHelloBlock";
+    }
+
+}

@@ -1,0 +1,9 @@
+using PnConfigLib.Utilities.ExceptionManagement;
+
+namespace PnConfigLib.HWCNBL.Constants.Methods
+{
+    internal static class GetIosysParamConfig
+    {
+        public const string Name = "GetIosysParamConfig";
+    }
+}

@@ -1,0 +1,10 @@
+using PnConfigLib.Utilities.ExceptionManagement;
+
+namespace PnConfigLib.HWCNBL.Constants.Methods
+{
+    internal static class GetIsMultipleMrpActive
+    {
+        public const string Name = "GetIsMultipleMrpActive";
+        public const string IsMultipleMrpActive = "IsMultipleMrpActive";
+    }
+}

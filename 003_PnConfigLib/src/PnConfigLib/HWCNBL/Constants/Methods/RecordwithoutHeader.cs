@@ -1,0 +1,7 @@
+namespace PnConfigLib.HWCNBL.Constants.Methods
+{
+    internal static class RecordwithoutHeader
+    {
+        public const string isRecordwithoutHeader = "isRecordwithoutHeader";
+    }
+}

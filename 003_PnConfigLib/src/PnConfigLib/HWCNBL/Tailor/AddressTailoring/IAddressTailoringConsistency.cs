@@ -1,0 +1,7 @@
+namespace PnConfigLib.HWCNBL.Tailor.AddressTailoring
+{
+    internal interface IAddressTailoringConsistency
+    {
+        void CheckConsistency();
+    }
+}

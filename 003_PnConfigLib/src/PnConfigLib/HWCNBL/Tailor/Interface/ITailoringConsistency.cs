@@ -1,0 +1,7 @@
+namespace PnConfigLib.HWCNBL.Tailor.Interface
+{
+  internal interface ITailoringConsistency
+  {
+    void CheckConsistency();
+  }
+}

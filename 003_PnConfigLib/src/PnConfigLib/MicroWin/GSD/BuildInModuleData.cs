@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+
+namespace PNConfigLib.MicroWin.GSD
+{
+    /// <summary>
+    /// Groups an access point with the modules built into the device.
+    /// </summary>
+    public class BuildInModuleData
+    {
+        public DapModuleData DapModuleData { get; set; }
+        public List<ModuleData> ModuleData { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using PNConfigLib.Gsd.Interpreter.Common;
+
+namespace PNConfigLib.MicroWin.GSD
+{
+    /// <summary>
+    /// Catalog entry for a module, holding only its base info.
+    /// </summary>
+    public class ModuleCatalog : IHasNodeBaseInfo
+    {
+        public NodeBaseInfo BaseInfo { get; set; }
+    }
+}

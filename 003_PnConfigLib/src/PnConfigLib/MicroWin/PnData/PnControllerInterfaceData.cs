@@ -1,0 +1,11 @@
+using PNConfigLib.Compiler.DataTypes;
+
+namespace PNConfigLib.MicroWin.PnData
+{
+    internal class PnControllerInterfaceData : PnObjectData
+    {
+        public PnControllerInterfaceData() : base(CompilerConstants.ClassRid.ControllerInterface)
+        {
+        }
+    }
+}

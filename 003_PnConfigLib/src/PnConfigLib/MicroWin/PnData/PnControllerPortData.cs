@@ -1,0 +1,23 @@
+using PNConfigLib.Compiler.DataTypes;
+
+namespace PNConfigLib.MicroWin.PnData
+{
+    /// <summary>
+    /// Port record of the controller.
+    /// </summary>
+    internal class PnControllerPortData : PnObjectData
+    {
+        private uint _portIndex;
+
+        public uint PortIndex
+        {
+            get => _portIndex;
+            set { _portIndex = value; }
+        }
+
+        public PnControllerPortData() : base(CompilerConstants.ClassRid.ControllerPort)
+        {
+        }
+    }
+
+}

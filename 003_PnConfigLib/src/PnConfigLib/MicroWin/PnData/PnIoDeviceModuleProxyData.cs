@@ -1,0 +1,14 @@
+using PNConfigLib.Compiler.DataTypes;
+
+namespace PNConfigLib.MicroWin.PnData
+{
+    /// <summary>
+    /// Carries only the module proxy class id; all content goes through the base frame map.
+    /// </summary>
+    internal class PnIoDeviceModuleProxyData : PnObjectData
+    {
+        public PnIoDeviceModuleProxyData() : base(CompilerConstants.ClassRid.ModuleProxy)
+        {
+        }
+    }
+}

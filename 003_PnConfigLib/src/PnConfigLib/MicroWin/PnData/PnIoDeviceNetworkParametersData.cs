@@ -1,0 +1,14 @@
+using PNConfigLib.Compiler.DataTypes;
+
+namespace PNConfigLib.MicroWin.PnData
+{
+    /// <summary>
+    /// Carries only the network parameters class id; content comes from the base frame map.
+    /// </summary>
+    internal class PnIoDeviceNetworkParametersData : PnObjectData
+    {
+        public PnIoDeviceNetworkParametersData() : base(CompilerConstants.ClassRid.NetworkParameters)
+        {
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using PNConfigLib.Compiler.DataTypes;
+
+namespace PNConfigLib.MicroWin.PnData
+{
+    /// <summary>
+    /// Carries only the submodule class id; content comes from the base frame map.
+    /// </summary>
+    internal class PnIoDeviceSubModuleData : PnObjectData
+    {
+        public PnIoDeviceSubModuleData() : base(CompilerConstants.ClassRid.Submodule)
+        {
+        }
+    }
+}

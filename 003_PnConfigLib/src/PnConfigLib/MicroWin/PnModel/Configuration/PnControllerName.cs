@@ -1,0 +1,15 @@
+using System;
+using System.Xml.Serialization;
+
+namespace PNConfigLib.MicroWin.PnModel.Configuration
+{
+    /// <summary>
+    /// Holds the controller station name as a single attribute.
+    /// </summary>
+    [Serializable]
+    public class PnControllerName
+    {
+        [XmlAttribute]
+        public string DeviceName { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace PNConfigLib.MicroWin.PnModel.Configuration
+{
+    [Serializable]
+    public class PnDeviceIpProtocolSetInTheProject
+    {
+        public string IpAddress { get; set; }
+
+        public string SubnetMask { get; set; }
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Xml.Serialization;
+
+namespace PNConfigLib.MicroWin.PnModel.Configuration
+{
+    [Serializable]
+    public class PnDeviceIsochronousModeTiToValues
+    {
+        [XmlAttribute]
+        public PnDeviceIsochronousModeTiTo IsochronousModeTiTo { get; set; }
+
+        /// <summary>
+        /// Manual Ti and To times; on deserialization they are only used when IsochronousModeTiTo
+        /// selects manual values.
+        /// </summary>
+        [XmlAttribute]
+        public PnDeviceIsochronousModeTiToValuesManual TiToValuesManual { get; set; }
+    }
+}

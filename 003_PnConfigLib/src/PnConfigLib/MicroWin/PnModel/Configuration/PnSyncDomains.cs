@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+using System.Xml.Serialization;
+
+namespace PNConfigLib.MicroWin.PnModel.Configuration
+{
+    [Serializable]
+    public class PnSyncDomains
+    {
+        /// <summary>
+        /// XmlElement on a list writes each domain straight under SyncDomains, with no extra
+        /// wrapper.
+        /// </summary>
+        [XmlElement(ElementName = "SyncDomain")]
+        public List<PnSyncDomain> SyncDomainList { get; set; }
+    }
+}

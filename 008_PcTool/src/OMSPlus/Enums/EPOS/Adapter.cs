@@ -1,0 +1,9 @@
+namespace OMSPlus.Enums.EPOS
+{
+    /// <summary>
+    /// Declares no members.
+    /// </summary>
+    public class Adapter
+    {
+    }
+}

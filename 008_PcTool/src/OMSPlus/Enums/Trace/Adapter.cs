@@ -1,0 +1,9 @@
+namespace OMSPlus.Enums.Trace
+{
+    /// <summary>
+    /// Declares no members.
+    /// </summary>
+    public class Adapter
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace OMSPlus.Models.Trace
+{
+    /// <summary>
+    /// Declares no members.
+    /// </summary>
+    public class Adapter
+    {
+    }
+}
