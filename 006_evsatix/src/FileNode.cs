@@ -166,7 +166,7 @@ namespace evsatix
                 {//目标不是绝对路径
                     // A target not prefixed by the root is treated as relative to the link's own
                     // folder and resolved again before the root check.
-                    linkTarget = Path.GetDirectoryName(absSrc) + "\\" + linkTarget;
+                    linkTarget = Path.Combine(Path.GetDirectoryName(absSrc), linkTarget);
                     linkTarget = Path.GetFullPath(linkTarget);
                     if (!linkTarget.StartsWith(absRoot,true,null))
                     {//目标路径不是根目录下的路径
