@@ -266,8 +266,8 @@ namespace S7DosBridge.Net
             #endregion
 
 
-            // Prepare send Bytes
-            byte[] sendObj = filterBlock;
+            // Prepare send Bytes; an empty name sends the unfiltered request, as ScanDevicesByName does
+            byte[] sendObj = name.Length == 0 ? BuildFilterBlocks(null) : filterBlock;
 
             // 申请缓冲区（第一个 WORD + 100 条记录）
             byte[] recvObj = new byte[MAX_IDENTIFY_SIZE];
