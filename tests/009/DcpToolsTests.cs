@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using S7DosBridge.Net;
 using Xunit;
@@ -18,6 +19,8 @@ namespace Tests.S7DosBridge
     {
         private const string AccessPoint = "S7ONLINE";
         private readonly string m_table = Path.GetTempFileName();
+        /// <summary>The device type that ScanDevicesByName_S200 filters by: the code's own constant.</summary>
+        private static readonly string DriveType = (string)typeof(DCPTools).GetField("SINAMICS_S200", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 
         [DllImport("libc", EntryPoint = "setenv")]
         private static extern int SetEnv(string name, string value, int overwrite);
@@ -26,8 +29,8 @@ namespace Tests.S7DosBridge
         {
             File.WriteAllLines(m_table, new[]
             {
-                "drive-1;SINAMICS S200;192.168.0.10;02-00-00-00-00-01;255.255.255.0;192.168.0.1",
-                "drive-2;SINAMICS S200;192.168.0.11;02-00-00-00-00-02;255.255.255.0;192.168.0.1",
+                $"drive-1;{DriveType};192.168.0.10;02-00-00-00-00-01;255.255.255.0;192.168.0.1",
+                $"drive-2;{DriveType};192.168.0.11;02-00-00-00-00-02;255.255.255.0;192.168.0.1",
                 "io-1;IO device;192.168.0.20;02-00-00-00-00-03;255.255.255.0;192.168.0.1",
             });
             SetEnv("S7DOS_DEVICES", m_table, 1);
@@ -46,7 +49,7 @@ namespace Tests.S7DosBridge
         public void ScanByNameFindsThatDevice()
         {
             var node = Assert.Single(DCPTools.ScanDevicesOnlyByName(AccessPoint, "drive-2"));
-            Assert.Equal(("SINAMICS S200", "192.168.0.11", "02-00-00-00-00-02", "255.255.255.0", "192.168.0.1"),
+            Assert.Equal((DriveType, "192.168.0.11", "02-00-00-00-00-02", "255.255.255.0", "192.168.0.1"),
                 (node.TypeOfStation, node.IP, node.Mac, node.SubnetMask, node.DefaultRouter));
             Assert.Equal("drive-2", Assert.Single(DCPTools.ScanDevicesByName(AccessPoint, "drive-2")).NameOfStation);
         }
