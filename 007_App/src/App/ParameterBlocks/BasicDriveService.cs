@@ -56,8 +56,8 @@ namespace App.ParameterBlocks
         }
 
         /// <summary>
-        /// The object number goes first and the packed text follows it in the same argument list;
-        /// the command is sent once, after the loop.
+        /// The object number goes first and the packed text of all strings, joined once, follows it
+        /// in the same argument list; the command is sent once.
         /// </summary>
         internal string SendStrings(List<string> strings, uint doID = 1)
         {
@@ -65,7 +65,6 @@ namespace App.ParameterBlocks
             List<uint> args = new List<uint>();
             args.Add(doID);
             CCICmdResult res;
-            for (var index = 0; index < strings.Count(); index++)
             {
                 args.AddRange(AsciiPacking.ToWords(string.Join(StringTable.GetString56(), strings)));
             }
@@ -313,6 +312,7 @@ namespace App.ParameterBlocks
         /// are not cleared here.
         /// </summary>
         public Task<OnlineError> ChangePasswordAsync(string name, string oldPassword, string newPassword) => client.LegitimateAsync(name, SecureStringConverter.ToSecureString(oldPassword), SecureStringConverter.ToSecureString(newPassword));
+        public CCICmdResult ExecuteCommand(uint agCode, List<uint> args, System.Threading.CancellationToken cancellationToken) => client.ExecuteCommand(agCode, args, cancellationToken);
         #region Fault service
         /// <summary>
         /// 确认所有故障。(OmPCCIAssembly.dll) // 这里与S120 IT 不同 IT需要添加驱动对象号

@@ -322,7 +322,7 @@ namespace App.ParameterBlocks
 			// Sequence matches.
 			foreach (CommandRunner runner in this.commandRunners)
 			{
-				if (runner != null && runner.Sequence == ope && runner.IsSuspended)
+				if (runner != null && runner.Sequence() == ope && runner.IsSuspended)
 				{
 					return runner;
 				}
