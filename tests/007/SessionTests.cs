@@ -148,5 +148,37 @@ namespace SessionLayerTests
             Assert.Equal("<ACX><MOTOR/></ACX>", Encoding.UTF8.GetString(drive.Groups["MOTOR"]));
             IOmsManager.DisposeConnection(connection);
         }
+        [Fact]
+        public void TraceRecordsAndItsDataComesBack()
+        {
+            IConnection connection = Connect();
+            ITraceService trace = connection.TraceService;
+            string config = Path.GetTempFileName(), data = Path.GetTempFileName();
+            File.WriteAllText(config, "<TRACECONFIG/>");
+            (uint handle, CCICmdResult result) = trace.SetConfigWithLocalFile(config);
+            Assert.True(result.Succeeded);
+            Assert.Equal(new List<uint> { handle }, trace.GetHandles(eTraceType.TraceTypeAny));
+            Assert.False(trace.UploadTraceDataToLocal(data, handle));
+            Assert.True(trace.Start(handle));
+            Assert.True(trace.WaitUntilTraceFinished(handle, 10));
+            Assert.Equal((eTraceStatus.CompletedTePa, 1), trace.GetState(handle));
+            Assert.True(trace.UploadTraceDataToLocal(data, handle));
+            Assert.Contains("<RECORDER>", File.ReadAllText(data));
+            Assert.True(trace.Reset(handle));
+            Assert.Equal(eTraceStatus.TRACE_OFF_CONF_UNDEFINED, trace.GetState(handle).status);
+            IOmsManager.DisposeConnection(connection);
+        }
+
+        [Fact]
+        public void BackupIsRestoredFromALocalFile()
+        {
+            IConnection connection = Connect();
+            string backup = Path.GetTempFileName();
+            Assert.True(connection.ApplicationService.BackupToLocal(backup));
+            Assert.True(connection.BasicService.WriteParameter(1, IParameterAccess.NewInstance(IParameter.NewInstance(1082, 0, eAcxDataType.FLOAT), 1234f)));
+            Assert.True(connection.ApplicationService.RestoreFromLocal(backup).Succeeded);
+            Assert.Equal(3000f, connection.BasicService.ReadParameter(1, 1082).Value);
+            IOmsManager.DisposeConnection(connection);
+        }
     }
 }
