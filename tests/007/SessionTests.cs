@@ -59,6 +59,9 @@ namespace SessionLayerTests
             Assert.Equal(3000f, open.BasicService.ReadParameter(1, 1082).Value);
             IOmsManager.DisposeConnection(open);
             Assert.Equal(eCCIErrorType.E_CONNECTION_ERROR, IOmsManager.Connect("127.0.0.1:1", "", "", "S7ONLINE").Item1.ErrorType);
+            drive.LegitimationRequired = true;
+            Assert.Equal(eOnlineErrorType.E_CONNECTION_LEGITIMIZATION_FAILED, IOmsManager.Connect(address, "admin", "nimda", "S7ONLINE").Item1.SpecificCommandWriteError.ErrorType);
+            IOmsManager.DisposeConnection(Connect());
         }
 
         [Fact]

@@ -312,6 +312,9 @@ namespace App.ParameterBlocks
         /// are not cleared here.
         /// </summary>
         public Task<OnlineError> ChangePasswordAsync(string name, string oldPassword, string newPassword) => client.LegitimateAsync(name, SecureStringConverter.ToSecureString(oldPassword), SecureStringConverter.ToSecureString(newPassword));
+        /// <summary>
+        /// Runs any drive command by its code and argument words on this service's session.
+        /// </summary>
         public CCICmdResult ExecuteCommand(uint agCode, List<uint> args, System.Threading.CancellationToken cancellationToken) => client.ExecuteCommand(agCode, args, cancellationToken);
         #region Fault service
         /// <summary>
