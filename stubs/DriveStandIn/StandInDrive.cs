@@ -18,7 +18,7 @@ namespace DriveStandIn
     {
         // Session answers (SX3 codes). 4 is left out: a probe answering 4 ends the connect.
         private const ushort LoginRequiredCode = 1, AccessDenied = 2, NoSuchFile = 3, BadRequest = 5;
-        // Parameter errors (PROFIdrive numbering).
+        // Parameter errors: no such number, invalid index, wrong data type.
         private const ushort NoSuchParameter = 0, InvalidIndex = 3, WrongType = 5;
         private const uint UnknownCommand = 1, CommandFailed = 2;
         private const string FileFolder = "/files/", TraceFolder = "/trace/", FkgFolder = "/fkg/", BackupPath = "/backup/backup.acx";
