@@ -32,7 +32,7 @@ namespace SessionLayerTests
         private IConnection Connect(string user = "admin", string password = "admin")
         {
             Tuple<CCICmdResult, IConnection> result = IOmsManager.Connect(address, user, password, "S7ONLINE");
-            Assert.True(result.Item1.Succeeded, result.Item1.ToString());
+            Assert.True(result.Item1.Succeeded);
             return result.Item2;
         }
 
