@@ -112,7 +112,7 @@ namespace AcxFileHelpers
                 return null;
             }
             // Reads one named entry straight from the archive without extracting it to disk.
-            string axaContent = AcxTool.LoadAcxFromZip(configZipFilePath, StringTable.ResourceText52());
+            System.Xml.Linq.XDocument axaContent = AcxTool.LoadAcxFromZip(configZipFilePath, StringTable.ResourceText52());
             var config = TraceConfigParser.LoadConfigFromXML(axaContent);
             return config;
         }
@@ -124,7 +124,7 @@ namespace AcxFileHelpers
             {
                 return;
             }
-            string data = AcxTool.LoadAcxFromZip(traceDataZipFilePath, StringTable.ResourceText58());
+            System.Xml.Linq.XDocument data = AcxTool.LoadAcxFromZip(traceDataZipFilePath, StringTable.ResourceText58());
             TraceRecordParser.LoadTraceDataFromXML(data);
         }
         

@@ -341,8 +341,8 @@ namespace AcxFileHelpers
                 index = 3;
             }
 
-            IBicoParameter destination = IBicoParameter.NewBicoParameter(1, addr, index, 0, 0, 0, eBicoDataType.UINT);
-            IBicoParameter source = IBicoParameter.NewBicoParameter(0, 0, 0, 0, 0, 0, eBicoDataType.DEFAULT);
+            IBicoParameter destination = IBicoParameter.NewBicoParameter(1, addr, index, 0, 0, 0, eBicoDataType.WORD);
+            IBicoParameter source = IBicoParameter.NewBicoParameter(0, 0, 0, 0, 0, 0, eBicoDataType.INVALID);
             // The setup list carries the enable state as 1 or 0 in its second position.
             List<uint> setup = new List<uint>() { 0u, enable ? 1u : 0u };
 
