@@ -1,15 +1,15 @@
 using System;
 using System.Collections.Generic;
-using PNConfigLib.Consistency;
-using PNConfigLib.MicroWin.PnModel;
-using PNConfigLib.MicroWin.PnModel.Configuration;
-using PNConfigLib.MicroWin.PnModel.ListOfNodes;
-using PNConfigLib.MicroWin.PnModel.Topology;
-using PNConfigLib.PNProjectManager;
+using PnConfigLib.Consistency;
+using PnConfigLib.MicroWin.PnModel;
+using PnConfigLib.MicroWin.PnModel.Configuration;
+using PnConfigLib.MicroWin.PnModel.ListOfNodes;
+using PnConfigLib.MicroWin.PnModel.Topology;
+using PnConfigLib.PnProjectManager;
 
-namespace PNConfigLib
+namespace PnConfigLib
 {
-    using ReaderTopology = PNConfigLib.ConfigReader.Topology.Topology;
+    using ReaderTopology = PnConfigLib.ConfigReader.Topology.Topology;
 
     /// <summary>
     /// Entry point for running the PN configuration from files or from PN model objects.
@@ -20,7 +20,7 @@ namespace PNConfigLib
         /// Overload without a topology; passes an explicit null so the three-path overload runs
         /// with no topology file.
         /// </summary>
-        public PNConfigLibResult Run(string configFilePath, string listOfNodesFilePath)
+        public PnConfigLibResult Run(string configFilePath, string listOfNodesFilePath)
         {
             return Run(configFilePath, listOfNodesFilePath, (string)null);
         }
@@ -29,14 +29,14 @@ namespace PNConfigLib
         /// Never throws: any exception from the project manager becomes a result holding one
         /// InternalError message with the exception text.
         /// </summary>
-        public PNConfigLibResult Run(string configFilePath, string listOfNodesFilePath, string topologyFilePath)
+        public PnConfigLibResult Run(string configFilePath, string listOfNodesFilePath, string topologyFilePath)
         {
-            PNConfigLibResult result;
+            PnConfigLibResult result;
 
             try
             {
                 var projectManager = new ProjectManager();
-                result = projectManager.RunPNConfigLib(configFilePath, listOfNodesFilePath, topologyFilePath);
+                result = projectManager.RunPnConfigLib(configFilePath, listOfNodesFilePath, topologyFilePath);
             }
             catch (Exception ex)
             {
@@ -46,7 +46,7 @@ namespace PNConfigLib
                 {
                     new ConsistencyLog(ConsistencyType.InternalError, LogSeverity.Error, ex.Message, null)
                 };
-                result = new PNConfigLibResult();
+                result = new PnConfigLibResult();
                 result.SetMessages(messages);
             }
 
@@ -54,12 +54,11 @@ namespace PNConfigLib
         }
 
         /// <summary>
-        /// Same contract as the three-path overload, but calls RunPnConfigLib with an output path;
-        /// note the casing differs from RunPNConfigLib used above.
+        /// Same contract as the three-path overload, but calls RunPnConfigLib with an output path.
         /// </summary>
-        public PNConfigLibResult Run(string configFilePath, string listOfNodesFilePath, string topologyFilePath, string outputPath)
+        public PnConfigLibResult Run(string configFilePath, string listOfNodesFilePath, string topologyFilePath, string outputPath)
         {
-            PNConfigLibResult result;
+            PnConfigLibResult result;
 
             try
             {
@@ -72,7 +71,7 @@ namespace PNConfigLib
                 {
                     new ConsistencyLog(ConsistencyType.InternalError, LogSeverity.Error, ex.Message, null)
                 };
-                result = new PNConfigLibResult();
+                result = new PnConfigLibResult();
                 result.SetMessages(messages);
             }
 
@@ -126,9 +125,9 @@ namespace PNConfigLib
         /// Model-object variant; topology is optional, while configuration and list of nodes are
         /// required and reported as InternalError when null.
         /// </summary>
-        public PNConfigLibResult Run(PnConfiguration pnConfiguration, PnListOfNodes pnListOfNodes, string outputFileFullPath, PnTopology pnTopology)
+        public PnConfigLibResult Run(PnConfiguration pnConfiguration, PnListOfNodes pnListOfNodes, string outputFileFullPath, PnTopology pnTopology)
         {
-            PNConfigLibResult result;
+            PnConfigLibResult result;
 
             try
             {
@@ -163,7 +162,7 @@ namespace PNConfigLib
                 {
                     new ConsistencyLog(ConsistencyType.InternalError, LogSeverity.Error, ex.Message, null)
                 };
-                result = new PNConfigLibResult();
+                result = new PnConfigLibResult();
                 result.SetMessages(messages);
             }
 

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
-using PNConfigLib.Consistency;
+using PnConfigLib.Consistency;
 
-namespace PNConfigLib.MWPNProject
+namespace PnConfigLib.MWPNProject
 {
     /// <summary>
     /// Writes consistency logs into an XML file.

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 
-namespace PNConfigLib.MWPNProject
+namespace PnConfigLib.MWPNProject
 {
-    using PNConfigLib.ConfigReader.Configuration;
+    using PnConfigLib.ConfigReader.Configuration;
 
     /// <summary>
     /// Sample configuration with one controller, two S200 drives and one isochronous V90 drive.

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 
-namespace PNConfigLib.MWPNProject
+namespace PnConfigLib.MWPNProject
 {
-    using PNConfigLib.ConfigReader.ListOfNodes;
+    using PnConfigLib.ConfigReader.ListOfNodes;
 
     /// <summary>
     /// Sample list of nodes matching the sample configuration.

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 
-namespace PNConfigLib.MWPNProject
+namespace PnConfigLib.MWPNProject
 {
-    using PNConfigLib.ConfigReader.Topology;
+    using PnConfigLib.ConfigReader.Topology;
 
     /// <summary>
     /// Sample line topology: controller, S200_1, S200_2, V90_1.

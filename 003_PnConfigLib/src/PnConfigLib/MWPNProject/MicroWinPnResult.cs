@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using PNConfigLib.PNProjectManager;
+using PnConfigLib.PnProjectManager;
 
-namespace PNConfigLib.MWPNProject
+namespace PnConfigLib.MWPNProject
 {
     /// <summary>
     /// Starts as Failure so a result that is never filled in does not read as success.

@@ -1,4 +1,3 @@
-using PnConfigLib.PnPlannerAdapter;
 
 namespace PnConfigLib.PnProjectManager
 {

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
-using ClassRid = PnConfigLib.Compiler.CompilerConstants.ClassRid;
+using ClassRid = PnConfigLib.Compiler.DataTypes.CompilerConstants.ClassRid;
 using PnConfigLib.DataModel.PCLObjects;
 using HWCNBL = PnConfigLib.HWCNBL;
 using CfgRead = PnConfigLib.ConfigReader.ListOfNodes;
-using CompilerConstants = PnConfigLib.Compiler.CompilerConstants;
+using CompilerConstants = PnConfigLib.Compiler.DataTypes.CompilerConstants;
 using Constants = PnConfigLib.HWCNBL.Constants;
 
 namespace PnConfigLib.Compiler.DataTypes

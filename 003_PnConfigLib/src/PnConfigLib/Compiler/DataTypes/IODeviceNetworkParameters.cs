@@ -1,5 +1,5 @@
 using PnConfigLib.DataModel.PCLObjects;
-using ClassRid = PnConfigLib.Compiler.CompilerConstants.ClassRid;
+using ClassRid = PnConfigLib.Compiler.DataTypes.CompilerConstants.ClassRid;
 
 namespace PnConfigLib.Compiler.DataTypes
 {

@@ -1,6 +1,6 @@
 using PnConfigLib.DataModel.PCLObjects;
-using ClassRid = PnConfigLib.Compiler.CompilerConstants.ClassRid;
-using SlotNumber = PnConfigLib.Compiler.CompilerConstants.Keys;
+using ClassRid = PnConfigLib.Compiler.DataTypes.CompilerConstants.ClassRid;
+using SlotNumber = PnConfigLib.Compiler.DataTypes.CompilerConstants.Keys;
 
 namespace PnConfigLib.Compiler.DataTypes
 {

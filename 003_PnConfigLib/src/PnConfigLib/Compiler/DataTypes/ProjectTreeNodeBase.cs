@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using PnConfigLib.Compiler.DataTypes.Interfaces;
 using System.Xml.Serialization;
 
-using ClassRid = PnConfigLib.Compiler.CompilerConstants.ClassRid;
+using ClassRid = PnConfigLib.Compiler.DataTypes.CompilerConstants.ClassRid;
 using PnConfigLib.DataModel.PCLObjects;
 
 namespace PnConfigLib.Compiler.DataTypes

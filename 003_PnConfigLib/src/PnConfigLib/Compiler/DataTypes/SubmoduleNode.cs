@@ -1,7 +1,7 @@
 using PnConfigLib.Compiler.DataTypes.Variable;
 using PnConfigLib.DataModel.PCLObjects;
-using ClassRid = PnConfigLib.Compiler.CompilerConstants.ClassRid;
-using SlotNumber = PnConfigLib.Compiler.CompilerConstants.Keys;
+using ClassRid = PnConfigLib.Compiler.DataTypes.CompilerConstants.ClassRid;
+using SlotNumber = PnConfigLib.Compiler.DataTypes.CompilerConstants.Keys;
 using HWCNBL = PnConfigLib.HWCNBL;
 
 namespace PnConfigLib.Compiler.DataTypes

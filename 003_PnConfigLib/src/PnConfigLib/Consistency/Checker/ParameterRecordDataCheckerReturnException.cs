@@ -1,6 +1,6 @@
 using System;
 
-namespace PNConfigLib.Consistency.Checker
+namespace PnConfigLib.Consistency.Checker
 {
 	[System.Serializable]
 	public class ParameterRecordDataCheckerReturnException : Exception

@@ -5,6 +5,7 @@ using PnConfigLib.DataModel;
 using PnConfigLib.DataModel.AttributeUtilities;
 using PnConfigLib.DataModel.PCLCatalogObjects;
 using PnConfigLib.Gsd.Interpreter.Common;
+using GSDI = PnConfigLib.Gsd.Interpreter.Common;
 using PnConfigLib.GSDImport.Helper;
 using PnConfigLib.GSDImport;
 

@@ -1,6 +1,5 @@
 namespace PnConfigLib.HWCNBL.DomainManagement
 {
-    using PnConfigLib.Utilities.ExceptionManagement;
 
     /// <summary>
     /// Defines the output for the begin/end of colors

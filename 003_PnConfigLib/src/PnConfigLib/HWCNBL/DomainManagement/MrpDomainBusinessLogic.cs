@@ -4,6 +4,7 @@ using PnConfigLib.DataModel.AttributeUtilities;
 using PnConfigLib.DataModel.GSDModel;
 using PnConfigLib.DataModel.PCLObjects;
 using PnConfigLib.HWCNBL.Constants.AttributeValues;
+using PclMessageConstants = PnConfigLib.HWCNBL.Constants.ConsistencyConstants;
 using PnConfigLib.HWCNBL.MultipleMrp;
 using PnConfigLib.HWCNBL.Utilities;
 using System;

@@ -9,6 +9,7 @@ namespace PnConfigLib.HWCNBL.Isochrone
     using DataModel.PCLObjects;
     using HWCNBL.Common;
     using HWCNBL.Constants;
+    using LogMessageCodes = PnConfigLib.HWCNBL.Constants.ConsistencyConstants;
     using HWCNBL.Constants.AttributeValues;
     using HWCNBL.PNInterface;
     using HWCNBL.Utilities;
@@ -218,7 +219,7 @@ namespace PnConfigLib.HWCNBL.Isochrone
                         ConsistencyType.PN,
                         LogSeverity.Error,
                         submodule,
-                        LogMessageCodes.IsochronousRequiredAtSubmodul);
+                        LogMessageCodes.ISOCHRONOUS_REQUIRED_AT_SUBMODUL);
                     isConsistent = false;
                 }
 
@@ -268,7 +269,7 @@ namespace PnConfigLib.HWCNBL.Isochrone
                     ConsistencyType.PN,
                     LogSeverity.Error,
                     ifSubmodule,
-                    LogMessageCodes.IsochronousDisabledAtInterface);
+                    LogMessageCodes.ISOCHRONOUS_DISABLED_AT_INTERFACE);
                 isConsistent = false;
             }
 
@@ -281,7 +282,7 @@ namespace PnConfigLib.HWCNBL.Isochrone
                     ConsistencyType.PN,
                     LogSeverity.Error,
                     ifSubmodule,
-                    LogMessageCodes.IsochronousSubmodulNotExistsAtIsochronousDevice,
+                    LogMessageCodes.ISOCHRONOUS_SUBMODUL_NOT_EXISTS_AT_ISOCHRONOUS_DEVICE,
                     ioDevice);
                 isConsistent = false;
             }
@@ -1044,7 +1045,7 @@ namespace PnConfigLib.HWCNBL.Isochrone
                         ConsistencyType.PN,
                         LogSeverity.Error,
                         device,
-                        LogMessageCodes.DeviceIsochroousmodeActivatedIrtNotSet,
+                        LogMessageCodes.DEVICE_ISOCHRONOUS_MODE_ACTIVATED_IRT_NOT_SET,
                         deviceName);
                 }
             }

@@ -25,7 +25,7 @@ namespace PnConfigLib.HWCNBL.MultipleMrp
         /// <param name="isMultipleInstanceActive">if set to <c>true</c> [is multiple instance active].</param>
         /// <param name="instanceNumber">The instance number.</param>
         /// <returns>byte[].</returns>
-        internal static byte[] GenerateMrpUuid(Interface interfaceSubmodule, bool isMultipleInstanceActive, int instanceNumber = 0)
+        internal static byte[] GenerateMrpUuid(Interface interfaceSubmodule, bool isMultipleInstanceActive = false, int instanceNumber = 0)
         {
             MrpDomainInstance mrpDomainInstance = null;
             if (interfaceSubmodule != null && interfaceSubmodule.MrpDomainInstances != null && interfaceSubmodule.MrpDomainInstances.Count > 0)

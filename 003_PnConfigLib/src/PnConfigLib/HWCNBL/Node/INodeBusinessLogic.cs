@@ -1,7 +1,7 @@
 using PnConfigLib.ConfigReader.Configuration;
 using PnConfigLib.DataModel.PCLObjects;
 
-namespace PnConfigLib.HWCNBL.Node
+namespace PnConfigLib.HWCNBL.NodeBL
 {
 	/// <summary>
 	/// Schnittstelle für die Node-Geschäftslogik.

@@ -1,6 +1,6 @@
 using PnConfigLib.HWCNBL.Constants.AttributeValues;
 using PnConfigLib.HWCNBL.Utilities.Network;
-namespace PnConfigLib.HWCNBL.Node
+namespace PnConfigLib.HWCNBL.NodeBL
 {
 	/// <summary>
     /// Node business logic interface

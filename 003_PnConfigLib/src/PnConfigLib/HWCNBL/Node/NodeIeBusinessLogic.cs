@@ -13,7 +13,7 @@ using PnConfigLib.HWCNBL.Utilities;
 using PnConfigLib.HWCNBL.Utilities.AddressTailor;
 using PnConfigLib.HWCNBL.Utilities.Network;
 
-namespace PnConfigLib.HWCNBL.Node
+namespace PnConfigLib.HWCNBL.NodeBL
 {
 	/// <summary>
 	/// Implements the business logic for the end node of a subnet. This derived class implements the PN+ version.

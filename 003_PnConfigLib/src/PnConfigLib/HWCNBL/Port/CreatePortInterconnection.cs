@@ -1,4 +1,4 @@
-namespace PnConfigLib.HWCNBL.Port
+namespace PnConfigLib.HWCNBL.PortBL
 {
     internal static class CreatePortInterconnection
     {

@@ -2,7 +2,7 @@ using PnConfigLib.ConfigReader.Configuration;
 using PnConfigLib.ConfigReader.Topology;
 using PnConfigLib.DataModel.PCLObjects;
 
-namespace PnConfigLib.HWCNBL.Port
+namespace PnConfigLib.HWCNBL.PortBL
 {
 	public interface IPortBL : IBusinessLogic
 	{

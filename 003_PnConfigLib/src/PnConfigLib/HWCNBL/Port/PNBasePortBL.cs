@@ -15,7 +15,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 
-namespace PnConfigLib.HWCNBL.Port
+namespace PnConfigLib.HWCNBL.PortBL
 {
 	using Port = PnConfigLib.DataModel.PCLObjects.Port;
 	using Interface = PnConfigLib.DataModel.PCLObjects.Interface;
@@ -110,7 +110,7 @@ namespace PnConfigLib.HWCNBL.Port
                 // off.
                 if (IsDisabledFieldsConfigured(xmlPort.PortOptions))
                 {
-                    ConsistencyLogger.Log(ConsistencyType.XML, LogSeverity.Error, Port, PnConfigLib.Common.MessageCodeString.XML_InvalidPortSettingsForDeactivatedPort,
+                    ConsistencyLogger.Log(ConsistencyType.XML, LogSeverity.Error, Port, PnConfigLib.HWCNBL.Constants.ConsistencyConstants.XML_InvalidPortSettingsForDeactivatedPort,
                         PortUtility.GetPortName(Port));
                 }
             }
@@ -201,7 +201,7 @@ namespace PnConfigLib.HWCNBL.Port
                 && xmlPort.PortOptions.ActivateThisPortForUse
                 && !PortUtility.IsFiberOptic(Port))
             {
-                ConsistencyLogger.Log(ConsistencyType.PN, LogSeverity.Error, Port, PnConfigLib.Common.MessageCodeString.PortWrongValueForAutoNegotiation,
+                ConsistencyLogger.Log(ConsistencyType.PN, LogSeverity.Error, Port, PnConfigLib.HWCNBL.Constants.ConsistencyConstants.PortWrongValueForAutoNegotiation,
                     PortUtility.GetPortName(Port));
             }
             else
@@ -300,24 +300,24 @@ namespace PnConfigLib.HWCNBL.Port
 
             if (!Utility.IsPdevInterface(NavigationUtilities.GetInterfaceOfPort(Port)))
             {
-                ConsistencyLogger.Log(ConsistencyType.XML, LogSeverity.Error, Port, PnConfigLib.Common.MessageCodeString.XML_PortBoundariesSetForNonPDEVInterface, PortUtility.GetPortName(Port));
+                ConsistencyLogger.Log(ConsistencyType.XML, LogSeverity.Error, Port, PnConfigLib.HWCNBL.Constants.ConsistencyConstants.XML_PortBoundariesSetForNonPDEVInterface, PortUtility.GetPortName(Port));
                 
                 boundariesOk = false;
             }
             if (!PortUtility.IsPnDCPBoundarySupported(Port) && portOptions.EndOfDetectionOfAccessibleDevices)
             {
-                ConsistencyLogger.Log(ConsistencyType.XML, LogSeverity.Error, Port, PnConfigLib.Common.MessageCodeString.XML_EndOfDetectionOfAccessibleDevicesIsNotValid, PortUtility.GetPortName(Port));
+                ConsistencyLogger.Log(ConsistencyType.XML, LogSeverity.Error, Port, PnConfigLib.HWCNBL.Constants.ConsistencyConstants.XML_EndOfDetectionOfAccessibleDevicesIsNotValid, PortUtility.GetPortName(Port));
                 boundariesOk = false;
             }
             if (!PortUtility.IsPnPTPBoundarySupported(Port) && portOptions.EndOfTopologyDiscovery)
             {
-                ConsistencyLogger.Log(ConsistencyType.XML, LogSeverity.Error, Port, PnConfigLib.Common.MessageCodeString.XML_EndOfTopologyDiscoveryIsNotValid,
+                ConsistencyLogger.Log(ConsistencyType.XML, LogSeverity.Error, Port, PnConfigLib.HWCNBL.Constants.ConsistencyConstants.XML_EndOfTopologyDiscoveryIsNotValid,
                     PortUtility.GetPortName(Port));
                 boundariesOk = false;
             }
             if (!PortUtility.IsPnIrtPortSyncDomainBoundarySupported(Port, numberOfPorts) && portOptions.EndOfTheSyncDomain)
             {
-                ConsistencyLogger.Log(ConsistencyType.XML, LogSeverity.Error, Port, PnConfigLib.Common.MessageCodeString.XML_EndOfTheSyncDomainIsNotValid, PortUtility.GetPortName(Port));
+                ConsistencyLogger.Log(ConsistencyType.XML, LogSeverity.Error, Port, PnConfigLib.HWCNBL.Constants.ConsistencyConstants.XML_EndOfTheSyncDomainIsNotValid, PortUtility.GetPortName(Port));
                 boundariesOk = false;
             }
 
@@ -401,7 +401,7 @@ namespace PnConfigLib.HWCNBL.Port
                 }
                 else
                 {
-                    ConsistencyLogger.Log(ConsistencyType.PN, LogSeverity.Error, Port, PnConfigLib.Common.MessageCodeString.PortTransferRateNotSupported, PortUtility.GetPortName(Port));
+                    ConsistencyLogger.Log(ConsistencyType.PN, LogSeverity.Error, Port, PnConfigLib.HWCNBL.Constants.ConsistencyConstants.PortTransferRateNotSupported, PortUtility.GetPortName(Port));
                 }
             }
         }
@@ -608,7 +608,7 @@ namespace PnConfigLib.HWCNBL.Port
 			if (Port.AttributeAccess.GetAnyAttribute<bool>(PnAttributes.PnPortDeactivated, new AttributeAccessCode(), false)
 				&& !isDeactivationSupported)
 			{
-				ConsistencyLogger.Log(ConsistencyType.PN, LogSeverity.Error, Port, PnConfigLib.Common.MessageCodeString.PortDeactivationNotValid,
+				ConsistencyLogger.Log(ConsistencyType.PN, LogSeverity.Error, Port, PnConfigLib.HWCNBL.Constants.ConsistencyConstants.PortDeactivationNotValid,
 					PortUtility.GetPortName(Port));
 			}
 		}
@@ -632,7 +632,7 @@ namespace PnConfigLib.HWCNBL.Port
 				{
 				}
 				else
-					ConsistencyLogger.Log(ConsistencyType.PN, LogSeverity.Warning, Port, PnConfigLib.Common.MessageCodeString.PortMediumDifferent, 
+					ConsistencyLogger.Log(ConsistencyType.PN, LogSeverity.Warning, Port, PnConfigLib.HWCNBL.Constants.ConsistencyConstants.PortMediumDifferent, 
 						PortUtility.GetPortName(Port), PortUtility.GetPortName(partnerPort));
 			}
 		}
@@ -657,7 +657,7 @@ namespace PnConfigLib.HWCNBL.Port
 			}
 
 			// One warning is logged for the port as a whole, not one per partner.
-			ConsistencyLogger.Log(ConsistencyType.PN, LogSeverity.Warning, Port, PnConfigLib.Common.MessageCodeString.InterconnectedPortDeactivated,
+			ConsistencyLogger.Log(ConsistencyType.PN, LogSeverity.Warning, Port, PnConfigLib.HWCNBL.Constants.ConsistencyConstants.InterconnectedPortDeactivated,
 			AttributeUtilities.GetName(Port));
 			
 		}
@@ -721,12 +721,12 @@ namespace PnConfigLib.HWCNBL.Port
 			    bool isFibreOptic = !PortUtility.IsFiberOptic(Port) && !PortUtility.IsFiberOptic(partnerPort);
 			    if (isFibreOptic)
 			    {
-			        ConsistencyLogger.Log(ConsistencyType.PN, LogSeverity.Error, Port, PnConfigLib.Common.MessageCodeString.PortTransferRateIsDifferent,
+			        ConsistencyLogger.Log(ConsistencyType.PN, LogSeverity.Error, Port, PnConfigLib.HWCNBL.Constants.ConsistencyConstants.PortTransferRateIsDifferent,
 			                              PortUtility.GetPortName(Port), PortUtility.GetPortName(partnerPort));
 			    }
 			    else
 			    {
-			        ConsistencyLogger.Log(ConsistencyType.PN, LogSeverity.Warning, Port, PnConfigLib.Common.MessageCodeString.PortTransferRateIsDifferentWarning,
+			        ConsistencyLogger.Log(ConsistencyType.PN, LogSeverity.Warning, Port, PnConfigLib.HWCNBL.Constants.ConsistencyConstants.PortTransferRateIsDifferentWarning,
 			                              PortUtility.GetPortName(Port), PortUtility.GetPortName(partnerPort));
 			    }
 			}
@@ -775,7 +775,7 @@ namespace PnConfigLib.HWCNBL.Port
                 if (localOption != partnerOption)
                 {
                     ConsistencyLogger.Log(ConsistencyType.PN, LogSeverity.Error, Port, 
-                        PnConfigLib.Common.MessageCodeString.PortDifferentAutoNegotiation, 
+                        PnConfigLib.HWCNBL.Constants.ConsistencyConstants.PortDifferentAutoNegotiation, 
                         AttributeUtilities.GetName(Port), AttributeUtilities.GetName(partner));
                 }
             }

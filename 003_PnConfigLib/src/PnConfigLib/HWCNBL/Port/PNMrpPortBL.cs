@@ -1,6 +1,6 @@
 using PnConfigLib.Consistency;
 using PnConfigLib.DataModel.AttributeUtilities;
-using PnConfigLib.DataModel.PCLObjects.PclObject.Actions;
+using PnConfigLib.DataModel.PCLObjects;
 using PnConfigLib.HWCNBL.Basics;
 using PnConfigLib.HWCNBL.Common;
 using PnConfigLib.HWCNBL.MultipleMrp;
@@ -12,7 +12,7 @@ using System.Diagnostics;
 using System.Linq;
 
 
-namespace PnConfigLib.HWCNBL.Port
+namespace PnConfigLib.HWCNBL.PortBL
 {
 
 

@@ -6,7 +6,7 @@ using PnConfigLib.HWCNBL.Tailor.MachineTailoring.Options;
 using PnConfigLib.HWCNBL.Utilities.Enums;
 using PnConfigLib.DataModel.PCLObjects;
 
-namespace PnConfigLib.HWCNBL.Port
+namespace PnConfigLib.HWCNBL.PortBL
 {
 	/// <summary>
 	/// Business Logic for IO-controller port

@@ -1,3 +1,5 @@
+using GSDI = PnConfigLib.Gsd.Interpreter.Common;
+
 namespace PnConfigLib.HWCNBL.Utilities
 {
     using System;

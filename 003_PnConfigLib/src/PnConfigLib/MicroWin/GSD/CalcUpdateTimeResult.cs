@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace PNConfigLib.MicroWin.GSD
+namespace PnConfigLib.MicroWin.GSD
 {
     /// <summary>
     /// Result of an update time calculation with the chosen and the possible selector and time

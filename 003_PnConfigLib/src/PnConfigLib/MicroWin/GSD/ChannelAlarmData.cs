@@ -1,4 +1,4 @@
-namespace PNConfigLib.MicroWin.GSD
+namespace PnConfigLib.MicroWin.GSD
 {
     /// <summary>
     /// Text ids for a channel alarm type and for its extra information.

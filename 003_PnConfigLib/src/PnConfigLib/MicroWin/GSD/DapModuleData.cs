@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace PNConfigLib.MicroWin.GSD
+namespace PnConfigLib.MicroWin.GSD
 {
     /// <summary>
     /// Catalog fields shared by device access points and ordinary modules.

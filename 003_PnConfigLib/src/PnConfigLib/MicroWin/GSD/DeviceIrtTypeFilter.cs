@@ -1,9 +1,9 @@
 using System.Collections.Generic;
-using PNConfigLib.Gsd.Interpreter.Common;
-using PNConfigLib.Gsd.Interpreter.Gsd;
+using PnConfigLib.Gsd.Interpreter.Common;
+using PnConfigLib.Gsd.Interpreter.Gsd;
 
 
-namespace PNConfigLib.MicroWin.GSD
+namespace PnConfigLib.MicroWin.GSD
 {
     /// <summary>
     /// Decides IRT support from fixed lists of device names and main families.

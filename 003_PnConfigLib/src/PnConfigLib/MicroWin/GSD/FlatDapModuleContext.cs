@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace PNConfigLib.MicroWin.GSD
+namespace PnConfigLib.MicroWin.GSD
 {
     /// <summary>
     /// Access point context with its virtual submodule reference, subslot number and the items

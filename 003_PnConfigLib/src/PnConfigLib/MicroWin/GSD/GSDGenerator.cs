@@ -1,14 +1,14 @@
 using GSDMLCtrl.xsd2003_05_26;
 using Interpreter.Gsd.GSDMLCtrl;
-using PNConfigLib.Consistency;
-using PNConfigLib.GSDImport;
-using PNConfigLib.Gsdml;
-using PNConfigLib.OperatingData;
-using PNConfigLib.PnIo;
+using PnConfigLib.Consistency;
+using PnConfigLib.GSDImport;
+using PnConfigLib.Gsdml;
+using PnConfigLib.OperatingData;
+using PnConfigLib.PnIo;
 using System.Collections.Generic;
 
 
-namespace PNConfigLib.MicroWin.GSD
+namespace PnConfigLib.MicroWin.GSD
 {
     /// <summary>
     /// Describes one node of the device tree. GsdName identifies the installed file the node came

@@ -1,11 +1,11 @@
 using Interpreter.Gsd.GSDMLCtrl;
-using PNConfigLib.Consistency;
-using PNConfigLib.GSDImport;
+using PnConfigLib.Consistency;
+using PnConfigLib.GSDImport;
 using System.Collections.Generic;
 
 
 
-namespace PNConfigLib.MicroWin.GSD
+namespace PnConfigLib.MicroWin.GSD
 {
     /// <summary>
     /// GSD导入结果结构体

@@ -1,9 +1,9 @@
-using PNConfigLib.Gsd.Interpreter.Common;
-using PNConfigLib.Gsd.Interpreter.Gsd;
-using PNConfigLib.MicroWin.GSD.Readers;
-using ModuleData = PNConfigLib.MicroWin.GSD.ModuleData;
+using PnConfigLib.Gsd.Interpreter.Common;
+using PnConfigLib.Gsd.Interpreter.Gsd;
+using PnConfigLib.MicroWin.GSD.Readers;
+using ModuleData = PnConfigLib.MicroWin.GSD.ModuleData;
 
-namespace PNConfigLib.MicroWin.GSD
+namespace PnConfigLib.MicroWin.GSD
 {
     /// <summary>
     /// Device identity values read from a device description.

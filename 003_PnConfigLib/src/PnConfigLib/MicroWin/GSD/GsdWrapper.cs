@@ -7,13 +7,13 @@ using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
-using PNConfigLib.Gsd.Interpreter;
-using PNConfigLib.GSDImport;
+using PnConfigLib.Gsd.Interpreter;
+using PnConfigLib.GSDImport;
 
-using GSDI = PNConfigLib.Gsd.Interpreter;
+using GSDI = PnConfigLib.Gsd.Interpreter;
 
 
-namespace PNConfigLib.MicroWin.GSD
+namespace PnConfigLib.MicroWin.GSD
 {
     internal class GsdWrapper : IGsdContainer, IGsdNodeTreeQuery, IGsdConfigurationData, IGsdAlarmData
     {
@@ -392,7 +392,7 @@ namespace PNConfigLib.MicroWin.GSD
         public GsdDeviceInfo GetGsdDeviceInfo()
         {
             if (!HasInstalled) { return null; }
-            PNConfigLib.Gsd.Interpreter.Common.DeviceInfo devInfo = _gsdInterpreter.GetDeviceInfo();
+            PnConfigLib.Gsd.Interpreter.Common.DeviceInfo devInfo = _gsdInterpreter.GetDeviceInfo();
             if (devInfo == null) { return null; }
             return new GsdDeviceInfo()
             {
@@ -410,10 +410,10 @@ namespace PNConfigLib.MicroWin.GSD
 
             if (!HasInstalled) return devCats;
 
-            PNConfigLib.Gsd.Interpreter.Common.DeviceInfo devInfo = _gsdInterpreter.GetDeviceInfo();
+            PnConfigLib.Gsd.Interpreter.Common.DeviceInfo devInfo = _gsdInterpreter.GetDeviceInfo();
             Array daps = _gsdInterpreter.GetDeviceAccessPoints();
 
-            foreach (PNConfigLib.Gsd.Interpreter.Common.DeviceAccessPoint d in daps)
+            foreach (PnConfigLib.Gsd.Interpreter.Common.DeviceAccessPoint d in daps)
             {
                 if (d == null) continue;
                 var dapCat = new DeviceCatalog()
@@ -447,7 +447,7 @@ namespace PNConfigLib.MicroWin.GSD
             List<ModuleCatalog> modCats = new List<ModuleCatalog>();
             if (!HasInstalled) return modCats;
             Array mods = _gsdInterpreter.GetAllModules();
-            foreach (PNConfigLib.Gsd.Interpreter.Common.Module m in mods)
+            foreach (PnConfigLib.Gsd.Interpreter.Common.Module m in mods)
             {
                 if (m == null) continue;
                 var modCat = new ModuleCatalog()
@@ -915,9 +915,9 @@ namespace PNConfigLib.MicroWin.GSD
                     // One virtual submodule on its own contributes a slot only if it carries IO
                     // data. When there are several, or this is a Smart template file, all of them
                     // contribute.
-                    if (dap.VirtualSubmodules.ArrayToList<PNConfigLib.Gsd.Interpreter.Common.VirtualSubmodule>().Count() > 1 || isSmartGSDTemplate) //多个虚拟子模块都要考虑子槽位
+                    if (dap.VirtualSubmodules.ArrayToList<PnConfigLib.Gsd.Interpreter.Common.VirtualSubmodule>().Count() > 1 || isSmartGSDTemplate) //多个虚拟子模块都要考虑子槽位
                     {
-                        foreach (PNConfigLib.Gsd.Interpreter.Common.VirtualSubmodule virsub in dap.VirtualSubmodules)
+                        foreach (PnConfigLib.Gsd.Interpreter.Common.VirtualSubmodule virsub in dap.VirtualSubmodules)
                         {
                             var subPlug = dap.GetSubmodulePlugData(virsub.GsdID);
                             if (subPlug == null)
@@ -950,7 +950,7 @@ namespace PNConfigLib.MicroWin.GSD
                     }
                     else
                     {
-                        var virSub = dap.VirtualSubmodules.ArrayToList<PNConfigLib.Gsd.Interpreter.Common.VirtualSubmodule>()[0];
+                        var virSub = dap.VirtualSubmodules.ArrayToList<PnConfigLib.Gsd.Interpreter.Common.VirtualSubmodule>()[0];
                         if (virSub.IOData.InputLength > 0 || virSub.IOData.OutputLength > 0)
                         {
                             // Assumes a lone submodule with IO data has plug data with fixed
@@ -987,12 +987,12 @@ namespace PNConfigLib.MicroWin.GSD
 
                 // Fixed slots of the virtual submodules are used only when the module has no
                 // physical subslots and declares more than one virtual submodule.
-                if (slotslotNumbers.Count == 0 && module.VirtualSubmodules.ArrayToList<PNConfigLib.Gsd.Interpreter.Common.VirtualSubmodule>().Count() > 1)
+                if (slotslotNumbers.Count == 0 && module.VirtualSubmodules.ArrayToList<PnConfigLib.Gsd.Interpreter.Common.VirtualSubmodule>().Count() > 1)
                 {
 
                     foreach (object virsub in module.VirtualSubmodules)
                     {
-                        var tmp = ((PNConfigLib.Gsd.Interpreter.Common.VirtualSubmodule)virsub).PlugData;
+                        var tmp = ((PnConfigLib.Gsd.Interpreter.Common.VirtualSubmodule)virsub).PlugData;
                         if (tmp != null && tmp.FixedInSlots != null)
                         {
                             slotslotNumbers.AddRange(tmp.FixedInSlots.ArrayToList<uint>());
@@ -1143,7 +1143,7 @@ namespace PNConfigLib.MicroWin.GSD
             var dap = this._gsdInterpreter.GetDeviceAccessPoint(devRefId);
             if (dap == null) return null;
 
-            PNConfigLib.Gsd.Interpreter.Common.VirtualSubmodule gsvsub = null;
+            PnConfigLib.Gsd.Interpreter.Common.VirtualSubmodule gsvsub = null;
             // The same ID for device and submodule means the device's own default virtual
             // submodule is wanted.
             if (devRefId == subModRefId)
@@ -1160,7 +1160,7 @@ namespace PNConfigLib.MicroWin.GSD
                 }
             }
 
-            var parasRD = gsvsub?.ParameterRecordData?.ArrayToList<PNConfigLib.Gsd.Interpreter.Common.ParameterRecordData>();
+            var parasRD = gsvsub?.ParameterRecordData?.ArrayToList<PnConfigLib.Gsd.Interpreter.Common.ParameterRecordData>();
             // When no virtual submodule supplies records, the search falls back to the interface,
             // port, pluggable-port and virtual submodules of the device access point.
             if (parasRD == null)
@@ -1190,11 +1190,11 @@ namespace PNConfigLib.MicroWin.GSD
         /// port submodules, pluggable ports allowed on this device, and then the device's virtual
         /// submodules.
         /// </summary>
-        private List<PNConfigLib.Gsd.Interpreter.Common.ParameterRecordData> FindSubModuleParRecordDataInDap(
+        private List<PnConfigLib.Gsd.Interpreter.Common.ParameterRecordData> FindSubModuleParRecordDataInDap(
             string subModRefId,
             GSDI.Common.DeviceAccessPoint dap)
         {
-            List<PNConfigLib.Gsd.Interpreter.Common.ParameterRecordData> parasRD = null;
+            List<PnConfigLib.Gsd.Interpreter.Common.ParameterRecordData> parasRD = null;
             if (subModRefId == null || dap == null) { return parasRD; }
 
             GSDI.Common.InterfaceSubmodule isubmod = null;
@@ -1204,7 +1204,7 @@ namespace PNConfigLib.MicroWin.GSD
                 ?.FirstOrDefault();
                 if (isubmod != null && isubmod.GsdID == subModRefId)//IM模块
                 {
-                    parasRD = isubmod.ParameterRecordData?.ArrayToList<PNConfigLib.Gsd.Interpreter.Common.ParameterRecordData>();
+                    parasRD = isubmod.ParameterRecordData?.ArrayToList<PnConfigLib.Gsd.Interpreter.Common.ParameterRecordData>();
                 }
             }
 
@@ -1217,7 +1217,7 @@ namespace PNConfigLib.MicroWin.GSD
                 {
                     if (im != null && im.GsdID == subModRefId)
                     {
-                        parasRD = im.ParameterRecordData?.ArrayToList<PNConfigLib.Gsd.Interpreter.Common.ParameterRecordData>();
+                        parasRD = im.ParameterRecordData?.ArrayToList<PnConfigLib.Gsd.Interpreter.Common.ParameterRecordData>();
                         break;
                     }
                 }
@@ -1231,22 +1231,22 @@ namespace PNConfigLib.MicroWin.GSD
                     if (plugMod != null && plugMod.AllowedInSlots != null
                     && plugMod.AllowedInSlots.Length > 0)
                     {
-                        parasRD = subMod.ParameterRecordData?.ArrayToList<PNConfigLib.Gsd.Interpreter.Common.ParameterRecordData>();
+                        parasRD = subMod.ParameterRecordData?.ArrayToList<PnConfigLib.Gsd.Interpreter.Common.ParameterRecordData>();
                     }
                 }
             }
 
             if (parasRD == null)
             {
-                var virsub = dap.GetSubmodule(subModRefId) as PNConfigLib.Gsd.Interpreter.Common.VirtualSubmodule;
+                var virsub = dap.GetSubmodule(subModRefId) as PnConfigLib.Gsd.Interpreter.Common.VirtualSubmodule;
                 if (virsub == null)
                 {
-                    virsub = dap.VirtualSubmodules.ArrayToList<PNConfigLib.Gsd.Interpreter.Common.VirtualSubmodule>()
+                    virsub = dap.VirtualSubmodules.ArrayToList<PnConfigLib.Gsd.Interpreter.Common.VirtualSubmodule>()
                   ?.Find(sub => sub?.GsdID == subModRefId);
                 }
                 if (virsub != null)
                 {
-                    parasRD = virsub.ParameterRecordData?.ArrayToList<PNConfigLib.Gsd.Interpreter.Common.ParameterRecordData>();
+                    parasRD = virsub.ParameterRecordData?.ArrayToList<PnConfigLib.Gsd.Interpreter.Common.ParameterRecordData>();
                 }
             }
 
@@ -1266,7 +1266,7 @@ namespace PNConfigLib.MicroWin.GSD
             var dap = this._gsdInterpreter.GetDeviceAccessPoint(devRefId);
             if (dap == null) return null;
 
-            PNConfigLib.Gsd.Interpreter.Common.VirtualSubmodule gsvsub = null;
+            PnConfigLib.Gsd.Interpreter.Common.VirtualSubmodule gsvsub = null;
 
             // For Smart template files, a device-level request does not use the default virtual
             // submodule and goes through the system-defined submodules instead.
@@ -1319,7 +1319,7 @@ namespace PNConfigLib.MicroWin.GSD
                     if (sysportMods.Count() == 0)
                     { 
                         //判断是否为子模块中的IM3模块，IM3扩展模块支持自定义子槽位	
-                        PNConfigLib.Gsd.Interpreter.Common.PortSubmodule portMod = _gsdInterpreter.GetAllPluggablePorts().ArrayToList<GSDI.Common.PortSubmodule>()
+                        PnConfigLib.Gsd.Interpreter.Common.PortSubmodule portMod = _gsdInterpreter.GetAllPluggablePorts().ArrayToList<GSDI.Common.PortSubmodule>()
                             ?.Find(sub => sub?.GsdID == subModRefId);
                         if (portMod != null)
                         { 
@@ -1542,9 +1542,9 @@ namespace PNConfigLib.MicroWin.GSD
             // modules must be resolved before GetModule, or a module may come back null.
             dap.GetDefaultModules(); // 这个方法对应GetDefaultPluggedModule，否则后续操作可能会出现模块为空的情况
 
-            PNConfigLib.Gsd.Interpreter.Common.Module module = dap.GetModule(moduleRefId);
+            PnConfigLib.Gsd.Interpreter.Common.Module module = dap.GetModule(moduleRefId);
             if (module == null) return null;
-            PNConfigLib.Gsd.Interpreter.Common.ModulePlugData plugData = dap.GetModulePlugData(moduleRefId);
+            PnConfigLib.Gsd.Interpreter.Common.ModulePlugData plugData = dap.GetModulePlugData(moduleRefId);
             if (plugData == null) return null;
             return plugData.AllowedInSlots.ArrayToList<uint>();
         }
@@ -1734,7 +1734,7 @@ namespace PNConfigLib.MicroWin.GSD
                     {
                         foreach (var di in diagItems)
                         {
-                            var inst = di as PNConfigLib.Gsd.Interpreter.Common.ValueItem;
+                            var inst = di as PnConfigLib.Gsd.Interpreter.Common.ValueItem;
                             if (inst != null)
                             {
                                 // Enum matching compares decimal text, so the item's Value must
@@ -1784,7 +1784,7 @@ namespace PNConfigLib.MicroWin.GSD
                     return new ChannelAlarmData();
                 }
 
-                PNConfigLib.Gsd.Interpreter.Common.ChannelDiagnostic cd
+                PnConfigLib.Gsd.Interpreter.Common.ChannelDiagnostic cd
                             = this._gsdInterpreter.GetChannelDiagnostic(errorType);
 
                 if (cd == null) { return new ChannelAlarmData(); }
@@ -1884,7 +1884,7 @@ namespace PNConfigLib.MicroWin.GSD
             else if (GSDI.ErrorTypes.UserDefined_0x9000 <= (GSDI.ErrorTypes)errorType
                 && (GSDI.ErrorTypes)errorType <= GSDI.ErrorTypes.UserDefined_0x9FFF)
             {
-                PNConfigLib.Gsd.Interpreter.Common.ProfileChannelDiagnostic pcd = null;
+                PnConfigLib.Gsd.Interpreter.Common.ProfileChannelDiagnostic pcd = null;
                 if (_gsdInterpreter.GetProfileChannelDiagnostics() == null)
                 {
                     return new ChannelAlarmData();
@@ -2133,7 +2133,7 @@ namespace PNConfigLib.MicroWin.GSD
 
                 string group = m.Groups[1].Value;
 
-                foreach (PNConfigLib.Gsd.Interpreter.Common.AddValueDataItem item in extChannelAddValueDataItems)
+                foreach (PnConfigLib.Gsd.Interpreter.Common.AddValueDataItem item in extChannelAddValueDataItems)
                 {
                     DataItemTypes type = item.DataType;
                     if (item.Id == Convert.ToUInt16(group)) //1
@@ -2179,7 +2179,7 @@ namespace PNConfigLib.MicroWin.GSD
         /// Builds a parameter record: the top level holds menus that no other menu references, plus
         /// any parameters no menu claimed, each ordered by its original position.
         /// </summary>
-        private static ParameterRecord GenerateParameterRecord(PNConfigLib.Gsd.Interpreter.Common.ParameterRecordData record,
+        private static ParameterRecord GenerateParameterRecord(PnConfigLib.Gsd.Interpreter.Common.ParameterRecordData record,
             List<GSDI.Common.RefData> refList)
         {
             ParameterRecord recordValue = new ParameterRecord()
@@ -2280,7 +2280,7 @@ namespace PNConfigLib.MicroWin.GSD
 
         private static Dictionary<string, (GSDI.Common.MenuData gMenuData, RecordMenuItem menuRecordData, int idx)>
             CreateMenuItemMapping(
-            PNConfigLib.Gsd.Interpreter.Common.ParameterRecordData record,
+            PnConfigLib.Gsd.Interpreter.Common.ParameterRecordData record,
             Dictionary<string, (GSDI.Common.RefData refData, RecordData recordData, int idx)> idRefDataDic)
         {
             Dictionary<string, (GSDI.Common.MenuData gMenuData, RecordMenuItem menuRecordData, int idx)> idMenuDic

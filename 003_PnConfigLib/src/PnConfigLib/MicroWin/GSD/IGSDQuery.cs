@@ -1,9 +1,9 @@
 using GSDMLCtrl.xsd2003_05_26;
 using Interpreter.Gsd.GSDMLCtrl;
-using PNConfigLib.Gsdml;
+using PnConfigLib.Gsdml;
 using System.Collections.Generic;
 
-namespace PNConfigLib.MicroWin.GSD
+namespace PnConfigLib.MicroWin.GSD
 {
     /// <summary>
     /// Common fields of the submodule descriptions. Every value, numbers included, is stored as a

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace PNConfigLib.MicroWin.GSD
+namespace PnConfigLib.MicroWin.GSD
 {
     /// <summary>
     /// Timing values for an interface submodule, kept as lists of allowed values.

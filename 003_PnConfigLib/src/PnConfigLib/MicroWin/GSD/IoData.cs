@@ -1,6 +1,6 @@
-using PNConfigLib.HWCNBL.Constants;
+using PnConfigLib.HWCNBL.Constants;
 
-namespace PNConfigLib.MicroWin.GSD
+namespace PnConfigLib.MicroWin.GSD
 {
     /// <summary>
     /// Holds the input and output data sizes of one module or submodule together with its

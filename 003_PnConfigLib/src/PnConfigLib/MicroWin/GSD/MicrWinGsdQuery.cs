@@ -1,13 +1,13 @@
 using GSDMLCtrl.xsd2003_05_26;
 using Interpreter.Gsd.GSDMLCtrl;
-using PNConfigLib.GSDImport;
+using PnConfigLib.GSDImport;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using static PNConfigLib.Gsdml.AlarmMgr;
+using static PnConfigLib.Gsdml.AlarmMgr;
 
-namespace PNConfigLib.MicroWin.GSD
+namespace PnConfigLib.MicroWin.GSD
 {
     /// <summary>
     /// Keeps the installed device description files, keyed by file name, and answers catalog,

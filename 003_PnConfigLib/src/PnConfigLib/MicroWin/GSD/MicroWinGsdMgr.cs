@@ -1,6 +1,6 @@
 using GSDMLCtrl.xsd2003_05_26;
-using PNConfigLib.Consistency;
-using PNConfigLib.GSDImport;
+using PnConfigLib.Consistency;
+using PnConfigLib.GSDImport;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,7 +9,7 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 
 
-namespace PNConfigLib.MicroWin.GSD
+namespace PnConfigLib.MicroWin.GSD
 {
     /// <summary>
     /// Loads and validates description files and owns one query object per instance. The default

@@ -1,6 +1,6 @@
-using PNConfigLib.Gsd.Interpreter.Common;
+using PnConfigLib.Gsd.Interpreter.Common;
 
-namespace PNConfigLib.MicroWin.GSD
+namespace PnConfigLib.MicroWin.GSD
 {
     /// <summary>
     /// Catalog entry for a module, holding only its base info.

@@ -1,4 +1,4 @@
-namespace PNConfigLib.MicroWin.GSD
+namespace PnConfigLib.MicroWin.GSD
 {
     /// <summary>
     /// 模块虚拟子槽信息

@@ -1,6 +1,6 @@
 using System;
 
-namespace PNConfigLib.MicroWin.GSD
+namespace PnConfigLib.MicroWin.GSD
 {
     /// <summary>
     /// Parameter record given by its index and length, with its menu tree.

@@ -1,4 +1,4 @@
-namespace PNConfigLib.MicroWin.GSD
+namespace PnConfigLib.MicroWin.GSD
 {
     /// <summary>
     /// Location of one value inside a parameter record, either at a byte offset or at a single bit.

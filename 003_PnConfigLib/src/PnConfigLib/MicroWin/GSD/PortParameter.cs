@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
-using PNConfigLib.ConfigReader.Configuration;
-using PNConfigLib.HWCNBL.Utilities.Enums;
+using PnConfigLib.ConfigReader.Configuration;
+using PnConfigLib.HWCNBL.Utilities.Enums;
 
-namespace PNConfigLib.MicroWin.GSD
+namespace PnConfigLib.MicroWin.GSD
 {
     /// <summary>
     /// Port transmission rate with a display name taken from the XmlEnum name of the matching enum

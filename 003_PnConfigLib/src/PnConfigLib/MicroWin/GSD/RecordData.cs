@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace PNConfigLib.MicroWin.GSD
+namespace PnConfigLib.MicroWin.GSD
 {
     /// <summary>
     /// One parameter field of a record; values, limits and default are kept as strings.

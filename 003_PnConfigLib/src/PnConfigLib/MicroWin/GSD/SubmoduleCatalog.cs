@@ -1,6 +1,6 @@
-using PNConfigLib.Gsd.Interpreter.Common;
+using PnConfigLib.Gsd.Interpreter.Common;
 
-namespace PNConfigLib.MicroWin.GSD
+namespace PnConfigLib.MicroWin.GSD
 {
     /// <summary>
     /// Catalog entry for a submodule together with its supported real-time type.

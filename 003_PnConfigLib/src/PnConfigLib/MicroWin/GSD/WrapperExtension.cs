@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PNConfigLib.Gsd.Interpreter.Common;
-using PNConfigLib.GSDImport.ComponentConverters;
-using GSDI = PNConfigLib.Gsd.Interpreter;
-using HWC = PNConfigLib.HWCNBL;
+using PnConfigLib.Gsd.Interpreter.Common;
+using PnConfigLib.GSDImport.ComponentConverters;
+using GSDI = PnConfigLib.Gsd.Interpreter;
+using HWC = PnConfigLib.HWCNBL;
 
-namespace PNConfigLib.MicroWin.GSD
+namespace PnConfigLib.MicroWin.GSD
 {
     static class WrapperExtension
     {
@@ -34,7 +34,7 @@ namespace PNConfigLib.MicroWin.GSD
         /// </summary>
         /// <param name="plugData"></param>
         /// <returns></returns>
-        public static SlotRelation ToSlotRelation(this PNConfigLib.Gsd.Interpreter.Common.ModulePlugData plugData)
+        public static SlotRelation ToSlotRelation(this PnConfigLib.Gsd.Interpreter.Common.ModulePlugData plugData)
         {
             if (plugData == null)
                 return null;
@@ -62,7 +62,7 @@ namespace PNConfigLib.MicroWin.GSD
             return slotRelation;
         }
 
-        public static NodeBaseInfo ToNodeBaseInfo(this  PNConfigLib.Gsd.Interpreter.Common.ModuleObject moduleObject, string gsdName)
+        public static NodeBaseInfo ToNodeBaseInfo(this  PnConfigLib.Gsd.Interpreter.Common.ModuleObject moduleObject, string gsdName)
         {
             if (moduleObject == null)
                 return null;
@@ -80,7 +80,7 @@ namespace PNConfigLib.MicroWin.GSD
             return nodeBaseInfo;
         }
 
-        public static SubMoudleBaseInfo GenerateSubModuleBaseInfo(this PNConfigLib.Gsd.Interpreter.Common.SystemDefinedSubmoduleObject interfaceSub)
+        public static SubMoudleBaseInfo GenerateSubModuleBaseInfo(this PnConfigLib.Gsd.Interpreter.Common.SystemDefinedSubmoduleObject interfaceSub)
         {
             if (interfaceSub == null)
                 return null;
@@ -176,7 +176,7 @@ namespace PNConfigLib.MicroWin.GSD
             return sendpa;
         }
 
-        public static IsochroneParameters GetIsochroneMode(this PNConfigLib.Gsd.Interpreter.Common.IsochroneMode gsdIsochroneMode)
+        public static IsochroneParameters GetIsochroneMode(this PnConfigLib.Gsd.Interpreter.Common.IsochroneMode gsdIsochroneMode)
         {
             if (gsdIsochroneMode == null)
                 return null;
@@ -341,7 +341,7 @@ namespace PNConfigLib.MicroWin.GSD
             List<SystemDefinedSubModuleList> sysDefinedSubmoduleForDap = new List<SystemDefinedSubModuleList>();
             // One list entry is built per isochrone interface submodule. Each entry gets the full
             // set of DAP port submodules, so with two interfaces every port appears twice.
-            foreach (PNConfigLib.Gsd.Interpreter.Common.InterfaceSubmodule interfaceSub in dap.GetSystemDefinedSubmodules(GSDI.SystemDefinedSubmoduleTypes.isochrone))
+            foreach (PnConfigLib.Gsd.Interpreter.Common.InterfaceSubmodule interfaceSub in dap.GetSystemDefinedSubmodules(GSDI.SystemDefinedSubmoduleTypes.isochrone))
             {
                 if (interfaceSub == null)
                     continue;
@@ -366,7 +366,7 @@ namespace PNConfigLib.MicroWin.GSD
                 List<SubMoudleBaseInfo> ports = new List<SubMoudleBaseInfo>();
                 if (dap.HasSystemDefinedSubmodules(GSDI.SystemDefinedSubmoduleTypes.port))
                 {
-                    foreach (PNConfigLib.Gsd.Interpreter.Common.PortSubmodule portMod in dap.GetSystemDefinedSubmodules(GSDI.SystemDefinedSubmoduleTypes.port))
+                    foreach (PnConfigLib.Gsd.Interpreter.Common.PortSubmodule portMod in dap.GetSystemDefinedSubmodules(GSDI.SystemDefinedSubmoduleTypes.port))
                     {
                         if (portMod == null)
                             continue;
@@ -680,7 +680,7 @@ namespace PNConfigLib.MicroWin.GSD
             Array systemDefinedSubmodules = dap.GetSystemDefinedSubmodules(GSDI.SystemDefinedSubmoduleTypes.isochrone);
             if (systemDefinedSubmodules != null)
             {
-                foreach (PNConfigLib.Gsd.Interpreter.Common.InterfaceSubmodule isoSub in systemDefinedSubmodules)
+                foreach (PnConfigLib.Gsd.Interpreter.Common.InterfaceSubmodule isoSub in systemDefinedSubmodules)
                 {
                     if (isoSub == null)
                         continue;
@@ -701,7 +701,7 @@ namespace PNConfigLib.MicroWin.GSD
                     if (dap.HasSystemDefinedSubmodules(GSDI.SystemDefinedSubmoduleTypes.port))
                     {
                         Array portSubArray = dap.GetSystemDefinedSubmodules(GSDI.SystemDefinedSubmoduleTypes.port);
-                        foreach (PNConfigLib.Gsd.Interpreter.Common.PortSubmodule portSub in portSubArray)
+                        foreach (PnConfigLib.Gsd.Interpreter.Common.PortSubmodule portSub in portSubArray)
                         {
                             if (portSub == null)
                                 continue;

@@ -3,33 +3,33 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
-using PNConfigLib.Compiler;
-using PNConfigLib.Compiler.DataTypes;
-using PNConfigLib.ConfigReader;
-using PNConfigLib.ConfigReader.Configuration;
-using PNConfigLib.ConfigReader.ListOfNodes;
-using PNConfigLib.ConfigReader.Topology;
-using PNConfigLib.Consistency;
-using PNConfigLib.Consistency.Checker;
-using PNConfigLib.DataModel;
-using PNConfigLib.DataModel.LAddresses;
-using PNConfigLib.DataModel.PCLObjects;
-using PNConfigLib.GSDImport;
-using PNConfigLib.HWCNBL;
-using PNConfigLib.HWCNBL.PNInterface;
-using PNConfigLib.PNProjectManager;
-using PNConfigLib.MWPNProject;
+using PnConfigLib.Compiler;
+using PnConfigLib.Compiler.DataTypes;
+using PnConfigLib.ConfigReader;
+using PnConfigLib.ConfigReader.Configuration;
+using PnConfigLib.ConfigReader.ListOfNodes;
+using PnConfigLib.ConfigReader.Topology;
+using PnConfigLib.Consistency;
+using PnConfigLib.Consistency.Checker;
+using PnConfigLib.DataModel;
+using PnConfigLib.DataModel.LAddresses;
+using PnConfigLib.DataModel.PCLObjects;
+using PnConfigLib.GSDImport;
+using PnConfigLib.HWCNBL;
+using PnConfigLib.HWCNBL.PNInterface;
+using PnConfigLib.PnProjectManager;
+using PnConfigLib.MWPNProject;
 using System.Xml.Serialization;
 using System.Text.RegularExpressions;
-using PNConfigLib.MicroWin.MWReader;
-using PNConfigLib.MicroWin.PnModel.Configuration;
-using PNConfigLib.MicroWin.PnModel.ListOfNodes;
-using PNConfigLib.MicroWin.PnModel.Topology;
-using static PNConfigLib.Compiler.DataTypes.CompilerConstants;
-using PNConfigLib.MicroWin.GSD;
+using PnConfigLib.MicroWin.MWReader;
+using PnConfigLib.MicroWin.PnModel.Configuration;
+using PnConfigLib.MicroWin.PnModel.ListOfNodes;
+using PnConfigLib.MicroWin.PnModel.Topology;
+using static PnConfigLib.Compiler.DataTypes.CompilerConstants;
+using PnConfigLib.MicroWin.GSD;
 using System.Xml;
 
-namespace PNConfigLib.MicroWin.MWPNProject
+namespace PnConfigLib.MicroWin.MWPNProject
 {
     public class MWPNProject
     {
@@ -158,7 +158,7 @@ namespace PNConfigLib.MicroWin.MWPNProject
             return micorWinResult;
         }
 
-        private void ParseResult(PNConfigLibResult result, string outputFileFullPath, bool needSave)
+        private void ParseResult(PnConfigLibResult result, string outputFileFullPath, bool needSave)
         {
             var projectFolderPath = Path.GetDirectoryName(outputFileFullPath);
 
@@ -204,15 +204,15 @@ namespace PNConfigLib.MicroWin.MWPNProject
         /// <param name="listOfNodesFilePath"></param>
         /// <param name="topologyFilePath"></param>
         /// <returns></returns>
-        public PNConfigLibResult Run(string configFilePath, string listOfNodesFilePath, string topologyFilePath)
+        public PnConfigLibResult Run(string configFilePath, string listOfNodesFilePath, string topologyFilePath)
         {
             // Any exception from the project manager is turned into a result holding a single
             // internal-error message instead of propagating.
-            PNConfigLibResult result;
+            PnConfigLibResult result;
             try
             {
-                var pm = new PNProjectManager.ProjectManager();
-                result= pm.RunPNConfigLib(configFilePath, listOfNodesFilePath, topologyFilePath);
+                var pm = new PnProjectManager.ProjectManager();
+                result= pm.RunPnConfigLib(configFilePath, listOfNodesFilePath, topologyFilePath);
             }
             catch (Exception e)
             {
@@ -220,7 +220,7 @@ namespace PNConfigLib.MicroWin.MWPNProject
                 {
                     new ConsistencyLog(ConsistencyType.InternalError, LogSeverity.Error, e.Message)
                 };
-                result = new PNConfigLibResult();
+                result = new PnConfigLibResult();
                 result.SetMessages(logs);
             }
 
@@ -233,7 +233,7 @@ namespace PNConfigLib.MicroWin.MWPNProject
         /// 运行测试工程
         /// </summary>
         /// <returns></returns>
-        public PNConfigLibResult RunInitialDataProject()
+        public PnConfigLibResult RunInitialDataProject()
         {
             var configFilePath =
                 @"D:\Training\PN Training\PNConfigLib_01.04\examples\maintest\Configuration_105v90.xml";
@@ -254,7 +254,7 @@ namespace PNConfigLib.MicroWin.MWPNProject
             var cr = new ConfigReader.ConfigReader();
             var pnCompiler = new PNConfigLibCompiler();
             var useConsistencyCheck = true;
-            var result = new PNConfigLibResult();
+            var result = new PnConfigLibResult();
 
             var listOfNodeFileFullPath =
                 @"D:\Training\PN Training\PNConfigLib_01.04\examples\maintest\ListOfNodes.xml";
@@ -361,8 +361,8 @@ namespace PNConfigLib.MicroWin.MWPNProject
             }
 
             {
-                var pm = new PNProjectManager.ProjectManager();
-                result = pm.RunPNConfigLib(configFilePath, listOfNodesFilePath, topologyFilePath);
+                var pm = new PnProjectManager.ProjectManager();
+                result = pm.RunPnConfigLib(configFilePath, listOfNodesFilePath, topologyFilePath);
             }
 
 
@@ -380,8 +380,8 @@ namespace PNConfigLib.MicroWin.MWPNProject
             configFilePath = @"D:\Training\PN Training\PNConfigLib_01.04\examples\maintest\Configuration_105v90_record_IMRecords.xml";
 
             {
-                var pm = new PNProjectManager.ProjectManager();
-                result = pm.RunPNConfigLib(configFilePath, listOfNodesFilePath, topologyFilePath);
+                var pm = new PnProjectManager.ProjectManager();
+                result = pm.RunPnConfigLib(configFilePath, listOfNodesFilePath, topologyFilePath);
             }
 
             foreach (var keyValuePair in result.ReturnObject)

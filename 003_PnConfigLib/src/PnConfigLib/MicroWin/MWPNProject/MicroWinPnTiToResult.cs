@@ -1,7 +1,7 @@
-using PNConfigLib.Consistency;
-using PNConfigLib.PNProjectManager;
+using PnConfigLib.Consistency;
+using PnConfigLib.PnProjectManager;
 
-namespace PNConfigLib.MicroWin.MWPNProject
+namespace PnConfigLib.MicroWin.MWPNProject
 {
     /// <summary>
     /// TiTp计算返回结果

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.IO;
-using PNConfigLib.Compiler.DataTypes;
+using PnConfigLib.Compiler.DataTypes;
 
-namespace PNConfigLib.MicroWin.PnData
+namespace PnConfigLib.MicroWin.PnData
 {
     /// <summary>
     /// Binary record of the central device; it holds one interface and any number of ports.

@@ -1,6 +1,6 @@
-using PNConfigLib.Compiler.DataTypes;
+using PnConfigLib.Compiler.DataTypes;
 
-namespace PNConfigLib.MicroWin.PnData
+namespace PnConfigLib.MicroWin.PnData
 {
     /// <summary>
     /// Port record of the controller.

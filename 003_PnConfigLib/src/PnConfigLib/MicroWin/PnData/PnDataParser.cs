@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using PNConfigLib.Compiler.DataTypes;
-using PNConfigLib.Compiler.DataTypes.Interfaces;
-using PNConfigLib.Compiler.DataTypes.Variable;
+using PnConfigLib.Compiler.DataTypes;
+using PnConfigLib.Compiler.DataTypes.Interfaces;
+using PnConfigLib.Compiler.DataTypes.Variable;
 
-namespace PNConfigLib.MicroWin.PnData
+namespace PnConfigLib.MicroWin.PnData
 {
     /// <summary>
     /// Turns the compiled project tree into binary PnObjectData records. It keeps one central

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.IO;
-using PNConfigLib.Compiler.DataTypes;
+using PnConfigLib.Compiler.DataTypes;
 
-namespace PNConfigLib.MicroWin.PnData
+namespace PnConfigLib.MicroWin.PnData
 {
     /// <summary>
     /// Binary record of the IO system; its children are the IO devices in the order they were

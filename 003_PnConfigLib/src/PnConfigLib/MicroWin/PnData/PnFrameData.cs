@@ -1,4 +1,4 @@
-namespace PNConfigLib.MicroWin.PnData
+namespace PnConfigLib.MicroWin.PnData
 {
     /// <summary>
     /// A frame as a byte buffer plus the length that counts; the buffer may be longer than DataLen.

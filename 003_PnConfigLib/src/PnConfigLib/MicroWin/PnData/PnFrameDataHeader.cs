@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 
-namespace PNConfigLib.MicroWin.PnData
+namespace PnConfigLib.MicroWin.PnData
 {
     /// <summary>
     /// Fixed header of 24 bytes: six UInt32 values in little-endian order, the mask first. A bit in

@@ -1,6 +1,6 @@
 using System.IO;
 
-namespace PNConfigLib.MicroWin.PnData
+namespace PnConfigLib.MicroWin.PnData
 {
     interface IPnDataWriter
     {

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.IO;
-using PNConfigLib.Compiler.DataTypes;
+using PnConfigLib.Compiler.DataTypes;
 
-namespace PNConfigLib.MicroWin.PnData
+namespace PnConfigLib.MicroWin.PnData
 {
     /// <summary>
     /// Binary record of one IO device, with its modules and network parameters.

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using PNConfigLib.Compiler.DataTypes;
+using PnConfigLib.Compiler.DataTypes;
 
-namespace PNConfigLib.MicroWin.PnData
+namespace PnConfigLib.MicroWin.PnData
 {
     /// <summary>
     /// A module record whose serialized form is its own header and body followed by all proxy

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using PNConfigLib.Compiler.DataTypes;
+using PnConfigLib.Compiler.DataTypes;
 
-namespace PNConfigLib.MicroWin.PnData
+namespace PnConfigLib.MicroWin.PnData
 {
     /// <summary>
     /// IO system record holding device entries; it adds no SerializeChildren override, so these

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using PNConfigLib.Compiler.DataTypes;
-using PNConfigLib.Compiler.DataTypes.Variable;
+using PnConfigLib.Compiler.DataTypes;
+using PnConfigLib.Compiler.DataTypes.Variable;
 
-namespace PNConfigLib.MicroWin.PnData
+namespace PnConfigLib.MicroWin.PnData
 {
     /// <summary>
     /// Base for binary records: class id, frame header, a total body length, then key/length/data

@@ -1,12 +1,12 @@
-using PNConfigLib.ConfigReader.Configuration;
-using PNConfigLib.ConfigReader.ListOfNodes;
-using PNConfigLib.ConfigReader.Topology;
-using PNConfigLib.DataModel;
-using PNConfigLib.DataModel.PCLCatalogObjects;
+using PnConfigLib.ConfigReader.Configuration;
+using PnConfigLib.ConfigReader.ListOfNodes;
+using PnConfigLib.ConfigReader.Topology;
+using PnConfigLib.DataModel;
+using PnConfigLib.DataModel.PCLCatalogObjects;
 using System;
 using System.Linq;
 
-namespace PNConfigLib.Consistency.Checker.ConfigurationFileChecker
+namespace PnConfigLib.Consistency.Checker.ConfigurationFileChecker
 {
     /// <summary>
     /// Utility class to check the consistency between the configuration file and the catalogue contents based on the list of nodes file and topology file.
@@ -27,9 +27,9 @@ namespace PNConfigLib.Consistency.Checker.ConfigurationFileChecker
         private IConsistencyChecker m_SyncDomainChecker;
         private IConsistencyChecker m_IOSystemChecker;
 
-        private readonly PNConfigLib.ConfigReader.Configuration.Configuration m_Configuration;
-        private readonly PNConfigLib.ConfigReader.ListOfNodes.ListOfNodes m_ListOfNodes;
-        private readonly PNConfigLib.ConfigReader.Topology.Topology m_Topology;
+        private readonly PnConfigLib.ConfigReader.Configuration.Configuration m_Configuration;
+        private readonly PnConfigLib.ConfigReader.ListOfNodes.ListOfNodes m_ListOfNodes;
+        private readonly PnConfigLib.ConfigReader.Topology.Topology m_Topology;
         private readonly string m_ListOfNodesPath;
 
         /// <summary>
@@ -46,7 +46,7 @@ namespace PNConfigLib.Consistency.Checker.ConfigurationFileChecker
         /// <param name="lon">The list of nodes file</param>
         /// <param name="topo">The topology file</param >
         /// <param name="listOfNodesPath">The PCL catalog path</param >
-        public ConfigurationChecker(PNConfigLib.ConfigReader.Configuration.Configuration cfg, PNConfigLib.ConfigReader.ListOfNodes.ListOfNodes lon, PNConfigLib.ConfigReader.Topology.Topology topo, String listOfNodesPath)
+        public ConfigurationChecker(PnConfigLib.ConfigReader.Configuration.Configuration cfg, PnConfigLib.ConfigReader.ListOfNodes.ListOfNodes lon, PnConfigLib.ConfigReader.Topology.Topology topo, String listOfNodesPath)
         {
             m_Configuration = cfg;
             m_ListOfNodes = lon;
@@ -120,7 +120,7 @@ namespace PNConfigLib.Consistency.Checker.ConfigurationFileChecker
 
                         if (cdListOfNodes != null)
                         {
-                            CentralDeviceCatalog cdevCatalog = PNConfigLib.DataModel.Catalog.GetCentralDeviceCatalog(cdListOfNodes.Interface.InterfaceType, cdListOfNodes.Interface.CustomInterfacePath, cdListOfNodes.DeviceVersion, this.m_ListOfNodesPath);
+                            CentralDeviceCatalog cdevCatalog = PnConfigLib.DataModel.Catalog.GetCentralDeviceCatalog(cdListOfNodes.Interface.InterfaceType, cdListOfNodes.Interface.CustomInterfacePath, cdListOfNodes.DeviceVersion, this.m_ListOfNodesPath);
 
                             // The catalog attribute defaults to false when it is absent, so a
                             // catalog that does not declare PnIoAddressTailoring counts as not
@@ -156,7 +156,7 @@ namespace PNConfigLib.Consistency.Checker.ConfigurationFileChecker
                 var intf = pnd.Interface;
                 // The catalog is looked up for every PNDriver in the list of nodes, even one that
                 // no central device in the configuration references.
-                CentralDeviceCatalog cdevCat = PNConfigLib.DataModel.Catalog.GetCentralDeviceCatalog(intf.InterfaceType, intf.CustomInterfacePath, pnd.DeviceVersion, this.m_ListOfNodesPath);
+                CentralDeviceCatalog cdevCat = PnConfigLib.DataModel.Catalog.GetCentralDeviceCatalog(intf.InterfaceType, intf.CustomInterfacePath, pnd.DeviceVersion, this.m_ListOfNodesPath);
               
                 if (m_Configuration?.Devices?.CentralDevice != null)
                 {

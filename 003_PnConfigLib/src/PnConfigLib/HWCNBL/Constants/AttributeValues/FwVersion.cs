@@ -16,6 +16,10 @@ namespace PnConfigLib.HWCNBL.Constants.AttributeValues
         /// <summary>
         /// FW version 2.2
         /// </summary>
-        V2_2 = 2
+        V2_2 = 2,
+        // the names the callers use: an unmapped version, and the last version of the V2 line
+        NN = Undefined,
+        V20 = V2_2,
+        Version2 = V2_2
     };
 }

@@ -1,6 +1,5 @@
 namespace PnConfigLib.HWCNBL.Constants.AttributeValues
 {    
-    using PnConfigLib.Utilities.ExceptionManagement;
 
     /// <summary>
     /// PNEtherNetMediumDuplex: Ethernet-Transfer-Mode

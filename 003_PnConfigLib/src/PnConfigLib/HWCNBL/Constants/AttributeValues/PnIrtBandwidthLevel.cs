@@ -11,6 +11,9 @@ namespace PnConfigLib.HWCNBL.Constants.AttributeValues
         MoreNRT,
         Fair,
         MoreIO,
-        MaximumIO
+        MaximumIO,
+        // the highest level without expert mode, under the names the callers use
+        MaximumPerformance = Fair,
+        NetloadClassIII = Fair
     }
 }

@@ -4,6 +4,7 @@ namespace PnConfigLib.HWCNBL.Constants.AttributeValues
     {
         None = 0,
         Absolute = 1,
-        Relative = 2
+        Relative = 2,
+        Pending = None
     }
 }

@@ -4,6 +4,10 @@ namespace PnConfigLib.HWCNBL.Constants.AttributeValues
     {
         None = 0,
         Dynamic,
-        Static
+        Static,
+        // the names the GSDML import uses
+        none = None,
+        Red = Dynamic,
+        Yellow = Static
     }
 }

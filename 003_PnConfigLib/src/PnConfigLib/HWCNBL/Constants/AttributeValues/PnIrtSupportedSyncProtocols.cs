@@ -8,6 +8,10 @@ namespace PnConfigLib.HWCNBL.Constants.AttributeValues
         None = 0,
         RTA = 1,
         RTC = 2,
-        RTSync = 3
+        RTSync = 3,
+        // the names the GSDML import uses
+        SYNCIRT1 = RTA,
+        SYNCIRT2 = RTC,
+        SYNCPTCP = RTSync
     }
 }

@@ -9,6 +9,7 @@ namespace PnConfigLib.HWCNBL.Constants.AttributeValues
         SyncMaster = 1,
         SyncSlave = 2,
         PrimarySyncMaster = 3,
-        SecondarySyncMaster = 4
+        SecondarySyncMaster = 4,
+        None = NotSynchronized
     }
 }

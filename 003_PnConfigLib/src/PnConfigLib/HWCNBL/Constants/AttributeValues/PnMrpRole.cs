@@ -1,4 +1,3 @@
-using PnConfigLib.Utilities.ExceptionManagement;
 
 namespace PnConfigLib.HWCNBL.Constants.AttributeValues
 {
@@ -12,5 +11,6 @@ namespace PnConfigLib.HWCNBL.Constants.AttributeValues
         Manager = 0x01,
         Client = 0x02,
         NormManagerAuto = 0x04,
+        None = NotInRing,
     }
 }

@@ -1,4 +1,3 @@
-using PnConfigLib.Utilities.ExceptionManagement;
 
 namespace PnConfigLib.HWCNBL.Constants.Methods
 {

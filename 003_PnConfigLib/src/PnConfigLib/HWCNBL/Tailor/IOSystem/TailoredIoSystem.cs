@@ -3,14 +3,14 @@ using System.Linq;
 
 // ReSharper disable StringLiteralTypo
 
-namespace PnConfigLib.HWCNBL.Tailor.IOSystem
+namespace PnConfigLib.HWCNBL.Tailor.TailorIOSystem
 {
   using System;
   using Common;
   using Constants.AttributeValues;
   using Consistency;
   using DataModel.PCLObjects;
-  using Interface;
+  using TailorInterface;
   using Utilities;
   using Utilities.MachineTailor;
 

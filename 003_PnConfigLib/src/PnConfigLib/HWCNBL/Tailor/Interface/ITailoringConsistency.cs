@@ -1,4 +1,4 @@
-namespace PnConfigLib.HWCNBL.Tailor.Interface
+namespace PnConfigLib.HWCNBL.Tailor.TailorInterface
 {
   internal interface ITailoringConsistency
   {

@@ -1,7 +1,7 @@
 using System;
 using System.Xml.Serialization;
 
-namespace PNConfigLib.MicroWin.PnModel.Configuration
+namespace PnConfigLib.MicroWin.PnModel.Configuration
 {
     /// <summary>
     /// Configuration entry for the controller device, tied to the project device by DeviceRefId.

@@ -1,7 +1,7 @@
 using System;
 using System.Xml.Serialization;
 
-namespace PNConfigLib.MicroWin.PnModel.Configuration
+namespace PnConfigLib.MicroWin.PnModel.Configuration
 {
     /// <summary>
     /// Addressing data of the controller interface; each member is written as a child element under

@@ -1,9 +1,9 @@
 using System;
 using System.ComponentModel;
-using PNConfigLib.ConfigReader.ListOfNodes;
+using PnConfigLib.ConfigReader.ListOfNodes;
 using System.Xml.Serialization;
 
-namespace PNConfigLib.MicroWin.PnModel.Configuration
+namespace PnConfigLib.MicroWin.PnModel.Configuration
 {
     /// <summary>
     /// Interface entry for the property grid; the Category, DisplayName and Description attributes

@@ -1,7 +1,7 @@
 using System;
 using System.Xml.Serialization;
 
-namespace PNConfigLib.MicroWin.PnModel.Configuration
+namespace PnConfigLib.MicroWin.PnModel.Configuration
 {
     /// <summary>
     /// Holds the controller station name as a single attribute.

@@ -1,7 +1,7 @@
 using System;
-using PNConfigLib.ConfigReader.Configuration;
+using PnConfigLib.ConfigReader.Configuration;
 
-namespace PNConfigLib.MicroWin.PnModel.Configuration
+namespace PnConfigLib.MicroWin.PnModel.Configuration
 {
     /// <summary>
     /// SyncDomainRefId names the PnSyncDomain that this device joins.

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 
-namespace PNConfigLib.MicroWin.PnModel.Configuration
+namespace PnConfigLib.MicroWin.PnModel.Configuration
 {
     [Serializable]
     public class PnDeviceInterface

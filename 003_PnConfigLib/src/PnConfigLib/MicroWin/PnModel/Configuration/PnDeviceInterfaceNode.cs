@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
 
-namespace PNConfigLib.MicroWin.PnModel.Configuration
+namespace PnConfigLib.MicroWin.PnModel.Configuration
 {
     /// <summary>
     /// Interface entry for the property grid; it differs from the controller node only in having no

@@ -1,8 +1,8 @@
 using System;
-using PNConfigLib.ConfigReader.Configuration;
+using PnConfigLib.ConfigReader.Configuration;
 using System.Xml.Serialization;
 
-namespace PNConfigLib.MicroWin.PnModel.Configuration
+namespace PnConfigLib.MicroWin.PnModel.Configuration
 {
     /// <summary>
     /// ItemChoiceType records which IP protocol option is chosen; only the set-in-project variant

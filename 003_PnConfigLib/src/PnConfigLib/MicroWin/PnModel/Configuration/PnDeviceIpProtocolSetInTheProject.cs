@@ -1,6 +1,6 @@
 using System;
 
-namespace PNConfigLib.MicroWin.PnModel.Configuration
+namespace PnConfigLib.MicroWin.PnModel.Configuration
 {
     [Serializable]
     public class PnDeviceIpProtocolSetInTheProject

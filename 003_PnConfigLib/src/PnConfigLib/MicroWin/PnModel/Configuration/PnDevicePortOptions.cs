@@ -1,8 +1,8 @@
 using System;
-using PNConfigLib.ConfigReader.Configuration;
+using PnConfigLib.ConfigReader.Configuration;
 using System.Xml.Serialization;
 
-namespace PNConfigLib.MicroWin.PnModel.Configuration
+namespace PnConfigLib.MicroWin.PnModel.Configuration
 {
     /// <summary>
     /// Per-port options; each bool is written as an attribute, including the ones left false.

@@ -1,6 +1,6 @@
 using System.Xml.Serialization;
 
-namespace PNConfigLib.MicroWin.PnModel.Configuration
+namespace PnConfigLib.MicroWin.PnModel.Configuration
 {
     /// <summary>
     /// Carries no parameterless constructor, so XmlSerializer cannot create it when reading.

@@ -1,7 +1,7 @@
 using System;
 using System.Xml.Serialization;
 
-namespace PNConfigLib.MicroWin.PnModel.Configuration
+namespace PnConfigLib.MicroWin.PnModel.Configuration
 {
     /// <summary>
     /// IO system of a subnet, linked by IoSystemId to the IoSystemRef of controllers and devices.

@@ -2,7 +2,6 @@ namespace PnConfigLib.HWCNBL.Utilities.Network._Enums
 {
     using System;
 
-    using PnConfigLib.Utilities.ExceptionManagement;
 
     /// <summary>
 	/// Definiton of IP address errors

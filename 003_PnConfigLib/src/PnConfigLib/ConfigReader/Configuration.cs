@@ -1,0 +1,383 @@
+using System.Collections.Generic;
+using System.Xml.Serialization;
+
+// The input model of the configuration XML file, in the form a schema tool generates: optional
+// values and wrapped lists carry a ...Specified flag, and a choice of elements is held in Item
+// (with ItemElementName where the element name alone tells the choice).
+namespace PnConfigLib.ConfigReader.Configuration
+{
+    /// <summary>
+    /// An interface of a central or decentral device in the configuration.
+    /// </summary>
+    public interface IConfigInterface
+    {
+        string InterfaceRefID { get; set; }
+    }
+
+    [XmlRoot("Configuration", IsNullable = false)]
+    public class Configuration
+    {
+        public Devices Devices { get; set; }
+
+        [XmlElement("Subnet")]
+        public List<Subnet> Subnet { get; set; }
+
+        [XmlAttribute]
+        public string ConfigurationID { get; set; }
+
+        [XmlAttribute]
+        public string ConfigurationName { get; set; }
+
+        [XmlAttribute]
+        public string ListOfNodesRefID { get; set; }
+
+        [XmlAttribute]
+        public string TopologyRefID { get; set; }
+
+        [XmlAttribute]
+        public string schemaVersion { get; set; }
+    }
+
+    public class Devices
+    {
+        [XmlElement("CentralDevice")]
+        public List<CentralDeviceType> CentralDevice { get; set; }
+
+        [XmlElement("DecentralDevice")]
+        public List<DecentralDeviceType> DecentralDevice { get; set; }
+    }
+
+    public class CentralDeviceType
+    {
+        public CentralDeviceTypeCentralDeviceInterface CentralDeviceInterface { get; set; }
+
+        [XmlAttribute]
+        public string DeviceRefID { get; set; }
+    }
+
+    public class CentralDeviceTypeCentralDeviceInterface : IConfigInterface
+    {
+        public CentralDeviceEthernetAddressesType EthernetAddresses { get; set; }
+
+        public CentralAdvancedOptionsType AdvancedOptions { get; set; }
+
+        [XmlAttribute]
+        public string InterfaceRefID { get; set; }
+    }
+
+    public class CentralDeviceEthernetAddressesType
+    {
+        public CentralIPProtocolType IPProtocol { get; set; }
+
+        public CentralDeviceNameType PROFINETDeviceName { get; set; }
+
+        [XmlAttribute]
+        public string SubnetRefID { get; set; }
+
+        [XmlAttribute]
+        public string IOSystemRefID { get; set; }
+    }
+
+    public class CentralIPProtocolType
+    {
+        [XmlElement("SetInTheProject", typeof(CentralIPProtocolTypeSetInTheProject))]
+        public object Item { get; set; }
+    }
+
+    public class CentralIPProtocolTypeSetInTheProject
+    {
+        [XmlAttribute]
+        public string IPAddress { get; set; }
+
+        [XmlAttribute]
+        public string SubnetMask { get; set; }
+    }
+
+    public class CentralDeviceNameType
+    {
+        [XmlElement("PNDeviceName", typeof(string))]
+        public object Item { get; set; }
+    }
+
+    public class CentralAdvancedOptionsType
+    {
+        public CentralAdvancedOptionsTypeIsochronousMode IsochronousMode { get; set; }
+
+        public CentralAdvancedOptionsTypeRealTimeSettings RealTimeSettings { get; set; }
+    }
+
+    public class CentralAdvancedOptionsTypeIsochronousMode
+    {
+        [XmlElement("AutomaticSetting", typeof(string))]
+        public object Item { get; set; }
+
+        [XmlAttribute]
+        public float ApplicationCycle { get; set; }
+
+        [XmlIgnore]
+        public bool ApplicationCycleSpecified { get; set; }
+    }
+
+    public class CentralAdvancedOptionsTypeRealTimeSettings
+    {
+        public CentralAdvancedOptionsTypeRealTimeSettingsSynchronization Synchronization { get; set; }
+    }
+
+    public class CentralAdvancedOptionsTypeRealTimeSettingsSynchronization
+    {
+        [XmlAttribute]
+        public string SyncDomainRefID { get; set; }
+
+        [XmlAttribute]
+        public SyncRole SynchronizationRole { get; set; }
+    }
+
+    public enum SyncRole
+    {
+        Unsynchronized,
+        SyncMaster,
+        SyncSlave
+    }
+
+    public class DecentralDeviceType
+    {
+        public DecentralDeviceTypeDecentralDeviceInterface DecentralDeviceInterface { get; set; }
+
+        [XmlElement("Module")]
+        public List<ModuleType> Module { get; set; }
+
+        [XmlAttribute]
+        public string DeviceRefID { get; set; }
+    }
+
+    public class DecentralDeviceTypeDecentralDeviceInterface : IConfigInterface
+    {
+        public DecentralDeviceEthernetAddressesType EthernetAddresses { get; set; }
+
+        public DecentralAdvancedOptionsType AdvancedOptions { get; set; }
+
+        public IsochronousModeType IsochronousMode { get; set; }
+
+        [XmlAttribute]
+        public string InterfaceRefID { get; set; }
+    }
+
+    public class DecentralDeviceEthernetAddressesType
+    {
+        public DecentralIPProtocolType IPProtocol { get; set; }
+
+        public DecentralDeviceEthernetAddressesTypePROFINETDeviceName PROFINETDeviceName { get; set; }
+
+        [XmlAttribute]
+        public string SubnetRefID { get; set; }
+
+        [XmlAttribute]
+        public string IOSystemRefID { get; set; }
+    }
+
+    public class DecentralIPProtocolType
+    {
+        [XmlElement("SetByTheIOController", typeof(object))]
+        [XmlElement("SetInTheProject", typeof(DecentralIPProtocolTypeSetInTheProject))]
+        [XmlChoiceIdentifier("ItemElementName")]
+        public object Item { get; set; }
+
+        [XmlIgnore]
+        public ItemChoiceType ItemElementName { get; set; }
+    }
+
+    [XmlType(IncludeInSchema = false)]
+    public enum ItemChoiceType
+    {
+        SetByTheIOController,
+        SetInTheProject
+    }
+
+    public class DecentralIPProtocolTypeSetInTheProject
+    {
+        [XmlAttribute]
+        public string IPAddress { get; set; }
+
+        [XmlAttribute]
+        public string SubnetMask { get; set; }
+    }
+
+    public class DecentralDeviceEthernetAddressesTypePROFINETDeviceName
+    {
+        [XmlElement("PNDeviceName", typeof(string))]
+        public object Item { get; set; }
+
+        [XmlAttribute]
+        public uint DeviceNumber { get; set; }
+    }
+
+    public class DecentralAdvancedOptionsType
+    {
+        public DecentralAdvancedOptionsTypeRealTimeSettings RealTimeSettings { get; set; }
+    }
+
+    public class DecentralAdvancedOptionsTypeRealTimeSettings
+    {
+        public DecentralAdvancedOptionsTypeRealTimeSettingsSynchronization Synchronization { get; set; }
+    }
+
+    public class DecentralAdvancedOptionsTypeRealTimeSettingsSynchronization
+    {
+        [XmlAttribute]
+        public string SyncDomainRefID { get; set; }
+
+        [XmlAttribute]
+        public SyncRole SynchronizationRole { get; set; }
+    }
+
+    public class IsochronousModeType
+    {
+        [XmlElement("IsochronousSubmodule")]
+        public List<IsochronousModeTypeIsochronousSubmodule> IsochronousSubmodule { get; set; }
+
+        [XmlAttribute]
+        public bool IsoModeEnabled { get; set; }
+    }
+
+    public class IsochronousModeTypeIsochronousSubmodule
+    {
+        [XmlAttribute]
+        public string ModuleRefID { get; set; }
+
+        [XmlAttribute]
+        public string SubmoduleRefID { get; set; }
+    }
+
+    public class ModuleType
+    {
+        [XmlArrayItem("InputAddresses", typeof(ModuleTypeInputAddresses))]
+        [XmlArrayItem("OutputAddresses", typeof(ModuleTypeOutputAddresses))]
+        public List<object> IOAddresses { get; set; }
+
+        [XmlIgnore]
+        public bool IOAddressesSpecified => IOAddresses != null && IOAddresses.Count != 0;
+
+        [XmlElement("Submodule")]
+        public List<ModuleTypeSubmodule> Submodule { get; set; }
+
+        [XmlAttribute]
+        public string ModuleID { get; set; }
+
+        [XmlAttribute]
+        public int SlotNumber { get; set; }
+
+        [XmlAttribute]
+        public string GSDRefID { get; set; }
+    }
+
+    public class ModuleTypeSubmodule
+    {
+        [XmlArrayItem("InputAddresses", typeof(ModuleTypeInputAddresses))]
+        [XmlArrayItem("OutputAddresses", typeof(ModuleTypeOutputAddresses))]
+        public List<object> IOAddresses { get; set; }
+
+        [XmlIgnore]
+        public bool IOAddressesSpecified => IOAddresses != null && IOAddresses.Count != 0;
+
+        [XmlAttribute]
+        public string SubmoduleID { get; set; }
+
+        [XmlAttribute]
+        public int SubslotNumber { get; set; }
+
+        [XmlAttribute]
+        public string GSDRefID { get; set; }
+    }
+
+    public class ModuleTypeInputAddresses
+    {
+        [XmlAttribute]
+        public uint StartAddress { get; set; }
+    }
+
+    public class ModuleTypeOutputAddresses
+    {
+        [XmlAttribute]
+        public uint StartAddress { get; set; }
+    }
+
+    public class Subnet
+    {
+        [XmlElement("IOSystem")]
+        public List<SubnetIOSystem> IOSystem { get; set; }
+
+        public SubnetDomainManagement DomainManagement { get; set; }
+
+        [XmlAttribute]
+        public string SubnetID { get; set; }
+    }
+
+    public class SubnetIOSystem
+    {
+        public SubnetIOSystemGeneral General { get; set; }
+
+        [XmlAttribute]
+        public string IOSystemID { get; set; }
+    }
+
+    public class SubnetIOSystemGeneral
+    {
+        [XmlAttribute]
+        public string IOSystemName { get; set; }
+
+        [XmlAttribute]
+        public int IOSystemNumber { get; set; }
+
+        [XmlIgnore]
+        public bool IOSystemNumberSpecified { get; set; }
+    }
+
+    public class SubnetDomainManagement
+    {
+        [XmlArrayItem("SyncDomain")]
+        public List<SyncDomainType> SyncDomains { get; set; }
+
+        [XmlIgnore]
+        public bool SyncDomainsSpecified => SyncDomains != null && SyncDomains.Count != 0;
+    }
+
+    public class SyncDomainType
+    {
+        [XmlAttribute]
+        public string SyncDomainID { get; set; }
+
+        [XmlAttribute]
+        public string SyncDomainName { get; set; }
+
+        [XmlAttribute]
+        public float SendClock { get; set; }
+
+        [XmlIgnore]
+        public bool SendClockSpecified { get; set; }
+    }
+
+    public enum TransmissionRate
+    {
+        Automatic,
+        TP10MbpsHalfDuplex,
+        TP10MbpsFullDuplex,
+        AsyncFiber10MbpsHalfDuplex,
+        AsyncFiber10MbpsFullDuplex,
+        TP100MbpsHalfDuplex,
+        TP100MbpsFullDuplex,
+        POFPCF100MbpsFullDuplex,
+        FO100MbpsFullDuplex,
+        X1000MbpsFullDuplex,
+        FO1000MbpsFullDuplex,
+        FO1000MbpsFullDuplexLD,
+        TP1000MbpsFullDuplex,
+        FO10000MbpsFullDuplex,
+        FO100MbpsFullDuplexLD
+    }
+
+    public enum IOCycleTypeUpdateTimeMode
+    {
+        Automatic,
+        Manual
+    }
+}
