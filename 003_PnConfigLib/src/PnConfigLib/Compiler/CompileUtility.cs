@@ -16,6 +16,7 @@ namespace PnConfigLib.Compiler
     using PnConfigLib.HWCNBL.Utilities.Enums;
     using PnConfigLib.HWCNBL.Utilities.MachineTailor;
     using ValueType = PnConfigLib.Compiler.DataTypes.Variable.ValueType;
+    using CentralDevice = PnConfigLib.DataModel.PCLObjects.CentralDevice;
 
     /// <summary>
     /// Utility class for Compiler

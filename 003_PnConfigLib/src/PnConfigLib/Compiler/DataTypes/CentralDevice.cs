@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using PnConfigLib.Compiler.DataTypes.Interfaces;
 using ClassRid = PnConfigLib.Compiler.DataTypes.CompilerConstants.ClassRid;
 using PnConfigLib.DataModel.PCLObjects;
 using HWCNBL = PnConfigLib.HWCNBL;

@@ -1,6 +1,5 @@
 using PnConfigLib.Compiler.DataTypes.Interfaces;
 using PnConfigLib.HWCNBL;
-using PnConfigLib.Resources;
 using System.Collections.Generic;
 
 namespace PnConfigLib.Compiler.DataTypes

@@ -1,3 +1,4 @@
+using PnConfigLib.Compiler.DataTypes.Interfaces;
 using PnConfigLib.Compiler.DataTypes.Variable;
 using PnConfigLib.DataModel.PCLObjects;
 using SlotNumber = PnConfigLib.Compiler.DataTypes.CompilerConstants.Keys;

@@ -1,0 +1,17 @@
+using PnConfigLib.HWCNBL.Basics;
+
+namespace PnConfigLib.DataModel.AttributeUtilities
+{
+    /// <summary>
+    /// A named call to a method an object's business logic registered, with its arguments and its
+    /// result.
+    /// </summary>
+    public class MethodData : IMethodData
+    {
+        public NameObjectCollection Arguments { get; } = new NameObjectCollection();
+
+        public string Name { get; set; }
+
+        public object ReturnValue { get; set; }
+    }
+}

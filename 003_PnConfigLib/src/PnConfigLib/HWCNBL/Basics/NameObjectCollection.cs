@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+
+namespace PnConfigLib.HWCNBL.Basics
+{
+    /// <summary>
+    /// Values by name; a name that isn't there reads as null.
+    /// </summary>
+    public class NameObjectCollection : Dictionary<string, object>
+    {
+        public new object this[string name]
+        {
+            get { return TryGetValue(name, out object value) ? value : null; }
+            set { base[name] = value; }
+        }
+    }
+}

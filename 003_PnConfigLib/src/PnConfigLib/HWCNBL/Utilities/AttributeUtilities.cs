@@ -1,0 +1,52 @@
+using System;
+using PnConfigLib.DataModel.AttributeUtilities;
+using PnConfigLib.DataModel.PCLObjects;
+using PnConfigLib.HWCNBL.Constants.AttributeValues;
+
+namespace PnConfigLib.HWCNBL.Utilities
+{
+    /// <summary>
+    /// Reads the common attributes of project objects.
+    /// </summary>
+    internal static class AttributeUtilities
+    {
+        /// <summary>
+        /// The object's Name attribute; empty where it has none.
+        /// </summary>
+        internal static string GetName(PclObject pclObject)
+        {
+            return pclObject.AttributeAccess.GetAnyAttribute("Name", new AttributeAccessCode(), string.Empty);
+        }
+
+        /// <summary>
+        /// The firmware version a device version text such as "V2.2" names; NN for any other.
+        /// </summary>
+        internal static FwVersion MapVersion(string deviceVersion)
+        {
+            switch (deviceVersion?.Trim().TrimStart('v', 'V'))
+            {
+                case "2.1":
+                    return FwVersion.V2_1;
+                case "2.2":
+                    return FwVersion.V2_2;
+                default:
+                    return FwVersion.NN;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Finds the objects a project object is connected to.
+    /// </summary>
+    internal static class NavigationUtilities
+    {
+        /// <summary>
+        /// The interface of the IO controller of the IO system the device interface belongs to;
+        /// null where there is none.
+        /// </summary>
+        internal static Interface GetControllerInterfaceOfDeviceInterface(Interface deviceInterface)
+        {
+            return deviceInterface?.PnIOD?.IOSystem?.PnIoc?.ParentObject as Interface;
+        }
+    }
+}
