@@ -5,6 +5,9 @@ using PnConfigLib.DataModel.PCLObjects;
 using PnConfigLib.HWCNBL.Basics;
 using PnConfigLib.HWCNBL.Constants.AttributeValues;
 using PnConfigLib.HWCNBL.Utilities;
+using PnConfigLib.ConfigReader.ListOfNodes;
+using PnConfigLib.DataModel;
+using PnConfigLib.DataModel.PCLCatalogObjects;
 using Xunit;
 
 namespace Tests003
@@ -106,6 +109,36 @@ namespace Tests003
             Assert.Equal(new[] { deviceInterface.PnIOD }, ioSystem.GetParticipants());
             Assert.Same(controllerInterface, NavigationUtilities.GetControllerInterfaceOfDeviceInterface(deviceInterface));
             Assert.Same(controller, controllerInterface.PnIOC.GetDevice());
+        }
+
+        [Fact]
+        public void TheControllerCatalogueGivesTheEntryOfTheInterfaceType()
+        {
+            CentralDeviceCatalog host = Catalog.GetCentralDeviceCatalog(PNDriverInterfaceEnum.CP1625Host, null, "v3.1");
+            Assert.Equal(2, host.Interface.PortList.Count);
+            Assert.False(host.Interface.AttributeAccess.GetAnyAttribute("PnIoAddressTailoring", new AttributeAccessCode(), true));
+            Enumerated syncRoles = host.Interface.AttributeAccess.GetAnyAttribute<Enumerated>("PnIrtSyncRoleSupp", new AttributeAccessCode());
+            Assert.Contains(PnIrtSyncRole.SyncMaster, syncRoles.List.Cast<PnIrtSyncRole>());
+
+            Assert.Single(Catalog.GetCentralDeviceCatalog(PNDriverInterfaceEnum.Windows, null, "v3.1").Interface.PortList);
+
+            string folder = System.IO.Directory.CreateTempSubdirectory("pncat").FullName;
+            try
+            {
+                System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "custom.xml"),
+                    "<CentralDeviceCatalog><CentralDevice Version=\"v2.2\"><Interface><Port /><Port /><Port /></Interface></CentralDevice>"
+                    + "<CentralDevice><Interface><Attribute Name=\"PnIoAddressTailoring\" Type=\"System.Boolean\" Value=\"true\" /><Port /></Interface></CentralDevice></CentralDeviceCatalog>");
+                string listOfNodesPath = System.IO.Path.Combine(folder, "ListOfNodes.xml");
+
+                Assert.Equal(3, Catalog.GetCentralDeviceCatalog(PNDriverInterfaceEnum.Custom, "custom.xml", "V2.2", listOfNodesPath).Interface.PortList.Count);
+                CentralDeviceCatalog other = Catalog.GetCentralDeviceCatalog(PNDriverInterfaceEnum.Custom, "custom.xml", "v3.1", listOfNodesPath);
+                Assert.Single(other.Interface.PortList);
+                Assert.True(other.Interface.AttributeAccess.GetAnyAttribute("PnIoAddressTailoring", new AttributeAccessCode(), false));
+            }
+            finally
+            {
+                System.IO.Directory.Delete(folder, true);
+            }
         }
     }
 }

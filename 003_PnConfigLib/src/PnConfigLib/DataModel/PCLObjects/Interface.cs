@@ -41,6 +41,11 @@ namespace PnConfigLib.DataModel.PCLObjects
             set { m_PnIod = Adopt(value); }
         }
 
+        /// <summary>
+        /// The interface's parts in MRP rings, one per ring instance.
+        /// </summary>
+        public List<MrpDomainInstance> MrpDomainInstances { get; } = new List<MrpDomainInstance>();
+
         public void AddPort(Port port)
         {
             AddElement(port);
