@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using PnConfigLib.HWCNBL.Net;
 
 namespace PnConfigLib.Consistency
 {
@@ -17,6 +18,11 @@ namespace PnConfigLib.Consistency
             new List<(object, MethodConsistencyCallback, int)>();
 
         /// <summary>
+        /// The nodes that share an address or name, per subnet id, for the node checks.
+        /// </summary>
+        internal static readonly Dictionary<string, ConsistencyCheckDataNodesIE> s_NodeInfos = new Dictionary<string, ConsistencyCheckDataNodesIE>();
+
+        /// <summary>
         /// Checks with a lower priority run first; checks of equal priority run in the order
         /// they were registered.
         /// </summary>
@@ -26,11 +32,12 @@ namespace PnConfigLib.Consistency
         }
 
         /// <summary>
-        /// Forgets the registered checks and the messages of the previous run.
+        /// Forgets the registered checks, the node data and the messages of the previous run.
         /// </summary>
         internal static void Reset()
         {
             s_Checks.Clear();
+            s_NodeInfos.Clear();
             ConsistencyLogger.s_Logs.Clear();
         }
 

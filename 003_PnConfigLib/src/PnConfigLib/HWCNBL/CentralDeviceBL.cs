@@ -6,7 +6,7 @@ namespace PnConfigLib.HWCNBL
     /// The business logic of a controller station; the compiler builds one output tree per
     /// instance.
     /// </summary>
-    internal class CentralDeviceBL
+    internal class CentralDeviceBL : IBusinessLogic
     {
         public CentralDeviceBL(CentralDevice centralDevice)
         {
