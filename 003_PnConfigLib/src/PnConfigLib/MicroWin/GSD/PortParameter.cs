@@ -4,6 +4,7 @@ using System.Linq;
 using System.Xml.Serialization;
 using PnConfigLib.ConfigReader.Configuration;
 using PnConfigLib.HWCNBL.Utilities.Enums;
+using PNTransmissionRate = PnConfigLib.HWCNBL.Utilities.Enums.PnTransmissionRate;
 
 namespace PnConfigLib.MicroWin.GSD
 {
