@@ -104,6 +104,12 @@ namespace PnConfigLib.ConfigReader.Configuration
         public CentralAdvancedOptionsTypeIsochronousMode IsochronousMode { get; set; }
 
         public CentralAdvancedOptionsTypeRealTimeSettings RealTimeSettings { get; set; }
+
+        [XmlArrayItem("Port")]
+        public List<PortType> Ports { get; set; }
+
+        [XmlIgnore]
+        public bool PortsSpecified => Ports != null && Ports.Count != 0;
     }
 
     public class CentralAdvancedOptionsTypeIsochronousMode
@@ -214,6 +220,12 @@ namespace PnConfigLib.ConfigReader.Configuration
     public class DecentralAdvancedOptionsType
     {
         public DecentralAdvancedOptionsTypeRealTimeSettings RealTimeSettings { get; set; }
+
+        [XmlArrayItem("Port")]
+        public List<PortType> Ports { get; set; }
+
+        [XmlIgnore]
+        public bool PortsSpecified => Ports != null && Ports.Count != 0;
     }
 
     public class DecentralAdvancedOptionsTypeRealTimeSettings
@@ -260,6 +272,9 @@ namespace PnConfigLib.ConfigReader.Configuration
         [XmlElement("Submodule")]
         public List<ModuleTypeSubmodule> Submodule { get; set; }
 
+        [XmlElement("Port")]
+        public List<PortType> Port { get; set; }
+
         [XmlAttribute]
         public string ModuleID { get; set; }
 
@@ -287,6 +302,50 @@ namespace PnConfigLib.ConfigReader.Configuration
 
         [XmlAttribute]
         public string GSDRefID { get; set; }
+    }
+
+    /// <summary>
+    /// A port of an interface or a module, with its options.
+    /// </summary>
+    public class PortType
+    {
+        public PortTypePortOptions PortOptions { get; set; }
+
+        [XmlAttribute]
+        public byte PortNumber { get; set; }
+
+        [XmlAttribute]
+        public string GSDRefID { get; set; }
+
+        [XmlAttribute]
+        public ushort SubslotNumber { get; set; }
+
+        [XmlIgnore]
+        public bool SubslotNumberSpecified { get; set; }
+    }
+
+    public class PortTypePortOptions
+    {
+        [XmlAttribute]
+        public bool ActivateThisPortForUse { get; set; }
+
+        [XmlAttribute]
+        public TransmissionRate TransmissionRate { get; set; }
+
+        [XmlAttribute]
+        public bool Monitor { get; set; }
+
+        [XmlAttribute]
+        public bool EnableAutonegotiation { get; set; }
+
+        [XmlAttribute]
+        public bool EndOfDetectionOfAccessibleDevices { get; set; }
+
+        [XmlAttribute]
+        public bool EndOfTheSyncDomain { get; set; }
+
+        [XmlAttribute]
+        public bool EndOfTopologyDiscovery { get; set; }
     }
 
     public class ModuleTypeInputAddresses

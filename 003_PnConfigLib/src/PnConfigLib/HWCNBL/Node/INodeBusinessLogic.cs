@@ -1,5 +1,6 @@
 using PnConfigLib.ConfigReader.Configuration;
 using PnConfigLib.DataModel.PCLObjects;
+using Subnet = PnConfigLib.DataModel.PCLObjects.Subnet;
 
 namespace PnConfigLib.HWCNBL.NodeBL
 {
