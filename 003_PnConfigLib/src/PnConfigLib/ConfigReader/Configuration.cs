@@ -389,6 +389,12 @@ namespace PnConfigLib.ConfigReader.Configuration
 
         [XmlIgnore]
         public bool IOSystemNumberSpecified { get; set; }
+
+        /// <summary>
+        /// The IO system may be used more than once (address tailoring).
+        /// </summary>
+        [XmlAttribute]
+        public bool MultipleUseIOSystem { get; set; }
     }
 
     public class SubnetDomainManagement
@@ -413,6 +419,15 @@ namespace PnConfigLib.ConfigReader.Configuration
 
         [XmlIgnore]
         public bool SendClockSpecified { get; set; }
+
+        /// <summary>
+        /// High performance (expert mode) of the sync domain.
+        /// </summary>
+        [XmlAttribute]
+        public bool ActivateHighPerformance { get; set; }
+
+        [XmlAttribute]
+        public bool PermitUsageOfFastForwarding { get; set; }
     }
 
     public enum TransmissionRate
