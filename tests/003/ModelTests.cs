@@ -109,6 +109,8 @@ namespace Tests003
             Assert.Equal(new[] { deviceInterface.PnIOD }, ioSystem.GetParticipants());
             Assert.Same(controllerInterface, NavigationUtilities.GetControllerInterfaceOfDeviceInterface(deviceInterface));
             Assert.Same(controller, controllerInterface.PnIOC.GetDevice());
+            Assert.Same(controllerInterface.PnIOC, deviceInterface.PnIOD.AssignedController);
+            Assert.Equal(new[] { deviceInterface }, NavigationUtilities.GetConnectedInterfaces(controllerInterface));
         }
 
         [Fact]

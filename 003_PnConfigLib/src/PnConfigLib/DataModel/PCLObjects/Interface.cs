@@ -180,6 +180,11 @@ namespace PnConfigLib.DataModel.PCLObjects
         private IOSystem m_IOSystem;
 
         /// <summary>
+        /// The IO controller of its IO system; null while it is in none.
+        /// </summary>
+        public PnIoc AssignedController => m_IOSystem?.PnIoc;
+
+        /// <summary>
         /// Setting it makes this a participant of the system.
         /// </summary>
         public IOSystem IOSystem

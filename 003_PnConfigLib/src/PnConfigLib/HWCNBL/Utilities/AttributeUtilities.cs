@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using PnConfigLib.DataModel.AttributeUtilities;
 using PnConfigLib.DataModel.PCLObjects;
 using PnConfigLib.HWCNBL.Constants.AttributeValues;
@@ -47,6 +49,33 @@ namespace PnConfigLib.HWCNBL.Utilities
         internal static Interface GetControllerInterfaceOfDeviceInterface(Interface deviceInterface)
         {
             return deviceInterface?.PnIOD?.IOSystem?.PnIoc?.ParentObject as Interface;
+        }
+
+        /// <summary>
+        /// The IO system of an IO controller's or an IO device's interface; null where it has none.
+        /// </summary>
+        internal static IOSystem GetIoSystem(Interface pnInterface)
+        {
+            return pnInterface?.PnIOC?.IOSystem ?? pnInterface?.PnIOD?.IOSystem;
+        }
+
+        internal static Interface GetInterfaceOfPort(Port port)
+        {
+            return port.GetInterfaceOfPort();
+        }
+
+        /// <summary>
+        /// The other interfaces that a partner port of one of the interface's ports belongs to,
+        /// each once.
+        /// </summary>
+        internal static List<Interface> GetConnectedInterfaces(Interface pnInterface)
+        {
+            return pnInterface.GetPorts()
+                .SelectMany(port => port.GetPartnerPorts())
+                .Select(partner => partner.GetInterfaceOfPort())
+                .Where(partnerInterface => partnerInterface != null && partnerInterface != pnInterface)
+                .Distinct()
+                .ToList();
         }
     }
 }
