@@ -1,7 +1,8 @@
 using PnConfigLib.ConfigReader.Configuration;
 using PnConfigLib.DataModel.PCLObjects;
+using Subnet = PnConfigLib.DataModel.PCLObjects.Subnet;
 
-namespace PnConfigLib.HWCNBL.Node
+namespace PnConfigLib.HWCNBL.NodeBL
 {
 	/// <summary>
 	/// Schnittstelle für die Node-Geschäftslogik.
