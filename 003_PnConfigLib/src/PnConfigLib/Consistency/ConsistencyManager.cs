@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml;
+using System.Xml.Schema;
 
 namespace PnConfigLib.Consistency
 {
@@ -45,6 +48,62 @@ namespace PnConfigLib.Consistency
             }
 
             return ConsistencyLogger.s_Logs.All(log => log.Severity != LogSeverity.Error);
+        }
+
+        /// <summary>
+        /// The GSDML schema shipped in the assembly (Gsd/GSDML-DeviceProfile.xsd).
+        /// </summary>
+        private static readonly Lazy<XmlSchema> s_GsdmlSchema = new Lazy<XmlSchema>(() =>
+        {
+            using (var stream = typeof(ConsistencyManager).Assembly.GetManifestResourceStream("PnConfigLib.Gsd.GSDML-DeviceProfile.xsd"))
+            {
+                return XmlSchema.Read(stream, null);
+            }
+        });
+
+        /// <summary>
+        /// Checks a GSDML description (of the version its name gives) against the GSDML schema;
+        /// each fault is logged as an XML error. True when there is none.
+        /// </summary>
+        internal bool ValidateGSDML(string version, string gsdmlPath)
+        {
+            var settings = new XmlReaderSettings { ValidationType = ValidationType.Schema, DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null };
+            settings.Schemas.Add(s_GsdmlSchema.Value);
+            int errors = 0;
+            void LogError(string message, int line)
+            {
+                errors++;
+                ConsistencyLogger.s_Logs.Add(new ConsistencyLog(ConsistencyType.XML, LogSeverity.Error,
+                    $"{ConsistencyMessagesEn.XSD_ValidationError} GSDML {version}, line {line}: {message}", gsdmlPath));
+            }
+
+            settings.ValidationEventHandler += (sender, e) =>
+            {
+                if (e.Severity == XmlSeverityType.Error)
+                {
+                    LogError(e.Message, e.Exception?.LineNumber ?? 0);
+                }
+            };
+            try
+            {
+                using (XmlReader reader = XmlReader.Create(gsdmlPath, settings))
+                {
+                    while (reader.Read())
+                    {
+                        if (reader.NodeType == XmlNodeType.Element && reader.Depth == 0 && reader.NamespaceURI != s_GsdmlSchema.Value.TargetNamespace)
+                        {
+                            ConsistencyLogger.Log(ConsistencyType.XML, LogSeverity.Error, gsdmlPath, "XSD_NamespaceNotValid");
+                            return false;
+                        }
+                    }
+                }
+            }
+            catch (XmlException e)
+            {
+                LogError(e.Message, e.LineNumber);
+            }
+
+            return errors == 0;
         }
 
         internal List<ConsistencyLog> GetAllMessages()

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using PnConfigLib.Gsd.Interpreter.Common;
-using PnConfigLib.Gsd.Interpreter.Gsd;
 
 
 namespace PnConfigLib.MicroWin.GSD

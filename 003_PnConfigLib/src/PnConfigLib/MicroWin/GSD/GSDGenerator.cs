@@ -3,8 +3,6 @@ using Interpreter.Gsd.GSDMLCtrl;
 using PnConfigLib.Consistency;
 using PnConfigLib.GSDImport;
 using PnConfigLib.Gsdml;
-using PnConfigLib.OperatingData;
-using PnConfigLib.PnIo;
 using System.Collections.Generic;
 
 

@@ -1,6 +1,4 @@
 using PnConfigLib.Gsd.Interpreter.Common;
-using PnConfigLib.Gsd.Interpreter.Gsd;
-using PnConfigLib.MicroWin.GSD.Readers;
 using ModuleData = PnConfigLib.MicroWin.GSD.ModuleData;
 
 namespace PnConfigLib.MicroWin.GSD

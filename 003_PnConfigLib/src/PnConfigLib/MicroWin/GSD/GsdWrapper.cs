@@ -11,6 +11,8 @@ using PnConfigLib.Gsd.Interpreter;
 using PnConfigLib.GSDImport;
 
 using GSDI = PnConfigLib.Gsd.Interpreter;
+using DataTypes = PnConfigLib.Gsd.Interpreter.Common.DataTypes;
+using MauTypes = PnConfigLib.Gsd.Interpreter.Common.MauTypes;
 
 
 namespace PnConfigLib.MicroWin.GSD

@@ -1,4 +1,4 @@
-using PnConfigLib.HWCNBL.Constants;
+using AttributeValues = PnConfigLib.HWCNBL.Constants.AttributeValues;
 
 namespace PnConfigLib.MicroWin.GSD
 {

@@ -152,7 +152,7 @@ namespace PnConfigLib.MicroWin.GSD
             // and not from the file's location.
             GsdmlIntegrationTarget gsdMLInfo = new GsdmlIntegrationTarget(new System.IO.FileInfo(gsdFileName.ToLowerInvariant()));
 
-            string version = gsdMLInfo.Revision;
+            string version = gsdMLInfo.Version;
             // Clears static state left by the previous check. This is why callers run validation
             // one file at a time.
             ConsistencyManager.Reset();

@@ -14,42 +14,42 @@ namespace PnConfigLib.MicroWin.GSD
     public class TransmissionParam
     {
         /// <summary>
-        /// Maps each PNTransmissionRate member one to one onto the TransmissionRate member of the
+        /// Maps each PnTransmissionRate member one to one onto the TransmissionRate member of the
         /// same name; any other value throws ArgumentOutOfRangeException.
         /// </summary>
-        public TransmissionRate ConvertPNTransToTrans(PNTransmissionRate pnTransmissionRate)
+        public TransmissionRate ConvertPNTransToTrans(PnTransmissionRate pnTransmissionRate)
         {
             switch (pnTransmissionRate)
             {
-                case PNTransmissionRate.TP10MbpsHalfDuplex:
+                case PnTransmissionRate.TP10MbpsHalfDuplex:
                     return TransmissionRate.TP10MbpsHalfDuplex;
-                case PNTransmissionRate.TP10MbpsFullDuplex:
+                case PnTransmissionRate.TP10MbpsFullDuplex:
                     return TransmissionRate.TP10MbpsFullDuplex;
-                case PNTransmissionRate.AsyncFiber10MbpsHalfDuplex:
+                case PnTransmissionRate.AsyncFiber10MbpsHalfDuplex:
                     return TransmissionRate.AsyncFiber10MbpsHalfDuplex;
-                case PNTransmissionRate.AsyncFiber10MbpsFullDuplex:
+                case PnTransmissionRate.AsyncFiber10MbpsFullDuplex:
                     return TransmissionRate.AsyncFiber10MbpsFullDuplex;
-                case PNTransmissionRate.TP100MbpsHalfDuplex:
+                case PnTransmissionRate.TP100MbpsHalfDuplex:
                     return TransmissionRate.TP100MbpsHalfDuplex;
-                case PNTransmissionRate.TP100MbpsFullDuplex:
+                case PnTransmissionRate.TP100MbpsFullDuplex:
                     return TransmissionRate.TP100MbpsFullDuplex;
-                case PNTransmissionRate.POFPCF100MbpsFullDuplex:
+                case PnTransmissionRate.POFPCF100MbpsFullDuplex:
                     return TransmissionRate.POFPCF100MbpsFullDuplex;
-                case PNTransmissionRate.FO100MbpsFullDuplex:
+                case PnTransmissionRate.FO100MbpsFullDuplex:
                     return TransmissionRate.FO100MbpsFullDuplex;
-                case PNTransmissionRate.X1000MbpsFullDuplex:
+                case PnTransmissionRate.X1000MbpsFullDuplex:
                     return TransmissionRate.X1000MbpsFullDuplex;
-                case PNTransmissionRate.FO1000MbpsFullDuplex:
+                case PnTransmissionRate.FO1000MbpsFullDuplex:
                     return TransmissionRate.FO1000MbpsFullDuplex;
-                case PNTransmissionRate.FO1000MbpsFullDuplexLD:
+                case PnTransmissionRate.FO1000MbpsFullDuplexLD:
                     return TransmissionRate.FO1000MbpsFullDuplexLD;
-                case PNTransmissionRate.TP1000MbpsFullDuplex:
+                case PnTransmissionRate.TP1000MbpsFullDuplex:
                     return TransmissionRate.TP1000MbpsFullDuplex;
-                case PNTransmissionRate.FO10000MbpsFullDuplex:
+                case PnTransmissionRate.FO10000MbpsFullDuplex:
                     return TransmissionRate.FO10000MbpsFullDuplex;
-                case PNTransmissionRate.FO100MbpsFullDuplexLD:
+                case PnTransmissionRate.FO100MbpsFullDuplexLD:
                     return TransmissionRate.FO100MbpsFullDuplexLD;
-                case PNTransmissionRate.Automatic:
+                case PnTransmissionRate.Automatic:
                     return TransmissionRate.Automatic;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(pnTransmissionRate), pnTransmissionRate, null);
@@ -63,9 +63,9 @@ namespace PnConfigLib.MicroWin.GSD
             get { return _value; }
             set
             {
-                // The raw value is cast to PNTransmissionRate first, so a value with no member
+                // The raw value is cast to PnTransmissionRate first, so a value with no member
                 // there throws here and neither _value nor _description is changed.
-                var convertPnToTrans = ConvertPNTransToTrans((PNTransmissionRate)value);
+                var convertPnToTrans = ConvertPNTransToTrans((PnTransmissionRate)value);
                 // 检查传入的值是否是TransmissionRate枚举中定义的值
                 if (Enum.IsDefined(typeof(TransmissionRate), convertPnToTrans))
                 {

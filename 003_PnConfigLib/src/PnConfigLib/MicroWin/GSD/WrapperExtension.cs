@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using PnConfigLib.Gsd.Interpreter.Common;
-using PnConfigLib.GSDImport.ComponentConverters;
 using GSDI = PnConfigLib.Gsd.Interpreter;
 using HWC = PnConfigLib.HWCNBL;
 
@@ -402,7 +401,7 @@ namespace PnConfigLib.MicroWin.GSD
             return dapModuleData;
         }
 
-        public static Dictionary<uint, (Module module, bool isFixedModule)> GetDefaultPluggedModule(this DeviceAccessPoint dap)
+        public static Dictionary<uint, (Module gMod, bool isMandatory)> GetDefaultPluggedModule(this DeviceAccessPoint dap)
         {
             if (dap == null)
                 return null;
@@ -449,7 +448,7 @@ namespace PnConfigLib.MicroWin.GSD
             return dic;
         }
 
-        public static Dictionary<uint, (VirtualSubmodule submodule, bool isFixed)> GetDefaultPluggedSubmodule(this Module mod)
+        public static Dictionary<uint, (VirtualSubmodule gsdSubMod, bool isMandatory)> GetDefaultPluggedSubmodule(this Module mod)
         {
             if (mod == null)
                 return null;
@@ -774,8 +773,6 @@ namespace PnConfigLib.MicroWin.GSD
 
                         flatDapModule.SubItems.Add(port_attri);
 
-                        // The converter is constructed, but its result is not used in this method.
-                        PortSubmoduleConverter parameterlizableApSubmodule = new PortSubmoduleConverter(port);
                     }
 
 

@@ -1,0 +1,48 @@
+namespace PnConfigLib.Gsd.Interpreter.Common
+{
+    /// <summary>
+    /// The data types of parameters and diagnosis fields, named as in the standard ("+" written
+    /// "_"); a bit and a bit area have the numbers 254 and 255.
+    /// </summary>
+    public enum DataTypes
+    {
+        Boolean = 1,
+        Integer8,
+        Integer16,
+        Integer32,
+        Integer64,
+        Unsigned8,
+        Unsigned16,
+        Unsigned32,
+        Unsigned64,
+        Float32,
+        Float64,
+        Date,
+        N2,
+        N4,
+        R2,
+        T2,
+        T4,
+        D2,
+        X2,
+        X4,
+        VisibleString,
+        OctetString,
+        Unsigned8_Unsigned8,
+        Float32_Unsigned8,
+        OctetString2_Unsigned8,
+        Bit = 254,
+        BitArea = 255
+    }
+
+    /// <summary>
+    /// The single MAU type of a port, numbered as the MAUTypes of the standard.
+    /// </summary>
+    public enum MauTypes : uint
+    {
+        Undefined = 0,
+        Copper100MbitFullDuplex = 16,
+        Fiber100MbitFullDuplex = 18
+    }
+
+}
