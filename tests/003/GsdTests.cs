@@ -234,7 +234,7 @@ namespace Tests003Gsd
             string text = CopyAs("GSDML-V2.35-Examplevendor-Text-20240101.xml", "not a device description");
             string foreign = CopyAs("GSDML-V2.35-Examplevendor-Other-20240101.xml", "<Configuration/>");
             string broken = CopyAs("GSDML-V2.35-Examplevendor-Broken-20240101.xml",
-                File.ReadAllText(TestFile()).Replace("ModuleIdentNumber=\"0x00000100\" ", string.Empty));
+                File.ReadAllText(TestFile()).Replace("ModuleIdentNumber=\"0x00000100\" ", string.Empty).Replace("PortDeactivationSupported=\"true\"", "PortDeactivationSupported=\"yes\""));
             string misnamed = CopyAs("IODevice.xml");
 
             GsdImportResult result = m_Manager.GsdQuery.ImportGSD(text);
@@ -242,7 +242,10 @@ namespace Tests003Gsd
             Assert.False(result.IsSuccess);
             Assert.StartsWith("Error -- XSD validation error. GSDML V2.35, line 1:", result.ErrorMessages.Single());
             Assert.Equal("Error -- XSD namespace not valid.", m_Manager.GsdQuery.ImportGSD(foreign).ErrorMessages.Single());
-            Assert.Contains("ModuleIdentNumber", m_Manager.GsdQuery.ImportGSD(broken).ErrorMessages.Single());
+            List<string> faults = m_Manager.GsdQuery.ImportGSD(broken).ErrorMessages;
+            Assert.Equal(2, faults.Count);
+            Assert.Contains("ModuleIdentNumber", faults[0]);
+            Assert.Contains("PortDeactivationSupported", faults[1]);
             Assert.StartsWith("Name of GSDML does not match", m_Manager.GsdQuery.ImportGSD(misnamed).ErrorMessages.Single());
             Assert.Empty(m_Manager.GsdQuery.GetInstalledGSDsNames());
         }

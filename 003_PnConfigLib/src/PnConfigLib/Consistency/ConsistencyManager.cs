@@ -53,11 +53,14 @@ namespace PnConfigLib.Consistency
         /// <summary>
         /// The GSDML schema shipped in the assembly (Gsd/GSDML-DeviceProfile.xsd).
         /// </summary>
-        private static readonly Lazy<XmlSchema> s_GsdmlSchema = new Lazy<XmlSchema>(() =>
+        private static readonly Lazy<XmlSchemaSet> s_GsdmlSchema = new Lazy<XmlSchemaSet>(() =>
         {
             using (var stream = typeof(ConsistencyManager).Assembly.GetManifestResourceStream("PnConfigLib.Gsd.GSDML-DeviceProfile.xsd"))
             {
-                return XmlSchema.Read(stream, null);
+                var schemas = new XmlSchemaSet { XmlResolver = null };
+                schemas.Add(XmlSchema.Read(stream, null));
+                schemas.Compile();
+                return schemas;
             }
         });
 
@@ -67,8 +70,7 @@ namespace PnConfigLib.Consistency
         /// </summary>
         internal bool ValidateGSDML(string version, string gsdmlPath)
         {
-            var settings = new XmlReaderSettings { ValidationType = ValidationType.Schema, DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null };
-            settings.Schemas.Add(s_GsdmlSchema.Value);
+            var settings = new XmlReaderSettings { ValidationType = ValidationType.Schema, DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null, Schemas = s_GsdmlSchema.Value };
             int errors = 0;
             void LogError(string message, int line)
             {
@@ -90,10 +92,21 @@ namespace PnConfigLib.Consistency
                 {
                     while (reader.Read())
                     {
-                        if (reader.NodeType == XmlNodeType.Element && reader.Depth == 0 && reader.NamespaceURI != s_GsdmlSchema.Value.TargetNamespace)
+                        if (reader.NodeType != XmlNodeType.Element || reader.Depth != 0)
+                        {
+                            continue;
+                        }
+
+                        if (!s_GsdmlSchema.Value.Contains(reader.NamespaceURI))
                         {
                             ConsistencyLogger.Log(ConsistencyType.XML, LogSeverity.Error, gsdmlPath, "XSD_NamespaceNotValid");
                             return false;
+                        }
+
+                        // the schema's root; any other root would only be skipped as unknown
+                        if (reader.LocalName != "ISO15745Profile")
+                        {
+                            LogError($"The root element {reader.LocalName} is not ISO15745Profile.", ((IXmlLineInfo)reader).LineNumber);
                         }
                     }
                 }

@@ -12,5 +12,4 @@ namespace PnConfigLib.MicroWin.GSD
         InterfaceSubmodule,
         PortSubmodule
     }
-
 }

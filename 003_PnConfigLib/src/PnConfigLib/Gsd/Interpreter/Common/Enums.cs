@@ -44,5 +44,4 @@ namespace PnConfigLib.Gsd.Interpreter.Common
         Copper100MbitFullDuplex = 16,
         Fiber100MbitFullDuplex = 18
     }
-
 }
