@@ -6,6 +6,7 @@ using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using System.Xml.Linq;
@@ -32,6 +33,8 @@ namespace DriveStandIn
         public readonly Dictionary<string, string> Users = new Dictionary<string, string>();
         public readonly Dictionary<string, byte[]> Groups = new Dictionary<string, byte[]>();
         public readonly Dictionary<string, byte[]> Files = new Dictionary<string, byte[]>();
+        /// <summary>Files of the drive, by name, that are taken in as a group of another name.</summary>
+        public readonly Dictionary<string, string> GroupOfFile = new Dictionary<string, string>();
         private readonly Dictionary<ushort, DriveParameter> seed = new Dictionary<ushort, DriveParameter>();
         private Dictionary<ushort, DriveParameter> parameters, saved;
         private readonly Dictionary<string, uint[]> bico = new Dictionary<string, uint[]>();
@@ -59,8 +62,9 @@ namespace DriveStandIn
                     case "login": drive.LoginRequired = f[1] == "on"; break;
                     case "legitimation": drive.LegitimationRequired = f[1] == "on"; break;
                     case "user": drive.Users[f[1]] = f[2]; break;
-                    case "group": drive.Groups[f[1]] = File.ReadAllBytes(beside); break;
+                    case "group": drive.Groups[GroupName(f[1])] = File.ReadAllBytes(beside); break;
                     case "file": drive.Files[f[1]] = File.ReadAllBytes(beside); break;
+                    case "activate": drive.GroupOfFile[GroupName(f[1])] = GroupName(f[2]); break;
                     case "param":
                         drive.seed[ushort.Parse(f[1])] = new DriveParameter((ushort)Array.IndexOf(TypeNames, f[2]),
                             f.Skip(3).Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToArray());
@@ -69,6 +73,17 @@ namespace DriveStandIn
             }
             drive.parameters = Clone(drive.seed);
             return drive;
+        }
+
+        /// <summary>
+        /// A group name as written, or, written assembly:accessor, the name that this accessor of
+        /// the assembly's string table gives; it is used, not read.
+        /// </summary>
+        private static string GroupName(string name)
+        {
+            string[] at = name.Split(':');
+            return at.Length < 2 ? name : (string)Assembly.Load(at[0]).GetType("Resources.StringTable")
+                .GetMethod(at[1], BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, null);
         }
 
         private StandInDrive()
@@ -136,7 +151,7 @@ namespace DriveStandIn
 
         private static string Key(List<uint> words) => string.Join(",", words.Take(3));
 
-        private static string DataPath(uint handle) => TraceFolder + "data" + handle + ".acx";
+        private static string DataPath(uint handle) => TraceFolder + "data" + handle + ".zip";
 
         private static Dictionary<ushort, DriveParameter> Clone(Dictionary<ushort, DriveParameter> from)
         {
@@ -401,10 +416,10 @@ namespace DriveStandIn
             return XDocument.Load(content.Length > 1 && content[0] == 0x1F && content[1] == 0x8B ? new GZipStream(stream, CompressionMode.Decompress) : stream);
         }
 
-        /// <summary>A file of the drive becomes the group its name names.</summary>
+        /// <summary>A file of the drive becomes the group its name names, or the group given for it.</summary>
         private List<uint> PartialDownload(string path)
         {
-            Groups[Path.GetFileNameWithoutExtension(path)] = Files[path];
+            Groups[GroupOfFile.TryGetValue(Path.GetFileName(path), out string group) ? group : Path.GetFileNameWithoutExtension(path)] = Files[path];
             return new List<uint>();
         }
 
@@ -436,8 +451,8 @@ namespace DriveStandIn
         }
 
         /// <summary>
-        /// Ends a recording: the trace data file holds one RECORDER per parameter with its values
-        /// at this moment, and the drive's trace counter (p7878[18]) rises.
+        /// Ends a recording: the trace data file, a zip, holds an ACX document with one RECORDER per
+        /// parameter with its values at this moment, and the drive's trace counter (p7878[18]) rises.
         /// </summary>
         private bool Record(uint handle, bool running)
         {
@@ -449,7 +464,11 @@ namespace DriveStandIn
             XElement data = new XElement("TRACE", parameters.OrderBy(p => p.Key).Select(p => new XElement("RECORDER",
                 new XElement("ID", p.Key), new XElement("ARRAYLENGTH", p.Value.Values.Length),
                 p.Value.Values.Select(v => new XElement("VALUE", v.ToString("R", CultureInfo.InvariantCulture))))));
-            Files[DataPath(handle)] = Encoding.UTF8.GetBytes(data.ToString());
+            MemoryStream zip = new MemoryStream();
+            using (ZipArchive archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
+            using (Stream entry = archive.CreateEntry("data" + handle + ".acx").Open())
+                data.Save(entry);
+            Files[DataPath(handle)] = zip.ToArray();
             if (parameters.TryGetValue(7878, out DriveParameter counter) && counter.Values.Length > 18)
                 counter.Values[18]++;
             return true;

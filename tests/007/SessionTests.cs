@@ -166,7 +166,8 @@ namespace SessionLayerTests
             Assert.True(trace.WaitUntilTraceFinished(handle, 10));
             Assert.Equal((eTraceStatus.CompletedTePa, 1), trace.GetState(handle));
             Assert.True(trace.UploadTraceDataToLocal(data, handle));
-            Assert.Contains("<RECORDER>", File.ReadAllText(data));
+            using (ZipArchive zip = ZipFile.OpenRead(data))
+                Assert.Contains("<RECORDER>", new StreamReader(zip.Entries[0].Open()).ReadToEnd());
             Assert.True(trace.Reset(handle));
             Assert.Equal(eTraceStatus.TRACE_OFF_CONF_UNDEFINED, trace.GetState(handle).status);
             IOmsManager.DisposeConnection(connection);

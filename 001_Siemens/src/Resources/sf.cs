@@ -2192,6 +2192,16 @@ namespace Siemens.ES.CDParser.UMAC {
         /// Manage Certificates
         /// </summary>
         ManageCertificatesEditSecurityConfigurationCommunication = 12,
+        
+        /// <summary>
+        /// The names the drive communication library checks at login: the first six privileges.
+        /// </summary>
+        RuntimeEvent = ReadAccessAndAcknowledgeEvents,
+        Test = ControlPanelAndAutoMod,
+        MainFlowImprovement = DriveDiagnostics,
+        ExtensionMainFlow = DoFirmwareUpdates,
+        Upload = DoBackupsAndProjectUploads,
+        Download = EditDeviceAndDriveApplication,
     }
 }
 namespace Siemens.ES.CDParser.XDS {

@@ -12,7 +12,7 @@ namespace Communication.Services
 {
     internal class TraceService : PcTool.Communication.Abstractions.ITraceService
     {
-        private static readonly string TraceFolder = Path.Combine(Environment.GetEnvironmentVariable(Messages.wo()), Messages.wp());
+        private static readonly string TraceFolder = Directory.CreateDirectory(Path.Combine(Environment.GetEnvironmentVariable(Messages.wo()), Messages.wp())).FullName;
 
         private bool isTracing;
         private readonly ICommunication communication;

@@ -6,6 +6,7 @@ namespace OMSPlus.Enums
         /// 0 means allowed, 1 rejected.
         /// </summary>
         UMAC_ALLOW = 0,
-        UMAC_REJECT = 1
+        UMAC_REJECT = 1,
+        UMAC_PRIVILEGED = UMAC_ALLOW
     }
 }
