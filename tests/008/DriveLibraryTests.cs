@@ -113,6 +113,10 @@ namespace Tests.Part008
             Assert.True(drive.Login("admin", "admin"));
             Assert.Equal((UMACStatuses.UMAC_ENABLED, UMACPrivileges.UMAC_PRIVILEGED), (drive.GetUMACStatus(), drive.GetUMACPrivilege()));
             Assert.Equal("3000", drive.ParameterService.ReadParam(Address(1082)));
+            // A user that the drive's user list doesn't name logs in with user management off.
+            stand.Users["service"] = "s";
+            Assert.True(drive.Login("service", "s"));
+            Assert.Equal((UMACStatuses.UMAC_DISABLED, UMACPrivileges.UMAC_PRIVILEGED), (drive.GetUMACStatus(), drive.GetUMACPrivilege()));
 
             drive.Logout();
             Assert.False(drive.IsConnected());
