@@ -24,7 +24,7 @@ namespace DriveStandIn
         private const uint UnknownCommand = 1, CommandFailed = 2;
         private const string FileFolder = "/files/", TraceFolder = "/trace/", FkgFolder = "/fkg/", BackupPath = "/backup/backup.acx";
         public const string DeviceInfoPath = "/info/device.acx";
-        private static readonly TimeSpan RecordTime = TimeSpan.FromMilliseconds(100);
+        private static readonly TimeSpan RecordTime = TimeSpan.FromSeconds(1);
         private static readonly string[] TypeNames = { "", "u8", "i8", "u16", "i16", "u32", "i32", "f32", "", "", "f64" };
 
         public bool LoginRequired;
