@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using PnConfigLib.DataModel.AttributeUtilities;
+using PnConfigLib.Gsd.Interpreter.Common;
 
 namespace PnConfigLib.DataModel.PCLCatalogObjects
 {
@@ -13,10 +15,24 @@ namespace PnConfigLib.DataModel.PCLCatalogObjects
 
     public class SubmoduleCatalog : PclCatalogObject
     {
+        /// <summary>
+        /// The <see cref="ParameterRecordData"/> of the description; null when it has none.
+        /// </summary>
+        public Array ParameterRecordDataList { get; set; }
+
+        public IOData IOData { get; set; }
     }
 
     public class PortCatalog : PclCatalogObject
     {
+        public string GsdId { get; set; }
+
+        /// <summary>
+        /// The business-logic classes an object made from the entry is decorated with.
+        /// </summary>
+        public List<Type> DecorationList { get; } = new List<Type>();
+
+        public Array ParameterRecordDataList { get; set; }
     }
 
     /// <summary>
@@ -25,6 +41,10 @@ namespace PnConfigLib.DataModel.PCLCatalogObjects
     public class InterfaceCatalog : PclCatalogObject
     {
         public List<PortCatalog> PortList { get; } = new List<PortCatalog>();
+
+        public List<Type> DecorationList { get; } = new List<Type>();
+
+        public Array ParameterRecordDataList { get; set; }
     }
 
     /// <summary>
@@ -33,6 +53,21 @@ namespace PnConfigLib.DataModel.PCLCatalogObjects
     public class ModuleCatalog : PclCatalogObject
     {
         public List<SubmoduleCatalog> VirtualSubmoduleList { get; set; } = new List<SubmoduleCatalog>();
+
+        /// <summary>
+        /// The named subslots (<see cref="Subslot"/>) of the description.
+        /// </summary>
+        public Array AvailableSubSlots { get; set; }
+
+        /// <summary>
+        /// Where each pluggable submodule may be plugged, by its ID.
+        /// </summary>
+        public Dictionary<string, ModulePlugData> PluggableSubmoduleList { get; } = new Dictionary<string, ModulePlugData>();
+
+        /// <summary>
+        /// The ports the module brings, by subslot number.
+        /// </summary>
+        public Dictionary<uint, PortCatalog> SystemDefinedPorts { get; } = new Dictionary<uint, PortCatalog>();
     }
 
     /// <summary>
@@ -41,6 +76,23 @@ namespace PnConfigLib.DataModel.PCLCatalogObjects
     public class DecentralDeviceCatalog : ModuleCatalog
     {
         public InterfaceCatalog Interface { get; set; }
+
+        /// <summary>
+        /// The named slots (<see cref="Slot"/>) of the device.
+        /// </summary>
+        public Array AvailableSlots { get; set; }
+
+        public List<uint> PhysicalSubslotList { get; } = new List<uint>();
+
+        /// <summary>
+        /// Where each module may be plugged, by its ID.
+        /// </summary>
+        public Dictionary<string, ModulePlugData> PluggableModuleList { get; } = new Dictionary<string, ModulePlugData>();
+
+        /// <summary>
+        /// The interface and port submodules of the access point.
+        /// </summary>
+        public List<SystemDefinedSubmoduleObject> SystemDefinedSubmoduleList { get; } = new List<SystemDefinedSubmoduleObject>();
     }
 
     /// <summary>

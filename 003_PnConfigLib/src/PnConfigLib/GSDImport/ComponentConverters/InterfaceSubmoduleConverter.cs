@@ -147,11 +147,11 @@ namespace PnConfigLib.GSDImport.ComponentConverters
             System.Collections.Generic.List<uint> helperList = new List<uint>();
             // A DAP with system-defined PDPort submodules gets its real subslot layout registered.
             // Any other DAP gets only the single dummy port subslot in the else branch.
-            if (m_DAP.HasSystemDefinedSubmodules(GSDI.SystemDefinedSubmoduleTypes.PDPort))
+            if (m_DAP.HasSystemDefinedSubmodules(Gsd.Interpreter.SystemDefinedSubmoduleTypes.AnyPortSubmodule))
             {
-                if (m_DAP.HasSystemDefinedSubmodules(GSDI.SystemDefinedSubmoduleTypes.InterfaceSubmodule))
+                if (m_DAP.HasSystemDefinedSubmodules(Gsd.Interpreter.SystemDefinedSubmoduleTypes.AnyInterfaceSubmodule))
                 {
-                    Array systDefInterfaceSubmoduleArray = m_DAP.GetSystemDefinedSubmodules(GSDI.SystemDefinedSubmoduleTypes.InterfaceSubmodule);
+                    Array systDefInterfaceSubmoduleArray = m_DAP.GetSystemDefinedSubmodules(Gsd.Interpreter.SystemDefinedSubmoduleTypes.AnyInterfaceSubmodule);
                     foreach (GSDI.SystemDefinedSubmoduleObject systDefSubmoduleObject in systDefInterfaceSubmoduleArray)
                     {
                         m_SubslotHelper.AddSystemDefinedSubmodule(systDefSubmoduleObject);
@@ -567,9 +567,9 @@ namespace PnConfigLib.GSDImport.ComponentConverters
         {
             if (m_InterfaceSubmoduleItem != null)
             {
-                if (m_InterfaceSubmoduleItem.IsDcpBoundarySupported)
+                if (m_InterfaceSubmoduleItem.IsDCPBoundarySupported)
                 {
-                    m_Interface.AttributeAccess.AddAnyAttribute("PnDCPBoundarySupported", m_InterfaceSubmoduleItem.IsDcpBoundarySupported);
+                    m_Interface.AttributeAccess.AddAnyAttribute("PnDCPBoundarySupported", m_InterfaceSubmoduleItem.IsDCPBoundarySupported);
                 }
             }
         }

@@ -114,11 +114,11 @@ namespace PnConfigLib.GSDImport.ComponentConverters
             }
 
             // 1.5) Remember system defined ports.
-            if (m_Module.HasSystemDefinedSubmodules(GSDI.SystemDefinedSubmoduleTypes.Port))
+            if (m_Module.HasSystemDefinedSubmodules(Gsd.Interpreter.SystemDefinedSubmoduleTypes.port))
             {
                 // Only system defined submodules of the port type are passed to the helper; other
                 // system defined types are not recorded here.
-                Array sodSubmodules = m_Module.GetSystemDefinedSubmodules(GSDI.SystemDefinedSubmoduleTypes.Port);
+                Array sodSubmodules = m_Module.GetSystemDefinedSubmodules(Gsd.Interpreter.SystemDefinedSubmoduleTypes.port);
                 foreach (SystemDefinedSubmoduleObject sod in sodSubmodules)
                 {
                     SubslotHelper.AddSystemDefinedSubmodule(sod);

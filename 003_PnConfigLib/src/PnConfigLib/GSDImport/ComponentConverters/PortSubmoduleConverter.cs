@@ -10,8 +10,6 @@ using PnConfigLib.DataModel.PCLCatalogObjects;
 using PnConfigLib.Gsd.Interpreter.Common;
 using GSDI = PnConfigLib.Gsd.Interpreter.Common;
 using PnConfigLib.HWCNBL.PortBL;
-using PnConfigLib.GSDImport.Constants;
-using PnConfigLib.DataContainer;
 using PnConfigLib.GSDImport;
 
 namespace PnConfigLib.GSDImport.ComponentConverters
@@ -145,25 +143,25 @@ namespace PnConfigLib.GSDImport.ComponentConverters
         private void AddPnEthernetMediumDuplexAttribute()
         {
             Enumerated enumerated = new Enumerated(); // returnValue
-            if (this.m_PortSubmoduleItem.MauTypeList != null)
+            if (this.m_PortSubmoduleItem.MAUTypeList != null)
             {
-                foreach (MauTypeItem mauItem in this.m_PortSubmoduleItem.MauTypeList.MauTypeItems)
+                foreach (MauTypeItem mauItem in this.m_PortSubmoduleItem.MAUTypeList.MAUTypeItems)
                 {
                     enumerated.List.Add((uint)mauItem.Value);
                 }
             }
-            else if (m_PortSubmoduleItem.MauTypes != null && m_PortSubmoduleItem.MauTypes.Length > 0)
+            else if (m_PortSubmoduleItem.MAUTypes != null && m_PortSubmoduleItem.MAUTypes.Length > 0)
             {
-                foreach (uint mauTypeItem in this.m_PortSubmoduleItem.MauTypes)
+                foreach (uint mauTypeItem in this.m_PortSubmoduleItem.MAUTypes)
                 {
                     enumerated.List.Add(mauTypeItem);
                 }
             }
             else
             {
-                if (this.m_PortSubmoduleItem.MauType != 0)
+                if (this.m_PortSubmoduleItem.MAUType != 0)
                 {
-                    GSDI.MauTypes mauType = this.m_PortSubmoduleItem.MauType;
+                    GSDI.MauTypes mauType = this.m_PortSubmoduleItem.MAUType;
                     enumerated.List.Add((uint)mauType);
                 }
             }

@@ -6,7 +6,6 @@ using PnConfigLib.DataModel;
 using PnConfigLib.DataModel.AttributeUtilities;
 using PnConfigLib.DataModel.PCLCatalogObjects;
 using PnConfigLib.Gsd.Interpreter.Common;
-using PnConfigLib.GSDImport.Constants;
 
 namespace PnConfigLib.GSDImport.ComponentConverters
 {

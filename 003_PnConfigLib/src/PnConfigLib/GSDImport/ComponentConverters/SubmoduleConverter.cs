@@ -8,7 +8,6 @@ using PnConfigLib.DataModel;
 using PnConfigLib.DataModel.AttributeUtilities;
 using PnConfigLib.DataModel.PCLCatalogObjects;
 using PnConfigLib.Gsd.Interpreter.Common;
-using PnConfigLib.GSDImport.Constants;
 using PnConfigLib.GSDImport;
 
 namespace PnConfigLib.GSDImport.ComponentConverters
@@ -162,12 +161,12 @@ namespace PnConfigLib.GSDImport.ComponentConverters
             {
                 // The isochronous attributes are written only as a group, and only when the mode
                 // exists.
-                this.m_Submodule.AttributeAccess.AddAnyAttribute<uint>("PnIsoT_IO_BASE", this.m_SubmoduleItem.IsochroneMode.IOBase);
-                this.m_Submodule.AttributeAccess.AddAnyAttribute<uint>("PnIsoT_DC_BASE", this.m_SubmoduleItem.IsochroneMode.DcBase);
-                this.m_Submodule.AttributeAccess.AddAnyAttribute<uint>("PnIsoT_DC_MAX", this.m_SubmoduleItem.IsochroneMode.DcMax);
-                this.m_Submodule.AttributeAccess.AddAnyAttribute<uint>("PnIsoT_DC_MIN", this.m_SubmoduleItem.IsochroneMode.DcMin);
-                this.m_Submodule.AttributeAccess.AddAnyAttribute<uint>("PnIsoT_IO_InputMin", this.m_SubmoduleItem.IsochroneMode.IOInputMin);
-                this.m_Submodule.AttributeAccess.AddAnyAttribute<uint>("PnIsoT_IO_OutputMin", this.m_SubmoduleItem.IsochroneMode.IOOutputMin);
+                this.m_Submodule.AttributeAccess.AddAnyAttribute<uint>("PnIsoT_IO_BASE", this.m_SubmoduleItem.IsochroneMode.T_IO_Base);
+                this.m_Submodule.AttributeAccess.AddAnyAttribute<uint>("PnIsoT_DC_BASE", this.m_SubmoduleItem.IsochroneMode.T_DC_Base);
+                this.m_Submodule.AttributeAccess.AddAnyAttribute<uint>("PnIsoT_DC_MAX", this.m_SubmoduleItem.IsochroneMode.T_DC_Max);
+                this.m_Submodule.AttributeAccess.AddAnyAttribute<uint>("PnIsoT_DC_MIN", this.m_SubmoduleItem.IsochroneMode.T_DC_Min);
+                this.m_Submodule.AttributeAccess.AddAnyAttribute<uint>("PnIsoT_IO_InputMin", this.m_SubmoduleItem.IsochroneMode.T_IO_InputMin);
+                this.m_Submodule.AttributeAccess.AddAnyAttribute<uint>("PnIsoT_IO_OutputMin", this.m_SubmoduleItem.IsochroneMode.T_IO_OutputMin);
 
                 this.m_Submodule.AttributeAccess.AddAnyAttribute<bool>("PnIsochroneModeRequired", this.m_SubmoduleItem.IsochroneMode.IsIsochroneModeRequired);
 
@@ -230,7 +229,7 @@ namespace PnConfigLib.GSDImport.ComponentConverters
         /// </summary>
         private void AddPnApiAttribute()
         {
-            this.m_Submodule.AttributeAccess.AddAnyAttribute<uint>("PnAPI", this.m_SubmoduleItem.Api);
+            this.m_Submodule.AttributeAccess.AddAnyAttribute<uint>("PnAPI", this.m_SubmoduleItem.API);
         }
 
         /// <summary>

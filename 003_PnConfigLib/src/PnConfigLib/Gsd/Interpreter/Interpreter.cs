@@ -103,6 +103,14 @@ namespace PnConfigLib.Gsd.Interpreter
             return true;
         }
 
+        /// <summary>
+        /// The text of a TextId in the language read, or null.
+        /// </summary>
+        public string GetText(string textId)
+        {
+            return m_Description?.Text(textId);
+        }
+
         public DeviceInfo GetDeviceInfo()
         {
             return m_Description?.Device;

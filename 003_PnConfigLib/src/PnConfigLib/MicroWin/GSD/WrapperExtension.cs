@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using PnConfigLib.Gsd.Interpreter.Common;
+using PnConfigLib.GSDImport.ComponentConverters;
 using GSDI = PnConfigLib.Gsd.Interpreter;
 using HWC = PnConfigLib.HWCNBL;
 
@@ -773,6 +774,8 @@ namespace PnConfigLib.MicroWin.GSD
 
                         flatDapModule.SubItems.Add(port_attri);
 
+                        // The converter is constructed, but its result is not used in this method.
+                        PortSubmoduleConverter parameterlizableApSubmodule = new PortSubmoduleConverter(port);
                     }
 
 

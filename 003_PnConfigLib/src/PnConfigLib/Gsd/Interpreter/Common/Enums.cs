@@ -45,3 +45,79 @@ namespace PnConfigLib.Gsd.Interpreter.Common
         Fiber100MbitFullDuplex = 18
     }
 }
+
+namespace PnConfigLib.Gsd.Interpreter.Common
+{
+    /// <summary>
+    /// The synchronisation role an interface supports (SynchronisationMode SupportedRole).
+    /// </summary>
+    public enum SynchronisationRoles
+    {
+        none,
+        Slave,
+        Master,
+        MasterSlave,
+        RedundantMaster,
+        RedundantMasterSlave
+    }
+
+    /// <summary>
+    /// The roles of MediaRedundancy SupportedMultipleRole.
+    /// </summary>
+    public enum MediaRedundancyRoles
+    {
+        MRP_ROLE_CLIENT,
+        MRP_ROLE_MANAGER,
+        MRP_ROLE_AUTOMANAGER
+    }
+
+    /// <summary>
+    /// The FragmentationType of RT_Class3Properties: none, dynamic (red) or static (yellow).
+    /// </summary>
+    public enum FragmentationTypes
+    {
+        none,
+        ntsc_red,
+        ntsc_yellow
+    }
+
+    /// <summary>
+    /// The single real-time class of SupportedRT_Class.
+    /// </summary>
+    public enum RTClasses
+    {
+        RT_CLASS_1 = 1,
+        RT_CLASS_2,
+        RT_CLASS_3
+    }
+
+    /// <summary>
+    /// A port's ShortPreamble100MBitSupported: not stated, true or false.
+    /// </summary>
+    public enum ShortPreamble100MBitSupported
+    {
+        Unspecified,
+        Supported,
+        NotSupported
+    }
+
+    /// <summary>
+    /// A port's LinkStateDiagnosisCapability ("Up", "Down", "Up+Down"); None when not stated.
+    /// </summary>
+    public enum LinkStateDiagnosisCapabilities
+    {
+        None,
+        Up,
+        Down,
+        UpAndDown
+    }
+
+    /// <summary>
+    /// MediaRedundancy AdditionalProtocolsSupported.
+    /// </summary>
+    public enum AddProtocolsSupported
+    {
+        None,
+        CMReqPdu
+    }
+}

@@ -127,6 +127,24 @@ namespace PnConfigLib.Gsd.Interpreter.Common
             PlugData = new ModulePlugData(fixedInSlots, fixedInSlots, null);
             DNSCompatibleName = (string)element.Attribute("DNS_CompatibleName");
             MinDeviceInterval = GsdDescription.Number(element, "MinDeviceInterval");
+            Slots = element.Elements(ns + "SlotList").Elements(ns + "SlotItem")
+                .Select(item => new Slot(GsdDescription.Number(item, "SlotNumber"), description.TextOf(item))).ToArray();
+            XElement ioConfigData = element.Element(ns + "IOConfigData");
+            IOConfigData = ioConfigData == null ? null : new IOConfigData(ioConfigData);
+            XElement relations = element.Element(ns + "ApplicationRelations");
+            ApplicationRelations = relations == null ? null : new ApplicationRelations(relations);
+            AddressAssignment = GsdDescription.Tokens(element, "AddressAssignment");
+            IsExtendedAddressAssignmentSupported = GsdDescription.Flag(element, "ExtendedAddressAssignmentSupported");
+            IsCheckDeviceIDAllowed = GsdDescription.Flag(element, "CheckDeviceID_Allowed");
+            IsIOXSRequired = GsdDescription.Flag(element, "IOXS_Required", true);
+            IsLldpnoDSupported = GsdDescription.Flag(element, "LLDP_NoD_Supported");
+            IsMultipleWriteSupported = GsdDescription.Flag(element, "MultipleWriteSupported");
+            IsNameOfStationNotTransferable = GsdDescription.Flag(element, "NameOfStationNotTransferable");
+            IsParameterizationSpeedupSupported = GsdDescription.Flag(element, "ParameterizationSpeedupSupported");
+            IsSharedDeviceSupported = GsdDescription.Flag(element, "SharedDeviceSupported");
+            MaxSupportedRecordSize = GsdDescription.Number(element, "MaxSupportedRecordSize");
+            NumberOfSubmodules = GsdDescription.Number(element, "NumberOfSubmodules");
+            ObjectUUIDLocalIndex = GsdDescription.Number(element, "ObjectUUID_LocalIndex");
             foreach (XElement reference in element.Elements(ns + "UseableModules").Elements(ns + "ModuleItemRef"))
             {
                 string target = (string)reference.Attribute("ModuleItemTarget");
@@ -159,6 +177,49 @@ namespace PnConfigLib.Gsd.Interpreter.Common
         /// The shortest update time in 31.25 µs units.
         /// </summary>
         public uint MinDeviceInterval { get; }
+
+        /// <summary>
+        /// The named slots (<see cref="Slot"/>) of the SlotList.
+        /// </summary>
+        public Array Slots { get; }
+
+        /// <summary>
+        /// The largest IO data of the device; null when the item gives none.
+        /// </summary>
+        public IOConfigData IOConfigData { get; }
+
+        /// <summary>
+        /// The ApplicationRelations of older descriptions, given on the access point; null when
+        /// not given.
+        /// </summary>
+        public ApplicationRelations ApplicationRelations { get; }
+
+        /// <summary>
+        /// The IP address assignments (e.g. "DCP", "DHCP", "LOCAL"); null when not given.
+        /// </summary>
+        public string[] AddressAssignment { get; }
+
+        public bool IsExtendedAddressAssignmentSupported { get; }
+
+        public bool IsCheckDeviceIDAllowed { get; }
+
+        public bool IsIOXSRequired { get; }
+
+        public bool IsLldpnoDSupported { get; }
+
+        public bool IsMultipleWriteSupported { get; }
+
+        public bool IsNameOfStationNotTransferable { get; }
+
+        public bool IsParameterizationSpeedupSupported { get; }
+
+        public bool IsSharedDeviceSupported { get; }
+
+        public uint MaxSupportedRecordSize { get; }
+
+        public uint NumberOfSubmodules { get; }
+
+        public uint ObjectUUIDLocalIndex { get; }
 
         /// <summary>
         /// The <see cref="Module"/>s that may be plugged into this device.
@@ -202,6 +263,66 @@ namespace PnConfigLib.Gsd.Interpreter.Common
         public uint[] FixedInSlots { get; }
 
         public uint[] UsedInSlots { get; }
+    }
+
+    /// <summary>
+    /// The IOConfigData of an access point: the largest input, output and total IO data of the
+    /// device in bytes, with and without the status bytes (the application lengths).
+    /// </summary>
+    public class IOConfigData
+    {
+        internal IOConfigData(XElement element)
+        {
+            MaxInputLength = GsdDescription.Number(element, "MaxInputLength");
+            MaxOutputLength = GsdDescription.Number(element, "MaxOutputLength");
+            MaxDataLength = GsdDescription.Number(element, "MaxDataLength", MaxInputLength + MaxOutputLength);
+            IsMaxApplicationInputLength = element.Attribute("MaxApplicationInputLength") != null;
+            IsMaxApplicationOutputLength = element.Attribute("MaxApplicationOutputLength") != null;
+            MaxApplicationInputLength = GsdDescription.Number(element, "MaxApplicationInputLength");
+            MaxApplicationOutputLength = GsdDescription.Number(element, "MaxApplicationOutputLength");
+            MaxApplicationDataLength = GsdDescription.Number(element, "MaxApplicationDataLength");
+            ApplicationLengthIncludesIoxS = GsdDescription.Flag(element, "ApplicationLengthIncludesIOxS");
+        }
+
+        public uint MaxInputLength { get; }
+
+        public uint MaxOutputLength { get; }
+
+        /// <summary>
+        /// Defaults to the sum of the input and output lengths.
+        /// </summary>
+        public uint MaxDataLength { get; }
+
+        public bool IsMaxApplicationInputLength { get; }
+
+        public bool IsMaxApplicationOutputLength { get; }
+
+        public long MaxApplicationInputLength { get; }
+
+        public long MaxApplicationOutputLength { get; }
+
+        /// <summary>
+        /// 0 when not given.
+        /// </summary>
+        public long MaxApplicationDataLength { get; }
+
+        public bool ApplicationLengthIncludesIoxS { get; }
+    }
+
+    /// <summary>
+    /// A SlotItem: a slot number with its name.
+    /// </summary>
+    public class Slot
+    {
+        internal Slot(uint slotNumber, string name)
+        {
+            SlotNumber = slotNumber;
+            Name = name;
+        }
+
+        public uint SlotNumber { get; }
+
+        public string Name { get; }
     }
 
     /// <summary>

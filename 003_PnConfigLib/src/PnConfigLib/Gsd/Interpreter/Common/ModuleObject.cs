@@ -13,7 +13,7 @@ namespace PnConfigLib.Gsd.Interpreter.Common
             Description = description;
             GsdID = (string)element.Attribute("ID");
             IdentNumber = GsdDescription.Number((string)(element.Attribute("ModuleIdentNumber") ?? element.Attribute("SubmoduleIdentNumber")));
-            Info = new ModuleInfo(element.Element(GsdDescription.Ns + "ModuleInfo"), description, description.Text((string)element.Attribute("TextId")));
+            Info = new ModuleInfo(element.Element(GsdDescription.Ns + "ModuleInfo"), description, (string)element.Attribute("TextId"));
         }
 
         internal XElement Element { get; }
@@ -34,12 +34,14 @@ namespace PnConfigLib.Gsd.Interpreter.Common
     /// </summary>
     public class ModuleInfo
     {
-        internal ModuleInfo(XElement info, GsdDescription description, string defaultName)
+        internal ModuleInfo(XElement info, GsdDescription description, string defaultTextId)
         {
             XNamespace ns = GsdDescription.Ns;
             XElement family = info?.Element(ns + "Family");
-            Name = description.TextOf(info?.Element(ns + "Name")) ?? defaultName;
-            InfoText = description.TextOf(info?.Element(ns + "InfoText"));
+            NameTextID = (string)info?.Element(ns + "Name")?.Attribute("TextId") ?? defaultTextId;
+            InfoTextID = (string)info?.Element(ns + "InfoText")?.Attribute("TextId");
+            Name = description.Text(NameTextID);
+            InfoText = description.Text(InfoTextID);
             Category = description.TextOf(description.ById((string)info?.Attribute("CategoryRef")));
             SubCategory1 = description.TextOf(description.ById((string)info?.Attribute("SubCategory1Ref")));
             VendorName = (string)info?.Element(ns + "VendorName")?.Attribute("Value") ?? description.Device.VendorName;
@@ -52,7 +54,11 @@ namespace PnConfigLib.Gsd.Interpreter.Common
 
         public string Name { get; }
 
+        public string NameTextID { get; }
+
         public string InfoText { get; }
+
+        public string InfoTextID { get; }
 
         public string Category { get; }
 
@@ -69,6 +75,19 @@ namespace PnConfigLib.Gsd.Interpreter.Common
         public string MainFamily { get; }
 
         public string ProductFamily { get; }
+    }
+
+    /// <summary>
+    /// The device a description is of.
+    /// </summary>
+    public class DeviceObject
+    {
+        internal DeviceObject(DeviceInfo info)
+        {
+            Info = info;
+        }
+
+        public DeviceInfo Info { get; }
     }
 
     /// <summary>

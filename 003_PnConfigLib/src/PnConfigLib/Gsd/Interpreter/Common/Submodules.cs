@@ -18,6 +18,9 @@ namespace PnConfigLib.Gsd.Interpreter.Common
             XElement isochroneMode = element.Element(ns + "IsochroneMode");
             IsochroneMode = isochroneMode == null ? null : new IsochroneMode(isochroneMode);
             ParameterRecordData = Common.ParameterRecordData.Read(element, description);
+            XElement fRecord = element.Elements(ns + "RecordDataList").Elements(ns + "F_ParameterRecordDataItem").FirstOrDefault();
+            IFParameterRecordData = fRecord == null ? null : new ParameterRecordData(fRecord, description);
+            IsProfIsafeSupported = GsdDescription.Flag(element, "PROFIsafeSupported");
             Writeable_IM_Records = GsdDescription.Values(element, "Writeable_IM_Records");
             uint[] fixedInSubslots = GsdDescription.Values(element, "FixedInSubslots");
             PlugData = new ModulePlugData(fixedInSubslots, fixedInSubslots, null);
@@ -38,6 +41,14 @@ namespace PnConfigLib.Gsd.Interpreter.Common
         /// The <see cref="Common.ParameterRecordData"/> of the RecordDataList; null when there are none.
         /// </summary>
         public Array ParameterRecordData { get; }
+
+        /// <summary>
+        /// The F_ParameterRecordDataItem of a PROFIsafe submodule (its index and transfer
+        /// sequence); null when it has none.
+        /// </summary>
+        public ParameterRecordData IFParameterRecordData { get; }
+
+        public bool IsProfIsafeSupported { get; }
 
         /// <summary>
         /// The I&amp;M record numbers (uint) the submodule lets a controller write; null when none.
@@ -63,8 +74,8 @@ namespace PnConfigLib.Gsd.Interpreter.Common
             DataItem[] outputs = element?.Elements(ns + "Output").Elements(ns + "DataItem").Select(item => new DataItem(item)).ToArray() ?? new DataItem[0];
             InputDataItems = inputs;
             OutputDataItems = outputs;
-            InputLength = (uint)inputs.Sum(item => item.DataLength);
-            OutputLength = (uint)outputs.Sum(item => item.DataLength);
+            InputLength = 8 * (uint)inputs.Sum(item => item.DataLength);
+            OutputLength = 8 * (uint)outputs.Sum(item => item.DataLength);
         }
 
         public Array InputDataItems { get; }
@@ -72,12 +83,12 @@ namespace PnConfigLib.Gsd.Interpreter.Common
         public Array OutputDataItems { get; }
 
         /// <summary>
-        /// Bytes of input data.
+        /// Bits of input data.
         /// </summary>
         public uint InputLength { get; }
 
         /// <summary>
-        /// Bytes of output data.
+        /// Bits of output data.
         /// </summary>
         public uint OutputLength { get; }
     }
@@ -173,8 +184,65 @@ namespace PnConfigLib.Gsd.Interpreter.Common
             IsDCPBoundarySupported = GsdDescription.Flag(element, "DCP_BoundarySupported");
             IsPTPBoundarySupported = GsdDescription.Flag(element, "PTP_BoundarySupported");
             SupportedRTClasses = GsdDescription.Tokens(element, "SupportedRT_Classes");
+            string rtClass = (string)element.Attribute("SupportedRT_Class");
+            SupportedRTClass = rtClass != null && rtClass.EndsWith("3") ? RTClasses.RT_CLASS_3 : rtClass != null && rtClass.EndsWith("2") ? RTClasses.RT_CLASS_2 : RTClasses.RT_CLASS_1;
             XElement relations = element.Element(GsdDescription.Ns + "ApplicationRelations");
             ApplicationRelations = relations == null ? null : new ApplicationRelations(relations);
+            SupportedProtocols = GsdDescription.Tokens(element, "SupportedProtocols");
+            IsIsochroneModeSupported = GsdDescription.Flag(element, "IsochroneModeSupported");
+            IsDcpHelloSupported = GsdDescription.Flag(element, "DCP_HelloSupported");
+            IsDelayMeasurementSupported = GsdDescription.Flag(element, "DelayMeasurementSupported");
+            IsNetworkComponentDiagnosisSupported = GsdDescription.Flag(element, "NetworkComponentDiagnosisSupported");
+            PdevCombinedObjectSupported = GsdDescription.Flag(element, "PDEV_CombinedObjectSupported");
+
+            XElement sync = element.Element(GsdDescription.Ns + "SynchronisationMode");
+            string[] roles = GsdDescription.Tokens(sync, "SupportedRole") ?? new string[0];
+            bool master = roles.Contains("SyncMaster"), slave = roles.Contains("SyncSlave"), redundant = roles.Contains("SyncMasterRedundant");
+            SupportedSynchronisationRole = redundant ? (slave ? SynchronisationRoles.RedundantMasterSlave : SynchronisationRoles.RedundantMaster)
+                : master ? (slave ? SynchronisationRoles.MasterSlave : SynchronisationRoles.Master) : slave ? SynchronisationRoles.Slave : SynchronisationRoles.none;
+            SupportedSyncProtocols = GsdDescription.Tokens(sync, "SupportedSyncProtocols");
+            PllMax = GsdDescription.Number(sync, "T_PLL_MAX", 1000);
+            PeerToPeerJitter = GsdDescription.Number(sync, "PeerToPeerJitter");
+
+            XElement rtClass3 = element.Element(GsdDescription.Ns + "RT_Class3Properties");
+            RtClass3StartupMode = GsdDescription.Tokens(rtClass3, "StartupMode");
+            ForwardingMode = GsdDescription.Tokens(rtClass3, "ForwardingMode");
+            MaxBridgeDelay = GsdDescription.Number(rtClass3, "MaxBridgeDelay");
+            MaxBridgeDelayFfw = GsdDescription.Number(rtClass3, "MaxBridgeDelayFFW");
+            MaxDfpFeed = GsdDescription.Number(rtClass3, "MaxDFP_Feed");
+            MaxDfpFrames = GsdDescription.Number(rtClass3, "MaxDFP_Frames");
+            AlignDfpSubframes = GsdDescription.Flag(rtClass3, "AlignDFP_Subframes");
+            DfpOutboundTruncationSupported = GsdDescription.Flag(rtClass3, "DFP_OutboundTruncationSupported");
+            string fragmentation = (string)rtClass3?.Attribute("FragmentationType");
+            FragmentationType = fragmentation == "Dynamic" ? FragmentationTypes.ntsc_red : fragmentation == "Static" ? FragmentationTypes.ntsc_yellow : FragmentationTypes.none;
+            MinFso = GsdDescription.Number(rtClass3, "MinFSO");
+            MaxRetentionTime = GsdDescription.Number(rtClass3, "MaxRetentionTime");
+            MinYellowTime = GsdDescription.Number(rtClass3, "MinYellowTime");
+            YellowSafetyMargin = GsdDescription.Number(rtClass3, "YellowSafetyMargin");
+            MaxFrameStartTime = GsdDescription.Number(rtClass3, "MaxFrameStartTime");
+            MinNrtGap = GsdDescription.Number(rtClass3, "MinNRT_Gap");
+
+            XElement redundancy = element.Element(GsdDescription.Ns + "MediaRedundancy");
+            IsMrpSupported = redundancy != null;
+            MrSupportedRoles = Roles(redundancy, "SupportedRole");
+            string[] multipleRoles = Roles(redundancy, "SupportedMultipleRole");
+            IsMrSupportedMultipleRoles = multipleRoles.Length > 0;
+            MrSupportedMultipleRoles = multipleRoles.Select(role => role == "Client" ? MediaRedundancyRoles.MRP_ROLE_CLIENT
+                : role == "Manager" ? MediaRedundancyRoles.MRP_ROLE_MANAGER : MediaRedundancyRoles.MRP_ROLE_AUTOMANAGER).ToArray();
+            MaxMRPInstances = GsdDescription.Number(redundancy, "MaxMRP_Instances", 1);
+            IsMrtSupported = GsdDescription.Flag(redundancy, "MRT_Supported");
+            AdditionalForwardingRulesSupported = GsdDescription.Flag(redundancy, "AdditionalForwardingRulesSupported");
+            AdditionalMrpProtocolsSupportedExt = GsdDescription.Flag(redundancy, "AdditionalProtocolsSupported") ? AddProtocolsSupported.CMReqPdu : AddProtocolsSupported.None;
+        }
+
+        /// <summary>
+        /// The roles of a MediaRedundancy list, separated by ";" (a role such as "Manager (Auto)"
+        /// holds a blank).
+        /// </summary>
+        private static string[] Roles(XElement redundancy, string attribute)
+        {
+            return ((string)redundancy?.Attribute(attribute) ?? string.Empty).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(role => role.Trim()).ToArray();
         }
 
         public bool IsDCPBoundarySupported { get; }
@@ -186,7 +254,99 @@ namespace PnConfigLib.Gsd.Interpreter.Common
         /// </summary>
         public string[] SupportedRTClasses { get; }
 
+        /// <summary>
+        /// The single class of SupportedRT_Class in older descriptions; RT_CLASS_1 when not given.
+        /// </summary>
+        public RTClasses SupportedRTClass { get; }
+
         public ApplicationRelations ApplicationRelations { get; }
+
+        public string[] SupportedProtocols { get; }
+
+        public bool IsIsochroneModeSupported { get; }
+
+        public bool IsDcpHelloSupported { get; }
+
+        public bool IsDelayMeasurementSupported { get; }
+
+        public bool IsNetworkComponentDiagnosisSupported { get; }
+
+        public bool PdevCombinedObjectSupported { get; }
+
+        public SynchronisationRoles SupportedSynchronisationRole { get; }
+
+        public string[] SupportedSyncProtocols { get; }
+
+        /// <summary>
+        /// T_PLL_MAX in ns, 1000 when not given.
+        /// </summary>
+        public uint PllMax { get; }
+
+        public uint PeerToPeerJitter { get; }
+
+        /// <summary>
+        /// The startup modes of RT class 3 ("Legacy", "Advanced"); null when not given.
+        /// </summary>
+        public string[] RtClass3StartupMode { get; }
+
+        /// <summary>
+        /// "Absolute" and/or "Relative"; null when not given.
+        /// </summary>
+        public string[] ForwardingMode { get; }
+
+        public uint MaxBridgeDelay { get; }
+
+        public uint MaxBridgeDelayFfw { get; }
+
+        public uint MaxDfpFeed { get; }
+
+        public uint MaxDfpFrames { get; }
+
+        public bool AlignDfpSubframes { get; }
+
+        public bool DfpOutboundTruncationSupported { get; }
+
+        public FragmentationTypes FragmentationType { get; }
+
+        public uint MinFso { get; }
+
+        public uint MaxRetentionTime { get; }
+
+        public uint MinYellowTime { get; }
+
+        public uint YellowSafetyMargin { get; }
+
+        public uint MaxFrameStartTime { get; }
+
+        public uint MinNrtGap { get; }
+
+        /// <summary>
+        /// True when the interface has a MediaRedundancy element.
+        /// </summary>
+        public bool IsMrpSupported { get; }
+
+        /// <summary>
+        /// "Client", "Manager", "Manager (Auto)".
+        /// </summary>
+        public string[] MrSupportedRoles { get; }
+
+        public bool IsMrSupportedMultipleRoles { get; }
+
+        /// <summary>
+        /// The <see cref="MediaRedundancyRoles"/> of SupportedMultipleRole.
+        /// </summary>
+        public Array MrSupportedMultipleRoles { get; }
+
+        /// <summary>
+        /// 1 when not given.
+        /// </summary>
+        public uint MaxMRPInstances { get; }
+
+        public bool IsMrtSupported { get; }
+
+        public bool AdditionalForwardingRulesSupported { get; }
+
+        public AddProtocolsSupported AdditionalMrpProtocolsSupportedExt { get; }
     }
 
     /// <summary>
@@ -200,11 +360,38 @@ namespace PnConfigLib.Gsd.Interpreter.Common
             XElement rtClass3Timing = element.Element(GsdDescription.Ns + "RT_Class3TimingProperties");
             TimingProperties = timing == null ? null : new TimingProperties(timing);
             RTClass3TimingProperties = rtClass3Timing == null ? null : new TimingProperties(rtClass3Timing);
+            NumberOfAr = GsdDescription.Number(element, "NumberOfAR", 1);
+            NumberOfAdditionalInputCr = GsdDescription.Number(element, "NumberOfAdditionalInputCR");
+            NumberOfAdditionalOutputCr = GsdDescription.Number(element, "NumberOfAdditionalOutputCR");
+            MaxNumberOfInputCr = GsdDescription.Number(element, "MaxNumberOfInputCR");
+            MaxNumberOfOutputCr = GsdDescription.Number(element, "MaxNumberOfOutputCR");
+            Rtc12StartupMode = GsdDescription.Tokens(element, "StartupMode");
         }
 
         public TimingProperties TimingProperties { get; }
 
         public TimingProperties RTClass3TimingProperties { get; }
+
+        /// <summary>
+        /// How many application relations the device keeps at once; 1 when not given.
+        /// </summary>
+        public uint NumberOfAr { get; }
+
+        public uint NumberOfAdditionalInputCr { get; }
+
+        public uint NumberOfAdditionalOutputCr { get; }
+
+        /// <summary>
+        /// The most input and output communication relations; 0 when not limited.
+        /// </summary>
+        public uint MaxNumberOfInputCr { get; }
+
+        public uint MaxNumberOfOutputCr { get; }
+
+        /// <summary>
+        /// The startup modes of RT classes 1 and 2 ("Legacy", "Advanced"); null when not given.
+        /// </summary>
+        public string[] Rtc12StartupMode { get; }
     }
 
     /// <summary>
@@ -248,6 +435,22 @@ namespace PnConfigLib.Gsd.Interpreter.Common
             MAUType = mauType == "100BASETXFD" ? MauTypes.Copper100MbitFullDuplex
                 : mauType == "100BASEFXFD" ? MauTypes.Fiber100MbitFullDuplex : MauTypes.Undefined;
             IsPortDeactivationSupported = GsdDescription.Flag(element, "PortDeactivationSupported");
+            FiberOpticTypes = GsdDescription.Values(element, "FiberOpticTypes");
+            IsCheckMauTypeSupportedAttributePresent = element.Attribute("CheckMAUTypeSupported") != null;
+            IsCheckMauTypeSupported = GsdDescription.Flag(element, "CheckMAUTypeSupported");
+            IsCheckMauTypeDifferenceSupportedAttributePresent = element.Attribute("CheckMAUTypeDifferenceSupported") != null;
+            IsCheckMauTypeDifferenceSupported = GsdDescription.Flag(element, "CheckMAUTypeDifferenceSupported");
+            IsDefaultRingport = GsdDescription.Flag(element, "IsDefaultRingport");
+            SupportsRingportConfig = GsdDescription.Flag(element, "SupportsRingportConfig");
+            IsPowerBudgetControlSupported = GsdDescription.Flag(element, "PowerBudgetControlSupported");
+            string shortPreamble = (string)element.Attribute("ShortPreamble100MBitSupported");
+            IsShortPreamble100MBitSupportedExt = shortPreamble == null ? ShortPreamble100MBitSupported.Unspecified
+                : GsdDescription.Flag(element, "ShortPreamble100MBitSupported") ? ShortPreamble100MBitSupported.Supported : ShortPreamble100MBitSupported.NotSupported;
+            string linkState = (string)element.Attribute("LinkStateDiagnosisCapability");
+            LinkStateDiagnosisCapability = linkState == "Up" ? LinkStateDiagnosisCapabilities.Up : linkState == "Down" ? LinkStateDiagnosisCapabilities.Down
+                : linkState == "Up+Down" ? LinkStateDiagnosisCapabilities.UpAndDown : LinkStateDiagnosisCapabilities.None;
+            MaxPortRxDelay = GsdDescription.Number(element, "MaxPortRxDelay");
+            MaxPortTxDelay = GsdDescription.Number(element, "MaxPortTxDelay");
         }
 
         public MauTypeList MAUTypeList { get; }
@@ -263,6 +466,41 @@ namespace PnConfigLib.Gsd.Interpreter.Common
         public MauTypes MAUType { get; }
 
         public bool IsPortDeactivationSupported { get; }
+
+        /// <summary>
+        /// The fiber optic type numbers (uint); null when not given.
+        /// </summary>
+        public Array FiberOpticTypes { get; }
+
+        public bool IsCheckMauTypeSupported { get; }
+
+        public bool IsCheckMauTypeSupportedAttributePresent { get; }
+
+        public bool IsCheckMauTypeDifferenceSupported { get; }
+
+        public bool IsCheckMauTypeDifferenceSupportedAttributePresent { get; }
+
+        public bool IsDefaultRingport { get; }
+
+        public bool SupportsRingportConfig { get; }
+
+        /// <summary>
+        /// A port that can be configured as a ring port.
+        /// </summary>
+        public bool IsMrpSupported => SupportsRingportConfig;
+
+        public bool IsPowerBudgetControlSupported { get; }
+
+        public ShortPreamble100MBitSupported IsShortPreamble100MBitSupportedExt { get; }
+
+        public LinkStateDiagnosisCapabilities LinkStateDiagnosisCapability { get; }
+
+        /// <summary>
+        /// The receive and send delays of the port in ns; 0 when not given.
+        /// </summary>
+        public uint MaxPortRxDelay { get; }
+
+        public uint MaxPortTxDelay { get; }
     }
 
     /// <summary>

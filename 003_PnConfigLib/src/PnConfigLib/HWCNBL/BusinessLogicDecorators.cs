@@ -1,0 +1,59 @@
+// The business-logic classes the GSD import names in the decoration lists of interface and port
+// catalogue entries (GSDImport/ComponentConverters). Their logic comes with the business-logic
+// framework (IFDecorator, PortDecorator), which is not in the build yet; until then only the types
+// stand here, so the import can name them, and an object made from an entry gets none of their
+// logic. PnIoPortBusinessLogic and PNMrpPortBL have their own files in Port/, out of the build
+// until that framework is there: these two declarations go when those files come in.
+
+namespace PnConfigLib.HWCNBL.PNInterface
+{
+    internal class PnIoInterfaceBusinessLogic
+    {
+    }
+
+    internal class PnIoInterfaceDecentralBusinessLogic
+    {
+    }
+
+    internal class PNIrtIFDecentralBL
+    {
+    }
+
+    internal class PNIsochronIFDecentralBL
+    {
+    }
+
+    internal class PnGsdIFPluggablePortExtensionBL
+    {
+    }
+
+    internal class PnMrpInterfaceBusinessLogic
+    {
+    }
+}
+
+namespace PnConfigLib.HWCNBL.IODevice.ConfigStrategy
+{
+    internal class PnDeviceConfigStrategy
+    {
+    }
+
+    internal class PnSharedDeviceConfigStrategy
+    {
+    }
+}
+
+namespace PnConfigLib.HWCNBL.PortBL
+{
+    internal class PnIoPortBusinessLogic
+    {
+    }
+
+    internal class PnIrtPortBusinessLogic
+    {
+    }
+
+    internal class PNMrpPortBL
+    {
+    }
+}
