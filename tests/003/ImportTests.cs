@@ -8,6 +8,7 @@ using PnConfigLib.DataModel;
 using PnConfigLib.DataModel.AttributeUtilities;
 using PnConfigLib.DataModel.PCLCatalogObjects;
 using PnConfigLib.GSDImport;
+using PnConfigLib.HWCNBL.Constants.AttributeValues;
 using Xunit;
 
 namespace Tests003Import
@@ -100,13 +101,17 @@ namespace Tests003Import
             Assert.Equal(new object[] { 32u, 64u, 128u }, sendClocks.List);
             Assert.Equal(32u, sendClocks.DefaultValue);
             Assert.Equal(new object[] { 1u, 2u }, Attribute<Enumerated>(pnInterface, "PnIoSuppFrameClass").List);
-            Assert.Equal((int)PnConfigLib.HWCNBL.Constants.AttributeValues.PnIoArStartupMode.Advanced, Attribute<Enumerated>(pnInterface, "PnIoArStartupMode").DefaultValue);
+            Assert.Equal((int)PnIoArStartupMode.Advanced, Attribute<Enumerated>(pnInterface, "PnIoArStartupMode").DefaultValue);
+            Assert.Equal(new object[] { PnMrpRole.NotInRing, PnMrpRole.Client, PnMrpRole.NormManagerAuto }, Attribute<Enumerated>(pnInterface, "PnMrpRole").List);
 
             Assert.Equal(new[] { "PORT_1", "PORT_2" }, pnInterface.PortList.Select(p => p.GsdId));
             PortCatalog port1 = pnInterface.PortList[0];
             Assert.Equal(3u, Attribute<uint>(port1, "PnSubmoduleIdentNumber"));
             Assert.True(Attribute<bool>(port1, "PnPortDeactivationSupported"));
             Assert.Equal(3u, Attribute<uint>(port1, "PnLinkStateDiagnosisCapability"));
+            Assert.True(Attribute<bool>(port1, "PnMrpIsDefaultRingPort"));
+            Assert.Contains(typeof(PnConfigLib.HWCNBL.PortBL.PNMrpPortBL), port1.DecorationList);
+            Assert.DoesNotContain(typeof(PnConfigLib.HWCNBL.PortBL.PNMrpPortBL), pnInterface.PortList[1].DecorationList);
             Assert.Equal(new object[] { 16u, 8u }, Attribute<Enumerated>(port1, "PnEthernetMediumDuplex").List);
             Assert.Equal(new object[] { 16u, 18u, 8u }, Attribute<Enumerated>(pnInterface.PortList[1], "PnEthernetMediumDuplex").List);
 

@@ -608,11 +608,11 @@ namespace PnConfigLib.Consistency
         /// <summary>
         /// Is pluggable submodule subslot number valid?
         /// </summary>
-        /// <param name="pluggableSubmoduleSlotRelation">The <see cref="SlotRelation"/> of the pluggable submodule.</param>
+        /// <param name="pluggableSubmoduleSlotRelation">The <see cref="ModulePlugData"/> of the pluggable submodule.</param>
         /// <param name="pyhsicalSubSlotList">The list of physical subslots of the parent module.</param>
         /// <param name="subslotNr">The subslot number.</param>
         /// <returns>True if the pluggable submodule is plugged in a valid subslot, otherwise false.</returns>
-        private static bool HasPluggableSubmoduleValidSubslotNr(SlotRelation pluggableSubmoduleSlotRelation, ICollection<uint> pyhsicalSubSlotList, uint subslotNr)
+        private static bool HasPluggableSubmoduleValidSubslotNr(ModulePlugData pluggableSubmoduleSlotRelation, ICollection<uint> pyhsicalSubSlotList, uint subslotNr)
         {
             bool isPluggableSubmoduleValid = true;
             // Only the first non-null list is used, in this order: allowed, then fixed, then used.
