@@ -85,6 +85,7 @@ namespace Tests003Import
             Assert.Equal(new uint[] { 1, 2, 3 }, device.PluggableModuleList["MOD_IN"].AllowedInSlots);
             Assert.Equal(new uint[] { 1 }, device.PluggableModuleList["MOD_IN"].UsedInSlots);
             Assert.Equal(2, device.AvailableSlots.Length);
+            Assert.Equal(new uint[] { 32771 }, device.PluggableSubmoduleList["PORT_PLUG"].AllowedInSlots);
             Assert.Equal(new[] { "IF", "PORT_1", "PORT_2" }, device.SystemDefinedSubmoduleList.Select(s => s.GsdID));
             Assert.Equal(0x1u, Attribute<uint>(device.VirtualSubmoduleList.Single(), "PnSubmoduleIdentNumber"));
 

@@ -80,7 +80,7 @@ namespace PnConfigLib.GSDImport
                     Catalog.DeviceList[deviceKey] = ConvertDevice(dap, new DeviceObject(interpreter.GetDeviceInfo()), fileName);
                     foreach (Module module in interpreter.GetAllModules())
                     {
-                        Catalog.ModuleList[CatalogHelper.GetGsdKeyByGsdName(fileName, module.GsdID)] = ConvertModule(new ModuleConverter(module), null, fileName);
+                        Catalog.ModuleList[CatalogHelper.GetGsdKeyByGsdName(fileName, module.GsdID)] = ConvertModule(module, new ModuleCatalog(), fileName);
                     }
 
                     foreach (VirtualSubmodule submodule in interpreter.GetAllVirtualSubmodules())
@@ -99,9 +99,7 @@ namespace PnConfigLib.GSDImport
         /// </summary>
         private static DecentralDeviceCatalog ConvertDevice(DeviceAccessPoint dap, DeviceObject deviceObject, string fileName)
         {
-            var device = new DecentralDeviceCatalog();
-            var moduleConverter = new ModuleConverter(dap);
-            ConvertModule(moduleConverter, device, fileName);
+            var device = (DecentralDeviceCatalog)ConvertModule(dap, new DecentralDeviceCatalog(), fileName);
             new RackConverter(dap).Convert(device);
             foreach (Module module in dap.Modules)
             {
@@ -112,34 +110,28 @@ namespace PnConfigLib.GSDImport
             InterfaceSubmodule interfaceSubmodule = dap.GetSystemDefinedSubmodules(SystemDefinedSubmoduleTypes.AnyInterfaceSubmodule)?.Cast<InterfaceSubmodule>().FirstOrDefault();
             device.Interface = new InterfaceSubmoduleConverter(dap, interfaceSubmodule, deviceObject).Convert(fileName);
             device.Interface.PortList.AddRange(device.SystemDefinedPorts.Values);
-            device.SystemDefinedSubmoduleList.AddRange(moduleConverter.SubslotHelper.SystemDefinedSubmodules);
-            if (interfaceSubmodule != null)
-            {
-                device.SystemDefinedSubmoduleList.Insert(0, interfaceSubmodule);
-            }
+            device.SystemDefinedSubmoduleList.AddRange(new[] { SystemDefinedSubmoduleTypes.AnyInterfaceSubmodule, SystemDefinedSubmoduleTypes.AnyPortSubmodule }
+                .SelectMany(type => dap.GetSystemDefinedSubmodules(type)?.Cast<SystemDefinedSubmoduleObject>() ?? new SystemDefinedSubmoduleObject[0]));
 
             return device;
         }
 
         /// <summary>
         /// Converts the module and hands the subslot layout the conversion collected on to the
-        /// entry: its virtual submodules, its pluggable submodules with their subslots and its
-        /// system-defined ports by subslot. The attributes go to target when one is given.
+        /// entry (target, which gets the attributes of the conversion): its virtual submodules, its
+        /// pluggable submodules and ports with their subslots, and its system-defined ports by
+        /// subslot.
         /// </summary>
-        private static ModuleCatalog ConvertModule(ModuleConverter converter, ModuleCatalog target, string fileName)
+        private static ModuleCatalog ConvertModule(Module gsdModule, ModuleCatalog module, string fileName)
         {
-            ModuleCatalog module = converter.Convert(fileName);
-            if (target != null)
+            var converter = new ModuleConverter(gsdModule);
+            ModuleCatalog converted = converter.Convert(fileName);
+            foreach (KeyValuePair<string, object> attribute in converted.AttributeAccess.AttributeList)
             {
-                foreach (KeyValuePair<string, object> attribute in module.AttributeAccess.AttributeList)
-                {
-                    target.AttributeAccess.AddAnyAttribute(attribute.Key, attribute.Value);
-                }
-
-                target.AvailableSubSlots = module.AvailableSubSlots;
-                module = target;
+                module.AttributeAccess.AddAnyAttribute(attribute.Key, attribute.Value);
             }
 
+            module.AvailableSubSlots = converted.AvailableSubSlots;
             SubslotHelper subslots = converter.SubslotHelper;
             foreach (VirtualSubmodule submodule in subslots.VirtualSubmodules.Values)
             {
@@ -149,6 +141,15 @@ namespace PnConfigLib.GSDImport
             foreach (KeyValuePair<string, ModulePlugData> plugData in subslots.PhysicalSubmodulePlugData)
             {
                 module.PluggableSubmoduleList[plugData.Key] = plugData.Value;
+            }
+
+            foreach (PortSubmodule port in s_Interpreter.GetAllPluggablePorts())
+            {
+                ModulePlugData plugData = gsdModule.GetSubmodulePlugData(port.GsdID);
+                if (plugData != null)
+                {
+                    module.PluggableSubmoduleList[port.GsdID] = plugData;
+                }
             }
 
             foreach (PortSubmodule port in subslots.SystemDefinedSubmodules.OfType<PortSubmodule>())
