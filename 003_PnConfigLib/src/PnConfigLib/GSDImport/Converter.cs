@@ -118,7 +118,7 @@ namespace PnConfigLib.GSDImport
 
         /// <summary>
         /// Converts the module and hands the subslot layout the conversion collected on to the
-        /// entry (target, which gets the attributes of the conversion): its virtual submodules, its
+        /// entry given, with the attributes of the conversion: its virtual submodules, its
         /// pluggable submodules and ports with their subslots, and its system-defined ports by
         /// subslot.
         /// </summary>
