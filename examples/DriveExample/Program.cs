@@ -1,6 +1,7 @@
 // Example host of the drive communication library (008): a service collection, Bootstrapper,
 // then IDrive from the container, connected to the drive at the address on the command line.
 // Start the stand-in drive first (see README); the trace folder lies in the folder that TEMP names.
+// Then it lists the devices found on the network through IS7DosService (the table S7DOS_DEVICES names).
 using System;
 using System.IO;
 using System.Linq;
@@ -10,6 +11,7 @@ using OMSPlus.Keywords;
 using OMSPlus.Models;
 using PcTool.Communication;
 using PcTool.Communication.Abstractions;
+using PcTool.Communication.Models;
 
 namespace DriveExample
 {
@@ -70,6 +72,11 @@ namespace DriveExample
 
             drive.Disconnect();
             Console.WriteLine("connected: " + drive.IsConnected());
+
+            var devices = provider.GetRequiredService<IS7DosService>().ScanDevices("S7ONLINE").Result;
+            Console.WriteLine(devices.Count + " devices found");
+            foreach (DeviceInfo device in devices)
+                Console.WriteLine("  " + device.DeviceName + ": " + device.DeviceType + ", " + device.IpAddress + ", " + device.Mac + ", " + device.SubnetMask);
             return 0;
         }
     }
