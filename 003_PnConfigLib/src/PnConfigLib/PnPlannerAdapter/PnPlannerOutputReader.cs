@@ -9,7 +9,6 @@ namespace PnConfigLib.PnPlannerAdapter
   using PnConfigLib.BusinessLogic.PnPlannerAdapter.DataClasses;
   using PnConfigLib.Consistency;
   using PnConfigLib.DataModel.AttributeUtilities;
-  using PnConfigLib.DataModel.ImportExportAttributes;
   using PnConfigLib.DataModel.PCLObjects;
   using PnConfigLib.Gsd.Interpreter.Common;
   using PnConfigLib.HWCNBL;
