@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using PnConfigLib.Compiler.DataTypes.Variable;
 
 namespace PnConfigLib.Compiler.DataTypes.Interfaces
@@ -22,5 +23,7 @@ namespace PnConfigLib.Compiler.DataTypes.Interfaces
         void GenerateChildren();
 
         void Compile();
+
+        List<IVariable> Variables { get; }
     }
 }

@@ -1,0 +1,11 @@
+namespace PnConfigLib.MicroWin.PnModel.Configuration
+{
+    /// <summary>
+    /// How the Ti and To times of an isochronous device are set.
+    /// </summary>
+    public enum PnDeviceIsochronousModeTiTo
+    {
+        Automatic,
+        Manual
+    }
+}
