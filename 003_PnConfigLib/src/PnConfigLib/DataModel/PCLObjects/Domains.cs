@@ -17,10 +17,11 @@ namespace PnConfigLib.DataModel.PCLObjects
     /// <summary>
     /// An MRP domain of a subnet.
     /// </summary>
-    public class MrpDomain : PclObject
+    public partial class MrpDomain : PclObject
     {
         public MrpDomain(string id) : base(id)
         {
+            AttributeAccess.AddAnyAttribute(AttributeConstants.Name, string.Empty);
         }
     }
 

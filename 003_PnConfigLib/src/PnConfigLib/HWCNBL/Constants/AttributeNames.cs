@@ -125,5 +125,10 @@ namespace PnConfigLib.HWCNBL.Constants
         /// The priority of an IO device as MRP manager, as the GSDML import sets it (0xA000).
         /// </summary>
         internal const int MrpManagerPriorityMRM_IODevice = 0xA000;
+
+        /// <summary>
+        /// The vendor ID the priorities above are meant for (42, as ConfigUtility compares it).
+        /// </summary>
+        internal const int SiemensVendorId = 42;
     }
 }

@@ -1,7 +1,6 @@
 using PnConfigLib.ConfigReader.Configuration;
 using PnConfigLib.Consistency;
 using PnConfigLib.DataModel.AttributeUtilities;
-using PnConfigLib.DataModel.GSDModel;
 using PnConfigLib.DataModel.PCLObjects;
 using PnConfigLib.HWCNBL.Constants.AttributeValues;
 using PclMessageConstants = PnConfigLib.HWCNBL.Constants.ConsistencyConstants;

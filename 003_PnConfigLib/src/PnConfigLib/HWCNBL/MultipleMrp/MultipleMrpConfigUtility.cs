@@ -5,6 +5,7 @@ using System.Text;
 using PnConfigLib.DataModel.PCLObjects;
 using PnConfigLib.HWCNBL.Mrp;
 using PnConfigLib.HWCNBL.Utilities;
+using PNResult = PnConfigLib.HWCNBL.Utilities.PnNameOfStationConverter.DnsNameConvertStatus;
 
 namespace PnConfigLib.HWCNBL.MultipleMrp
 {
@@ -185,8 +186,8 @@ namespace PnConfigLib.HWCNBL.MultipleMrp
                         {
                             // A missing vendor ID is read as the Siemens vendor ID, so the
                             // operating-mode check is made in that case as well.
-                            int vendorID = interfaceSubmodule.AttributeAccess.GetAnyAttribute<int>(Constants.Attributes.Attribute_PnVendorId, new DataModel.AttributeUtilities.AttributeAccessCode(), Constants.AttributeValues.SiemensVendorId);
-                            if (vendorID == Constants.AttributeValues.SiemensVendorId)
+                            int vendorID = interfaceSubmodule.AttributeAccess.GetAnyAttribute<int>(Constants.Attributes.Attribute_PnVendorId, new DataModel.AttributeUtilities.AttributeAccessCode(), Constants.DefaultValues.SiemensVendorId);
+                            if (vendorID == Constants.DefaultValues.SiemensVendorId)
                             {
                                 codeFk.Reset();
                                 uint operatingMode = interfaceSubmodule.AttributeAccess.GetAnyAttribute<uint>(Constants.Attributes.Attribute_PnIoOperatingMode, codeFk, 0u);
@@ -227,8 +228,8 @@ namespace PnConfigLib.HWCNBL.MultipleMrp
                         // Check for HMI manager, set on it the prio to 0xA000
                         if (!codeFk.IsOkay)
                         {
-                            int vendorID = interfaceSubmodule.AttributeAccess.GetAnyAttribute<int>(Constants.Attributes.Attribute_PnVendorId, new DataModel.AttributeUtilities.AttributeAccessCode(), Constants.AttributeValues.SiemensVendorId);
-                            if (vendorID == Constants.AttributeValues.SiemensVendorId)
+                            int vendorID = interfaceSubmodule.AttributeAccess.GetAnyAttribute<int>(Constants.Attributes.Attribute_PnVendorId, new DataModel.AttributeUtilities.AttributeAccessCode(), Constants.DefaultValues.SiemensVendorId);
+                            if (vendorID == Constants.DefaultValues.SiemensVendorId)
                             {
                                 codeFk.Reset();
                                 uint operatingMode = interfaceSubmodule.AttributeAccess.GetAnyAttribute<uint>(Constants.Attributes.Attribute_PnIoOperatingMode, codeFk, 0u);

@@ -23,6 +23,16 @@ namespace PnConfigLib.HWCNBL.Utilities
         /// <summary>
         /// The firmware version a device version text such as "V2.2" names; NN for any other.
         /// </summary>
+        /// <summary>
+        /// The object's name after its device's name, e.g. "IO device_1/PROFINET interface"; a
+        /// device alone gives its own name.
+        /// </summary>
+        internal static string GetSubmoduleNameWithContainer(PclObject pclObject)
+        {
+            PclObject device = pclObject.GetDevice();
+            return device == null || device == pclObject ? GetName(pclObject) : GetName(device) + "/" + GetName(pclObject);
+        }
+
         internal static FwVersion MapVersion(string deviceVersion)
         {
             switch (deviceVersion?.Trim().TrimStart('v', 'V'))

@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+using System.Linq;
+using PnConfigLib.DataModel.PCLObjects;
+using PnConfigLib.HWCNBL.Utilities;
+
+namespace PnConfigLib.HWCNBL.DomainManagement
+{
+    /// <summary>
+    /// The business logic common to sync and MRP domains: the domain object, its name and its
+    /// participants split into IO controller and IO device interfaces.
+    /// </summary>
+    internal abstract class DomainBusinessLogic : IBusinessLogic
+    {
+        public PclObject PCLObject { get; protected set; }
+
+        public string DomainName => AttributeUtilities.GetName(PCLObject);
+
+        /// <summary>
+        /// The participating interfaces; a domain that keeps none has none.
+        /// </summary>
+        protected virtual IEnumerable<Interface> DomainParticipants => (PCLObject as MrpDomain)?.Participants ?? Enumerable.Empty<Interface>();
+
+        public IEnumerable<Interface> IOControllerInterfaces => DomainParticipants.Where(participant => participant.PnIOC != null);
+
+        public IEnumerable<Interface> IODeviceInterfaces => DomainParticipants.Where(participant => participant.PnIOD != null);
+    }
+}
