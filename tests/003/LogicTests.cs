@@ -8,6 +8,7 @@ using PnConfigLib.HWCNBL.Constants.AttributeValues;
 using PnConfigLib.HWCNBL.DomainManagement;
 using PnConfigLib.HWCNBL.Mrp;
 using PnConfigLib.HWCNBL.Utilities;
+using PnConfigLib.HWCNBL.Utilities.Network;
 using Xunit;
 
 namespace Tests003.Logic
@@ -182,6 +183,103 @@ namespace Tests003.Logic
             pnInterface.AttributeAccess.AddAnyAttribute("PnMrpSupported", true);
             pnInterface.MrpDomainInstances.Add(new MrpDomainInstance("mrp1", "mrp1", role, new List<Port>(), 1));
             return pnInterface;
+        }
+    }
+}
+
+namespace Tests003.Logic
+{
+    using System;
+    using PnConfigLib.DataModel.AttributeUtilities;
+    using PnConfigLib.HWCNBL.Net;
+    using PnConfigLib.HWCNBL.NodeBL;
+    using Subnet = PnConfigLib.DataModel.PCLObjects.Subnet;
+
+    [Collection("003 consistency log")]
+    public class NodeLogicTests
+    {
+        [Fact]
+        public void ANodeGivesItsIpSuiteAndNameOfStationRecordsThroughItsRegisteredMethod()
+        {
+            ConsistencyManager.Reset();
+            try
+            {
+                Node node = DeviceNode("et200", "192.168.0.10", "IO device 1");
+
+                var call = new MethodData { Name = "GetNetworkParameter" };
+                call.Arguments["IsDecentral"] = true;
+                Assert.True(node.BaseActions.CallMethod(call));
+                var records = (Dictionary<uint, byte[]>)call.ReturnValue;
+
+                Assert.Equal(new uint[] { 4099, 4096 }, records.Keys);
+                Assert.Equal(new byte[] { 0x30, 0x00, 0x00, 0x0E, 0x01, 0x00, 192, 168, 0, 10, 255, 255, 255, 0, 0, 0, 0, 0, 0, 0 }, records[4096]);
+                byte[] name = records[4099];
+                PnNameOfStationConverter.EncodePnNameOfStation("IO device 1", null, null, out string nameOfStation);
+                Assert.Equal(new byte[] { 0xA2, 0x01, 0x00, (byte)(2 + nameOfStation.Length), 0x01, 0x00 }, name.Take(6));
+                Assert.Equal(nameOfStation, System.Text.Encoding.ASCII.GetString(name, 6, nameOfStation.Length));
+                Assert.Equal(0, name.Length % 4);
+
+                call = new MethodData { Name = "GetNetworkParameter" };
+                call.Arguments["SelectedDataset"] = 4096;
+                call.Arguments["Alignment"] = true;
+                Assert.True(node.BaseActions.CallMethod(call));
+                Assert.Equal(18, ((byte[])call.ReturnValue).Length);
+            }
+            finally
+            {
+                ConsistencyManager.Reset();
+            }
+        }
+
+        [Fact]
+        public void TwoNodesWithOneAddressOnASubnetAndAWrongMaskAreErrors()
+        {
+            ConsistencyManager.Reset();
+            try
+            {
+                var subnet = new Subnet("PN/IE_1");
+                var net = new NetIeBusinessLogic(subnet);
+                Node first = DeviceNode("d1", "192.168.0.10", "d1");
+                Node second = DeviceNode("d2", "192.168.0.11", "d2");
+                net.Nodes.Add(first);
+                net.Nodes.Add(second);
+                first.Subnet = subnet;
+                second.Subnet = subnet;
+
+                var manager = new ConsistencyManager();
+                Assert.True(manager.ValidatePN(), string.Join("; ", manager.GetAllMessages().Select(log => log.Message)));
+
+                ((NodeIeBusinessLogic)second.NodeBusinessLogic).IPAddress = new IPAddress("192.168.0.10", second);
+                second.AttributeAccess.SetAnyAttribute("NodeIPSubnetMask", new IPSubnetMask("255.0.255.0", second).AsInt64);
+                Assert.False(manager.ValidatePN());
+                List<string> errors = manager.GetAllMessages().Where(log => log.Severity == LogSeverity.Error).Select(log => log.Message).ToList();
+                Assert.Equal(2, errors.Count(message => message == "IP multiple address."));
+                Assert.Contains("IP wrong subnet mask.", errors);
+
+                // a subnet's free address goes to a node whose address is taken
+                Assert.True(second.NodeBusinessLogic.SetDefaultAddress(subnet));
+                Assert.Equal("192.168.0.1", ((NodeIeBusinessLogic)second.NodeBusinessLogic).IPAddress.ToString());
+            }
+            finally
+            {
+                ConsistencyManager.Reset();
+            }
+        }
+
+        private static Node DeviceNode(string id, string address, string name)
+        {
+            var pnInterface = new Interface(id) { Node = new Node(), PnIOD = new PnIod() };
+            pnInterface.AttributeAccess.AddAnyAttribute("Name", id);
+            var logic = new NodeIeBusinessLogic(pnInterface.Node);
+            logic.Configure(new DecentralDeviceTypeDecentralDeviceInterface
+            {
+                EthernetAddresses = new DecentralDeviceEthernetAddressesType
+                {
+                    IPProtocol = new DecentralIPProtocolType { Item = new DecentralIPProtocolTypeSetInTheProject { IPAddress = address, SubnetMask = "255.255.255.0" }, ItemElementName = ItemChoiceType.SetInTheProject },
+                    PROFINETDeviceName = new DecentralDeviceEthernetAddressesTypePROFINETDeviceName { Item = name }
+                }
+            });
+            return pnInterface.Node;
         }
     }
 }

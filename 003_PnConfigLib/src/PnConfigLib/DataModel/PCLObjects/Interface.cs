@@ -107,12 +107,12 @@ namespace PnConfigLib.DataModel.PCLObjects
     /// <summary>
     /// An interface's station on a subnet.
     /// </summary>
-    public class Node : PclObject
+    public partial class Node : PclObject
     {
         public Subnet Subnet { get; set; }
     }
 
-    public class Subnet : PclObject
+    public partial class Subnet : PclObject
     {
         public Subnet(string id) : base(id)
         {

@@ -12,6 +12,7 @@ using PnConfigLib.HWCNBL.Networks.Ethernet;
 using PnConfigLib.HWCNBL.Utilities;
 using PnConfigLib.HWCNBL.Utilities.AddressTailor;
 using PnConfigLib.HWCNBL.Utilities.Network;
+using AttributeValues = PnConfigLib.HWCNBL.Constants.AttributeValues;
 
 namespace PnConfigLib.HWCNBL.NodeBL
 {

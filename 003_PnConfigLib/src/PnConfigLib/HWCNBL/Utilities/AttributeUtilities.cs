@@ -33,6 +33,15 @@ namespace PnConfigLib.HWCNBL.Utilities
             return device == null || device == pclObject ? GetName(pclObject) : GetName(device) + "/" + GetName(pclObject);
         }
 
+        /// <summary>
+        /// An I-device: an interface that is an IO controller and at the same time an IO device of
+        /// another controller.
+        /// </summary>
+        internal static bool IsIDevice(Interface pnInterface)
+        {
+            return pnInterface?.PnIOC != null && pnInterface.PnIOD != null;
+        }
+
         internal static FwVersion MapVersion(string deviceVersion)
         {
             switch (deviceVersion?.Trim().TrimStart('v', 'V'))
@@ -64,6 +73,14 @@ namespace PnConfigLib.HWCNBL.Utilities
         /// <summary>
         /// The IO system of an IO controller's or an IO device's interface; null where it has none.
         /// </summary>
+        /// <summary>
+        /// The IO controller interface of a device interface's IO system; null outside one.
+        /// </summary>
+        internal static Interface GetControllerOfDevice(Interface deviceInterface)
+        {
+            return GetControllerInterfaceOfDeviceInterface(deviceInterface);
+        }
+
         internal static IOSystem GetIoSystem(Interface pnInterface)
         {
             return pnInterface?.PnIOC?.IOSystem ?? pnInterface?.PnIOD?.IOSystem;

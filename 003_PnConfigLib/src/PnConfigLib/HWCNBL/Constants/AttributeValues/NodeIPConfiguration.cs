@@ -10,6 +10,8 @@ namespace PnConfigLib.HWCNBL.Constants.AttributeValues
         DHCP,
         Application,
         Other,
-        ViaIoController
+        ViaIoController,
+        IPConfiguredInProject = Project,
+        PnRouterPassingActivated = ViaIoController
     }
 }

@@ -1,0 +1,78 @@
+using PnConfigLib.ConfigReader.Configuration;
+using PnConfigLib.DataModel.PCLObjects;
+using PnConfigLib.HWCNBL.Constants.AttributeValues;
+using PnConfigLib.HWCNBL.Utilities;
+using PnConfigLib.HWCNBL.Utilities.Network;
+using Subnet = PnConfigLib.DataModel.PCLObjects.Subnet;
+
+namespace PnConfigLib.HWCNBL.NodeBL
+{
+    /// <summary>
+    /// The business logic of an interface's node on a subnet: the addresses the configuration
+    /// gives it.
+    /// </summary>
+    internal abstract class NodeBusinessLogic : INodeBusinessLogic
+    {
+        protected NodeBusinessLogic(PnConfigLib.DataModel.PCLObjects.Node node)
+        {
+            Node = node;
+            node.NodeBusinessLogic = this;
+        }
+
+        public PnConfigLib.DataModel.PCLObjects.Node Node { get; }
+
+        public abstract bool SetDefaultAddress(Subnet subnet);
+
+        /// <summary>
+        /// Addresses set in the project are taken over, an address the IO controller sets is
+        /// marked so; a device name given as text becomes the name of station.
+        /// </summary>
+        public void Configure(DecentralDeviceTypeDecentralDeviceInterface xmlDecentralDeviceInterface)
+        {
+            DecentralDeviceEthernetAddressesType addresses = xmlDecentralDeviceInterface?.EthernetAddresses;
+            if (addresses?.IPProtocol?.Item is DecentralIPProtocolTypeSetInTheProject inProject)
+            {
+                SetAddresses(inProject.IPAddress, inProject.SubnetMask);
+            }
+            else if (addresses?.IPProtocol != null && addresses.IPProtocol.ItemElementName == ItemChoiceType.SetByTheIOController)
+            {
+                Node.AttributeAccess.SetAnyAttribute("NodeIPConfiguration", (int)NodeIPConfiguration.ViaIoController);
+            }
+
+            SetNameOfStation(addresses?.PROFINETDeviceName?.Item as string);
+        }
+
+        public void Configure(CentralDeviceTypeCentralDeviceInterface xmlCentralDeviceInterface)
+        {
+            CentralDeviceEthernetAddressesType addresses = xmlCentralDeviceInterface?.EthernetAddresses;
+            if (addresses?.IPProtocol?.Item is CentralIPProtocolTypeSetInTheProject inProject)
+            {
+                SetAddresses(inProject.IPAddress, inProject.SubnetMask);
+            }
+
+            SetNameOfStation(addresses?.PROFINETDeviceName?.Item as string);
+        }
+
+        private void SetAddresses(string ipAddress, string subnetMask)
+        {
+            Node.AttributeAccess.SetAnyAttribute("NodeIPConfiguration", (int)NodeIPConfiguration.Project);
+            Node.AttributeAccess.SetAnyAttribute("NodeIPAddress", IPAddressBase.Parse(ipAddress));
+            Node.AttributeAccess.SetAnyAttribute("NodeIPSubnetMask", IPAddressBase.Parse(subnetMask));
+            Node.AttributeAccess.SetAnyAttribute("NodeIPAddresseSetByUser", true);
+        }
+
+        private void SetNameOfStation(string name)
+        {
+            if (string.IsNullOrEmpty(name))
+            {
+                return;
+            }
+
+            Node.AttributeAccess.SetAnyAttribute("PnNameOfStation", name);
+            if (PnNameOfStationConverter.EncodePnNameOfStation(name, null, null, out string pnName) == PnNameOfStationConverter.DnsNameConvertStatus.OK)
+            {
+                Node.AttributeAccess.SetAnyAttribute("PnNameOfStationVirtual", pnName);
+            }
+        }
+    }
+}
