@@ -142,6 +142,11 @@ namespace PnConfigLib.DataModel.AttributeUtilities
 
         public object DefaultValue { get; set; }
 
+        /// <summary>
+        /// The value of an entry of the list.
+        /// </summary>
+        public object Value { get; set; }
+
         public void SetList(IEnumerable<object> values)
         {
             List = new List<object>(values);

@@ -7,7 +7,7 @@ namespace PnConfigLib.DataModel.PCLObjects
     /// A PROFINET interface: its ports, its node on the subnet, and its IO controller or IO
     /// device role.
     /// </summary>
-    public class Interface : PclObject
+    public partial class Interface : PclObject
     {
         private Node m_Node;
         private PnIoc m_PnIoc;
@@ -67,7 +67,7 @@ namespace PnConfigLib.DataModel.PCLObjects
         }
     }
 
-    public class Port : PclObject
+    public partial class Port : PclObject
     {
         private readonly List<Port> m_PartnerPorts = new List<Port>();
 

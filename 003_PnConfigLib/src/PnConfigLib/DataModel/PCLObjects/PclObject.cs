@@ -12,7 +12,7 @@ namespace PnConfigLib.DataModel.PCLObjects
     /// An object of the configured project: its attributes, the methods its business logic
     /// registers, and its place in the object tree.
     /// </summary>
-    public class PclObject
+    public partial class PclObject
     {
         private readonly List<PclObject> m_Elements = new List<PclObject>();
 

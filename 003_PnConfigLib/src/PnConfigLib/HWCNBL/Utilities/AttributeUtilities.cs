@@ -42,6 +42,11 @@ namespace PnConfigLib.HWCNBL.Utilities
             return pnInterface?.PnIOC != null && pnInterface.PnIOD != null;
         }
 
+        internal static PnIoOperatingModes GetOperatingMode(Interface pnInterface)
+        {
+            return (PnIoOperatingModes)pnInterface.AttributeAccess.GetAnyAttribute<uint>("PnIoOperatingMode", new AttributeAccessCode(), 0);
+        }
+
         internal static FwVersion MapVersion(string deviceVersion)
         {
             switch (deviceVersion?.Trim().TrimStart('v', 'V'))

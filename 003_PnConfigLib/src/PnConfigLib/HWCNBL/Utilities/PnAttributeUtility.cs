@@ -10,6 +10,7 @@ namespace PnConfigLib.HWCNBL.Utilities {
   using PnConfigLib.HWCNBL.Utilities.Enums;
   using PnConfigLib.HWCNBL.Utilities.Network;
   using PnIOSystemUtility = PnConfigLib.HWCNBL.Utilities.Network.IOSystemUtility;
+  using AttributeValues = PnConfigLib.HWCNBL.Constants.AttributeValues;
 
   internal static class PnAttributeUtility {
 

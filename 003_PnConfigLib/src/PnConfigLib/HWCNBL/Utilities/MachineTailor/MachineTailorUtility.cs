@@ -15,5 +15,23 @@ namespace PnConfigLib.HWCNBL.Utilities.MachineTailor
         {
             return deviceInterface != null && deviceInterface.AttributeAccess.GetAnyAttribute("PnIoOptionalDevice", new AttributeAccessCode(), false);
         }
+
+        internal static bool IsOptionalDeviceEnabled(Interface deviceInterface)
+        {
+            return IsMachineTailoringEnabledForIoDeviceInterface(deviceInterface);
+        }
+
+        /// <summary>
+        /// The port's partner is set by the user program (PnIoProgrammablePeer).
+        /// </summary>
+        internal static bool IsProgrammablePeerEnabled(Port port)
+        {
+            return port != null && port.AttributeAccess.GetAnyAttribute("PnIoProgrammablePeer", new AttributeAccessCode(), false);
+        }
+
+        internal static bool HasInterfaceProgrammablePeer(Interface pnInterface)
+        {
+            return pnInterface != null && System.Linq.Enumerable.Any(pnInterface.GetPorts(), IsProgrammablePeerEnabled);
+        }
     }
 }

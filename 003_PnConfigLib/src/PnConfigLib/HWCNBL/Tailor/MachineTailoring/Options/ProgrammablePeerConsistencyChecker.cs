@@ -3,6 +3,7 @@ using System.Collections.Generic;
 namespace PnConfigLib.HWCNBL.Tailor.MachineTailoring.Options
 {
   using Basics;
+  using DataModel.AttributeUtilities;
   using Common;
   using Constants.AttributeValues;
   using Consistency;
