@@ -55,7 +55,7 @@ namespace PnConfigLib.ConfigReader.Configuration
         public string DeviceRefID { get; set; }
     }
 
-    public class CentralDeviceTypeCentralDeviceInterface : IConfigInterface
+    public partial class CentralDeviceTypeCentralDeviceInterface : IConfigInterface
     {
         public CentralDeviceEthernetAddressesType EthernetAddresses { get; set; }
 
@@ -307,7 +307,7 @@ namespace PnConfigLib.ConfigReader.Configuration
     /// <summary>
     /// A port of an interface or a module, with its options.
     /// </summary>
-    public class PortType
+    public partial class PortType
     {
         public PortTypePortOptions PortOptions { get; set; }
 

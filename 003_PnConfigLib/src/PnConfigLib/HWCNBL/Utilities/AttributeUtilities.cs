@@ -86,6 +86,17 @@ namespace PnConfigLib.HWCNBL.Utilities
             return GetControllerInterfaceOfDeviceInterface(deviceInterface);
         }
 
+        /// <summary>
+        /// The interfaces of the IO devices in the IO system of a controller interface.
+        /// </summary>
+        internal static List<Interface> GetDevicesOfController(Interface controllerInterface)
+        {
+            IOSystem ioSystem = controllerInterface?.PnIOC?.IOSystem;
+            return ioSystem == null
+                ? new List<Interface>()
+                : ioSystem.GetParticipants().Select(pnIod => pnIod.ParentObject).OfType<Interface>().ToList();
+        }
+
         internal static IOSystem GetIoSystem(Interface pnInterface)
         {
             return pnInterface?.PnIOC?.IOSystem ?? pnInterface?.PnIOD?.IOSystem;

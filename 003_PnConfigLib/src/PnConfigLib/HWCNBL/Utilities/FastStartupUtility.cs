@@ -3,14 +3,10 @@ namespace PnConfigLib.HWCNBL.Utilities
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using PnConfigLib.AddInServices.Facade;
     using PnConfigLib.Consistency;
     using PnConfigLib.DataModel.AttributeUtilities;
-    using PnConfigLib.DataModel.ConfigurationItem;
     using PnConfigLib.DataModel.PCLObjects;
     using PObjects = PnConfigLib.DataModel.PCLObjects;
-    using PnConfigLib.DataModel.Writer.Constants;
-    using PnConfigLib.Gsd.Interpreter.Modules.Device.ModuleProperties;
     
     /// <summary>
     /// Utility class for different purposes in fast startup handling
