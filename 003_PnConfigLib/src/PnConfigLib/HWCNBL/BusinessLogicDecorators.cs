@@ -19,10 +19,6 @@ namespace PnConfigLib.HWCNBL.PNInterface
     {
     }
 
-    internal class PNIsochronIFDecentralBL
-    {
-    }
-
     internal class PnGsdIFPluggablePortExtensionBL
     {
     }
@@ -45,10 +41,6 @@ namespace PnConfigLib.HWCNBL.IODevice.ConfigStrategy
 
 namespace PnConfigLib.HWCNBL.PortBL
 {
-    internal class PnIoPortBusinessLogic
-    {
-    }
-
     internal class PnIrtPortBusinessLogic
     {
     }
