@@ -7,7 +7,7 @@ namespace PnConfigLib.DataModel.PCLObjects
     /// A PROFINET interface: its ports, its node on the subnet, and its IO controller or IO
     /// device role.
     /// </summary>
-    public class Interface : PclObject
+    public partial class Interface : PclObject
     {
         private Node m_Node;
         private PnIoc m_PnIoc;
@@ -67,7 +67,7 @@ namespace PnConfigLib.DataModel.PCLObjects
         }
     }
 
-    public class Port : PclObject
+    public partial class Port : PclObject
     {
         private readonly List<Port> m_PartnerPorts = new List<Port>();
 
@@ -107,12 +107,12 @@ namespace PnConfigLib.DataModel.PCLObjects
     /// <summary>
     /// An interface's station on a subnet.
     /// </summary>
-    public class Node : PclObject
+    public partial class Node : PclObject
     {
         public Subnet Subnet { get; set; }
     }
 
-    public class Subnet : PclObject
+    public partial class Subnet : PclObject
     {
         public Subnet(string id) : base(id)
         {

@@ -23,6 +23,30 @@ namespace PnConfigLib.HWCNBL.Utilities
         /// <summary>
         /// The firmware version a device version text such as "V2.2" names; NN for any other.
         /// </summary>
+        /// <summary>
+        /// The object's name after its device's name, e.g. "IO device_1/PROFINET interface"; a
+        /// device alone gives its own name.
+        /// </summary>
+        internal static string GetSubmoduleNameWithContainer(PclObject pclObject)
+        {
+            PclObject device = pclObject.GetDevice();
+            return device == null || device == pclObject ? GetName(pclObject) : GetName(device) + "/" + GetName(pclObject);
+        }
+
+        /// <summary>
+        /// An I-device: an interface that is an IO controller and at the same time an IO device of
+        /// another controller.
+        /// </summary>
+        internal static bool IsIDevice(Interface pnInterface)
+        {
+            return pnInterface?.PnIOC != null && pnInterface.PnIOD != null;
+        }
+
+        internal static PnIoOperatingModes GetOperatingMode(Interface pnInterface)
+        {
+            return (PnIoOperatingModes)pnInterface.AttributeAccess.GetAnyAttribute<uint>("PnIoOperatingMode", new AttributeAccessCode(), 0);
+        }
+
         internal static FwVersion MapVersion(string deviceVersion)
         {
             switch (deviceVersion?.Trim().TrimStart('v', 'V'))
@@ -54,6 +78,14 @@ namespace PnConfigLib.HWCNBL.Utilities
         /// <summary>
         /// The IO system of an IO controller's or an IO device's interface; null where it has none.
         /// </summary>
+        /// <summary>
+        /// The IO controller interface of a device interface's IO system; null outside one.
+        /// </summary>
+        internal static Interface GetControllerOfDevice(Interface deviceInterface)
+        {
+            return GetControllerInterfaceOfDeviceInterface(deviceInterface);
+        }
+
         internal static IOSystem GetIoSystem(Interface pnInterface)
         {
             return pnInterface?.PnIOC?.IOSystem ?? pnInterface?.PnIOD?.IOSystem;
