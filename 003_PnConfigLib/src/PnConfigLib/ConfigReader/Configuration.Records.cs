@@ -59,3 +59,29 @@ namespace PnConfigLib.ConfigReader.Configuration
         public GeneralType General { get; set; }
     }
 }
+
+namespace PnConfigLib.ConfigReader.Configuration
+{
+    /// <summary>
+    /// How much of the sync domain's bandwidth cyclic IO data may take.
+    /// </summary>
+    public enum BandwidthUse
+    {
+        Maximum25cyclicIOdataFocusonnonecyclicdata,
+        Maximum375cyclicdataFocusonnonecyclicdata,
+        Maximum50cyclicIOdataBalancedproportion,
+        Maximum90cyclicdataFocusoncyclicdata,
+        Always90cyclicdataFocusoncyclicdata
+    }
+
+    public class SyncDomainTypeDetails
+    {
+        [XmlAttribute]
+        public BandwidthUse BandwidthUse { get; set; } = BandwidthUse.Maximum50cyclicIOdataBalancedproportion;
+    }
+
+    public partial class SyncDomainType
+    {
+        public SyncDomainTypeDetails Details { get; set; } = new SyncDomainTypeDetails();
+    }
+}

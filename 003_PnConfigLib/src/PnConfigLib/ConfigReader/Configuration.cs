@@ -406,7 +406,7 @@ namespace PnConfigLib.ConfigReader.Configuration
         public bool SyncDomainsSpecified => SyncDomains != null && SyncDomains.Count != 0;
     }
 
-    public class SyncDomainType
+    public partial class SyncDomainType
     {
         [XmlAttribute]
         public string SyncDomainID { get; set; }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using PnConfigLib.DataModel.AttributeUtilities;
 using PnConfigLib.HWCNBL.Constants.AttributeValues;
 
@@ -5,6 +6,11 @@ namespace PnConfigLib.DataModel.PCLObjects
 {
     public partial class PclObject
     {
+        /// <summary>
+        /// The IO address ranges of the object.
+        /// </summary>
+        public List<DataAddresses.DataAddress> DataAddresses { get; } = new List<DataAddresses.DataAddress>();
+
         /// <summary>
         /// The object's name after its device's name.
         /// </summary>

@@ -12,5 +12,10 @@ namespace PnConfigLib.HWCNBL.Basics
             get { return TryGetValue(name, out object value) ? value : null; }
             set { base[name] = value; }
         }
+
+        /// <summary>
+        /// The names, in the order they were added.
+        /// </summary>
+        public string[] AllKeys => System.Linq.Enumerable.ToArray(Keys);
     }
 }

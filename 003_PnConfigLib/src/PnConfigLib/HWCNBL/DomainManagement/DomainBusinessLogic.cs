@@ -9,7 +9,7 @@ namespace PnConfigLib.HWCNBL.DomainManagement
     /// The business logic common to sync and MRP domains: the domain object, its name and its
     /// participants split into IO controller and IO device interfaces.
     /// </summary>
-    internal abstract class DomainBusinessLogic : IBusinessLogic
+    public abstract class DomainBusinessLogic : IBusinessLogic
     {
         public PclObject PCLObject { get; protected set; }
 

@@ -11,7 +11,6 @@ using PnConfigLib.DataModel.PCLObjects;
 using PnConfigLib.HWCNBL.Basics;
 using PnConfigLib.HWCNBL.Constants;
 using PnConfigLib.HWCNBL.Constants.AttributeValues;
-using PnConfigLib.HWCNBL.Resources;
 using PnConfigLib.HWCNBL.Utilities;
 using PnConfigLib.HWCNBL.Utilities.Enums;
 using PnConfigLib.PnPlannerAdapter;

@@ -9,7 +9,7 @@ namespace PnConfigLib.HWCNBL.PNInterface
     /// wraps the interface logic in one decorator after the other. Configuring goes on to the
     /// inner layers; each decorator adds its own attributes, methods and checks in InitBL.
     /// </summary>
-    internal abstract class IFDecorator : IInterfaceBusinessLogic
+    internal abstract class IFDecorator : HwcnBusinessLogic, IInterfaceBusinessLogic
     {
         private readonly IInterfaceBusinessLogic m_DecoratedInterface;
 

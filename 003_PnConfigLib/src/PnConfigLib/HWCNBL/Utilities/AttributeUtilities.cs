@@ -47,6 +47,11 @@ namespace PnConfigLib.HWCNBL.Utilities
             return (PnIoOperatingModes)pnInterface.AttributeAccess.GetAnyAttribute<uint>("PnIoOperatingMode", new AttributeAccessCode(), 0);
         }
 
+        internal static Enums.PnBandwidthUse MapBandwidthUse(ConfigReader.Configuration.BandwidthUse bandwidthUse)
+        {
+            return (Enums.PnBandwidthUse)Enum.Parse(typeof(Enums.PnBandwidthUse), bandwidthUse.ToString());
+        }
+
         internal static FwVersion MapVersion(string deviceVersion)
         {
             switch (deviceVersion?.Trim().TrimStart('v', 'V'))

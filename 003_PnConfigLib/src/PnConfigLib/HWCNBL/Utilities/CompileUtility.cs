@@ -9,9 +9,6 @@ namespace PnConfigLib.HWCNBL.Utilities
   using DataModel.AttributeUtilities;
   using DataModel.PCLObjects;
   using Enums;
-  using Extentions.CollectionExtentions.Generic;
-  using IM;
-  using ProDiagLib;
   using Constants.AttributeValues;
 
   /// <summary>

@@ -1,0 +1,34 @@
+using PnConfigLib.ConfigReader.Configuration;
+using PnConfigLib.DataModel.AttributeUtilities;
+using PnConfigLib.DataModel.PCLObjects;
+
+namespace PnConfigLib.HWCNBL
+{
+    /// <summary>
+    /// The base of the business logic of interfaces and ports: it takes over what the
+    /// configuration gives an object in general and in its parameter records.
+    /// </summary>
+    internal abstract partial class HwcnBusinessLogic : IBusinessLogic
+    {
+        /// <summary>
+        /// The configured name, else the default name, and the comment where one is given.
+        /// </summary>
+        protected static void FillGeneralAttributes(PclObject pclObject, GeneralType general, string defaultName)
+        {
+            string name = string.IsNullOrEmpty(general?.Name) ? defaultName : general.Name;
+            SetOrAdd(pclObject, "Name", name ?? string.Empty);
+            if (general?.Comment != null)
+            {
+                SetOrAdd(pclObject, "Comment", general.Comment);
+            }
+        }
+
+        private static void SetOrAdd(PclObject pclObject, string attributeName, string value)
+        {
+            if (!pclObject.AttributeAccess.SetAnyAttribute(attributeName, value).IsOkay)
+            {
+                pclObject.AttributeAccess.AddAnyAttribute(attributeName, value);
+            }
+        }
+    }
+}
