@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace PnConfigLib.DataModel
 {
@@ -8,6 +9,33 @@ namespace PnConfigLib.DataModel
     /// </summary>
     internal class IOAddressManager
     {
+        private readonly Dictionary<string, SortedSet<uint>> m_Used = new Dictionary<string, SortedSet<uint>>();
+
+        /// <summary>
+        /// Marks length bytes as used in the IO system's input or output range, from the start
+        /// given, else from the lowest start where they are all free; returns the start.
+        /// </summary>
+        internal uint Reserve(string ioSystemId, bool isInput, uint? start, int length)
+        {
+            string key = (isInput ? "I:" : "Q:") + ioSystemId;
+            if (!m_Used.TryGetValue(key, out SortedSet<uint> used))
+            {
+                m_Used[key] = used = new SortedSet<uint>();
+            }
+
+            uint first = start ?? 0;
+            while (!start.HasValue && Enumerable.Range(0, length).Any(offset => used.Contains(first + (uint)offset)))
+            {
+                first++;
+            }
+
+            for (uint address = first; address < first + length; address++)
+            {
+                used.Add(address);
+            }
+
+            return first;
+        }
     }
 
     /// <summary>

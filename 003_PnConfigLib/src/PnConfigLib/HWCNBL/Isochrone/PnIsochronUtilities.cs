@@ -694,6 +694,23 @@ namespace PnConfigLib.HWCNBL.Isochrone
             return toValue;
         }
 
+        /// <summary>
+        /// The Ti and To of an IO device's interface, with their limits and raster, in ms.
+        /// </summary>
+        internal static PnProjectManager.PNTiToValue GetTiToValue(Interface pnInterface)
+        {
+            return new PnProjectManager.PNTiToValue
+            {
+                Ti = GetTiBlp(pnInterface),
+                To = GetToBlp(pnInterface),
+                TiMin = GetTiMinBlp(pnInterface),
+                TiMax = GetTiMaxBlp(pnInterface),
+                ToMin = GetToMinBlp(pnInterface),
+                ToMax = GetToMaxBlp(pnInterface),
+                TiToBase = GetTiToBaseBlp(pnInterface)
+            };
+        }
+
         private static decimal GetTiMinBlp(PclObject pnInterface)
         {
             var attrAccessCode = new AttributeAccessCode();

@@ -1,0 +1,121 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using PnConfigLib.Compiler;
+using PnConfigLib.Compiler.DataTypes;
+using PnConfigLib.ConfigReader.Configuration;
+using PnConfigLib.ConfigReader.ListOfNodes;
+using PnConfigLib.ConfigReader.Topology;
+using PnConfigLib.Consistency;
+using PnConfigLib.DataModel.LAddresses;
+using PnConfigLib.DataModel.PCLObjects;
+using PnConfigLib.GSDImport;
+using PnConfigLib.HWCNBL;
+
+namespace PnConfigLib.PnProjectManager
+{
+    /// <summary>
+    /// Runs a configuration through the library: read, import the device descriptions, check
+    /// the inputs, configure the project, check it, and compile one document per controller.
+    /// </summary>
+    internal class ProjectManager
+    {
+        internal PnConfigLibResult RunPnConfigLib(string configFilePath, string listOfNodesFilePath, string topologyFilePath)
+        {
+            return RunPnConfigLib(configFilePath, listOfNodesFilePath, topologyFilePath, null);
+        }
+
+        /// <summary>
+        /// With an output path, each controller's document is also saved there, as
+        /// "PROFINET Driver_{controller}.xml".
+        /// </summary>
+        internal PnConfigLibResult RunPnConfigLib(string configFilePath, string listOfNodesFilePath, string topologyFilePath, string outputPath)
+        {
+            Reset();
+            var result = new PnConfigLibResult();
+            try
+            {
+                new ConfigReader.ConfigReader().DeserializeXMLFiles(configFilePath, out Configuration configuration,
+                    listOfNodesFilePath, out ListOfNodes listOfNodes, topologyFilePath, true, out Topology topology);
+                result = Run(configuration, listOfNodes, topology, listOfNodesFilePath, out _);
+            }
+            catch (ConsistencyCheckException)
+            {
+                result.SetMessages(new ConsistencyManager().GetAllMessages());
+            }
+
+            if (!string.IsNullOrEmpty(outputPath) && result.ReturnObject != null)
+            {
+                Directory.CreateDirectory(outputPath);
+                foreach (KeyValuePair<string, XDocument> document in result.ReturnObject)
+                {
+                    document.Value.Save(Path.Combine(outputPath, $"PROFINET Driver_{document.Key}.xml"));
+                }
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// The model's device descriptions are found from the output file's folder where their
+        /// paths are relative.
+        /// </summary>
+        internal PnConfigLibResult RunPnConfigLib(Configuration configuration, ListOfNodes listOfNodes, string outputFileFullPath, Topology topology)
+        {
+            Reset();
+            try
+            {
+                return Run(configuration, listOfNodes, topology, outputFileFullPath, out _);
+            }
+            catch (ConsistencyCheckException)
+            {
+                var result = new PnConfigLibResult();
+                result.SetMessages(new ConsistencyManager().GetAllMessages());
+                return result;
+            }
+        }
+
+        private static void Reset()
+        {
+            ConsistencyManager.Reset();
+            LAddressContainer.UsedAddresses = new Dictionary<LAddress, PclObject>();
+        }
+
+        /// <summary>
+        /// The steps after reading; the project is null when the inputs are found invalid before
+        /// it is configured.
+        /// </summary>
+        private static PnConfigLibResult Run(Configuration configuration, ListOfNodes listOfNodes, Topology topology, string listOfNodesPath, out Project project)
+        {
+            var result = new PnConfigLibResult();
+            var cm = new ConsistencyManager();
+            project = null;
+            if (!Converter.ImportGSDMLs(listOfNodes, cm, listOfNodesPath)
+                || !cm.AreInputsValid(configuration, listOfNodes, topology, listOfNodesPath))
+            {
+                result.SetMessages(cm.GetAllMessages());
+                return result;
+            }
+
+            project = new Project(configuration.ConfigurationName ?? configuration.ConfigurationID);
+            new ConfigureManager(project, configuration, listOfNodes, topology).Configure(true, listOfNodesPath);
+
+            var snapshots = new List<HwConfiguration>();
+            foreach (CentralDeviceBL centralDeviceBL in project.BusinessLogicList.OfType<CentralDeviceBL>())
+            {
+                var snapshot = new HwConfiguration(centralDeviceBL);
+                snapshot.GenerateChildren();
+                snapshots.Add(snapshot);
+            }
+
+            if (cm.ValidatePN())
+            {
+                result.SetReturnObject(new PNConfigLibCompiler().Run(snapshots));
+            }
+
+            result.SetMessages(cm.GetAllMessages());
+            return result;
+        }
+    }
+}
