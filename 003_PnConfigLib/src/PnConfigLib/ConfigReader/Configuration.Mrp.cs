@@ -13,4 +13,31 @@ namespace PnConfigLib.ConfigReader.Configuration
         [XmlAttribute]
         public string MrpDomainName { get; set; }
     }
+
+    /// <summary>
+    /// A ring of an interface's media redundancy: its MRP domain, its role and, where an
+    /// interface has several rings, its instance number.
+    /// </summary>
+    public class MrpRingType
+    {
+        [XmlAttribute]
+        public string MrpDomainRefID { get; set; }
+
+        [XmlAttribute]
+        public MrpRole MrpRole { get; set; }
+
+        [XmlAttribute]
+        public int InstanceNumber { get; set; }
+
+        [XmlIgnore]
+        public bool InstanceNumberSpecified { get; set; }
+    }
+
+    public enum MrpRole
+    {
+        Notdeviceinthering,
+        Manager,
+        Client,
+        ManagerAuto
+    }
 }

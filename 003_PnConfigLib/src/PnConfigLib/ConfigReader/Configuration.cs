@@ -99,7 +99,7 @@ namespace PnConfigLib.ConfigReader.Configuration
         public object Item { get; set; }
     }
 
-    public class CentralAdvancedOptionsType
+    public partial class CentralAdvancedOptionsType
     {
         public CentralAdvancedOptionsTypeIsochronousMode IsochronousMode { get; set; }
 
@@ -124,7 +124,7 @@ namespace PnConfigLib.ConfigReader.Configuration
         public bool ApplicationCycleSpecified { get; set; }
     }
 
-    public class CentralAdvancedOptionsTypeRealTimeSettings
+    public partial class CentralAdvancedOptionsTypeRealTimeSettings
     {
         public CentralAdvancedOptionsTypeRealTimeSettingsSynchronization Synchronization { get; set; }
     }
@@ -145,7 +145,7 @@ namespace PnConfigLib.ConfigReader.Configuration
         SyncSlave
     }
 
-    public class DecentralDeviceType
+    public partial class DecentralDeviceType
     {
         public DecentralDeviceTypeDecentralDeviceInterface DecentralDeviceInterface { get; set; }
 
@@ -199,7 +199,7 @@ namespace PnConfigLib.ConfigReader.Configuration
         SetInTheProject
     }
 
-    public class DecentralIPProtocolTypeSetInTheProject
+    public partial class DecentralIPProtocolTypeSetInTheProject
     {
         [XmlAttribute]
         public string IPAddress { get; set; }
@@ -217,7 +217,7 @@ namespace PnConfigLib.ConfigReader.Configuration
         public uint DeviceNumber { get; set; }
     }
 
-    public class DecentralAdvancedOptionsType
+    public partial class DecentralAdvancedOptionsType
     {
         public DecentralAdvancedOptionsTypeRealTimeSettings RealTimeSettings { get; set; }
 
@@ -228,7 +228,7 @@ namespace PnConfigLib.ConfigReader.Configuration
         public bool PortsSpecified => Ports != null && Ports.Count != 0;
     }
 
-    public class DecentralAdvancedOptionsTypeRealTimeSettings
+    public partial class DecentralAdvancedOptionsTypeRealTimeSettings
     {
         public DecentralAdvancedOptionsTypeRealTimeSettingsSynchronization Synchronization { get; set; }
     }
@@ -260,7 +260,7 @@ namespace PnConfigLib.ConfigReader.Configuration
         public string SubmoduleRefID { get; set; }
     }
 
-    public class ModuleType
+    public partial class ModuleType
     {
         [XmlArrayItem("InputAddresses", typeof(ModuleTypeInputAddresses))]
         [XmlArrayItem("OutputAddresses", typeof(ModuleTypeOutputAddresses))]
@@ -285,7 +285,7 @@ namespace PnConfigLib.ConfigReader.Configuration
         public string GSDRefID { get; set; }
     }
 
-    public class ModuleTypeSubmodule
+    public partial class ModuleTypeSubmodule
     {
         [XmlArrayItem("InputAddresses", typeof(ModuleTypeInputAddresses))]
         [XmlArrayItem("OutputAddresses", typeof(ModuleTypeOutputAddresses))]
@@ -385,7 +385,7 @@ namespace PnConfigLib.ConfigReader.Configuration
         public string IOSystemName { get; set; }
 
         [XmlAttribute]
-        public int IOSystemNumber { get; set; }
+        public uint IOSystemNumber { get; set; }
 
         [XmlIgnore]
         public bool IOSystemNumberSpecified { get; set; }
@@ -397,7 +397,7 @@ namespace PnConfigLib.ConfigReader.Configuration
         public bool MultipleUseIOSystem { get; set; }
     }
 
-    public class SubnetDomainManagement
+    public partial class SubnetDomainManagement
     {
         [XmlArrayItem("SyncDomain")]
         public List<SyncDomainType> SyncDomains { get; set; }

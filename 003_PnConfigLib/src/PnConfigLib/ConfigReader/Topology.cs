@@ -44,13 +44,13 @@ namespace PnConfigLib.ConfigReader.Topology
         public string InterfaceRefID { get; set; }
 
         [XmlAttribute]
-        public int SlotNumber { get; set; }
+        public uint SlotNumber { get; set; }
 
         [XmlIgnore]
         public bool SlotNumberSpecified { get; set; }
 
         [XmlAttribute]
-        public int PortNumber { get; set; }
+        public uint PortNumber { get; set; }
 
         [XmlAttribute]
         public FiberOpticType CableType { get; set; }
@@ -68,13 +68,13 @@ namespace PnConfigLib.ConfigReader.Topology
         public string InterfaceRefID { get; set; }
 
         [XmlAttribute]
-        public int SlotNumber { get; set; }
+        public uint SlotNumber { get; set; }
 
         [XmlIgnore]
         public bool SlotNumberSpecified { get; set; }
 
         [XmlAttribute]
-        public int PortNumber { get; set; }
+        public uint PortNumber { get; set; }
 
         [XmlAttribute]
         public FiberOpticType CableType { get; set; }

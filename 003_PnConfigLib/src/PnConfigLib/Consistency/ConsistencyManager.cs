@@ -126,6 +126,20 @@ namespace PnConfigLib.Consistency
             return errors == 0;
         }
 
+        /// <summary>
+        /// Checks the input files as a compile does after the GSD import: first what the files
+        /// tell alone and about the IO controllers' catalogue, then what they tell against the
+        /// imported catalogue. The first fault found is logged as an XML error and gives false.
+        /// A relative custom interface path is found beside the list of nodes.
+        /// </summary>
+        internal bool AreInputsValid(ConfigReader.Configuration.Configuration configuration, ConfigReader.ListOfNodes.ListOfNodes listOfNodes,
+            ConfigReader.Topology.Topology topology, string listOfNodesPath)
+        {
+            var xmlChecker = new XmlChecker(listOfNodesPath);
+            return xmlChecker.CheckXMLBeforeGSDMLImport(configuration, listOfNodes, topology)
+                && xmlChecker.CheckXMLAfterGSDMLImport(configuration, listOfNodes, topology);
+        }
+
         internal List<ConsistencyLog> GetAllMessages()
         {
             return new List<ConsistencyLog>(ConsistencyLogger.s_Logs);

@@ -13,6 +13,8 @@ using PnConfigLib.Gsd.Interpreter.Common;
 using PnConfigLib.HWCNBL.Constants;
 using PnConfigLib.Importer.GSDImport.Helper;
 using PnConfigLib.PnProjectManager;
+using AttributeValues = PnConfigLib.HWCNBL.Constants.AttributeValues;
+using Module = PnConfigLib.DataModel.PCLObjects.Module;
 
 namespace PnConfigLib.Consistency
 {
@@ -447,7 +449,7 @@ namespace PnConfigLib.Consistency
                 }
 
                 if (!FillXmlPortsAndCheckConsistency(pluggedPorts, decentralDevice.DecentralDeviceInterface.AdvancedOptions.Ports,
-                    decentralDeviceCatalog.PhysicalSubslotList, decentralDeviceCatalog.Interface.PortList))
+                    decentralDeviceCatalog.PhysicalSubslotList, new SortedList<uint, PortCatalog>(decentralDeviceCatalog.SystemDefinedPorts)))
                 {
                     return false;
                 }

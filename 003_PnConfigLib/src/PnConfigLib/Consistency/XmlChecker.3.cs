@@ -3,7 +3,6 @@ using PnConfigLib.ConfigReader.ListOfNodes;
 using PnConfigLib.DataModel.AttributeUtilities;
 using PnConfigLib.DataModel.PCLCatalogObjects;
 using PnConfigLib.DataModel.PCLObjects;
-using PnConfigLib.DataModel.Structures;
 using PnConfigLib.Importer.GSDImport.Helper;
 using PnConfigLib.PnProjectManager;
 using System;

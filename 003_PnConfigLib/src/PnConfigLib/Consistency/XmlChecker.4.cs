@@ -8,7 +8,6 @@ using PnConfigLib.DataModel;
 using PnConfigLib.DataModel.AttributeUtilities;
 using PnConfigLib.DataModel.PCLCatalogObjects;
 using PnConfigLib.Importer.GSDImport.Helper;
-using PnConfigLib.Tools.PnEnum;
 
 namespace PnConfigLib.Consistency
 {

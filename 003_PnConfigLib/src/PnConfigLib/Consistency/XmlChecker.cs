@@ -1,11 +1,8 @@
-using Interpreter.Gsd.Logger;
 using PnConfigLib.ConfigReader.Configuration;
 using PnConfigLib.ConfigReader.ListOfNodes;
-using PnConfigLib.Consistency.Sections;
 using PnConfigLib.DataModel;
 using PnConfigLib.DataModel.PCLCatalogObjects;
 using PnConfigLib.Importer.GSDImport.Helper;
-using PnConfigLib.Log;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -13,6 +10,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using PnConfigLib.DataModel.AttributeUtilities;
+using IoTypeCode = PnConfigLib.HWCNBL.Constants.AttributeValues.IoTypes;
 
 namespace PnConfigLib.Consistency
 {

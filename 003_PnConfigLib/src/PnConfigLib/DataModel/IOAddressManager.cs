@@ -8,6 +8,10 @@ namespace PnConfigLib.DataModel
     /// </summary>
     internal class IOAddressManager
     {
+        /// <summary>
+        /// The input and output address elements of the configuration, in the order filled.
+        /// </summary>
+        public List<object> IOAddresses { get; } = new List<object>();
     }
 
     /// <summary>

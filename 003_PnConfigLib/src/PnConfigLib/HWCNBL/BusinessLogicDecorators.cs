@@ -2,8 +2,8 @@
 // catalogue entries (GSDImport/ComponentConverters). Their logic comes with the business-logic
 // framework (IFDecorator, PortDecorator), which is not in the build yet; until then only the types
 // stand here, so the import can name them, and an object made from an entry gets none of their
-// logic. PnIoPortBusinessLogic and PNMrpPortBL have their own files in Port/, out of the build
-// until that framework is there: these two declarations go when those files come in.
+// logic. PNMrpPortBL has its own file in Port/, out of the build until that framework is there:
+// this declaration goes when that file comes in.
 
 namespace PnConfigLib.HWCNBL.PNInterface
 {
@@ -16,10 +16,6 @@ namespace PnConfigLib.HWCNBL.PNInterface
     }
 
     internal class PNIrtIFDecentralBL
-    {
-    }
-
-    internal class PNIsochronIFDecentralBL
     {
     }
 
@@ -45,10 +41,6 @@ namespace PnConfigLib.HWCNBL.IODevice.ConfigStrategy
 
 namespace PnConfigLib.HWCNBL.PortBL
 {
-    internal class PnIoPortBusinessLogic
-    {
-    }
-
     internal class PnIrtPortBusinessLogic
     {
     }

@@ -10,7 +10,7 @@ namespace PnConfigLib.HWCNBL.Utilities
     /// <summary>
     /// Reads the common attributes of project objects.
     /// </summary>
-    internal static class AttributeUtilities
+    internal static partial class AttributeUtilities
     {
         /// <summary>
         /// The object's Name attribute; empty where it has none.
