@@ -160,8 +160,73 @@ namespace Tests003Checker
             };
         }
 
+        public static IEnumerable<object[]> CheckedRules()
+        {
+            yield return new object[]
+            {
+                (Action<Configuration, ListOfNodes>)((configuration, listOfNodes) => listOfNodes.PNDriver[0].DeviceVersion = null),
+                "XML_DeviceVersionNull", new object[] { "PN_Driver_1" }
+            };
+            yield return new object[]
+            {
+                (Action<Configuration, ListOfNodes>)((configuration, listOfNodes) =>
+                {
+                    listOfNodes.PNDriver[0].Interface.InterfaceType = PNDriverInterfaceEnum.Custom;
+                    listOfNodes.PNDriver[0].Interface.CustomInterfacePath = "custom.xml";
+                }),
+                "XML_CustomInterfaceFileNotExist", new object[] { "custom.xml" }
+            };
+            yield return new object[]
+            {
+                (Action<Configuration, ListOfNodes>)((configuration, listOfNodes) =>
+                {
+                    var ioCommunication = configuration.Devices.CentralDevice[0].CentralDeviceInterface.AdvancedOptions.RealTimeSettings.IOCommunication;
+                    ioCommunication.SendClock = 1;
+                    ioCommunication.SendClockSpecified = true;
+                }),
+                "XML_SendClockMustBeUnderSyncDomain", new object[] { "PN_Driver_1" }
+            };
+            yield return new object[]
+            {
+                (Action<Configuration, ListOfNodes>)((configuration, listOfNodes) =>
+                    ((DecentralIPProtocolTypeSetInTheProject)configuration.Devices.DecentralDevice[0].DecentralDeviceInterface.EthernetAddresses.IPProtocol.Item).SubnetMask = "255.255.0.0"),
+                "SubnetMaskDifferenceInIOSystem", new object[] { "PROFINETIO-System_100" }
+            };
+            yield return new object[]
+            {
+                (Action<Configuration, ListOfNodes>)((configuration, listOfNodes) => configuration.Devices.DecentralDevice[0].Module = OutputModule(1, 1)),
+                "XML_ParameterRecordDataItemIndexNotUnique", new object[] { 1u, "S200_1_OUT" }
+            };
+            yield return new object[]
+            {
+                (Action<Configuration, ListOfNodes>)((configuration, listOfNodes) => configuration.Devices.DecentralDevice[0].Module = OutputModule(1)),
+                "XML_ParameterRecordDataRefIDNotExist", new object[] { 5u, 1u, "S200_1_OUT" }
+            };
+        }
+
+        /// <summary>
+        /// The file's output module in slot 2, setting the byte at offset 5 of the records with
+        /// the indexes given (its record 1 has two bytes).
+        /// </summary>
+        private static List<ModuleType> OutputModule(params uint[] recordIndexes)
+        {
+            return new List<ModuleType>
+            {
+                new ModuleType
+                {
+                    ModuleID = "S200_1_OUT", SlotNumber = 2, GSDRefID = "MOD_OUT",
+                    ParameterRecordDataItems = recordIndexes.Select(index => new ParameterRecordDataItemsTypeParameterRecordDataItem
+                    {
+                        GSDRefIndex = index,
+                        Ref = new List<ParameterRecordDataItemsTypeParameterRecordDataItemRef> { new ParameterRecordDataItemsTypeParameterRecordDataItemRef { ByteOffset = 5, Value = "1" } }
+                    }).ToList()
+                }
+            };
+        }
+
         [Theory]
         [MemberData(nameof(Faults))]
+        [MemberData(nameof(CheckedRules))]
         public void AFaultGivesTheErrorThatNamesIt(Action<Configuration, ListOfNodes> change, string key, object[] arguments)
         {
             Assert.False(Check(change));
