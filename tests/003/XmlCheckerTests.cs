@@ -99,9 +99,9 @@ namespace Tests003Checker
                 Write("Topology.xml", MWTopology.CreateTopology()), true, out Topology topology);
 
             var manager = new ConsistencyManager();
-            bool valid = ListOfNodesChecker.AreGsdmlFilesExist(readListOfNodes.DecentralDevice, listOfNodesPath)
-                && Converter.ImportGSDMLs(readListOfNodes, manager, listOfNodesPath);
-            return manager.AreInputsValid(readConfiguration, readListOfNodes, topology, listOfNodesPath) && valid;
+            return ListOfNodesChecker.AreGsdmlFilesExist(readListOfNodes.DecentralDevice, listOfNodesPath)
+                && Converter.ImportGSDMLs(readListOfNodes, manager, listOfNodesPath)
+                && manager.AreInputsValid(readConfiguration, readListOfNodes, topology, listOfNodesPath);
         }
 
         private static string Text(string key, params object[] arguments)
