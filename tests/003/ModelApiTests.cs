@@ -210,14 +210,14 @@ namespace Tests003ModelApi
             Assert.Equal(210u, Assert.IsType<ModuleTypeOutputAddresses>(submodule.IOAddresses[1]).StartAddress);
 
             var subnet = Assert.Single(configuration.Subnet);
-            Assert.Equal(100, Assert.Single(subnet.IOSystem).General.IOSystemNumber);
+            Assert.Equal(100u, Assert.Single(subnet.IOSystem).General.IOSystemNumber);
             Assert.True(Assert.Single(subnet.DomainManagement.SyncDomains).SendClockSpecified);
 
             Assert.Equal(PNDriverInterfaceEnum.CP1625Host, Assert.Single(listOfNodes.PNDriver).Interface.InterfaceType);
             Assert.Equal("GSDML-V2.32-V90.xml", listOfNodes.DecentralDevice[1].GSDPath);
 
             var link = topology.PortInterconnection[1];
-            Assert.Equal(("S200_1", 2, false), (link.LocalPort.DeviceRefID, link.LocalPort.PortNumber, link.LocalPort.SlotNumberSpecified));
+            Assert.Equal(("S200_1", 2u, false), (link.LocalPort.DeviceRefID, link.LocalPort.PortNumber, link.LocalPort.SlotNumberSpecified));
             Assert.Equal(("V90_1_Interface", true), (link.PartnerPort.InterfaceRefID, link.PartnerPort.SlotNumberSpecified));
         }
 

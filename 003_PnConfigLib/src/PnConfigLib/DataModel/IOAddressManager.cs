@@ -36,6 +36,11 @@ namespace PnConfigLib.DataModel
 
             return first;
         }
+
+        /// <summary>
+        /// The input and output address elements of the configuration, in the order filled.
+        /// </summary>
+        public List<object> IOAddresses { get; } = new List<object>();
     }
 
     /// <summary>

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Xml.Linq;
 using PnConfigLib.Compiler;
 using PnConfigLib.Compiler.DataTypes;
+using PnConfigLib.ConfigReader;
 using PnConfigLib.ConfigReader.Configuration;
 using PnConfigLib.ConfigReader.ListOfNodes;
 using PnConfigLib.ConfigReader.Topology;
@@ -91,7 +92,8 @@ namespace PnConfigLib.PnProjectManager
             var result = new PnConfigLibResult();
             var cm = new ConsistencyManager();
             project = null;
-            if (!Converter.ImportGSDMLs(listOfNodes, cm, listOfNodesPath)
+            if (!ListOfNodesChecker.AreGsdmlFilesExist(listOfNodes.DecentralDevice, listOfNodesPath)
+                || !Converter.ImportGSDMLs(listOfNodes, cm, listOfNodesPath)
                 || !cm.AreInputsValid(configuration, listOfNodes, topology, listOfNodesPath))
             {
                 result.SetMessages(cm.GetAllMessages());

@@ -233,7 +233,7 @@ namespace PnConfigLib.MicroWin.PnModel.Configuration
                         General = ioSystem.IoSystemGeneral == null ? null : new Reader.SubnetIOSystemGeneral
                         {
                             IOSystemName = ioSystem.IoSystemGeneral.IoSystemName,
-                            IOSystemNumber = ioSystem.IoSystemGeneral.IoSystemNumber,
+                            IOSystemNumber = (uint)ioSystem.IoSystemGeneral.IoSystemNumber,
                             IOSystemNumberSpecified = true
                         }
                     }

@@ -19,25 +19,18 @@ using PnConfigLib.HWCNBL.NodeBL;
 using PnConfigLib.HWCNBL.PNInterface;
 using PnConfigLib.HWCNBL.Utilities.Network;
 using PnConfigLib.Importer.GSDImport.Helper;
+using PnConfigLib.PnProjectManager;
 using LonDecentralDevice = PnConfigLib.ConfigReader.ListOfNodes.DecentralDeviceType;
 using ListOfNodes = PnConfigLib.ConfigReader.ListOfNodes.ListOfNodes;
 using PclSubnet = PnConfigLib.DataModel.PCLObjects.Subnet;
 
-namespace PnConfigLib.PnProjectManager
+namespace PnConfigLib.DataModel.PCLObjects
 {
-    internal static class ProjectManagerUtilities
-    {
-        internal static LonDecentralDevice GetDecentralDeviceFromListOfNodes(ListOfNodes listOfNodes, string deviceId)
-        {
-            return listOfNodes.DecentralDevice?.FirstOrDefault(device => device.DeviceID == deviceId);
-        }
-    }
-
     /// <summary>
     /// Builds the project objects of a run from the input model and the catalogue, and attaches
     /// their business logic to them.
     /// </summary>
-    internal class ConfigureManager
+    internal partial class ConfigureManager
     {
         private readonly Project m_Project;
         private readonly Configuration m_Configuration;
@@ -181,7 +174,7 @@ namespace PnConfigLib.PnProjectManager
             }
 
             Dictionary<uint, PortCatalog> ports = new Dictionary<uint, PortCatalog>();
-            FillSystemDefinedValuesToPort(FillPortCatalogValues(catalog, gsdFileName), catalog.Interface.PortList, ports);
+            FillSystemDefinedValuesToPort(FillPortCatalogValues(catalog, gsdFileName), null, ports);
             AddPorts(pnInterface.AddPort, ports.Values, xmlInterface.AdvancedOptions?.Ports);
             SyncDomainType syncDomain = Synchronize(pnInterface, xmlInterface.EthernetAddresses?.SubnetRefID, xmlInterface.AdvancedOptions?.RealTimeSettings?.Synchronization?.SyncDomainRefID,
                 xmlInterface.AdvancedOptions?.RealTimeSettings?.Synchronization?.SynchronizationRole ?? SyncRole.Unsynchronized);
@@ -430,7 +423,7 @@ namespace PnConfigLib.PnProjectManager
             }
         }
 
-        private Port FindPort(string deviceId, bool slotSpecified, int slotNumber, int portNumber)
+        private Port FindPort(string deviceId, bool slotSpecified, uint slotNumber, uint portNumber)
         {
             if (deviceId == null || !m_Devices.TryGetValue(deviceId, out PclObject device))
             {
@@ -458,67 +451,6 @@ namespace PnConfigLib.PnProjectManager
         {
             var address = new LAddress(m_NextLAddress++);
             return address;
-        }
-
-        /// <summary>
-        /// The ports a device has from its access point: its system-defined ports by subslot.
-        /// </summary>
-        internal static Dictionary<int, PortCatalog> FillPortCatalogValues(DecentralDeviceCatalog decentralDeviceCatalog, string gsdFileName)
-        {
-            return decentralDeviceCatalog.SystemDefinedPorts.ToDictionary(port => (int)port.Key, port => port.Value);
-        }
-
-        /// <summary>
-        /// Assigns the IO addresses of the device's submodules as a compile would, so that the
-        /// addresses the checks see are those given out.
-        /// </summary>
-        internal static void FillModuleValues(DecentralDeviceType decentralDevice, DecentralDeviceCatalog decentralDeviceCatalog, string gsdFileName, ref IOAddressManager ioAddressManager)
-        {
-            string ioSystemId = decentralDevice.DecentralDeviceInterface?.EthernetAddresses?.IOSystemRefID ?? string.Empty;
-            foreach (ModuleType xmlModule in decentralDevice.Module ?? new List<ModuleType>())
-            {
-                ModuleCatalog moduleCatalog = ModuleCatalogHelper.GetModuleCatalogWithGsdName(gsdFileName, xmlModule.GSDRefID) ?? decentralDeviceCatalog;
-                foreach (SubmoduleCatalog virtualSubmodule in moduleCatalog.VirtualSubmoduleList)
-                {
-                    var submodule = new Submodule(virtualSubmodule, -1);
-                    CopyAttributes(virtualSubmodule, submodule);
-                    AssignIOAddresses(submodule, xmlModule.IOAddresses, ioSystemId, ioAddressManager);
-                }
-
-                foreach (ModuleTypeSubmodule xmlSubmodule in xmlModule.Submodule ?? new List<ModuleTypeSubmodule>())
-                {
-                    SubmoduleCatalog submoduleCatalog = SubmoduleCatalogHelper.GetSubmoduleCatalogWithGsdName(gsdFileName, xmlSubmodule.GSDRefID);
-                    if (submoduleCatalog != null)
-                    {
-                        var submodule = new Submodule(submoduleCatalog, -1);
-                        CopyAttributes(submoduleCatalog, submodule);
-                        AssignIOAddresses(submodule, xmlSubmodule.IOAddresses, ioSystemId, ioAddressManager);
-                    }
-                }
-            }
-        }
-
-        /// <summary>
-        /// The ports of the device by subslot, in subslot order: those plugged and those the
-        /// interface defines.
-        /// </summary>
-        internal static void FillSystemDefinedValuesToPort(Dictionary<int, PortCatalog> systemDefinedPortLookup, IEnumerable<PortCatalog> portCatalog, Dictionary<uint, PortCatalog> systemDefinedFilledPorts)
-        {
-            var ports = new SortedDictionary<uint, PortCatalog>();
-            foreach (KeyValuePair<int, PortCatalog> port in systemDefinedPortLookup)
-            {
-                ports[(uint)port.Key] = port.Value;
-            }
-
-            foreach (PortCatalog port in portCatalog ?? new PortCatalog[0])
-            {
-                ports[(uint)port.AttributeAccess.GetAnyAttribute<int>("PnSubslotNumber", new AttributeAccessCode(), 0)] = port;
-            }
-
-            foreach (KeyValuePair<uint, PortCatalog> port in ports)
-            {
-                systemDefinedFilledPorts[port.Key] = port.Value;
-            }
         }
     }
 }
