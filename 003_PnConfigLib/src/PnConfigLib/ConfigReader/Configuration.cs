@@ -99,7 +99,7 @@ namespace PnConfigLib.ConfigReader.Configuration
         public object Item { get; set; }
     }
 
-    public class CentralAdvancedOptionsType
+    public partial class CentralAdvancedOptionsType
     {
         public CentralAdvancedOptionsTypeIsochronousMode IsochronousMode { get; set; }
 
@@ -124,7 +124,7 @@ namespace PnConfigLib.ConfigReader.Configuration
         public bool ApplicationCycleSpecified { get; set; }
     }
 
-    public class CentralAdvancedOptionsTypeRealTimeSettings
+    public partial class CentralAdvancedOptionsTypeRealTimeSettings
     {
         public CentralAdvancedOptionsTypeRealTimeSettingsSynchronization Synchronization { get; set; }
     }
@@ -217,7 +217,7 @@ namespace PnConfigLib.ConfigReader.Configuration
         public uint DeviceNumber { get; set; }
     }
 
-    public class DecentralAdvancedOptionsType
+    public partial class DecentralAdvancedOptionsType
     {
         public DecentralAdvancedOptionsTypeRealTimeSettings RealTimeSettings { get; set; }
 
@@ -397,7 +397,7 @@ namespace PnConfigLib.ConfigReader.Configuration
         public bool MultipleUseIOSystem { get; set; }
     }
 
-    public class SubnetDomainManagement
+    public partial class SubnetDomainManagement
     {
         [XmlArrayItem("SyncDomain")]
         public List<SyncDomainType> SyncDomains { get; set; }

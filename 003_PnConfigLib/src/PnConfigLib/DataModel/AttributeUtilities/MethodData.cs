@@ -15,3 +15,11 @@ namespace PnConfigLib.DataModel.AttributeUtilities
         public object ReturnValue { get; set; }
     }
 }
+
+namespace PnConfigLib.DataModel.AttributeUtilities
+{
+    /// <summary>
+    /// A method a business logic registers under a name.
+    /// </summary>
+    public delegate void MethodCallback(HWCNBL.Basics.IMethodData methodData);
+}

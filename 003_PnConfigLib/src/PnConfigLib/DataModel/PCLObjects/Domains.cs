@@ -7,7 +7,7 @@ namespace PnConfigLib.DataModel.PCLObjects
     /// <summary>
     /// A sync domain of a subnet.
     /// </summary>
-    public class SyncDomain : PclObject
+    public partial class SyncDomain : PclObject
     {
         public SyncDomain(string id) : base(id)
         {

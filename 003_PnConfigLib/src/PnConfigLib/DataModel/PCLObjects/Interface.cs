@@ -122,7 +122,7 @@ namespace PnConfigLib.DataModel.PCLObjects
     /// <summary>
     /// An IO system: its controller's PnIoc and the PnIods of its devices.
     /// </summary>
-    public class IOSystem : PclObject
+    public partial class IOSystem : PclObject
     {
         private readonly List<PnIod> m_Participants = new List<PnIod>();
 

@@ -19,6 +19,11 @@ namespace PnConfigLib.DataModel.PCLObjects
             return HWCNBL.Utilities.AttributeUtilities.GetSubmoduleNameWithContainer(this);
         }
 
+        internal string GetName()
+        {
+            return HWCNBL.Utilities.AttributeUtilities.GetName(this);
+        }
+
         internal string GetNameWithContainer()
         {
             return GetSubmoduleNameWithContainer();

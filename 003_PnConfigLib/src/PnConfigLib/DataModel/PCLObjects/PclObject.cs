@@ -98,12 +98,12 @@ namespace PnConfigLib.DataModel.PCLObjects
         /// </summary>
         public class Actions
         {
-            private readonly Dictionary<string, Action<IMethodData>> m_Methods = new Dictionary<string, Action<IMethodData>>();
+            private readonly Dictionary<string, MethodCallback> m_Methods = new Dictionary<string, MethodCallback>();
 
             /// <summary>
             /// A second registration under a name replaces the first.
             /// </summary>
-            public void RegisterMethod(string name, Action<IMethodData> method)
+            public void RegisterMethod(string name, MethodCallback method)
             {
                 m_Methods[name] = method;
             }
@@ -114,7 +114,7 @@ namespace PnConfigLib.DataModel.PCLObjects
             /// </summary>
             public bool CallMethod(IMethodData methodData)
             {
-                if (methodData?.Name == null || !m_Methods.TryGetValue(methodData.Name, out Action<IMethodData> method))
+                if (methodData?.Name == null || !m_Methods.TryGetValue(methodData.Name, out MethodCallback method))
                 {
                     return false;
                 }

@@ -40,5 +40,42 @@ namespace PnConfigLib.HWCNBL.Common
 
             return submodules;
         }
+
+        /// <summary>
+        /// The module that holds the port; null for a port of an interface.
+        /// </summary>
+        internal static Module GetMediaModuleOfPort(Port port)
+        {
+            return port?.ParentObject as Module;
+        }
+
+        /// <summary>
+        /// The modules of the interface's device.
+        /// </summary>
+        internal static IEnumerable<Module> GetModulesFromInterfaceSubmodule(Interface pnInterface)
+        {
+            return (pnInterface?.GetDevice() as DecentralDevice)?.GetModules() ?? new List<Module>();
+        }
+
+        /// <summary>
+        /// The interfaces reached from the interface through interconnected ports, one hop after
+        /// the other, the interface itself first.
+        /// </summary>
+        internal static List<Interface> GetAccessiblePortInterconnectedInterfaces(Interface pnInterface)
+        {
+            var reached = new List<Interface> { pnInterface };
+            for (int index = 0; index < reached.Count; index++)
+            {
+                foreach (Interface partner in reached[index].GetPortModules().SelectMany(port => port.GetPartnerPorts()).Select(port => port.GetInterfaceOfPort()))
+                {
+                    if (partner != null && !reached.Contains(partner))
+                    {
+                        reached.Add(partner);
+                    }
+                }
+            }
+
+            return reached;
+        }
     }
 }

@@ -52,6 +52,69 @@ namespace PnConfigLib.HWCNBL.Utilities
             return (Enums.PnBandwidthUse)Enum.Parse(typeof(Enums.PnBandwidthUse), bandwidthUse.ToString());
         }
 
+        /// <summary>
+        /// The name with its device and, where the node has one, the name of station.
+        /// </summary>
+        internal static string GetSubmoduleNameWithContainerAndStation(Interface pnInterface)
+        {
+            string station = pnInterface.Node?.AttributeAccess.GetAnyAttribute("PnNameOfStationVirtual", new AttributeAccessCode(), string.Empty);
+            string name = GetSubmoduleNameWithContainer(pnInterface);
+            return string.IsNullOrEmpty(station) ? name : name + " (" + station + ")";
+        }
+
+        /// <summary>
+        /// The send clock factor the object has in this run (PnSendClockFactorTransient), else the default.
+        /// </summary>
+        internal static long GetTransientPnSendClockFactor(PclObject pclObject, long defaultValue = 32)
+        {
+            return pclObject.AttributeAccess.GetAnyAttribute<long>("PnSendClockFactorTransient", new AttributeAccessCode(), defaultValue);
+        }
+
+        internal static PnIrtSyncRole MapSyncRoleEnum(ConfigReader.Configuration.SyncRole syncRole)
+        {
+            switch (syncRole)
+            {
+                case ConfigReader.Configuration.SyncRole.SyncMaster:
+                    return PnIrtSyncRole.SyncMaster;
+                case ConfigReader.Configuration.SyncRole.SyncSlave:
+                    return PnIrtSyncRole.SyncSlave;
+                default:
+                    return PnIrtSyncRole.NotSynchronized;
+            }
+        }
+
+        internal static Enums.PnTransmissionRate MapTransmissionRateEnum(ConfigReader.Configuration.TransmissionRate transmissionRate)
+        {
+            return (Enums.PnTransmissionRate)Enum.Parse(typeof(Enums.PnTransmissionRate), transmissionRate.ToString());
+        }
+
+        /// <summary>
+        /// A cable of at most n metres ("maxNm") as the nearest length the attribute knows.
+        /// </summary>
+        internal static Enums.PnCableLength MapCableLength(ConfigReader.Topology.CableLength cableLength)
+        {
+            string name = "Item" + cableLength.ToString().Replace("max", string.Empty);
+            return Enum.TryParse(name, out Enums.PnCableLength value) ? value : Enums.PnCableLength.Item100m;
+        }
+
+        /// <summary>
+        /// The fibre type of a cable; 0 where it isn't given.
+        /// </summary>
+        internal static long MapFiberOpticType(ConfigReader.Topology.FiberOpticType fiberOpticType)
+        {
+            return fiberOpticType == ConfigReader.Topology.FiberOpticType.NotSpecified ? 0 : (long)fiberOpticType;
+        }
+
+        internal static bool IsDecentralPDEV(Interface pnInterface)
+        {
+            return pnInterface != null && pnInterface.IsDecentralPDEV();
+        }
+
+        internal static bool IsCentralPDEV(Interface pnInterface)
+        {
+            return pnInterface != null && !pnInterface.IsDecentralPDEV();
+        }
+
         internal static FwVersion MapVersion(string deviceVersion)
         {
             switch (deviceVersion?.Trim().TrimStart('v', 'V'))
@@ -69,7 +132,7 @@ namespace PnConfigLib.HWCNBL.Utilities
     /// <summary>
     /// Finds the objects a project object is connected to.
     /// </summary>
-    internal static class NavigationUtilities
+    internal static partial class NavigationUtilities
     {
         /// <summary>
         /// The interface of the IO controller of the IO system the device interface belongs to;
@@ -100,6 +163,61 @@ namespace PnConfigLib.HWCNBL.Utilities
             return ioSystem == null
                 ? new List<Interface>()
                 : ioSystem.GetParticipants().Select(pnIod => pnIod.ParentObject).OfType<Interface>().ToList();
+        }
+
+        /// <summary>
+        /// What holds the object: a port's module or device, an interface's device.
+        /// </summary>
+        internal static PclObject GetContainer(PclObject pclObject)
+        {
+            PclObject parent = pclObject?.ParentObject;
+            return parent is Interface ? parent.ParentObject : parent;
+        }
+
+        internal static DecentralDevice GetHeadmodule(Interface pnInterface)
+        {
+            return pnInterface?.GetDevice() as DecentralDevice;
+        }
+
+        internal static PclObject GetIOConnector(Interface pnInterface)
+        {
+            return pnInterface?.GetIOConnector();
+        }
+
+        internal static List<PclObject> GetIOConnectors(Interface pnInterface)
+        {
+            return pnInterface == null ? new List<PclObject>() : pnInterface.GetIOConnectors();
+        }
+
+        internal static PnIod GetIODevice(Interface pnInterface, IOSystem ioSystem)
+        {
+            return pnInterface?.PnIOD;
+        }
+
+        internal static List<PnIod> GetIoDevicesOfIoController(PnIoc pnIoController)
+        {
+            return pnIoController?.IOSystem?.GetParticipants() ?? new List<PnIod>();
+        }
+
+        internal static List<Port> GetPartnerPorts(Port port)
+        {
+            return port.GetPartnerPorts();
+        }
+
+        /// <summary>
+        /// The ports of the interface and of the modules of its device.
+        /// </summary>
+        internal static List<Port> GetPortModules(Interface pnInterface)
+        {
+            return pnInterface.GetPortModules();
+        }
+
+        /// <summary>
+        /// The interfaces whose nodes are on the subnet.
+        /// </summary>
+        internal static List<Interface> GetInterfacesOfSubnet(Subnet subnet)
+        {
+            return (subnet?.NetBL as Net.NetIeBusinessLogic)?.Nodes.Select(node => node.ParentObject).OfType<Interface>().ToList() ?? new List<Interface>();
         }
 
         internal static IOSystem GetIoSystem(Interface pnInterface)

@@ -1041,7 +1041,7 @@ namespace PnConfigLib.HWCNBL.Utilities
                     if (portSubmodule.AttributeAccess.GetAnyAttribute<bool>(AttributeNames.PnMrpIsDefaultRingPort, attributeAccessCode, false) ||
                                             portSubmodule.AttributeAccess.GetAnyAttribute<bool>(AttributeNames.PnMrpSupportsRingConfig, attributeAccessCode, false))
                     {
-                        Basics.IMethodData methodData = new Basics.MethodData { Name = "GetSelectedRingPorts" };
+                        Basics.IMethodData methodData = new MethodData { Name = "GetSelectedRingPorts" };
                         interfaceSubmodule.BaseActions.CallMethod(methodData);
                         // The port gets the block only if the interface method lists it among the
                         // selected ring ports.
