@@ -98,5 +98,8 @@ namespace PnConfigLib.ConfigReader.Configuration
     {
         [XmlArrayItem("MrpDomain")]
         public List<MrpDomainType> MrpDomains { get; set; }
+
+        [XmlIgnore]
+        public bool MrpDomainsSpecified => MrpDomains != null && MrpDomains.Count != 0;
     }
 }

@@ -52,6 +52,9 @@ namespace PnConfigLib.ConfigReader.Configuration
 
         [XmlArrayItem("ParameterRecordDataItem")]
         public List<ParameterRecordDataItemsTypeParameterRecordDataItem> ParameterRecordDataItems { get; set; }
+
+        [XmlIgnore]
+        public bool ParameterRecordDataItemsSpecified => ParameterRecordDataItems != null && ParameterRecordDataItems.Count != 0;
     }
 
     public partial class CentralDeviceTypeCentralDeviceInterface
