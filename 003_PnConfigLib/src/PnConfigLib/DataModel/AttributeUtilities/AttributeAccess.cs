@@ -91,6 +91,14 @@ namespace PnConfigLib.DataModel.AttributeUtilities
             AttributeList[name] = value;
         }
 
+        /// <summary>
+        /// Adds an attribute; the list of values it may take, where one is given, is not kept.
+        /// </summary>
+        public void AddAnyAttribute<T>(string name, T value, Enumerated valueList)
+        {
+            AddAnyAttribute(name, value);
+        }
+
         public bool RemoveAttribute(string name)
         {
             return AttributeList.Remove(name);

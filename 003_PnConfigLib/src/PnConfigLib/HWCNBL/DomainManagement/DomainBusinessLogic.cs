@@ -18,10 +18,10 @@ namespace PnConfigLib.HWCNBL.DomainManagement
         /// <summary>
         /// The participating interfaces; a domain that keeps none has none.
         /// </summary>
-        protected virtual IEnumerable<Interface> DomainParticipants => (PCLObject as MrpDomain)?.Participants ?? Enumerable.Empty<Interface>();
+        protected virtual IEnumerable<Interface> DomainParticipants => (PCLObject as MrpDomain)?.Participants ?? (PCLObject as SyncDomain)?.GetInterfaces() ?? Enumerable.Empty<Interface>();
 
-        public IEnumerable<Interface> IOControllerInterfaces => DomainParticipants.Where(participant => participant.PnIOC != null);
+        public List<Interface> IOControllerInterfaces => DomainParticipants.Where(participant => participant.PnIOC != null).ToList();
 
-        public IEnumerable<Interface> IODeviceInterfaces => DomainParticipants.Where(participant => participant.PnIOD != null);
+        public List<Interface> IODeviceInterfaces => DomainParticipants.Where(participant => participant.PnIOD != null).ToList();
     }
 }

@@ -15,6 +15,8 @@ using PnConfigLib.HWCNBL.Utilities;
 using PnConfigLib.HWCNBL.Utilities.Enums;
 using PnConfigLib.PnPlannerAdapter;
 using BandwidthUse = PnConfigLib.ConfigReader.Configuration.BandwidthUse;
+using AttributeValues = PnConfigLib.HWCNBL.Constants.AttributeValues;
+using Subnet = PnConfigLib.DataModel.PCLObjects.Subnet;
 
 namespace PnConfigLib.HWCNBL.DomainManagement
 {

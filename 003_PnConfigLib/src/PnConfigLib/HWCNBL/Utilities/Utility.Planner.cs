@@ -69,7 +69,7 @@ namespace PnConfigLib.HWCNBL.Utilities
         internal static IPnSubframeData GetSubframeOfInterface(Interface interfaceSubmodule, IPnDfpFrameData dfpFrameData)
         {
             int stationNumber = interfaceSubmodule.PnIOD?.AttributeAccess.GetAnyAttribute("PnStationNumber", new AttributeAccessCode(), -1) ?? -1;
-            return dfpFrameData.Subframes.OfType<PnSubframeData>().FirstOrDefault(subframe => subframe.StationNumber == stationNumber);
+            return dfpFrameData.Subframes.Values.OfType<PnSubframeData>().FirstOrDefault(subframe => subframe.StationNumber == stationNumber);
         }
 
         /// <summary>
