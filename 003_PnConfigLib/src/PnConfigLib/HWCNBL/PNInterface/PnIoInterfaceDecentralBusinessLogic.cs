@@ -1,0 +1,115 @@
+using System.Collections.Generic;
+using PnConfigLib.DataModel.AttributeUtilities;
+using PnConfigLib.DataModel.PCLObjects;
+using PnConfigLib.HWCNBL.Basics;
+using PnConfigLib.HWCNBL.Common;
+using PnConfigLib.HWCNBL.Utilities;
+using PnConfigLib.HWCNBL.Utilities.Enums;
+
+namespace PnConfigLib.HWCNBL.PNInterface
+{
+    /// <summary>
+    /// The logic of an IO device's interface: the data records its IO controller writes to it
+    /// at startup, for the interface (PDev records) and for each of its ports, as a parameter
+    /// block of data sets (GetDataRecordsConf).
+    /// </summary>
+    internal class PnIoInterfaceDecentralBusinessLogic : IFDecorator
+    {
+        private const int s_PDInterfaceMrpDataCheck = 0x8051;
+        private const int s_PDInterfaceMrpDataAdjust = 0x8052;
+        private const int s_PDPortMrpDataAdjust = 0x8053;
+        private const int s_PDSyncData = 0x802D;
+        private const int s_PDNCDataCheck = 0x8070;
+        private const int s_PDInterfaceAdjust = 0x8071;
+        private const int s_PDPortDataCheck = 0x802B;
+        private const int s_PDPortDataAdjust = 0x802F;
+        private const int s_PDPortFODataCheck = 0x8061;
+        private const int s_PDPortFODataAdjust = 0x8062;
+
+        public PnIoInterfaceDecentralBusinessLogic(IInterfaceBusinessLogic decoratedInterface) : base(decoratedInterface)
+        {
+            InitBL();
+        }
+
+        public override void InitBL()
+        {
+            Interface.BaseActions.RegisterMethod(Constants.Methods.GetDataRecordsConf.Name, GenericMethodGetDataRecordsConf);
+        }
+
+        /// <summary>
+        /// The records of the interface or of one of its ports (the "Module" argument), each a
+        /// data set of the parameter block given back; none for other objects.
+        /// </summary>
+        private void GenericMethodGetDataRecordsConf(IMethodData methodData)
+        {
+            var block = new ParameterDataBlockStruct();
+            object module = methodData.Arguments[Constants.Methods.GetDataRecordsConf.Module];
+            if (module is Port port && port.GetInterfaceOfPort() == Interface)
+            {
+                AddPortRecords(block, port);
+            }
+            else if (module == Interface)
+            {
+                AddInterfaceRecords(block);
+            }
+
+            methodData.ReturnValue = block.ParamBlockCount == 0 ? null : block.ToByteArray;
+        }
+
+        private void AddInterfaceRecords(ParameterDataBlockStruct block)
+        {
+            Add(block, s_PDInterfaceMrpDataAdjust, ConfigUtility.GetPDInterfaceMrpDataAdjust(Interface, out bool _));
+            Add(block, s_PDInterfaceMrpDataCheck, ConfigUtility.GetPDInterfaceMrpDataCheck(Interface, out bool _));
+            Add(block, s_PDSyncData, Utility.GetPdSyncData(Interface.SyncDomain, PnInterfaceType.IODevice, Interface));
+            Add(block, s_PDInterfaceAdjust, ConfigUtility.GetPDInterfaceAdjustBlock(Interface, out bool _));
+            Add(block, s_PDNCDataCheck, ConfigUtility.GetConfig2002Pdev1ABlockDs8070(Interface, out bool _));
+        }
+
+        /// <summary>
+        /// The port's check and adjust records (copper and fibre) come from the port's
+        /// GetPortParameterBlocks, its MRP adjust record from ConfigUtility.
+        /// </summary>
+        private static void AddPortRecords(ParameterDataBlockStruct block, Port port)
+        {
+            foreach (int dataset in new[] { s_PDPortDataCheck, s_PDPortDataAdjust, s_PDPortFODataCheck, s_PDPortFODataAdjust })
+            {
+                var call = new MethodData { Name = Constants.Methods.GetPortParameterBlocks.Name };
+                call.Arguments[Constants.Methods.GetPortParameterBlocks.SelectedDataset] = dataset;
+                call.Arguments[Constants.Methods.GetPortParameterBlocks.InterfaceType] = (int)PnInterfaceType.IODevice;
+                if (!port.BaseActions.CallMethod(call))
+                {
+                    continue;
+                }
+
+                var entry = call.Arguments[Constants.Methods.GetPortParameterBlocks.PdPortDataBlockEntry] as byte[];
+                if (call.ReturnValue is byte[] record)
+                {
+                    Add(block, dataset, record);
+                }
+                else if (entry != null && (dataset == s_PDPortDataAdjust || dataset == s_PDPortFODataAdjust))
+                {
+                    // the adjust records come as whole data sets
+                    block.AddParamDSBlock(new ParameterDatasetStruct(new BlobCreator(entry)));
+                }
+                else
+                {
+                    Add(block, dataset, entry);
+                }
+            }
+
+            Add(block, s_PDPortMrpDataAdjust, ConfigUtility.GetPDPortMrpDataAdjust(port, out bool _));
+        }
+
+        private static void Add(ParameterDataBlockStruct block, int recordNumber, byte[] record)
+        {
+            if (record == null || record.Length == 0)
+            {
+                return;
+            }
+
+            var dataset = new ParameterDatasetStruct { ParaDSNumber = recordNumber };
+            dataset.AddParaBlock(record);
+            block.AddParamDSBlock(dataset);
+        }
+    }
+}
