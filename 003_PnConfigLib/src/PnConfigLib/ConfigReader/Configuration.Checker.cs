@@ -22,6 +22,9 @@ namespace PnConfigLib.ConfigReader.Configuration
 
         [XmlAttribute]
         public bool PermitOverwritingOfDeviceNamesOfAllAssignedIODevices { get; set; }
+
+        [XmlAttribute]
+        public bool UseIECV22LLDPMode { get; set; }
     }
 
     public partial class CentralAdvancedOptionsTypeRealTimeSettings
