@@ -309,7 +309,7 @@ namespace PnConfigLib.ConfigReader.Configuration
     /// </summary>
     public partial class PortType
     {
-        public PortTypePortOptions PortOptions { get; set; }
+        public PortTypePortOptions PortOptions { get; set; } = new PortTypePortOptions();
 
         [XmlAttribute]
         public byte PortNumber { get; set; }
@@ -327,7 +327,7 @@ namespace PnConfigLib.ConfigReader.Configuration
     public class PortTypePortOptions
     {
         [XmlAttribute]
-        public bool ActivateThisPortForUse { get; set; }
+        public bool ActivateThisPortForUse { get; set; } = true;
 
         [XmlAttribute]
         public TransmissionRate TransmissionRate { get; set; }
@@ -336,7 +336,7 @@ namespace PnConfigLib.ConfigReader.Configuration
         public bool Monitor { get; set; }
 
         [XmlAttribute]
-        public bool EnableAutonegotiation { get; set; }
+        public bool EnableAutonegotiation { get; set; } = true;
 
         [XmlAttribute]
         public bool EndOfDetectionOfAccessibleDevices { get; set; }

@@ -32,7 +32,7 @@ namespace PnConfigLib.ConfigReader.Topology
 
         public TopologyTypePortInterconnectionPartnerPort PartnerPort { get; set; }
 
-        public PropertiesType Properties { get; set; }
+        public PropertiesType Properties { get; set; } = new PropertiesType();
     }
 
     public class TopologyTypePortInterconnectionLocalPort

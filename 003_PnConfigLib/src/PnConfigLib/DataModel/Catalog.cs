@@ -62,6 +62,7 @@ namespace PnConfigLib.DataModel
             }
 
             var centralDevice = new CentralDeviceCatalog { Interface = new InterfaceCatalog() };
+            centralDevice.Interface.DecorationList.Add(typeof(HWCNBL.PNInterface.PnIoInterfaceCentralBusinessLogic));
             ReadAttributes(entry, centralDevice.AttributeAccess);
             XElement pnInterface = entry.Element("Interface");
             ReadAttributes(pnInterface, centralDevice.Interface.AttributeAccess);

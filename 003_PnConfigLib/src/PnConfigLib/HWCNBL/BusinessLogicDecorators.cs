@@ -7,23 +7,11 @@
 
 namespace PnConfigLib.HWCNBL.PNInterface
 {
-    internal class PnIoInterfaceBusinessLogic
-    {
-    }
-
-    internal class PnIoInterfaceDecentralBusinessLogic
-    {
-    }
-
     internal class PNIrtIFDecentralBL
     {
     }
 
     internal class PnGsdIFPluggablePortExtensionBL
-    {
-    }
-
-    internal class PnMrpInterfaceBusinessLogic
     {
     }
 }
@@ -42,10 +30,6 @@ namespace PnConfigLib.HWCNBL.IODevice.ConfigStrategy
 namespace PnConfigLib.HWCNBL.PortBL
 {
     internal class PnIrtPortBusinessLogic
-    {
-    }
-
-    internal class PNMrpPortBL
     {
     }
 }

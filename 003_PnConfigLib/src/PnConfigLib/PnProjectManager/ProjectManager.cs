@@ -9,6 +9,7 @@ using PnConfigLib.ConfigReader.Configuration;
 using PnConfigLib.ConfigReader.ListOfNodes;
 using PnConfigLib.ConfigReader.Topology;
 using PnConfigLib.Consistency;
+using PnConfigLib.Consistency.Checker;
 using PnConfigLib.DataModel.LAddresses;
 using PnConfigLib.DataModel.PCLObjects;
 using PnConfigLib.GSDImport;
@@ -77,6 +78,24 @@ namespace PnConfigLib.PnProjectManager
             }
         }
 
+        /// <summary>
+        /// The Ti/To values of the first IO device whose interface runs isochronously, after the
+        /// project is configured and checked; null when there is none or the checks fail.
+        /// </summary>
+        internal PNTiToValue CalculateTiTo(Configuration configuration, ListOfNodes listOfNodes, Topology topology)
+        {
+            Reset();
+            PnConfigLibResult result = Run(configuration, listOfNodes, topology, null, out Project project);
+            if (result.ReturnCode == PNConfigLibReturnCode.Failure || project == null)
+            {
+                return null;
+            }
+
+            Interface isochronousInterface = project.BusinessLogicList.OfType<HWCNBL.PNInterface.IInterfaceBusinessLogic>().Select(bl => bl.Interface)
+                .FirstOrDefault(pnInterface => pnInterface.PnIOD != null && pnInterface.AttributeAccess.GetAnyAttribute(HWCNBL.Constants.PnConstants.AttributeNamePnIsochron, new DataModel.AttributeUtilities.AttributeAccessCode(), false));
+            return isochronousInterface == null ? null : HWCNBL.Isochrone.PnIsochronUtilities.GetTiToValue(isochronousInterface);
+        }
+
         private static void Reset()
         {
             ConsistencyManager.Reset();
@@ -102,6 +121,14 @@ namespace PnConfigLib.PnProjectManager
 
             project = new Project(configuration.ConfigurationName ?? configuration.ConfigurationID);
             new ConfigureManager(project, configuration, listOfNodes, topology).Configure(true, listOfNodesPath);
+            List<Interface> deviceInterfaces = project.BusinessLogicList.OfType<HWCNBL.PNInterface.IInterfaceBusinessLogic>()
+                .Select(bl => bl.Interface).Where(pnInterface => pnInterface.PnIOD != null).ToList();
+            if (!ConfigurationFileChecker.PortChecker.IsPortParameterizationValid(
+                (configuration.Devices?.DecentralDevice ?? new List<ConfigReader.Configuration.DecentralDeviceType>()).Select(device => device.DecentralDeviceInterface), deviceInterfaces))
+            {
+                result.SetMessages(cm.GetAllMessages());
+                return result;
+            }
 
             var snapshots = new List<HwConfiguration>();
             foreach (CentralDeviceBL centralDeviceBL in project.BusinessLogicList.OfType<CentralDeviceBL>())

@@ -17,6 +17,8 @@ using PnConfigLib.HWCNBL.Constants.AttributeValues;
 using PnConfigLib.HWCNBL.Net;
 using PnConfigLib.HWCNBL.NodeBL;
 using PnConfigLib.HWCNBL.PNInterface;
+using PnConfigLib.HWCNBL.PortBL;
+using PnConfigLib.HWCNBL.DomainManagement;
 using PnConfigLib.HWCNBL.Utilities.Network;
 using PnConfigLib.Importer.GSDImport.Helper;
 using PnConfigLib.PnProjectManager;
@@ -40,6 +42,8 @@ namespace PnConfigLib.DataModel.PCLObjects
         private readonly Dictionary<string, IOSystem> m_IoSystems = new Dictionary<string, IOSystem>();
         private readonly Dictionary<string, (SyncDomain Domain, SyncDomainType Xml)> m_SyncDomains = new Dictionary<string, (SyncDomain, SyncDomainType)>();
         private readonly Dictionary<string, PclObject> m_Devices = new Dictionary<string, PclObject>();
+        private readonly Dictionary<Port, (TopologyTypePortInterconnection, bool)> m_Interconnections = new Dictionary<Port, (TopologyTypePortInterconnection, bool)>();
+        private readonly List<(Port Port, PortType Xml)> m_Ports = new List<(Port, PortType)>();
         private int m_NextLAddress = 256;
 
         public ConfigureManager(Project project, Configuration configuration, ListOfNodes listOfNodes, Topology topology)
@@ -79,7 +83,19 @@ namespace PnConfigLib.DataModel.PCLObjects
                 if (local != null && partner != null)
                 {
                     local.SetPartnerPort(partner);
+                    m_Interconnections[local] = (interconnection, true);
+                    m_Interconnections[partner] = (interconnection, false);
                 }
+            }
+
+            // The ports' logic comes once the partners are known, with the interconnection each
+            // port takes part in.
+            foreach ((Port port, PortType xmlPort) in m_Ports)
+            {
+                IPortBL portBL = PNBasePortBL.PortBLCreator(port);
+                m_Interconnections.TryGetValue(port, out (TopologyTypePortInterconnection Interconnection, bool IsLocal) link);
+                portBL.Configure(xmlPort, link.Interconnection, port.GetInterface().GetPorts().Count, link.IsLocal);
+                m_Project.BusinessLogicList.Add(portBL);
             }
         }
 
@@ -102,6 +118,15 @@ namespace PnConfigLib.DataModel.PCLObjects
             foreach (SyncDomainType xmlSyncDomain in xmlSubnet.DomainManagement?.SyncDomains ?? new List<SyncDomainType>())
             {
                 AddSyncDomain(subnet, xmlSyncDomain);
+            }
+
+            foreach (MrpDomainType xmlMrpDomain in xmlSubnet.DomainManagement?.MrpDomains ?? new List<MrpDomainType>())
+            {
+                var mrpDomain = new MrpDomain(xmlMrpDomain.MrpDomainID);
+                subnet.AddElement(mrpDomain);
+                var mrpDomainBusinessLogic = new MrpDomainBusinessLogic(mrpDomain);
+                mrpDomainBusinessLogic.Configure(xmlMrpDomain);
+                m_Project.BusinessLogicList.Add(mrpDomainBusinessLogic);
             }
         }
 
@@ -138,7 +163,7 @@ namespace PnConfigLib.DataModel.PCLObjects
             AddPorts(pnInterface.AddPort, catalog.Interface.PortList, xmlInterface.AdvancedOptions?.Ports);
             SyncDomainType syncDomain = Synchronize(pnInterface, xmlInterface.EthernetAddresses?.SubnetRefID, xmlInterface.AdvancedOptions?.RealTimeSettings?.Synchronization?.SyncDomainRefID,
                 xmlInterface.AdvancedOptions?.RealTimeSettings?.Synchronization?.SynchronizationRole ?? SyncRole.Unsynchronized);
-            CreateInterfaceBL(pnInterface, catalog.Interface.DecorationList).Configure(xmlInterface, syncDomain);
+            CreateInterfaceBL(pnInterface).Configure(xmlInterface, syncDomain);
             m_Project.BusinessLogicList.Add(new CentralDeviceBL(device));
         }
 
@@ -209,7 +234,7 @@ namespace PnConfigLib.DataModel.PCLObjects
                     .ToList().ForEach(submodule => submodule.AttributeAccess.AddAnyAttribute("ClockSyncMode", true));
             }
 
-            IInterfaceBusinessLogic interfaceBL = CreateInterfaceBL(pnInterface, catalog.Interface.DecorationList);
+            IInterfaceBusinessLogic interfaceBL = CreateInterfaceBL(pnInterface);
             if (pnInterface.SyncDomain != null)
             {
                 interfaceBL.Configure(xmlInterface, syncDomain);
@@ -350,54 +375,17 @@ namespace PnConfigLib.DataModel.PCLObjects
             var syncDomain = new SyncDomain(xmlSyncDomain.SyncDomainID);
             syncDomain.AttributeAccess.AddAnyAttribute("Name", string.IsNullOrEmpty(xmlSyncDomain.SyncDomainName) ? xmlSyncDomain.SyncDomainID : xmlSyncDomain.SyncDomainName);
             subnet.AddElement(syncDomain);
+            var syncDomainBusinessLogic = new SyncDomainBusinessLogic(syncDomain);
+            syncDomainBusinessLogic.Configure(xmlSyncDomain);
+            m_Project.BusinessLogicList.Add(syncDomainBusinessLogic);
             return m_SyncDomains[xmlSyncDomain.SyncDomainID] = (syncDomain, xmlSyncDomain);
         }
 
-        /// <summary>
-        /// The interface's logic: the plain logic, wrapped by each decoration of its catalogue
-        /// entry that takes the logic it decorates, in the entry's order.
-        /// </summary>
-        private IInterfaceBusinessLogic CreateInterfaceBL(Interface pnInterface, IEnumerable<Type> decorations)
+        private IInterfaceBusinessLogic CreateInterfaceBL(Interface pnInterface)
         {
-            IInterfaceBusinessLogic interfaceBL = new InterfaceBusinessLogic(pnInterface);
-            foreach (Type decoration in decorations)
-            {
-                ConstructorInfo constructor = decoration.GetConstructor(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(IInterfaceBusinessLogic) }, null);
-                if (constructor != null)
-                {
-                    interfaceBL = (IInterfaceBusinessLogic)constructor.Invoke(new object[] { interfaceBL });
-                }
-            }
-
+            IInterfaceBusinessLogic interfaceBL = PnIoInterfaceBusinessLogic.InterfaceBLCreator(pnInterface);
             m_Project.BusinessLogicList.Add(interfaceBL);
             return interfaceBL;
-        }
-
-        /// <summary>
-        /// The plain logic of an interface, which the decorations wrap: its name from the
-        /// configuration.
-        /// </summary>
-        private class InterfaceBusinessLogic : IInterfaceBusinessLogic
-        {
-            public InterfaceBusinessLogic(Interface pnInterface)
-            {
-                Interface = pnInterface;
-            }
-
-            public Interface Interface { get; }
-
-            public void Configure(IConfigInterface xmlDeviceInterface)
-            {
-            }
-
-            public void Configure(IConfigInterface xmlDeviceInterface, SyncDomainType syncDomainType)
-            {
-                Configure(xmlDeviceInterface);
-            }
-
-            public void InitBL()
-            {
-            }
         }
 
         /// <summary>
@@ -418,8 +406,9 @@ namespace PnConfigLib.DataModel.PCLObjects
                 CopyAttributes(catalogPort, port);
                 port.AttributeAccess.AddAnyAttribute("PnPortNumber", portNumber);
                 port.AttributeAccess.AddAnyAttribute("PositionNumber", portNumber);
-                port.AttributeAccess.AddAnyAttribute("Name", xmlPorts?.FirstOrDefault(xmlPort => xmlPort.PortNumber == portNumber)?.General?.Name ?? "Port " + portNumber);
                 add(port);
+                m_Ports.Add((port, xmlPorts?.FirstOrDefault(xmlPort => xmlPort.PortNumber == portNumber)
+                    ?? new PortType { PortNumber = (byte)portNumber }));
             }
         }
 

@@ -931,7 +931,7 @@ namespace PnConfigLib.HWCNBL.DomainManagement
 
       // A non-OK top island result ends the run here; the consistency checker reports it and
       // decides the return value.
-      if (resultTopIsland != null && resultTopIsland.ResultType != PnPlannerResult.Type.OK)
+      if (resultTopIsland != null && resultTopIsland.ResultType != PnPlannerResultType.Successful)
       {
         return SyncDomainConsistencyChecker.ProcessPNPlannerResult(SyncDomain, resultTopIsland);
       }
@@ -944,7 +944,7 @@ namespace PnConfigLib.HWCNBL.DomainManagement
       PnPlannerResult resultInput = pnPlannerInputWriter.CreatePnPlannerInput(
         createdFrames, fullNamesToPclInterfaceMatching, out inputData);
 
-      if (resultInput != null && resultInput.ResultType != PnPlannerResult.Type.OK)
+      if (resultInput != null && resultInput.ResultType != PnPlannerResultType.Successful)
       {
         return SyncDomainConsistencyChecker.ProcessPNPlannerResult(SyncDomain, resultInput);
       }

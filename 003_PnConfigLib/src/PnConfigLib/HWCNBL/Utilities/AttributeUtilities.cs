@@ -70,6 +70,14 @@ namespace PnConfigLib.HWCNBL.Utilities
             return pclObject.AttributeAccess.GetAnyAttribute<long>("PnSendClockFactorTransient", new AttributeAccessCode(), defaultValue);
         }
 
+        /// <summary>
+        /// Keeps the send clock factor the planner gives the object for this run.
+        /// </summary>
+        internal static void SetTransientPnSendClockFactor(PclObject pclObject, long sendClockFactor)
+        {
+            pclObject.AttributeAccess.AddAnyAttribute("PnSendClockFactorTransient", sendClockFactor);
+        }
+
         internal static PnIrtSyncRole MapSyncRoleEnum(ConfigReader.Configuration.SyncRole syncRole)
         {
             switch (syncRole)

@@ -60,7 +60,7 @@ namespace PnConfigLib.HWCNBL.Utilities {
       var tMaxFragDelay = (20 + Math.Max(98, syncDomainBl.PNPlannerResults.MaxRTC12FrameLength)) * 80 + syncDomainBl.MaxYellowSafetyMargin;
       // Example: a frame length of 200 and margin 1000 give (20+200)*80+1000 = 18600, raised to
       // MaxMinYellowTime if that is larger. Frame lengths below 98 count as 98.
-      return Math.Max(tMaxFragDelay, syncDomainBl.MaxMinYellowTime);
+      return (uint)Math.Max(tMaxFragDelay, syncDomainBl.MaxMinYellowTime);
     }
 
     /// <summary>

@@ -21,7 +21,6 @@ using PnConfigLib.PnProjectManager;
 using PnConfigLib.MWPNProject;
 using System.Xml.Serialization;
 using System.Text.RegularExpressions;
-using PnConfigLib.MicroWin.MWReader;
 using PnConfigLib.MicroWin.PnModel.Configuration;
 using PnConfigLib.MicroWin.PnModel.ListOfNodes;
 using PnConfigLib.MicroWin.PnModel.Topology;
@@ -312,7 +311,7 @@ namespace PnConfigLib.MicroWin.MWPNProject
             configureManager.Configure(useConsistencyCheck, listOfNodeFileFullPath);
 
             var pclInterfaceList =
-                project.BusinessLogicList.Where(bl => (bl as IInterfaceBusinessLogic)?.Interface?.PNIOD != null)
+                project.BusinessLogicList.Where(bl => (bl as IInterfaceBusinessLogic)?.Interface?.PnIOD != null)
                     .Cast<IInterfaceBusinessLogic>().Select(bl => bl.Interface).ToList();
 
             // Snapshots and compilation happen only if port parameterization is valid; otherwise
