@@ -60,6 +60,35 @@ namespace Tests003.Logic
             }
         }
 
+        [Fact]
+        public void AnMrpClientInterfaceGivesItsMrpRecordWithTheDomainsUuid()
+        {
+            ConsistencyManager.Reset();
+            try
+            {
+                var catalog = new InterfaceCatalog();
+                catalog.DecorationList.Add(typeof(PnIoInterfaceDecentralBusinessLogic));
+                Interface device = DeviceInterface("d1", catalog);
+                device.AttributeAccess.AddAnyAttribute("PnMrpSupported", true);
+                device.AttributeAccess.AddAnyAttribute("PnMrpRole", 2u);
+                device.MrpDomainInstances.Add(new MrpDomainInstance("mrp1", "mrpdomain-1", PnConfigLib.HWCNBL.Constants.AttributeValues.PnMrpRole.Client, device.GetPorts(), 1));
+                PnIoInterfaceBusinessLogic.InterfaceBLCreator(device);
+
+                Dataset adjust = Records(device, device).Single();
+                Assert.Equal(0x8052u, adjust.ParaDS_Nr);
+                byte[] record = Data(adjust);
+                Assert.Equal(new byte[] { 0x02, 0x11, 0x00, 0x30, 0x01, 0x00, 0, 0 }, record.Take(8));
+                byte[] uuid = System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes("mrpdomain-1"));
+                Assert.Equal(uuid, record.Skip(8).Take(16));
+                Assert.Equal(new byte[] { 0, 1, 0, 0, 11 }, record.Skip(24).Take(5));
+                Assert.Equal(new byte[] { 0x02, 0x17, 0x00, 0x08, 0x01, 0x00, 0, 20, 0, 20, 0, 4 }, record.Skip(40));
+            }
+            finally
+            {
+                ConsistencyManager.Reset();
+            }
+        }
+
         private static Interface DeviceInterface(string id, InterfaceCatalog catalog)
         {
             var pnInterface = new Interface(id) { PCLCatalogObject = catalog, PnIOD = new PnIod(), Node = new Node() };

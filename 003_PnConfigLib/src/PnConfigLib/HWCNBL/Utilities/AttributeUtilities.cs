@@ -70,6 +70,14 @@ namespace PnConfigLib.HWCNBL.Utilities
             return pclObject.AttributeAccess.GetAnyAttribute<long>("PnSendClockFactorTransient", new AttributeAccessCode(), defaultValue);
         }
 
+        internal static void SetTransientPnSendClockFactor(PclObject pclObject, long sendClockFactor)
+        {
+            if (!pclObject.AttributeAccess.SetAnyAttribute("PnSendClockFactorTransient", sendClockFactor).IsOkay)
+            {
+                pclObject.AttributeAccess.AddAnyAttribute("PnSendClockFactorTransient", sendClockFactor);
+            }
+        }
+
         internal static PnIrtSyncRole MapSyncRoleEnum(ConfigReader.Configuration.SyncRole syncRole)
         {
             switch (syncRole)

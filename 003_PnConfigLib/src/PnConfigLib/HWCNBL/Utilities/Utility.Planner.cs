@@ -7,7 +7,7 @@ using PnConfigLib.HWCNBL.Common;
 using PnConfigLib.HWCNBL.Constants.AttributeValues;
 using PnConfigLib.HWCNBL.DomainManagement;
 using PnConfigLib.HWCNBL.Utilities.Enums;
-using PnConfigLib.PnPlannerAdapter;
+using PnConfigLib.BusinessLogic.PnPlannerAdapter.DataClasses;
 
 namespace PnConfigLib.HWCNBL.Utilities
 {
