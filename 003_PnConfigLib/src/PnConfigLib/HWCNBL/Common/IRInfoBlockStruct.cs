@@ -1,74 +1,73 @@
 using System.Collections.Generic;
-using System.Linq;
 using PnConfigLib.HWCNBL.Utilities;
 
 namespace PnConfigLib.HWCNBL.Common
 {
     /// <summary>
-    ///     The IR info block of an IO device's application relation: block type 0x0109, its
-    ///     length (the bytes after type and length), version 1.0, then the body.
+    ///     The IR info block (0x0600) of an IO device's connect: the block header, padding, the
+    ///     IR data UUID, padding, the number of DFP IOCR entries and the entries.
     /// </summary>
     internal class IRInfoBlockStructPlus
     {
-        private const int s_BlockType = 0x0109;
+        private readonly byte[] header = new byte[6];
 
-        private int m_BlockLength;
-
-        public IRInfoBlockStructBody irInfoStructBody { get; } = new IRInfoBlockStructBody();
-
-        public void UpdateBlockLength()
+        public IRInfoBlockStructPlus()
         {
-            m_BlockLength = 2 + irInfoStructBody.ToByteArray.Length;
+            BufferManager.Write16(header, 0, 0x0600);
+            BufferManager.Write16(header, 4, 0x0100);
+            UpdateBlockLength();
         }
+
+        // the name the callers use
+        public IRInfoBlockStructBody irInfoStructBody { get; } = new IRInfoBlockStructBody();
 
         public byte[] ToByteArray
         {
             get
             {
-                byte[] body = irInfoStructBody.ToByteArray;
-                var data = new byte[6 + body.Length];
-                BufferManager.Write16(data, 0, s_BlockType);
-                BufferManager.Write16(data, 2, m_BlockLength);
-                data[4] = 1;
-                BufferManager.WriteBuffer(data, 6, body, body.Length);
-                return data;
+                var ret = new List<byte>(header);
+                ret.AddRange(irInfoStructBody.ToByteArray);
+                return ret.ToArray();
             }
+        }
+
+        /// <summary>
+        ///     The block length: the version word and the body.
+        /// </summary>
+        public void UpdateBlockLength()
+        {
+            BufferManager.Write16(header, 2, 2 + irInfoStructBody.ToByteArray.Length);
         }
     }
 
     /// <summary>
-    ///     The body of the IR info block: two padding bytes, the IR data UUID (16 bytes, zero
-    ///     when the device has none), two padding bytes, the number of IOCR entries, then each
-    ///     DFP IOCR entry (8 bytes).
+    ///     The body of the IR info block.
     /// </summary>
     internal class IRInfoBlockStructBody
     {
-        private readonly List<DfpIocrEntryStruct> m_DfpIocrEntries = new List<DfpIocrEntryStruct>();
+        private readonly List<DfpIocrEntryStruct> m_Entries = new List<DfpIocrEntryStruct>();
 
-        public byte[] IRDataUUID { get; set; }
+        public byte[] IRDataUUID { get; set; } = new byte[16];
 
         public void AddDfpIocrEntry(DfpIocrEntryStruct entry)
         {
-            m_DfpIocrEntries.Add(entry);
+            m_Entries.Add(entry);
         }
 
         public byte[] ToByteArray
         {
             get
             {
-                var data = new byte[22 + 8 * m_DfpIocrEntries.Count];
-                if (IRDataUUID != null)
+                var data = new byte[2 + 16 + 2 + 2];
+                BufferManager.WriteBuffer(data, 2, IRDataUUID ?? new byte[16], System.Math.Min(16, (IRDataUUID ?? new byte[16]).Length));
+                BufferManager.Write16(data, 20, m_Entries.Count);
+                var ret = new List<byte>(data);
+                foreach (DfpIocrEntryStruct entry in m_Entries)
                 {
-                    BufferManager.WriteBuffer(data, 2, IRDataUUID, System.Math.Min(16, IRDataUUID.Length));
+                    ret.AddRange(entry.ToByteArray);
                 }
 
-                BufferManager.Write16(data, 20, m_DfpIocrEntries.Count);
-                foreach ((DfpIocrEntryStruct entry, int index) in m_DfpIocrEntries.Select((entry, index) => (entry, index)))
-                {
-                    BufferManager.WriteBuffer(data, 22 + 8 * index, entry.ToByteArray, 8);
-                }
-
-                return data;
+                return ret.ToArray();
             }
         }
     }
