@@ -94,7 +94,13 @@ namespace PnConfigLib.Compiler.DataTypes
             Variables.Add(CompileUtility.GetKey(DecentralDevice.GetInterface().PnIOD, CompilerConstants.Keys.StationNumber));
             Variables.Add(CompileUtility.GetDeactivatedConfig((DecentralDevice)PCLObject));
             Variables.Add(CompileUtility.GetLaddr(PCLObject));
-            Variables.Add(CompileUtility.GetIoDevParamConfig(DecentralDevice));
+            // A device whose logic gives no device parameters has none in the output.
+            var ioDevParamConfig = CompileUtility.GetIoDevParamConfig(DecentralDevice);
+            if (ioDevParamConfig != null)
+            {
+                Variables.Add(ioDevParamConfig);
+            }
+
             base.Compile();
         }
     }
