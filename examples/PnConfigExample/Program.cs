@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using PnConfigLib;
 using PnConfigLib.Consistency;
 using PnConfigLib.ConfigReader.Configuration;
 using PnConfigLib.ConfigReader.ListOfNodes;
 using PnConfigLib.MicroWin.MWPNProject;
+using PnConfigLib.MWPNProject;
 using PnConfigLib.MicroWin.PnModel.Configuration;
 using PnConfigLib.MicroWin.PnModel.ListOfNodes;
 using PnConfigLib.MicroWin.PnModel.Topology;
@@ -24,7 +27,7 @@ foreach (ConsistencyLog message in result.Messages)
     Console.WriteLine($"  {message.Severity}: {message.Message}");
 }
 
-foreach (string document in result.ReturnObject?.Keys ?? new string[0])
+foreach (string document in result.ReturnObject?.Keys.ToList() ?? new List<string>())
 {
     Console.WriteLine($"  wrote {Path.Combine(output, $"PROFINET Driver_{document}.xml")}");
 }
@@ -113,7 +116,7 @@ static (PnConfiguration, PnListOfNodes, PnTopology) BuildModel(string gsdPath)
             IoSystem = new PnIoSystem { IoSystemId = "PROFINETIO-System_100", IoSystemGeneral = new IoSystemGeneral { IoSystemName = "PROFINET IO system", IoSystemNumber = 100 } },
             DomainManagement = new PnDomainManagement
             {
-                SyncDomains = new PnSyncDomains { SyncDomainList = { new PnSyncDomain { SyncDomainId = "Sync-Domain_1", SyncDomainName = "Sync domain", SendClock = 1f } } }
+                SyncDomains = new PnSyncDomains { SyncDomainList = new List<PnSyncDomain> { new PnSyncDomain { SyncDomainId = "Sync-Domain_1", SyncDomainName = "Sync domain", SendClock = 1f } } }
             }
         }
     };

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
+using System.Xml.Serialization;
 using PnConfigLib.Compiler;
 using PnConfigLib.Compiler.DataTypes;
 using PnConfigLib.ConfigReader;
@@ -68,7 +69,7 @@ namespace PnConfigLib.PnProjectManager
             Reset();
             try
             {
-                return Run(configuration, listOfNodes, topology, outputFileFullPath, out _);
+                return Run(AsRead(configuration), AsRead(listOfNodes), AsRead(topology), outputFileFullPath, out _);
             }
             catch (ConsistencyCheckException)
             {
@@ -85,7 +86,7 @@ namespace PnConfigLib.PnProjectManager
         internal PNTiToValue CalculateTiTo(Configuration configuration, ListOfNodes listOfNodes, Topology topology)
         {
             Reset();
-            PnConfigLibResult result = Run(configuration, listOfNodes, topology, null, out Project project);
+            PnConfigLibResult result = Run(AsRead(configuration), AsRead(listOfNodes), AsRead(topology), null, out Project project);
             if (result.ReturnCode == PNConfigLibReturnCode.Failure || project == null)
             {
                 return null;
@@ -93,7 +94,33 @@ namespace PnConfigLib.PnProjectManager
 
             Interface isochronousInterface = project.BusinessLogicList.OfType<HWCNBL.PNInterface.IInterfaceBusinessLogic>().Select(bl => bl.Interface)
                 .FirstOrDefault(pnInterface => pnInterface.PnIOD != null && pnInterface.AttributeAccess.GetAnyAttribute(HWCNBL.Constants.PnConstants.AttributeNamePnIsochron, new DataModel.AttributeUtilities.AttributeAccessCode(), false));
-            return isochronousInterface == null ? null : HWCNBL.Isochrone.PnIsochronUtilities.GetTiToValue(isochronousInterface);
+            if (isochronousInterface == null)
+            {
+                return null;
+            }
+
+            isochronousInterface.BaseActions.CallMethod(new DataModel.AttributeUtilities.MethodData { Name = HWCNBL.Constants.Methods.CalculateIsochronParametersForGsdml.Name });
+            return HWCNBL.Isochrone.PnIsochronUtilities.GetTiToValue(isochronousInterface);
+        }
+
+        /// <summary>
+        /// The model as the reader gives it from a file (written and read back), so that a model
+        /// built in memory is checked and configured as its file would be.
+        /// </summary>
+        private static T AsRead<T>(T model) where T : class
+        {
+            if (model == null)
+            {
+                return null;
+            }
+
+            var serializer = new XmlSerializer(typeof(T));
+            using (var stream = new MemoryStream())
+            {
+                serializer.Serialize(stream, model);
+                stream.Position = 0;
+                return (T)serializer.Deserialize(stream);
+            }
         }
 
         private static void Reset()

@@ -99,20 +99,32 @@ namespace PnConfigLib.HWCNBL.PNInterface
 
         /// <summary>
         /// Keeps the interface's joined isochronous parameters in its attributes of the same
-        /// names.
+        /// names, and the Ti and To range they give (in ns): from the descriptions' least input
+        /// and output times (their minimum times the time base) up to the controller's send clock.
         /// </summary>
         private void GenericMethodCalculateIsochronParametersForGsdml(IMethodData methodData)
         {
             foreach (IsochronParameter parameter in new[] { IsochronParameter.PnIsoT_IO_BASE, IsochronParameter.PnIsoT_DC_BASE, IsochronParameter.PnIsoT_DC_MIN, IsochronParameter.PnIsoT_DC_MAX })
             {
-                long value = CalculateIsochronParameters(Interface, parameter);
-                if (!Interface.AttributeAccess.SetAnyAttribute(parameter.ToString(), value).IsOkay)
-                {
-                    Interface.AttributeAccess.AddAnyAttribute(parameter.ToString(), value);
-                }
+                SetOrAdd(parameter.ToString(), CalculateIsochronParameters(Interface, parameter));
             }
 
+            long timeBase = CalculateIsochronParameters(Interface, IsochronParameter.PnIsoT_IO_BASE);
+            Interface controller = Utilities.NavigationUtilities.GetControllerOfDevice(Interface);
+            long sendClock = (controller?.AttributeAccess.GetAnyAttribute<long>(Constants.PnConstants.PropertyNamePnIoSendClockFactor, new AttributeAccessCode(), 0) ?? 0) * 31250;
+            SetOrAdd(Constants.PnConstants.AttributeNameTiToMinCal, CalculateIsochronParameters(Interface, IsochronParameter.PnIsoT_IO_InputMin) * timeBase);
+            SetOrAdd(Constants.PnConstants.AttributeNameToMinCal, CalculateIsochronParameters(Interface, IsochronParameter.PnIsoT_IO_OutputMin) * timeBase);
+            SetOrAdd(Constants.PnConstants.AttributeNameTiToRange, sendClock);
+            SetOrAdd(Constants.PnConstants.AttributeNameToRange, sendClock);
             methodData.ReturnValue = true;
+        }
+
+        private void SetOrAdd(string attributeName, long value)
+        {
+            if (!Interface.AttributeAccess.SetAnyAttribute(attributeName, value).IsOkay)
+            {
+                Interface.AttributeAccess.AddAnyAttribute(attributeName, value);
+            }
         }
     }
 }
