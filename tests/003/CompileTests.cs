@@ -1,0 +1,363 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using PnConfigLib;
+using PnConfigLib.ConfigReader.Configuration;
+using PnConfigLib.ConfigReader.ListOfNodes;
+using PnConfigLib.Consistency;
+using PnConfigLib.DataModel;
+using PnConfigLib.MicroWin.MWPNProject;
+using PnConfigLib.MicroWin.PnModel.Configuration;
+using PnConfigLib.MicroWin.PnModel.ListOfNodes;
+using PnConfigLib.MicroWin.PnModel.Topology;
+using PnConfigLib.MWPNProject;
+using PnConfigLib.PnProjectManager;
+using Xunit;
+
+namespace Tests003Compile
+{
+    /// <summary>
+    /// A whole compile through PNProject and MWPNProject, on the example's configuration (a
+    /// controller and two IO blocks on one subnet, the first isochronous), copied for each test.
+    /// </summary>
+    [Collection("003 consistency log")]
+    public class CompileTests : IDisposable
+    {
+        private const string s_GsdName = "GSDML-V2.35-Samplemaker-IOBlock-20250101.xml";
+
+        private readonly string m_Folder = Directory.CreateTempSubdirectory("pncompile").FullName;
+
+        public CompileTests()
+        {
+            ConsistencyManager.Reset();
+            Catalog.DeviceList.Clear();
+            Catalog.ModuleList.Clear();
+            Catalog.SubmoduleList.Clear();
+            foreach (string file in Directory.GetFiles(ExampleFolder(), "*.xml"))
+            {
+                File.Copy(file, Path.Combine(m_Folder, Path.GetFileName(file)));
+            }
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(m_Folder, true);
+            ConsistencyManager.Reset();
+        }
+
+        private static string ExampleFolder()
+        {
+            for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+            {
+                string path = Path.Combine(dir.FullName, "examples", "PnConfigExample");
+                if (File.Exists(Path.Combine(path, s_GsdName)))
+                {
+                    return path;
+                }
+            }
+
+            throw new DirectoryNotFoundException("examples/PnConfigExample");
+        }
+
+        /// <summary>
+        /// The copied files, changed as the case needs, compiled through PNProject.Run.
+        /// </summary>
+        private PnConfigLibResult RunFiles(Action<XDocument, XDocument> change = null, bool withTopology = true)
+        {
+            string configuration = Path.Combine(m_Folder, "Configuration.xml");
+            string listOfNodes = Path.Combine(m_Folder, "ListOfNodes.xml");
+            XDocument configurationDocument = XDocument.Load(configuration);
+            XDocument listOfNodesDocument = XDocument.Load(listOfNodes);
+            change?.Invoke(configurationDocument, listOfNodesDocument);
+            configurationDocument.Save(configuration);
+            listOfNodesDocument.Save(listOfNodes);
+            return withTopology
+                ? new PNProject().Run(configuration, listOfNodes, Path.Combine(m_Folder, "Topology.xml"))
+                : new PNProject().Run(configuration, listOfNodes);
+        }
+
+        private static XElement Device(XDocument configuration, string id)
+        {
+            return configuration.Descendants("DecentralDevice").Single(device => (string)device.Attribute("DeviceRefID") == id);
+        }
+
+        private static string Messages(PnConfigLibResult result)
+        {
+            return string.Join(Environment.NewLine, result.Messages.Select(message => $"{message.Severity}: {message.Message}"));
+        }
+
+        private static XElement IoDevice(XDocument document, string name)
+        {
+            return document.Root.Descendants("Object").Single(o => (string)o.Attribute("Name") == name && o.Element("GSDMLFile") != null);
+        }
+
+        private static string IoMapping(XElement device)
+        {
+            XElement mapping = device.Descendants("Variable").Single(v => (string)v.Attribute("Name") == "IOmapping").Element("Value");
+            return string.Join(" ", mapping.Elements("Element").Select(e => e.Value));
+        }
+
+        [Fact]
+        public void AValidConfigurationWithATopologyCompilesOneDocumentPerControllerWithTheDevicesAddressesAndRecords()
+        {
+            PnConfigLibResult result = RunFiles();
+
+            Assert.True(result.ReturnCode == PNConfigLibReturnCode.Success, Messages(result));
+            XDocument document = Assert.Single(result.ReturnObject, pair => pair.Key == "PNDriver_1").Value;
+            Assert.Single(result.ReturnObject);
+
+            // input base and length, output base and length
+            Assert.Equal("0 4 0 0", IoMapping(IoDevice(document, "io-block-1")));
+            Assert.Equal("0 0 0 2", IoMapping(IoDevice(document, "io-block-2")));
+
+            // the device's records: its IP suite (192.168.0.3) and its name of station
+            Dictionary<string, string> records = IoDevice(document, "io-block-2").Descendants("Field")
+                .ToDictionary(field => (string)field.Attribute("Key"), field => field.Value);
+            Assert.Equal("3000000E0100C0A80003FFFFFF00000000000000", records["4096"]);
+            Assert.EndsWith(Convert.ToHexString(System.Text.Encoding.ASCII.GetBytes("io-block-2")), records["4099"]);
+        }
+
+        [Fact]
+        public void TheSameConfigurationWithoutATopologyCompiles()
+        {
+            PnConfigLibResult result = RunFiles((configuration, listOfNodes) => configuration.Root.Attribute("TopologyRefID").Remove(), withTopology: false);
+
+            Assert.True(result.ReturnCode == PNConfigLibReturnCode.Success, Messages(result));
+            Assert.Equal("0 4 0 0", IoMapping(IoDevice(Assert.Single(result.ReturnObject).Value, "io-block-1")));
+        }
+
+        public static IEnumerable<object[]> Faults()
+        {
+            // a device whose GSDML file is missing
+            yield return new object[]
+            {
+                (Action<XDocument, XDocument>)((configuration, listOfNodes) =>
+                    listOfNodes.Descendants("DecentralDevice").First().SetAttributeValue("GSDPath", "missing.xml")),
+                "XML: GSDML existence (missing.xml)"
+            };
+
+            // an IO address used twice: the second block's inputs at 2 overlap the first one's 0..3
+            yield return new object[]
+            {
+                (Action<XDocument, XDocument>)((configuration, listOfNodes) => Device(configuration, "IOBlock_2").Add(
+                    new XElement("Module", new XAttribute("ModuleID", "IOBlock_2_In"), new XAttribute("SlotNumber", 2), new XAttribute("GSDRefID", "MOD_IN"),
+                        new XElement("Submodule", new XAttribute("SubmoduleID", "IOBlock_2_In_1"), new XAttribute("SubslotNumber", 1), new XAttribute("GSDRefID", "SUB_IN"),
+                            new XElement("IOAddresses", new XElement("InputAddresses", new XAttribute("StartAddress", 2))))))),
+                "XML: Collision in IO address"
+            };
+
+            // an unknown reference: a module the GSDML file does not describe
+            yield return new object[]
+            {
+                (Action<XDocument, XDocument>)((configuration, listOfNodes) =>
+                    Device(configuration, "IOBlock_2").Element("Module").SetAttributeValue("GSDRefID", "MOD_UNKNOWN")),
+                "XML: Incorrect GSD ref ID module (MOD_UNKNOWN, IOBlock_2_Out)"
+            };
+        }
+
+        [Theory]
+        [MemberData(nameof(Faults))]
+        public void AFaultFailsTheCompileWithTheMessageThatNamesIt(Action<XDocument, XDocument> change, string message)
+        {
+            PnConfigLibResult result = RunFiles(change);
+
+            Assert.Equal(PNConfigLibReturnCode.Failure, result.ReturnCode);
+            Assert.Null(result.ReturnObject);
+            Assert.Contains(result.Messages, log => log.Severity == LogSeverity.Error && log.Message.StartsWith(message, StringComparison.Ordinal));
+        }
+
+        [Fact]
+        public void AWarningAloneStillCompiles()
+        {
+            // a device of the list of nodes that the configuration does not use
+            PnConfigLibResult result = RunFiles((configuration, listOfNodes) => listOfNodes.Root.Add(
+                new XElement("DecentralDevice", new XAttribute("DeviceID", "IOBlock_3"), new XAttribute("DeviceName", "io-block-3"),
+                    new XAttribute("GSDPath", s_GsdName), new XAttribute("GSDRefID", "DAP"),
+                    new XElement("Interface", new XAttribute("InterfaceID", "IOBlock_3_Interface"), new XAttribute("InterfaceName", "io-block-3-if")))));
+
+            Assert.True(result.ReturnCode == PNConfigLibReturnCode.SuccessWithWarning, Messages(result));
+            Assert.Equal("XML: Decentral device is not used in configuration (IOBlock_3).", Assert.Single(result.Messages).Message);
+            Assert.Single(result.ReturnObject);
+        }
+
+        /// <summary>
+        /// The example's configuration as model objects.
+        /// </summary>
+        private (PnConfiguration, PnListOfNodes, PnTopology) BuildModel(bool isochronous = true)
+        {
+            PnDeviceConf Device(int number, PnDeviceModule module) => new PnDeviceConf
+            {
+                DeviceRefId = $"IOBlock_{number}",
+                DeviceModules = { module },
+                DeviceInterface = new PnDeviceInterface
+                {
+                    InterfaceRefId = $"IOBlock_{number}_Interface",
+                    EthernetAddresses = new PnDeviceEthernetAddresses
+                    {
+                        SubnetRefId = "PNIE_1",
+                        IoSystemRefId = "PROFINETIO-System_100",
+                        IpProtocol = new PnDeviceIpProtocol
+                        {
+                            ItemChoiceType = ItemChoiceType.SetInTheProject,
+                            IpProtocolSetInTheProject = new PnDeviceIpProtocolSetInTheProject { IpAddress = $"192.168.0.{number + 1}", SubnetMask = "255.255.255.0" }
+                        },
+                        ProfinetDeviceName = new PnDeviceName { DeviceName = $"io-block-{number}", DeviceNumber = (uint)number }
+                    },
+                    AdvancedOptions = new PnDeviceAdvancedOptions
+                    {
+                        RealTimeSettings = new PnDeviceAdvancedOptionsRealTimeSettings
+                        {
+                            Synchronization = new PnDeviceAdvancedOptionsRealTimeSettingsSynchronization { SyncRole = SyncRole.Unsynchronized, SyncDomainRefId = "Sync-Domain_1" }
+                        }
+                    }
+                }
+            };
+
+            var inputs = new PnDeviceModule { ModuleId = "IOBlock_1_In", SlotNumber = 1, GsdRefId = "MOD_IN" };
+            inputs.SubModuleList.Add(new PnDeviceSubModule
+            {
+                SubModuleId = "IOBlock_1_In_1",
+                SubSlotNumber = 1,
+                GsdRefId = "SUB_IN",
+                IoAddress = new PnDeviceSubmoduleInOutAddress { InputAddress = new PnDeviceSubModuleInputAddress(0) }
+            });
+            PnDeviceConf first = Device(1, inputs);
+            if (isochronous)
+            {
+                first.DeviceInterface.IsochronousMode = new PnDeviceIsochronousMode { IsoModeEnabled = true };
+                first.DeviceInterface.IsochronousMode.IsochronousSubmodules.Add(new PnDeviceIsochronousSubmodule { ModuleRefId = "IOBlock_1_In", SubModuleRefId = "IOBlock_1_In_1" });
+            }
+
+            var configuration = new PnConfiguration
+            {
+                ControllerConf = new PnControllerConf
+                {
+                    DeviceRefId = "PNDriver_1",
+                    DeviceInterface = new PnControllerInterface
+                    {
+                        InterfaceRefId = "PNDriver_1_Interface",
+                        EthernetAddresses = new PnControllerEthernetAddresses
+                        {
+                            SubnetRefId = "PNIE_1",
+                            IoSystemRefId = "PROFINETIO-System_100",
+                            IpProtocol = new PnControllerIpProtocol { IpProtocolSetInProject = new PnControllerIpProtocolSetInProject("192.168.0.1", "255.255.255.0", "0.0.0.0") },
+                            StationName = new PnControllerName { DeviceName = "controller" }
+                        },
+                        AdvancedOptions = new PnControllerAdvancedOptions { SyncRole = SyncRole.Unsynchronized, SyncDomainRefId = "Sync-Domain_1" }
+                    }
+                },
+                DeviceListConf =
+                {
+                    first,
+                    Device(2, new PnDeviceModule { ModuleId = "IOBlock_2_Out", SlotNumber = 1, GsdRefId = "MOD_OUT", IoAddress = new PnDeviceSubmoduleInOutAddress { OutputAddress = new PnDeviceSubModuleOutputAddress(0) } })
+                },
+                SubnetConf = new PnSubnetConf
+                {
+                    SubnetId = "PNIE_1",
+                    IoSystem = new PnIoSystem { IoSystemId = "PROFINETIO-System_100", IoSystemGeneral = new IoSystemGeneral { IoSystemName = "PROFINET IO system", IoSystemNumber = 100 } },
+                    DomainManagement = new PnDomainManagement
+                    {
+                        SyncDomains = new PnSyncDomains { SyncDomainList = new List<PnSyncDomain> { new PnSyncDomain { SyncDomainId = "Sync-Domain_1", SyncDomainName = "Sync domain", SendClock = 1f } } }
+                    }
+                }
+            };
+
+            PnDeviceNode Node(int number) => new PnDeviceNode
+            {
+                DeviceId = $"IOBlock_{number}",
+                DeviceName = $"io-block-{number}",
+                GsdPath = Path.Combine(m_Folder, s_GsdName),
+                GsdRefId = "DAP",
+                Interface = new PnDeviceInterfaceNode { InterfaceId = $"IOBlock_{number}_Interface", InterfaceName = $"io-block-{number}-if" }
+            };
+            var listOfNodes = new PnListOfNodes
+            {
+                ControllerNode = new PnControllerNode
+                {
+                    DeviceId = "PNDriver_1",
+                    DeviceName = "controller",
+                    DeviceVersion = "v2.2",
+                    Interface = new PnControllerInterfaceNode { InterfaceId = "PNDriver_1_Interface", InterfaceName = "controller-if", InterfaceType = PNDriverInterfaceEnum.CP1625Host }
+                },
+                DeviceNodeList = { Node(1), Node(2) }
+            };
+
+            PnInterconnectedPort At(string device, int port) => new PnInterconnectedPort { DeviceRefId = device, InterfaceRefId = device + "_Interface", PortNumber = port };
+            var topology = new PnTopology
+            {
+                PortInterconnectionList =
+                {
+                    new PnPortInterconnection { LocalPort = At("PNDriver_1", 1), PartnerPort = At("IOBlock_1", 1) },
+                    new PnPortInterconnection { LocalPort = At("IOBlock_1", 2), PartnerPort = At("IOBlock_2", 1) }
+                }
+            };
+            return (configuration, listOfNodes, topology);
+        }
+
+        [Fact]
+        public void RunPnConfigWritesTheOutputAndForAFailingConfigurationTheLogWithItsErrorsAndWarnings()
+        {
+            var (configuration, listOfNodes, topology) = BuildModel();
+            string output = Path.Combine(m_Folder, "out", "project.db");
+            Directory.CreateDirectory(Path.GetDirectoryName(output));
+
+            MicroWinPnResult result = new MWPNProject().RunPnConfig(configuration, listOfNodes, output, topology, true);
+
+            Assert.True(result.ReturnCode == PNConfigLibReturnCode.Success, string.Join(Environment.NewLine, result.ErrorMessages));
+            Assert.True(File.Exists(Path.Combine(m_Folder, "out", "PROFINET Driver_UIPNDriver_1.xml")));
+            Assert.False(File.Exists(Path.Combine(m_Folder, "out", "ConsistencyLog.xml")));
+
+            // an unused device node warns, and a module the description lacks fails
+            listOfNodes.DeviceNodeList.Add(new PnDeviceNode { DeviceId = "IOBlock_3", DeviceName = "io-block-3", GsdPath = Path.Combine(m_Folder, s_GsdName), GsdRefId = "DAP", Interface = new PnDeviceInterfaceNode { InterfaceId = "IOBlock_3_Interface", InterfaceName = "io-block-3-if" } });
+            configuration.DeviceListConf[1].DeviceModules[0].GsdRefId = "MOD_UNKNOWN";
+            result = new MWPNProject().RunPnConfig(configuration, listOfNodes, output, topology, true);
+
+            Assert.Equal(PNConfigLibReturnCode.Failure, result.ReturnCode);
+            Assert.Equal("XML: Incorrect GSD ref ID module (MOD_UNKNOWN, IOBlock_2_Out).", Assert.Single(result.ErrorMessages));
+            Assert.Equal("XML: Decentral device is not used in configuration (IOBlock_3).", Assert.Single(result.WarningMessages));
+            string log = File.ReadAllText(Path.Combine(m_Folder, "out", "ConsistencyLog.xml"));
+            Assert.Contains("MOD_UNKNOWN", log);
+        }
+
+        [Fact]
+        public void TheModelGivesTheSameOutputAsItsFiles()
+        {
+            var (configuration, listOfNodes, topology) = BuildModel();
+            PnConfigLibResult fromModel = new PNProject().Run(configuration, listOfNodes, Path.Combine(m_Folder, "project.db"), topology);
+            PnConfigLibResult fromFiles = RunFiles();
+
+            Assert.True(fromModel.ReturnCode == PNConfigLibReturnCode.Success, Messages(fromModel));
+            Assert.Equal(fromFiles.ReturnObject["PNDriver_1"].ToString(), fromModel.ReturnObject["PNDriver_1"].ToString());
+        }
+
+        [Fact]
+        public void TiToOfAnIsochronousDeviceLiesWithinItsDescriptionsLimits()
+        {
+            var (configuration, listOfNodes, topology) = BuildModel();
+
+            MicroWinPnTiToResult result = new MWPNProject().CalculateTiTo(configuration, listOfNodes, topology);
+
+            Assert.Equal(PNConfigLibReturnCode.Success, result.ReturnCode);
+            PNTiToValue value = result.TiToResult;
+
+            // the description: T_IO_Base 1000 ns, T_IO_InputMin and T_IO_OutputMin 250; the send clock is 1 ms
+            Assert.Equal((0.001m, 0.25m, 0.25m, 1m), (value.TiToBase, value.TiMin, value.ToMin, value.TiMax));
+            Assert.InRange(value.Ti, value.TiMin, value.TiMax);
+            Assert.InRange(value.To, value.ToMin, value.ToMax);
+            Assert.Equal(0m, value.Ti % value.TiToBase);
+        }
+
+        [Fact]
+        public void AConfigurationWithoutAnIsochronousDeviceGivesNoTiTo()
+        {
+            var (configuration, listOfNodes, topology) = BuildModel(isochronous: false);
+
+            MicroWinPnTiToResult result = new MWPNProject().CalculateTiTo(configuration, listOfNodes, topology);
+
+            Assert.Equal(PNConfigLibReturnCode.Failure, result.ReturnCode);
+            Assert.Null(result.TiToResult);
+        }
+    }
+}
