@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using Module = PnConfigLib.DataModel.PCLObjects.Module;
 using PnConfigLib.ConfigReader.Configuration;
 using PnConfigLib.ConfigReader.Topology;
 using PnConfigLib.DataModel;
