@@ -117,6 +117,9 @@ namespace Tests003Compile
                 .ToDictionary(field => (string)field.Attribute("Key"), field => field.Value);
             Assert.Equal("3000000E0100C0A80003FFFFFF00000000000000", records["4096"]);
             Assert.EndsWith(Convert.ToHexString(System.Text.Encoding.ASCII.GetBytes("io-block-2")), records["4099"]);
+
+            // its port 1 checks the peer the topology gives it: port 2 of io-block-1 (each name after its length byte)
+            Assert.Contains(Convert.ToHexString(System.Text.Encoding.ASCII.GetBytes("port-002\nio-block-1")), records["32811"]);
         }
 
         [Fact]
@@ -125,7 +128,11 @@ namespace Tests003Compile
             PnConfigLibResult result = RunFiles((configuration, listOfNodes) => configuration.Root.Attribute("TopologyRefID").Remove(), withTopology: false);
 
             Assert.True(result.ReturnCode == PNConfigLibReturnCode.Success, Messages(result));
-            Assert.Equal("0 4 0 0", IoMapping(IoDevice(Assert.Single(result.ReturnObject).Value, "io-block-1")));
+            XDocument document = Assert.Single(result.ReturnObject).Value;
+            Assert.Equal("0 4 0 0", IoMapping(IoDevice(document, "io-block-1")));
+
+            // no peers to check
+            Assert.DoesNotContain(document.Descendants("Field"), field => (string)field.Attribute("Key") == "32811");
         }
 
         public static IEnumerable<object[]> Faults()
