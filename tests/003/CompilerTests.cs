@@ -34,7 +34,7 @@ namespace Tests003
 
             var device = new DecentralDevice("V90_1");
             device.AttributeAccess.AddAnyAttribute("Name", "v90irt-105-1");
-            device.AttributeAccess.AddAnyAttribute("GSDFileName", "GSDML-V2.32-Sinamics_V90-20250217.xml");
+            device.AttributeAccess.AddAnyAttribute("GSDFileName", "GSDML-V2.35-Examplevendor-IODevice-20240101.xml");
             var deviceInterface = new Interface("V90_1_Interface") { Node = new Node(), PnIOD = new PnIod() };
             deviceInterface.PnIOD.AttributeAccess.AddAnyAttribute("PnStationNumber", 3);
             deviceInterface.PnIOD.IOSystem = ioSystem;
@@ -92,7 +92,7 @@ namespace Tests003
             Assert.Equal("2296447076", controllerInterface.Element("Link").Element("TargetRID").Value);
 
             XElement ioDevice = objects[4];
-            Assert.Equal("GSDML-V2.32-Sinamics_V90-20250217.xml", ioDevice.Element("GSDMLFile").Value);
+            Assert.Equal("GSDML-V2.35-Examplevendor-IODevice-20240101.xml", ioDevice.Element("GSDMLFile").Value);
             Assert.Equal("3", ioDevice.Element("Key").Value);
             XElement devParam = ioDevice.Elements("Variable").Single(v => (string)v.Attribute("Name") == "IODevParamConfig").Element("Value").Element("Field");
             Assert.Equal(("12289", "ABCD"), ((string)devParam.Attribute("Key"), devParam.Value));
