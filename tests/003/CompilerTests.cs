@@ -32,10 +32,10 @@ namespace Tests003
             ioSystem.AttributeAccess.AddAnyAttribute("Name", "PROFINET IO-System");
             controllerInterface.PnIOC.IOSystem = ioSystem;
 
-            var device = new DecentralDevice("V90_1");
-            device.AttributeAccess.AddAnyAttribute("Name", "v90irt-105-1");
+            var device = new DecentralDevice("DeviceB_1");
+            device.AttributeAccess.AddAnyAttribute("Name", "deviceb-irt-1");
             device.AttributeAccess.AddAnyAttribute("GSDFileName", "GSDML-V2.35-Examplevendor-IODevice-20240101.xml");
-            var deviceInterface = new Interface("V90_1_Interface") { Node = new Node(), PnIOD = new PnIod() };
+            var deviceInterface = new Interface("DeviceB_1_Interface") { Node = new Node(), PnIOD = new PnIod() };
             deviceInterface.PnIOD.AttributeAccess.AddAnyAttribute("PnStationNumber", 3);
             deviceInterface.PnIOD.IOSystem = ioSystem;
             device.AddInterface(deviceInterface);
@@ -55,7 +55,7 @@ namespace Tests003
                 }
             });
 
-            var module = new Module("ID_DRIVE_V90D");
+            var module = new Module("ID_MODULE_B");
             module.AttributeAccess.AddAnyAttribute("PositionNumber", 1);
             device.AddModule(module);
             var submodule = new Submodule(null, 3);
@@ -79,7 +79,7 @@ namespace Tests003
             XElement root = Assert.Single(documents, d => d.Key == "PN_Driver_1").Value.Root;
             Assert.Equal("Object", root.Name.LocalName);
             List<XElement> objects = root.Descendants("Object").ToList();
-            Assert.Equal(new[] { "PROFINET Driver", "PN-IO", "", "PROFINET IO-System", "v90irt-105-1", "Network Parameters", "v90irt-105-1", "", "Standard telegram 105" },
+            Assert.Equal(new[] { "PROFINET Driver", "PN-IO", "", "PROFINET IO-System", "deviceb-irt-1", "Network Parameters", "deviceb-irt-1", "", "Standard telegram 105" },
                 objects.Select(o => (string)o.Attribute("Name")));
 
             XElement controllerInterface = objects[1];

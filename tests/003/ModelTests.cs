@@ -76,8 +76,8 @@ namespace Tests003
             var controllerPort = new Port(1, 32769);
             controllerInterface.AddPort(controllerPort);
 
-            var device = new DecentralDevice("V90_1");
-            var deviceInterface = new Interface("V90_1_Interface") { PnIOD = new PnIod() };
+            var device = new DecentralDevice("DeviceB_1");
+            var deviceInterface = new Interface("DeviceB_1_Interface") { PnIOD = new PnIod() };
             device.AddInterface(deviceInterface);
             deviceInterface.PnIOD.IOSystem = ioSystem;
             var port1 = new Port(1, 32769);
@@ -86,7 +86,7 @@ namespace Tests003
             deviceInterface.AddPort(port2);
             var headSubmodule = new Submodule(null, 1);
             device.AddSubmodule(headSubmodule, isVirtualSubmodule: true);
-            var module = new Module("ID_DRIVE_V90D");
+            var module = new Module("ID_MODULE_B");
             device.AddModule(module);
             var telegram = new Submodule(null, -1);
             var moduleAccess = new Submodule(null, 1);

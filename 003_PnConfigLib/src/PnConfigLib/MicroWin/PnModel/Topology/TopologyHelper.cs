@@ -25,8 +25,8 @@ namespace PnConfigLib.MicroWin.PnModel.Topology
                     {
                         DeviceRefID = interconnection.LocalPort.DeviceRefId,
                         InterfaceRefID = interconnection.LocalPort.InterfaceRefId,
-                        PortNumber = interconnection.LocalPort.PortNumber,
-                        SlotNumber = interconnection.LocalPort.SlotNumber,
+                        PortNumber = (uint)interconnection.LocalPort.PortNumber,
+                        SlotNumber = (uint)interconnection.LocalPort.SlotNumber,
                         SlotNumberSpecified = interconnection.LocalPort.SlotNumberSpecified,
                         CableType = Reader.FiberOpticType.NotSpecified,
                         PartnerPortType = Reader.PartnerPortType.SinglePartner
@@ -35,8 +35,8 @@ namespace PnConfigLib.MicroWin.PnModel.Topology
                     {
                         DeviceRefID = interconnection.PartnerPort.DeviceRefId,
                         InterfaceRefID = interconnection.PartnerPort.InterfaceRefId,
-                        PortNumber = interconnection.PartnerPort.PortNumber,
-                        SlotNumber = interconnection.PartnerPort.SlotNumber,
+                        PortNumber = (uint)interconnection.PartnerPort.PortNumber,
+                        SlotNumber = (uint)interconnection.PartnerPort.SlotNumber,
                         SlotNumberSpecified = interconnection.PartnerPort.SlotNumberSpecified,
                         CableType = Reader.FiberOpticType.NotSpecified
                     },
