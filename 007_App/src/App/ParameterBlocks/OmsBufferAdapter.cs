@@ -1,6 +1,6 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Siemens.ES.OmsPlus;
 
 namespace App.ParameterBlocks
@@ -14,25 +14,17 @@ namespace App.ParameterBlocks
         /// </summary>
         internal static byte[] GetParameterReadServiceBlock(ushort head, IEnumerable<IParameter> parameters)
         {
-            List<ushort[]> runs = new List<ushort[]>();
-            ushort[] run = null;
-            foreach (IParameter p in parameters)
-            {
-                if (run != null && run[0] == p.ParameterNumber && run[1] + run[2] == p.ParameterIndex)
-                {
-                    run[2]++;
-                    continue;
-                }
-                run = new ushort[] { p.ParameterNumber, p.ParameterIndex, 1, (ushort)p.AcxType };
-                runs.Add(run);
-            }
+            List<List<IParameter>> runs = ParameterGroup.GroupContiguousRuns(parameters).Where(r => r.Count != 0).ToList();
             MemoryStream block = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(block);
             writer.Write(head);
             writer.Write((ushort)runs.Count);
-            foreach (ushort[] r in runs)
+            foreach (List<IParameter> r in runs)
             {
-                Array.ForEach(r, writer.Write);
+                writer.Write(r[0].ParameterNumber);
+                writer.Write(r[0].ParameterIndex);
+                writer.Write((ushort)r.Count);
+                writer.Write((ushort)r[0].AcxType);
             }
             return block.ToArray();
         }

@@ -250,7 +250,7 @@ internal class ParameterGroup : MessageCodec<IEnumerable<IParameterAccess>>
     /// Yields runs of the same number with consecutive indices, in input order. Empty input still
     /// yields one empty list.
     /// </summary>
-    private static IEnumerable<List<IParameter>> GroupContiguousRuns(IEnumerable<IParameter> present)
+    internal static IEnumerable<List<IParameter>> GroupContiguousRuns(IEnumerable<IParameter> present)
     {
         IParameter prevPara = null;
         List<IParameter> paras = new List<IParameter>();

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 
 namespace Siemens.ES.CDParser.UMAC
 {
@@ -30,8 +29,7 @@ namespace Siemens.ES.CDParser.UMAC
 
         protected static string ReadString(BinaryReader reader)
         {
-            ushort length = reader.ReadUInt16();
-            return Encoding.UTF8.GetString(reader.ReadBytes(length));
+            return App.Users.k.bv(reader);
         }
 
         protected static string ReadHexString(BinaryReader reader)
