@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using PnConfigLib.DataModel.AttributeUtilities;
 using PnConfigLib.HWCNBL.Constants.AttributeValues;
 
@@ -6,11 +7,21 @@ namespace PnConfigLib.DataModel.PCLObjects
     public partial class PclObject
     {
         /// <summary>
+        /// The IO address ranges of the object.
+        /// </summary>
+        public List<DataAddresses.DataAddress> DataAddresses { get; } = new List<DataAddresses.DataAddress>();
+
+        /// <summary>
         /// The object's name after its device's name.
         /// </summary>
         internal string GetSubmoduleNameWithContainer()
         {
             return HWCNBL.Utilities.AttributeUtilities.GetSubmoduleNameWithContainer(this);
+        }
+
+        internal string GetName()
+        {
+            return HWCNBL.Utilities.AttributeUtilities.GetName(this);
         }
 
         internal string GetNameWithContainer()

@@ -11,11 +11,12 @@ using PnConfigLib.DataModel.PCLObjects;
 using PnConfigLib.HWCNBL.Basics;
 using PnConfigLib.HWCNBL.Constants;
 using PnConfigLib.HWCNBL.Constants.AttributeValues;
-using PnConfigLib.HWCNBL.Resources;
 using PnConfigLib.HWCNBL.Utilities;
 using PnConfigLib.HWCNBL.Utilities.Enums;
 using PnConfigLib.PnPlannerAdapter;
 using BandwidthUse = PnConfigLib.ConfigReader.Configuration.BandwidthUse;
+using AttributeValues = PnConfigLib.HWCNBL.Constants.AttributeValues;
+using Subnet = PnConfigLib.DataModel.PCLObjects.Subnet;
 
 namespace PnConfigLib.HWCNBL.DomainManagement
 {
