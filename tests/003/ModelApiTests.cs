@@ -84,21 +84,21 @@ namespace Tests003ModelApi
         /// </summary>
         private static (PnConfiguration, PnListOfNodes, PnTopology) BuildModel()
         {
-            var s200 = Device("S200_1", null, 1);
-            var v90 = Device("V90_1", "192.168.2.127", 2);
-            v90.DeviceInterface.AdvancedOptions.Ports.Add(Port(1, 0x8001));
-            v90.DeviceInterface.AdvancedOptions.Ports.Add(Port(2, 0x8002));
-            v90.DeviceInterface.IsochronousMode = new PnDeviceIsochronousMode { IsoModeEnabled = true };
-            v90.DeviceInterface.IsochronousMode.IsochronousSubmodules.Add(new PnDeviceIsochronousSubmodule { ModuleRefId = "ID_DRIVE_V90D", SubModuleRefId = "standard_v90_150" });
-            var module = new PnDeviceModule { ModuleId = "ID_DRIVE_V90D", SlotNumber = 1, GsdRefId = "IDM_DRIVE" };
+            var deviceA = Device("DeviceA_1", null, 1);
+            var deviceB = Device("DeviceB_1", "192.168.2.127", 2);
+            deviceB.DeviceInterface.AdvancedOptions.Ports.Add(Port(1, 0x8001));
+            deviceB.DeviceInterface.AdvancedOptions.Ports.Add(Port(2, 0x8002));
+            deviceB.DeviceInterface.IsochronousMode = new PnDeviceIsochronousMode { IsoModeEnabled = true };
+            deviceB.DeviceInterface.IsochronousMode.IsochronousSubmodules.Add(new PnDeviceIsochronousSubmodule { ModuleRefId = "ID_MODULE_B", SubModuleRefId = "standard_deviceb_150" });
+            var module = new PnDeviceModule { ModuleId = "ID_MODULE_B", SlotNumber = 1, GsdRefId = "IDM_DRIVE" };
             module.SubModuleList.Add(new PnDeviceSubModule
             {
-                SubModuleId = "standard_v90_150",
+                SubModuleId = "standard_deviceb_150",
                 SubSlotNumber = 3,
                 GsdRefId = "IDS_TEL105",
                 IoAddress = new PnDeviceSubmoduleInOutAddress { InputAddress = new PnDeviceSubModuleInputAddress(200), OutputAddress = new PnDeviceSubModuleOutputAddress(210) }
             });
-            v90.DeviceModules.Add(module);
+            deviceB.DeviceModules.Add(module);
 
             var configuration = new PnConfiguration
             {
@@ -118,7 +118,7 @@ namespace Tests003ModelApi
                         AdvancedOptions = new PnControllerAdvancedOptions { SyncRole = SyncRole.SyncMaster, SyncDomainRefId = "Sync-Domain1", ApplicationCycle = 2f, ApplicationCycleSpecified = true }
                     }
                 },
-                DeviceListConf = { s200, v90 },
+                DeviceListConf = { deviceA, deviceB },
                 SubnetConf = new PnSubnetConf
                 {
                     SubnetId = "PNIE_1",
@@ -141,8 +141,8 @@ namespace Tests003ModelApi
                 },
                 DeviceNodeList =
                 {
-                    new PnDeviceNode { DeviceId = "S200_1", DeviceName = "s200_1", GsdPath = "GSDML-V2.42-S200.xml", GsdRefId = "IDD_S200", Interface = new PnDeviceInterfaceNode { InterfaceId = "S200_1_Interface", InterfaceName = "S200_1_Interface" } },
-                    new PnDeviceNode { DeviceId = "V90_1", DeviceName = "v90_1", GsdPath = "GSDML-V2.32-V90.xml", GsdRefId = "IDD_V90", Interface = new PnDeviceInterfaceNode { InterfaceId = "V90_1_Interface", InterfaceName = "V90_1_Interface" } }
+                    new PnDeviceNode { DeviceId = "DeviceA_1", DeviceName = "devicea_1", GsdPath = "GSDML-V2.42-Examplevendor-DeviceA-20240101.xml", GsdRefId = "IDD_A", Interface = new PnDeviceInterfaceNode { InterfaceId = "DeviceA_1_Interface", InterfaceName = "DeviceA_1_Interface" } },
+                    new PnDeviceNode { DeviceId = "DeviceB_1", DeviceName = "deviceb_1", GsdPath = "GSDML-V2.32-Examplevendor-DeviceB-20240101.xml", GsdRefId = "IDD_B", Interface = new PnDeviceInterfaceNode { InterfaceId = "DeviceB_1_Interface", InterfaceName = "DeviceB_1_Interface" } }
                 }
             };
 
@@ -151,8 +151,8 @@ namespace Tests003ModelApi
             {
                 PortInterconnectionList =
                 {
-                    new PnPortInterconnection { LocalPort = At("PN_Driver_1", 1), PartnerPort = At("S200_1", 1) },
-                    new PnPortInterconnection { LocalPort = At("S200_1", 2), PartnerPort = At("V90_1", 2) }
+                    new PnPortInterconnection { LocalPort = At("PN_Driver_1", 1), PartnerPort = At("DeviceA_1", 1) },
+                    new PnPortInterconnection { LocalPort = At("DeviceA_1", 2), PartnerPort = At("DeviceB_1", 2) }
                 }
             };
             topology.PortInterconnectionList[1].PartnerPort.SlotNumberSpecified = true;
@@ -195,17 +195,17 @@ namespace Tests003ModelApi
             Assert.Equal(2f, controller.AdvancedOptions.IsochronousMode.ApplicationCycle);
             Assert.Equal(SyncRole.SyncMaster, controller.AdvancedOptions.RealTimeSettings.Synchronization.SynchronizationRole);
 
-            Assert.Equal(new[] { "S200_1", "V90_1" }, configuration.Devices.DecentralDevice.Select(d => d.DeviceRefID));
-            var s200 = configuration.Devices.DecentralDevice[0].DecentralDeviceInterface;
-            Assert.Equal(ItemChoiceType.SetByTheIOController, s200.EthernetAddresses.IPProtocol.ItemElementName);
-            var v90 = configuration.Devices.DecentralDevice[1];
-            Assert.Equal("192.168.2.127", ((DecentralIPProtocolTypeSetInTheProject)v90.DecentralDeviceInterface.EthernetAddresses.IPProtocol.Item).IPAddress);
-            Assert.Equal(2u, v90.DecentralDeviceInterface.EthernetAddresses.PROFINETDeviceName.DeviceNumber);
-            var port = v90.DecentralDeviceInterface.AdvancedOptions.Ports[1];
+            Assert.Equal(new[] { "DeviceA_1", "DeviceB_1" }, configuration.Devices.DecentralDevice.Select(d => d.DeviceRefID));
+            var deviceA = configuration.Devices.DecentralDevice[0].DecentralDeviceInterface;
+            Assert.Equal(ItemChoiceType.SetByTheIOController, deviceA.EthernetAddresses.IPProtocol.ItemElementName);
+            var deviceB = configuration.Devices.DecentralDevice[1];
+            Assert.Equal("192.168.2.127", ((DecentralIPProtocolTypeSetInTheProject)deviceB.DecentralDeviceInterface.EthernetAddresses.IPProtocol.Item).IPAddress);
+            Assert.Equal(2u, deviceB.DecentralDeviceInterface.EthernetAddresses.PROFINETDeviceName.DeviceNumber);
+            var port = deviceB.DecentralDeviceInterface.AdvancedOptions.Ports[1];
             Assert.Equal((2, (ushort)0x8002, true, true), (port.PortNumber, port.SubslotNumber, port.SubslotNumberSpecified, port.PortOptions.EnableAutonegotiation));
-            var isochronous = Assert.Single(v90.DecentralDeviceInterface.IsochronousMode.IsochronousSubmodule);
-            var submodule = Assert.Single(Assert.Single(v90.Module).Submodule);
-            Assert.Equal((isochronous.ModuleRefID, isochronous.SubmoduleRefID), (v90.Module[0].ModuleID, submodule.SubmoduleID));
+            var isochronous = Assert.Single(deviceB.DecentralDeviceInterface.IsochronousMode.IsochronousSubmodule);
+            var submodule = Assert.Single(Assert.Single(deviceB.Module).Submodule);
+            Assert.Equal((isochronous.ModuleRefID, isochronous.SubmoduleRefID), (deviceB.Module[0].ModuleID, submodule.SubmoduleID));
             Assert.Equal(200u, Assert.IsType<ModuleTypeInputAddresses>(submodule.IOAddresses[0]).StartAddress);
             Assert.Equal(210u, Assert.IsType<ModuleTypeOutputAddresses>(submodule.IOAddresses[1]).StartAddress);
 
@@ -214,11 +214,11 @@ namespace Tests003ModelApi
             Assert.True(Assert.Single(subnet.DomainManagement.SyncDomains).SendClockSpecified);
 
             Assert.Equal(PNDriverInterfaceEnum.CP1625Host, Assert.Single(listOfNodes.PNDriver).Interface.InterfaceType);
-            Assert.Equal("GSDML-V2.32-V90.xml", listOfNodes.DecentralDevice[1].GSDPath);
+            Assert.Equal("GSDML-V2.32-Examplevendor-DeviceB-20240101.xml", listOfNodes.DecentralDevice[1].GSDPath);
 
             var link = topology.PortInterconnection[1];
-            Assert.Equal(("S200_1", 2u, false), (link.LocalPort.DeviceRefID, link.LocalPort.PortNumber, link.LocalPort.SlotNumberSpecified));
-            Assert.Equal(("V90_1_Interface", true), (link.PartnerPort.InterfaceRefID, link.PartnerPort.SlotNumberSpecified));
+            Assert.Equal(("DeviceA_1", 2u, false), (link.LocalPort.DeviceRefID, link.LocalPort.PortNumber, link.LocalPort.SlotNumberSpecified));
+            Assert.Equal(("DeviceB_1_Interface", true), (link.PartnerPort.InterfaceRefID, link.PartnerPort.SlotNumberSpecified));
         }
 
         private static T Node<T>(T node, params IVariable[] variables) where T : ProjectTreeNodeBase
@@ -257,13 +257,13 @@ namespace Tests003ModelApi
         public void TheCompiledTreeIsWrittenAsItsBinaryRecords()
         {
             var ioSystem = new IOSystem("PROFINETIO-System_100");
-            var device = new DecentralDevice("V90_1");
+            var device = new DecentralDevice("DeviceB_1");
             var controller = Node(new CompiledCentralDevice(new PclCentralDevice("PN_Driver_1")), Fields(new Field(0x10, new byte[] { 1, 2 })));
             controller.ChildNodes.Add(Node(new ControllerInterfaceSubmodule(new Interface("PN_Driver_1_Interface")), new Key(2, 0x8000), Fields(new Field(32811, new byte[10]))));
             controller.ChildNodes.Add(Node(new ControllerPortSubmodule(new Port(1, 0x8001)), Fields(new Field(5, new byte[] { 0xAA }))));
             var submodule = new Submodule(null, 3);
             submodule.AttributeAccess.AddAnyAttribute("Name", "Standard telegram 105");
-            var module = Node(new IODeviceModuleLean(new Module("ID_DRIVE_V90D")), new Key(1, 2));
+            var module = Node(new IODeviceModuleLean(new Module("ID_MODULE_B")), new Key(1, 2));
             module.ChildNodes.Add(Node(new SubmoduleNode(submodule), new Key(2, 3), Fields(new Field(0x20, new byte[] { 9 }))));
             var headModule = Node(new IODeviceHeadmodule(device), new Key(3, 1));
             headModule.ChildNodes.Add(module);
