@@ -143,9 +143,13 @@ namespace PnConfigLib.HWCNBL.PnFrameGeneration
     /// </summary>
     internal class PnFrameData : IPnFrameData
     {
-        public PnFrameData(int coreId)
+        public PnFrameData(int coreId) : this(new List<int> { coreId })
         {
-            CoreIds = new List<int> { coreId };
+        }
+
+        protected PnFrameData(IList<int> coreIds)
+        {
+            CoreIds = coreIds;
         }
 
         /// <summary>
@@ -160,7 +164,7 @@ namespace PnConfigLib.HWCNBL.PnFrameGeneration
         }
 
         public IList<int> CoreIds { get; }
-        public int CoreId => CoreIds[0];
+        public int CoreId => CoreIds.Count > 0 ? CoreIds[0] : 0;
         public string Version { get; set; }
         public long FrameID { get; set; }
         public long RedundantFrameID { get; set; }

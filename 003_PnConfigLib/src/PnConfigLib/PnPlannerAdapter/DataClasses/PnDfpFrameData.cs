@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using PnConfigLib.HWCNBL;
+using PnConfigLib.HWCNBL.PnFrameGeneration;
 
 namespace PnConfigLib.BusinessLogic.PnPlannerAdapter.DataClasses
 {
@@ -7,73 +8,12 @@ namespace PnConfigLib.BusinessLogic.PnPlannerAdapter.DataClasses
     /// A DFP frame the planner packed: it stands for the frames of several IO devices, whose core
     /// ids it holds, and carries one subframe for each of them.
     /// </summary>
-    internal class PnDfpFrameData : IPnDfpFrameData
+    internal class PnDfpFrameData : PnFrameData, IPnDfpFrameData
     {
-        public PnDfpFrameData(List<int> coreIds)
+        public PnDfpFrameData(List<int> coreIds) : base(coreIds ?? new List<int>())
         {
-            CoreIds = coreIds ?? new List<int>();
         }
 
-        /// <summary>
-        /// The frame's length on the wire: preamble (one byte when the short preamble is used for
-        /// an RTC3 frame, else eight), Ethernet header with VLAN tag (18), frame id (2), the data
-        /// (at least 40 bytes), the APDU status (4) and the frame check sequence (4).
-        /// </summary>
-        public long GetTotalFrameLength(bool useShortPreambleForRTC3)
-        {
-            long preamble = useShortPreambleForRTC3 && FrameClass == 3 ? 1 : 8;
-            return preamble + 18 + 2 + System.Math.Max(DataLength, 40) + 4 + 4;
-        }
-
-        public IList<int> CoreIds { get; }
-        public int CoreId { get { return CoreIds.Count > 0 ? CoreIds[0] : 0; } }
-        public string Version { get; set; }
-        public long FrameID { get; set; }
-        public long RedundantFrameID { get; set; }
-        public int StationNumber { get; set; }
-        public long FrameType { get; set; }
-        public byte FrameDirection { get; set; }
-        public long FrameClass { get; set; }
-        public long DataLength { get; set; }
-        public long SharedDataLength { get; set; }
-        public long DeviceLocalReductionRatio { get; set; }
-        public int ReductionGranularity { get; set; }
-        public long SendClockFactor { get; set; }
-        public long ControllerLocalReductionRatio { get; set; }
-        public long DeviceLocalPhase { get; set; }
-        public long ControllerLocalPhase { get; set; }
-        public long MinFrameIntervall { get; set; }
-        public uint NumberOfARs { get; set; }
-        public long Sequence { get; set; }
-        public bool HasNotAssignedSubmodule { get; set; }
-        public IList<long> SuppRRPow { get; } = new List<long>();
-        public IList<long> SuppRRNonPow { get; } = new List<long>();
-        public IList<long> SuppSendClockFactors { get; } = new List<long>();
-        public byte UpdateTimeMode { get; set; }
-        public byte IoSyncRole { get; set; }
-        public bool HasUsingData { get; set; }
-        public int FrameMultiplier { get; set; } = 1;
-        public long DataHoldFactor { get; set; }
-        public long WatchdogFactor { get; set; }
-        public long FixedPhaseNumber { get; set; }
-        public int ProxyNumber { get; set; }
-        public int MinAutomaticUnsyncUpdateTime { get; set; }
-        public int GroupNo { get; set; }
-        public int IOCRReferenceNo { get; set; }
-        public int SlotNumber { get; set; }
-        public int SubSlotNumber { get; set; }
-        public IList<long> PossibleReductionRatios { get; } = new List<long>();
-
-        public void SetPossibleReductionRatios(IEnumerable<long> list)
-        {
-            PossibleReductionRatios.Clear();
-            foreach (long ratio in list)
-            {
-                PossibleReductionRatios.Add(ratio);
-            }
-        }
-
-        public bool FrameIdSet { get; set; }
         public bool DfpRedundantPathLayout { get; set; }
         public uint DistributedRestartFactor { get; set; }
         public uint DistributedWdFactor { get; set; }
