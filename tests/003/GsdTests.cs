@@ -15,7 +15,7 @@ namespace Tests003Gsd
     [Collection("003 consistency log")]
     public class GsdTests : IDisposable
     {
-        private const string s_GsdName = "GSDML-V2.35-Examplevendor-IODevice-20240101.xml";
+        private const string s_GsdName = Tests003.GsdTestFile.Name;
         private const string s_Dap = "DAP_1";
 
         private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "gsd-tests-" + Guid.NewGuid().ToString("N"));
@@ -38,24 +38,10 @@ namespace Tests003Gsd
             Directory.Delete(m_Folder, true);
         }
 
-        private static string TestFile()
-        {
-            for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
-            {
-                string path = Path.Combine(dir.FullName, "003", "gsd", s_GsdName);
-                if (File.Exists(path))
-                {
-                    return path;
-                }
-            }
-
-            throw new FileNotFoundException(s_GsdName);
-        }
-
         private string CopyAs(string name, string content = null)
         {
             string path = Path.Combine(m_Folder, name);
-            File.WriteAllText(path, content ?? File.ReadAllText(TestFile()));
+            File.WriteAllText(path, content ?? File.ReadAllText(Tests003.GsdTestFile.Path()));
             return path;
         }
 
@@ -234,7 +220,7 @@ namespace Tests003Gsd
             string text = CopyAs("GSDML-V2.35-Examplevendor-Text-20240101.xml", "not a device description");
             string foreign = CopyAs("GSDML-V2.35-Examplevendor-Other-20240101.xml", "<Configuration/>");
             string broken = CopyAs("GSDML-V2.35-Examplevendor-Broken-20240101.xml",
-                File.ReadAllText(TestFile()).Replace("ModuleIdentNumber=\"0x00000100\" ", string.Empty).Replace("PortDeactivationSupported=\"true\"", "PortDeactivationSupported=\"yes\""));
+                File.ReadAllText(Tests003.GsdTestFile.Path()).Replace("ModuleIdentNumber=\"0x00000100\" ", string.Empty).Replace("PortDeactivationSupported=\"true\"", "PortDeactivationSupported=\"yes\""));
             string misnamed = CopyAs("IODevice.xml");
 
             GsdImportResult result = m_Manager.GsdQuery.ImportGSD(text);

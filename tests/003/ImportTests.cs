@@ -20,7 +20,7 @@ namespace Tests003Import
     [Collection("003 consistency log")]
     public class ImportTests : IDisposable
     {
-        private const string s_GsdName = "GSDML-V2.35-Examplevendor-IODevice-20240101.xml";
+        private const string s_GsdName = Tests003.GsdTestFile.Name;
 
         private readonly string m_Folder = Directory.CreateTempSubdirectory("pnimport").FullName;
 
@@ -36,20 +36,6 @@ namespace Tests003Import
         {
             Directory.Delete(m_Folder, true);
             ConsistencyManager.Reset();
-        }
-
-        private static string TestFile()
-        {
-            for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
-            {
-                string path = Path.Combine(dir.FullName, "003", "gsd", s_GsdName);
-                if (File.Exists(path))
-                {
-                    return path;
-                }
-            }
-
-            throw new FileNotFoundException(s_GsdName);
         }
 
         private bool Import(string gsdPath)
@@ -74,7 +60,7 @@ namespace Tests003Import
         public void TheDeviceItsModulesAndSubmodulesComeFromTheFileTheListOfNodesNames()
         {
             Directory.CreateDirectory(Path.Combine(m_Folder, "GSD"));
-            File.Copy(TestFile(), Path.Combine(m_Folder, "GSD", s_GsdName));
+            File.Copy(Tests003.GsdTestFile.Path(), Path.Combine(m_Folder, "GSD", s_GsdName));
 
             Assert.True(Import("GSD/" + s_GsdName), string.Join(Environment.NewLine, ConsistencyLogger.s_Logs.Select(l => l.Message)));
 

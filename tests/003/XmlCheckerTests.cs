@@ -23,7 +23,7 @@ namespace Tests003Checker
     [Collection("003 consistency log")]
     public class XmlCheckerTests : IDisposable
     {
-        private const string s_GsdName = "GSDML-V2.35-Examplevendor-IODevice-20240101.xml";
+        private const string s_GsdName = Tests003.GsdTestFile.Name;
 
         private readonly string m_Folder = Directory.CreateTempSubdirectory("pncheck").FullName;
 
@@ -39,20 +39,6 @@ namespace Tests003Checker
         {
             Directory.Delete(m_Folder, true);
             ConsistencyManager.Reset();
-        }
-
-        private static string TestFile()
-        {
-            for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
-            {
-                string path = Path.Combine(dir.FullName, "003", "gsd", s_GsdName);
-                if (File.Exists(path))
-                {
-                    return path;
-                }
-            }
-
-            throw new FileNotFoundException(s_GsdName);
         }
 
         private string Write<T>(string name, T model)
@@ -75,7 +61,7 @@ namespace Tests003Checker
         private bool Check(Action<Configuration, ListOfNodes> change)
         {
             Directory.CreateDirectory(Path.Combine(m_Folder, "GSD"));
-            File.Copy(TestFile(), Path.Combine(m_Folder, "GSD", s_GsdName));
+            File.Copy(Tests003.GsdTestFile.Path(), Path.Combine(m_Folder, "GSD", s_GsdName));
             Configuration configuration = MWConfiguration.CreateConfiguration();
             ListOfNodes listOfNodes = MWListOfNodes.CreateListOfNodes();
             foreach (var device in listOfNodes.DecentralDevice)
