@@ -12,42 +12,30 @@ using Xunit;
 
 namespace Tests.DeviceScan
 {
+    using Tests.S7DosBridge;
+
     /// <summary>
     /// Device scan as a host starts it: Bootstrapper, the container, then IS7DosService, over the
     /// native stand-in (stubs/S7Dos) on a fresh device table, set through setenv as in DcpToolsTests.
     /// </summary>
     [Collection("S7DOS_DEVICES")]
-    public class DeviceScannerTests : IDisposable
+    public class DeviceScannerTests : DeviceTable
     {
-        private const string AccessPoint = "S7ONLINE";
-        private readonly string m_table = Path.GetTempFileName();
-        /// <summary>The device type that ScanDevices_S200 filters by: the code's own constant.</summary>
-        private static readonly string DriveType = (string)typeof(DCPTools).GetField("SINAMICS_S200", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
         private readonly ServiceProvider m_provider;
         private readonly IS7DosService m_scanner;
 
-        [DllImport("libc", EntryPoint = "setenv")]
-        private static extern int SetEnv(string name, string value, int overwrite);
-
         public DeviceScannerTests()
         {
-            File.WriteAllLines(m_table, new[]
-            {
-                $"drive-1;{DriveType};192.168.0.10;02-00-00-00-00-01;255.255.255.0;192.168.0.1",
-                $"drive-2;{DriveType};192.168.0.11;02-00-00-00-00-02;255.255.255.0;192.168.0.1",
-                "io-1;IO device;192.168.0.20;02-00-00-00-00-03;255.255.255.0;192.168.0.1",
-            });
-            SetEnv("S7DOS_DEVICES", m_table, 1);
             var services = new ServiceCollection();
             Bootstrapper.InitCommunication(services);
             m_provider = services.BuildServiceProvider();
             m_scanner = m_provider.GetRequiredService<IS7DosService>();
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             m_provider.Dispose();
-            File.Delete(m_table);
+            base.Dispose();
         }
 
         [Fact]

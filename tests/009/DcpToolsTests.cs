@@ -9,35 +9,11 @@ using Xunit;
 namespace Tests.S7DosBridge
 {
     /// <summary>
-    /// DCPTools over the native stand-in (stubs/S7Dos), each test on a fresh device table. The
-    /// stand-in reads the table's path from S7DOS_DEVICES in the native environment, which
-    /// Environment.SetEnvironmentVariable does not change on Linux, hence setenv; tests that set it
-    /// share this collection so that they do not run at the same time.
+    /// DCPTools over the native stand-in (stubs/S7Dos), each test on a fresh device table.
     /// </summary>
     [Collection("S7DOS_DEVICES")]
-    public class DcpToolsTests : IDisposable
+    public class DcpToolsTests : DeviceTable
     {
-        private const string AccessPoint = "S7ONLINE";
-        private readonly string m_table = Path.GetTempFileName();
-        /// <summary>The device type that ScanDevicesByName_S200 filters by: the code's own constant.</summary>
-        private static readonly string DriveType = (string)typeof(DCPTools).GetField("SINAMICS_S200", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-
-        [DllImport("libc", EntryPoint = "setenv")]
-        private static extern int SetEnv(string name, string value, int overwrite);
-
-        public DcpToolsTests()
-        {
-            File.WriteAllLines(m_table, new[]
-            {
-                $"drive-1;{DriveType};192.168.0.10;02-00-00-00-00-01;255.255.255.0;192.168.0.1",
-                $"drive-2;{DriveType};192.168.0.11;02-00-00-00-00-02;255.255.255.0;192.168.0.1",
-                "io-1;IO device;192.168.0.20;02-00-00-00-00-03;255.255.255.0;192.168.0.1",
-            });
-            SetEnv("S7DOS_DEVICES", m_table, 1);
-        }
-
-        public void Dispose() => File.Delete(m_table);
-
         [Fact]
         public void ScanWithoutFilterFindsAllDevices()
         {
