@@ -1,7 +1,3 @@
-// The interface and port logic build their records with ConfigUtility, which waits for the PN
-// planner adapter ([003-planner]); this test is compiled once those files join the build (remove
-// the #if then).
-#if PLANNER_ADAPTER
 using System.Linq;
 using PnConfigLib.Consistency;
 using PnConfigLib.DataModel.AttributeUtilities;
@@ -115,4 +111,3 @@ namespace Tests003.Logic
         }
     }
 }
-#endif
