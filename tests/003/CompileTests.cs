@@ -2,19 +2,27 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
 using System.Xml.Linq;
 using PnConfigLib;
 using PnConfigLib.ConfigReader.Configuration;
 using PnConfigLib.ConfigReader.ListOfNodes;
 using PnConfigLib.Consistency;
 using PnConfigLib.DataModel;
+using PnConfigLib.HWCNBL;
+using PnConfigLib.HWCNBL.DomainManagement;
+using PnConfigLib.HWCNBL.Utilities;
 using PnConfigLib.MicroWin.MWPNProject;
 using PnConfigLib.MicroWin.PnModel.Configuration;
 using PnConfigLib.MicroWin.PnModel.ListOfNodes;
 using PnConfigLib.MicroWin.PnModel.Topology;
 using PnConfigLib.MWPNProject;
+using PnConfigLib.PnPlannerAdapter;
 using PnConfigLib.PnProjectManager;
 using Xunit;
+using Interface = PnConfigLib.DataModel.PCLObjects.Interface;
 
 namespace Tests003Compile
 {
@@ -365,6 +373,114 @@ namespace Tests003Compile
 
             Assert.Equal(PNConfigLibReturnCode.Failure, result.ReturnCode);
             Assert.Null(result.TiToResult);
+        }
+
+        /// <summary>
+        /// The sync domain whose check the last compile ran.
+        /// </summary>
+        private static SyncDomainBusinessLogic SyncDomainLogic()
+        {
+            var checks = (List<(object, MethodConsistencyCallback, int)>)typeof(ConsistencyManager).GetField("s_Checks", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            return checks.Select(check => check.Item2.Target).OfType<SyncDomainBusinessLogic>().Single();
+        }
+
+        [Fact]
+        public void TheSyncDomainOfARealTimeConfigurationGetsItsFrameIdsFromThePlanner()
+        {
+            PnConfigLibResult result = RunFiles();
+
+            Assert.True(result.ReturnCode == PNConfigLibReturnCode.Success, Messages(result));
+            SyncDomainBusinessLogic logic = SyncDomainLogic();
+            Assert.True(logic.IsPnPlannerSuccessful);
+            Interface controller = Assert.Single(logic.IOControllerInterfaces);
+
+            // an input and an output frame of each block, numbered from the first RT class 1 frame id
+            IList<IPnFrameData> frames = logic.GetFramesOfController(controller);
+            Assert.Equal(new long[] { 0xC000, 0xC001, 0xC002, 0xC003 }, frames.Select(frame => frame.FrameID));
+            Assert.All(frames, frame => Assert.True(frame.FrameIdSet));
+            Assert.Equal(new long[] { 8, 16, 32, 64, 128 }, logic.PossibleSendClockFactors[controller]);
+            Assert.True(logic.PNPlannerResults.CalculatedPartRt > 0);
+        }
+
+        [Fact]
+        public void AnIsochronousRealTimeSyncDomainFailsWithThePlannersError()
+        {
+            // the blocks also offer RT class 3 as sync slaves, and the controller is the domain's sync master
+            string gsd = Path.Combine(m_Folder, s_GsdName);
+            File.WriteAllText(gsd, File.ReadAllText(gsd).Replace("SupportedRT_Classes=\"RT_CLASS_1\"", "SupportedRT_Classes=\"RT_CLASS_1 RT_CLASS_3\"")
+                .Replace("<ApplicationRelations NumberOfAR", "<SynchronisationMode SupportedRole=\"SyncSlave\" SupportedSyncProtocols=\"PTCP\"/><ApplicationRelations NumberOfAR"));
+            PnConfigLibResult result = RunFiles((configuration, listOfNodes) =>
+            {
+                foreach (XElement synchronization in configuration.Descendants("Synchronization"))
+                {
+                    synchronization.SetAttributeValue("SynchronizationRole", synchronization.Ancestors("CentralDevice").Any() ? "SyncMaster" : "SyncSlave");
+                }
+            });
+
+            Assert.Equal(PNConfigLibReturnCode.Failure, result.ReturnCode);
+            Assert.False(SyncDomainLogic().IsPnPlannerSuccessful);
+            Assert.NotEmpty(result.Messages);
+            Assert.All(result.Messages, log => Assert.Equal((LogSeverity.Error, "PNPlanner: isochronous real-time (IRT) scheduling is not supported by this planner."), (log.Severity, log.Message)));
+        }
+
+        [Fact]
+        public void ThePlannersOutputAndErrorDocumentsAreReadIntoTheFrameData()
+        {
+            Assert.True(RunFiles().ReturnCode == PNConfigLibReturnCode.Success);
+            SyncDomainBusinessLogic compiled = SyncDomainLogic();
+            Interface controller = compiled.IOControllerInterfaces.Single();
+            List<IPnFrameData> frames = compiled.GetFramesOfController(controller).ToList();
+            frames.ForEach(frame => frame.FrameIdSet = false);
+            var logic = new SyncDomainBusinessLogic(compiled.SyncDomain);
+            var reader = new PnPlannerOutputReader(logic, new PnPlannerHelper(logic));
+            string name = PnPlannerHelper.GetSwitchName(controller);
+
+            byte[] output = Encoding.UTF8.GetBytes($"<PnPlannerOutput><Controllers><Controller ControllerName=\"{name}\" SendclockFactor=\"16\" RTBandwidth=\"5000\" PossibleSendclockFactors=\"16 32\" /></Controllers>"
+                + "<Frames><Frame FrameId=\"49200\" InputMsgId=\"49152\" RedundantFrameId=\"49201\" ControllerLocalReductionRatio=\"4\" DeviceLocalReductionRatio=\"8\" ControllerLocalPhase=\"3\" DeviceLocalPhase=\"2\" Length=\"40\" Padding=\"34\" PossibleReductionRatios=\"4 8\" SendclockFactor=\"16\" /></Frames>"
+                + $"<IrtSwitches><IrtSwitch Name=\"{name}\"><RxPort Nr=\"0\" /><LineRxDelay Delay=\"1200\" /><TxLocalMsg FrameId=\"49200\" Time=\"5000\" Local=\"true\" TxPorts=\"0\" /></IrtSwitch></IrtSwitches></PnPlannerOutput>");
+            reader.Read(output, output.Length, new InterfaceFrameDataList(new Dictionary<Interface, List<IPnFrameData>> { [controller] = frames }), new Dictionary<string, Interface> { [name] = controller });
+
+            // the frame the planner names, by its input id; the others stay as they were
+            IPnFrameData planned = frames[0];
+            Assert.Equal((49200L, 49201L, 4L, 8L, 3L, 2L, 3L, 16L), (planned.FrameID, planned.RedundantFrameID, planned.ControllerLocalReductionRatio, planned.DeviceLocalReductionRatio, planned.ControllerLocalPhase, planned.DeviceLocalPhase, planned.FixedPhaseNumber, planned.SendClockFactor));
+            Assert.Equal(new long[] { 4, 8 }, planned.PossibleReductionRatios);
+            Assert.Equal(new long[] { 0xC001, 0xC002, 0xC003 }, frames.Skip(1).Select(frame => frame.FrameID));
+            Assert.DoesNotContain(frames.Skip(1), frame => frame.FrameIdSet);
+
+            // the controller's send clock, bandwidth and send clocks; the switch's line delay and message
+            Assert.Equal(16, AttributeUtilities.GetTransientPnSendClockFactor(controller, 0));
+            Assert.Equal(5000, logic.PNPlannerResults.CalculatedPartRt);
+            Assert.Equal(new long[] { 16, 32 }, logic.PossibleSendClockFactors[controller]);
+            Assert.Equal(1200, logic.GetConfig2008MaxLineRxDelays(controller, 1));
+            IPnPlannerOutputFrame message = Assert.Single(logic.GetConfig2008FrameBlocks(controller));
+            Assert.Equal((49200, 5000u, 1, 0, 40, 34, 3, 4), (message.FrameID, message.FrameSendOffset, message.Local, message.RxPort, message.Length, message.Padding, message.Phase, message.ReductionRatio));
+            Assert.Equal(new[] { 1 }, message.Ports);
+
+            // a warning alone passes, an error fails; each is logged with its text
+            byte[] warning = Encoding.UTF8.GetBytes("<PnPlannerErrors><Log><No>1</No><Type>Warning</Type><Message>frames share a phase</Message></Log></PnPlannerErrors>");
+            byte[] error = Encoding.UTF8.GetBytes("<PnPlannerErrors><Log><No>2</No><Type>Error</Type><Message>Error: no room for frame 49152</Message><AdditionalInfo FrameID=\"49152\" StationNo=\"1\" /></Log></PnPlannerErrors>");
+            Assert.True(reader.ReadPnPlannerErrorXml(warning, warning.Length));
+            Assert.False(reader.ReadPnPlannerErrorXml(error, error.Length));
+            Assert.Equal(new[] { (LogSeverity.Warning, "PNPlanner: frames share a phase."), (LogSeverity.Error, "PNPlanner: no room for frame 49152.") },
+                new ConsistencyManager().GetAllMessages().Select(log => (log.Severity, log.Message)));
+        }
+
+        /// <summary>
+        /// The UUID hashes the domain's fixed parameters, its send clock factor (0 without a sync
+        /// master) and its name through the MD5 stand-in.
+        /// </summary>
+        [Fact]
+        public void ASyncDomainsUuidComesFromTheMd5StandInAndIsStableForTheSameName()
+        {
+            byte[][] uuids = new[] { "Sync domain", "Sync domain 2", "Sync domain" }.Select(name =>
+            {
+                Assert.True(RunFiles((configuration, listOfNodes) => configuration.Descendants("SyncDomain").Single().SetAttributeValue("SyncDomainName", name)).ReturnCode == PNConfigLibReturnCode.Success);
+                return SyncDomainLogic().GetSyncDomainUuid();
+            }).ToArray();
+
+            Assert.Equal(MD5.HashData(Encoding.ASCII.GetBytes("00100096006Sync domain")), uuids[0]);
+            Assert.Equal(uuids[0], uuids[2]);
+            Assert.NotEqual(uuids[0], uuids[1]);
         }
     }
 }
