@@ -98,9 +98,10 @@ namespace PnConfigLib.HWCNBL.PNInterface
         }
 
         /// <summary>
-        /// Keeps the interface's joined isochronous parameters in its attributes of the same
-        /// names, and the Ti and To range they give (in ns): from the descriptions' least input
-        /// and output times (their minimum times the time base) up to the controller's send clock.
+        /// Keeps the interface's joined isochronous parameters (the descriptions' values as they
+        /// stand) in its attributes of the same names, and the Ti and To range they give, in ns:
+        /// from the descriptions' least input and output times (their minimum times the time base)
+        /// up to the controller's send clock.
         /// </summary>
         private void GenericMethodCalculateIsochronParametersForGsdml(IMethodData methodData)
         {

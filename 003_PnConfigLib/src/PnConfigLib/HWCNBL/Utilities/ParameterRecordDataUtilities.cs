@@ -43,7 +43,7 @@ namespace PnConfigLib.HWCNBL.Utilities
 
             if (parameterRecordData.Consts != null)
             {
-                foreach (ConstData constData in parameterRecordData.Consts)
+                foreach (var constData in parameterRecordData.Consts)
                 {
                     if (constData == null)
                     {
@@ -73,7 +73,7 @@ namespace PnConfigLib.HWCNBL.Utilities
                 return;
             }
 
-            foreach (RefData refData in parameterRecordData.Refs)
+            foreach (var refData in parameterRecordData.Refs)
             {
                 if (refData == null)
                 {
@@ -151,7 +151,7 @@ namespace PnConfigLib.HWCNBL.Utilities
             foreach (var xmlRef in customParameterRecordDataItem.Ref)
             {
                 RefData originalRef = null;
-                foreach (RefData originalRefCandidate in parameterRecordData.Refs)
+                foreach (var originalRefCandidate in parameterRecordData.Refs)
                 {
                     // When the custom ref gives no bit offset, only the byte offset is matched and
                     // the first ref at that byte wins. This matters when several bit refs share

@@ -148,7 +148,7 @@ namespace PnConfigLib.MicroWin.GSD
             }
 
 
-            // Only the lower-cased file name is passed, so the revision comes from the name alone
+            // Only the lower-cased file name is passed, so the version comes from the name alone
             // and not from the file's location.
             GsdmlIntegrationTarget gsdMLInfo = new GsdmlIntegrationTarget(new System.IO.FileInfo(gsdFileName.ToLowerInvariant()));
 

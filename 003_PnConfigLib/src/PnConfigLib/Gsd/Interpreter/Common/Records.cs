@@ -38,12 +38,12 @@ namespace PnConfigLib.Gsd.Interpreter.Common
         /// <summary>
         /// The <see cref="ConstData"/> of the record.
         /// </summary>
-        public Array Consts { get; }
+        public ConstData[] Consts { get; }
 
         /// <summary>
         /// The parameters (<see cref="RefData"/>) of the record.
         /// </summary>
-        public Array Refs { get; }
+        public RefData[] Refs { get; }
 
         /// <summary>
         /// The <see cref="MenuData"/> of its MenuList; null when it has none.
