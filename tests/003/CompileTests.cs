@@ -110,7 +110,10 @@ namespace Tests003Compile
         [Fact]
         public void AValidConfigurationWithATopologyCompilesOneDocumentPerControllerWithTheDevicesAddressesAndRecords()
         {
-            PnConfigLibResult result = RunFiles();
+            // io-block-2's output module sets the second byte of its parameter record
+            PnConfigLibResult result = RunFiles((configuration, listOfNodes) => Device(configuration, "IOBlock_2").Element("Module").Add(
+                new XElement("ParameterRecordDataItems", new XElement("ParameterRecordDataItem", new XAttribute("GSDRefIndex", 1),
+                    new XElement("Ref", new XAttribute("ByteOffset", 1), new XAttribute("Value", 20))))));
 
             Assert.True(result.ReturnCode == PNConfigLibReturnCode.Success, Messages(result));
             XDocument document = Assert.Single(result.ReturnObject, pair => pair.Key == "PNDriver_1").Value;
@@ -125,6 +128,10 @@ namespace Tests003Compile
                 .ToDictionary(field => (string)field.Attribute("Key"), field => field.Value);
             Assert.Equal("3000000E0100C0A80003FFFFFF00000000000000", records["4096"]);
             Assert.EndsWith(Convert.ToHexString(System.Text.Encoding.ASCII.GetBytes("io-block-2")), records["4099"]);
+
+            // its device parameters: the record's default first byte (1) and the configured second (20)
+            XElement deviceParameters = IoDevice(document, "io-block-2").Elements("Variable").Single(v => (string)v.Attribute("Name") == "IODevParamConfig");
+            Assert.Equal("0114", deviceParameters.Descendants("Field").Single(field => (string)field.Attribute("Key") == "1").Value);
 
             // its port 1 checks the peer the topology gives it: port 2 of io-block-1 (each name after its length byte)
             Assert.Contains(Convert.ToHexString(System.Text.Encoding.ASCII.GetBytes("port-002\nio-block-1")), records["32811"]);

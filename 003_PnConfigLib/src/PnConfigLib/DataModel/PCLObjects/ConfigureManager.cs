@@ -213,6 +213,7 @@ namespace PnConfigLib.DataModel.PCLObjects
                 submodule.LAddress = NewLAddress();
                 device.AddSubmodule(submodule, true);
                 AssignIOAddresses(submodule, headModule?.IOAddresses, ioSystemId, ioAddressManager);
+                submodule.AttributeAccess.AddAnyAttribute("ParameterRecordDataItems", headModule?.ParameterRecordDataItems);
             }
 
             foreach (ModuleType xmlModule in xmlDevice.Module ?? new List<ModuleType>())
@@ -257,6 +258,7 @@ namespace PnConfigLib.DataModel.PCLObjects
                 submodule.LAddress = NewLAddress();
                 module.AddSubmodule(submodule, true);
                 AssignIOAddresses(submodule, xmlModule.IOAddresses, ioSystemId, ioAddressManager);
+                submodule.AttributeAccess.AddAnyAttribute("ParameterRecordDataItems", xmlModule.ParameterRecordDataItems);
             }
 
             foreach (ModuleTypeSubmodule xmlSubmodule in xmlModule.Submodule ?? new List<ModuleTypeSubmodule>())
@@ -275,6 +277,7 @@ namespace PnConfigLib.DataModel.PCLObjects
                 submodule.LAddress = NewLAddress();
                 module.AddSubmodule(submodule, false);
                 AssignIOAddresses(submodule, xmlSubmodule.IOAddresses, ioSystemId, ioAddressManager);
+                submodule.AttributeAccess.AddAnyAttribute("ParameterRecordDataItems", xmlSubmodule.ParameterRecordDataItems);
             }
 
             return module;

@@ -1,6 +1,10 @@
 using System.Collections.Generic;
+using System.Linq;
+using PnConfigLib.ConfigReader.Configuration;
 using PnConfigLib.DataModel.AttributeUtilities;
+using PnConfigLib.DataModel.PCLCatalogObjects;
 using PnConfigLib.DataModel.PCLObjects;
+using PnConfigLib.Gsd.Interpreter.Common;
 using PnConfigLib.HWCNBL.Basics;
 using PnConfigLib.HWCNBL.Common;
 using PnConfigLib.HWCNBL.Utilities;
@@ -11,7 +15,8 @@ namespace PnConfigLib.HWCNBL.PNInterface
     /// <summary>
     /// The logic of an IO device's interface: the data records its IO controller writes to it
     /// at startup, for the interface (PDev records) and for each of its ports, as a parameter
-    /// block of data sets (GetDataRecordsConf).
+    /// block of data sets (GetDataRecordsConf), and the parameter records of the device's
+    /// submodules (GetIoDevParam).
     /// </summary>
     internal class PnIoInterfaceDecentralBusinessLogic : IFDecorator
     {
@@ -34,6 +39,7 @@ namespace PnConfigLib.HWCNBL.PNInterface
         public override void InitBL()
         {
             Interface.BaseActions.RegisterMethod(Constants.Methods.GetDataRecordsConf.Name, GenericMethodGetDataRecordsConf);
+            Interface.BaseActions.RegisterMethod(Constants.Methods.GetIoDevParam.Name, GenericMethodGetIoDevParam);
         }
 
         /// <summary>
@@ -54,6 +60,34 @@ namespace PnConfigLib.HWCNBL.PNInterface
             }
 
             methodData.ReturnValue = block.ParamBlockCount == 0 ? null : block.ToByteArray;
+        }
+
+        /// <summary>
+        /// The parameter records of the device's submodules (its own, then those of its modules),
+        /// each a data set of the parameter block given back: the description's default bytes with
+        /// the values the configuration sets; none where no submodule has a record.
+        /// </summary>
+        private void GenericMethodGetIoDevParam(IMethodData methodData)
+        {
+            var block = new ParameterDataBlockStruct();
+            var device = (DecentralDevice)Interface.GetDevice();
+            foreach (Submodule submodule in device.GetVirtualSubmodules().Concat(device.GetModules().SelectMany(module => module.Elements<Submodule>())))
+            {
+                var items = submodule.AttributeAccess.GetAnyAttribute<List<ParameterRecordDataItemsTypeParameterRecordDataItem>>("ParameterRecordDataItems", new AttributeAccessCode(), null);
+                Dictionary<uint, byte[]> configured = FillParameterRecordDataItems(submodule, items, submodule.Id);
+                foreach (ParameterRecordData record in (submodule.PCLCatalogObject as SubmoduleCatalog)?.ParameterRecordDataList?.OfType<ParameterRecordData>() ?? Enumerable.Empty<ParameterRecordData>())
+                {
+                    if (!configured.TryGetValue(record.Index, out byte[] bytes))
+                    {
+                        bytes = new byte[record.Length];
+                        ParameterRecordDataUtilities.FillBytes(record, bytes);
+                    }
+
+                    Add(block, (int)record.Index, bytes);
+                }
+            }
+
+            methodData.ReturnValue = block.ParamBlockCount == 0 ? null : block;
         }
 
         private void AddInterfaceRecords(ParameterDataBlockStruct block)
