@@ -135,6 +135,17 @@ namespace Tests003Compile
 
             // its port 1 checks the peer the topology gives it: port 2 of io-block-1 (each name after its length byte)
             Assert.Contains(Convert.ToHexString(System.Text.Encoding.ASCII.GetBytes("port-002\nio-block-1")), records["32811"]);
+
+            // the isochronous io-block-1's isochronous mode data (after the 8 bytes of its dataset header) and the
+            // controller's: block 0x0204 ending in Ti, To and their valid times, the least times CalculateTiTo gives (0.25 ms, in ns)
+            string times = string.Concat(Enumerable.Repeat("0003D090", 4));
+            string deviceModeData = IoDevice(document, "io-block-1").Elements("Variable").Single(v => (string)v.Attribute("Name") == "IODevParamConfig")
+                .Descendants("Field").Single(field => (string)field.Attribute("Key") == "32816").Value;
+            Assert.StartsWith("0204001C0100", deviceModeData.Substring(16));
+            Assert.EndsWith(times, deviceModeData);
+            string controllerModeData = document.Descendants("Field").Single(field => (string)field.Attribute("Key") == "143615").Value;
+            Assert.StartsWith("0204001C0100", controllerModeData);
+            Assert.EndsWith(times, controllerModeData);
         }
 
         [Fact]

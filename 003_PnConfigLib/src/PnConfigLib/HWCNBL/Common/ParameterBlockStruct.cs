@@ -339,6 +339,34 @@ namespace PnConfigLib.HWCNBL.Common
     }
 
     /// <summary>
+    ///     IsochronousModeData (0x0204): padding, slot and subslot, the controller application
+    ///     cycle factor, the time data cycle, then the IO input and output times and their valid
+    ///     times, in ns.
+    /// </summary>
+    internal class IsochronousModeDataStruct : ParameterBlockStruct
+    {
+        public IsochronousModeDataStruct() : base(0x0204, 26)
+        {
+        }
+
+        public int SlotNumber { set { BufferManager.Write16(body, 2, value); } }
+
+        public int SubslotNumber { set { BufferManager.Write16(body, 4, value); } }
+
+        public int ControllerApplicationCycleFactor { set { BufferManager.Write16(body, 6, value); } }
+
+        public int TimeDataCycle { set { BufferManager.Write16(body, 8, value); } }
+
+        public uint TimeIOInput { set { BufferManager.Write32(body, 10, value); } }
+
+        public uint TimeIOOutput { set { BufferManager.Write32(body, 14, value); } }
+
+        public uint TimeIOInputValid { set { BufferManager.Write32(body, 18, value); } }
+
+        public uint TimeIOOutputValid { set { BufferManager.Write32(body, 22, value); } }
+    }
+
+    /// <summary>
     ///     The identification of an interface: vendor, device and instance ID, one word each.
     /// </summary>
     internal class IdentificationBlock

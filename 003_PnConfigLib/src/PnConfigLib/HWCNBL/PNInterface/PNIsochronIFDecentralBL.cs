@@ -3,6 +3,7 @@ using System.Linq;
 using PnConfigLib.DataModel.AttributeUtilities;
 using PnConfigLib.DataModel.PCLObjects;
 using PnConfigLib.HWCNBL.Basics;
+using PnConfigLib.HWCNBL.Common;
 
 namespace PnConfigLib.HWCNBL.PNInterface
 {
@@ -63,6 +64,49 @@ namespace PnConfigLib.HWCNBL.PNInterface
         public override void InitBL()
         {
             Interface.BaseActions.RegisterMethod(Constants.Methods.CalculateIsochronParametersForGsdml.Name, GenericMethodCalculateIsochronParametersForGsdml);
+            Interface.BaseActions.RegisterMethod(Constants.Methods.GetIsochronousModeData.Name, GenericMethodGetIsochronousModeData);
+        }
+
+        /// <summary>
+        /// The isochronous mode data record (IsoMParameter) of an isochronous interface.
+        /// </summary>
+        private void GenericMethodGetIsochronousModeData(IMethodData methodData)
+        {
+            if (!Interface.AttributeAccess.GetAnyAttribute(Constants.PnConstants.AttributeNamePnIsochron, new AttributeAccessCode(), false))
+            {
+                return;
+            }
+
+            var dataset = new ParameterDatasetStruct { ParaDSNumber = (int)AdapterFramework.Utilities.DataRecords.Indexes.IsoMParameter };
+            dataset.AddParaBlock(GetIsochronousModeDataBlock(Interface, Interface));
+            methodData.ReturnValue = dataset;
+        }
+
+        /// <summary>
+        /// The IsochronousModeData block for the slot and subslot of the record's interface: the
+        /// application cycle factor of the IO system (1 if it names none), the controller's send
+        /// clock factor as the time data cycle, and the least Ti and To of the isochronous device
+        /// interface, which are also the times the inputs and outputs are valid.
+        /// </summary>
+        internal static byte[] GetIsochronousModeDataBlock(Interface deviceInterface, Interface recordInterface)
+        {
+            deviceInterface.BaseActions.CallMethod(new MethodData { Name = Constants.Methods.CalculateIsochronParametersForGsdml.Name });
+            Interface controller = Utilities.NavigationUtilities.GetControllerOfDevice(deviceInterface);
+            IOSystem ioSystem = Utilities.NavigationUtilities.GetIoSystem(deviceInterface);
+            uint ti = (uint)deviceInterface.AttributeAccess.GetAnyAttribute<long>(Constants.PnConstants.AttributeNameTiToMinCal, new AttributeAccessCode(), 0);
+            uint to = (uint)deviceInterface.AttributeAccess.GetAnyAttribute<long>(Constants.PnConstants.AttributeNameToMinCal, new AttributeAccessCode(), 0);
+            var block = new IsochronousModeDataStruct
+            {
+                SlotNumber = recordInterface.GetDevice()?.AttributeAccess.GetAnyAttribute<int>(Constants.AttributeNames.PositionNumber, new AttributeAccessCode(), 0) ?? 0,
+                SubslotNumber = recordInterface.AttributeAccess.GetAnyAttribute<int>(Constants.AttributeNames.PnSubslotNumber, new AttributeAccessCode(), 0),
+                ControllerApplicationCycleFactor = ioSystem?.AttributeAccess.GetAnyAttribute<int>("PnIsoCacf", new AttributeAccessCode(), 1) ?? 1,
+                TimeDataCycle = (int)(controller?.AttributeAccess.GetAnyAttribute<long>(Constants.PnConstants.PropertyNamePnIoSendClockFactor, new AttributeAccessCode(), 0) ?? 0),
+                TimeIOInput = ti,
+                TimeIOOutput = to,
+                TimeIOInputValid = ti,
+                TimeIOOutputValid = to
+            };
+            return block.ToByteArray;
         }
 
         /// <summary>

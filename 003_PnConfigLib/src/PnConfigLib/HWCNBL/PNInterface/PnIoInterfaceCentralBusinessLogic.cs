@@ -615,6 +615,20 @@ namespace PnConfigLib.HWCNBL.PNInterface
         }
 
         /// <summary>
+        /// The controller interface's isochronous mode data block, with the times of its first
+        /// isochronous IO device; nothing when it has none.
+        /// </summary>
+        private void GenericMethodGetIsochronModeDataBlock(IMethodData methodData)
+        {
+            Interface isochronousDevice = NavigationUtilities.GetDevicesOfController(Interface)
+                .FirstOrDefault(device => device.AttributeAccess.GetAnyAttribute(PnConstants.AttributeNamePnIsochron, new AttributeAccessCode(), false));
+            if (isochronousDevice != null)
+            {
+                methodData.ReturnValue = PNIsochronIFDecentralBL.GetIsochronousModeDataBlock(isochronousDevice, Interface);
+            }
+        }
+
+        /// <summary>
         /// The init actions.
         /// </summary>
         private void InitActions()
@@ -630,6 +644,7 @@ namespace PnConfigLib.HWCNBL.PNInterface
             actions.RegisterMethod("GetConfig2002Pdev1ABlock", GenericMethodGetConfig2002Pdev1ABlock);
             actions.RegisterMethod("GetSendClockParameterBlocks", GenericMethodGetSendClockParameterBlocks);
             actions.RegisterMethod("GetIosysParamConfig", GenericMethodGetIosysParamConfig);
+            actions.RegisterMethod(Constants.Methods.GetIsochronModeDataBlock.Name, GenericMethodGetIsochronModeDataBlock);
 
             // Registered with priority -1 for this interface.
             ConsistencyManager.RegisterConsistencyCheck(Interface, GenericMethodCheckConsistency, -1);

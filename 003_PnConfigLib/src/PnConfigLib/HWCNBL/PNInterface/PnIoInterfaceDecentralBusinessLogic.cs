@@ -65,7 +65,8 @@ namespace PnConfigLib.HWCNBL.PNInterface
         /// <summary>
         /// The parameter records of the device's submodules (its own, then those of its modules),
         /// each a data set of the parameter block given back: the description's default bytes with
-        /// the values the configuration sets; none where no submodule has a record.
+        /// the values the configuration sets; none where no submodule has a record, unless the
+        /// interface is isochronous: the compiler adds its isochronous mode data after the records.
         /// </summary>
         private void GenericMethodGetIoDevParam(IMethodData methodData)
         {
@@ -87,7 +88,8 @@ namespace PnConfigLib.HWCNBL.PNInterface
                 }
             }
 
-            methodData.ReturnValue = block.ParamBlockCount == 0 ? null : block;
+            bool isochronous = Interface.AttributeAccess.GetAnyAttribute(Constants.PnConstants.AttributeNamePnIsochron, new AttributeAccessCode(), false);
+            methodData.ReturnValue = block.ParamBlockCount == 0 && !isochronous ? null : block;
         }
 
         private void AddInterfaceRecords(ParameterDataBlockStruct block)
