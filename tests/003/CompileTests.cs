@@ -110,10 +110,23 @@ namespace Tests003Compile
         [Fact]
         public void AValidConfigurationWithATopologyCompilesOneDocumentPerControllerWithTheDevicesAddressesAndRecords()
         {
-            // io-block-2's output module sets the second byte of its parameter record
-            PnConfigLibResult result = RunFiles((configuration, listOfNodes) => Device(configuration, "IOBlock_2").Element("Module").Add(
-                new XElement("ParameterRecordDataItems", new XElement("ParameterRecordDataItem", new XAttribute("GSDRefIndex", 1),
-                    new XElement("Ref", new XAttribute("ByteOffset", 1), new XAttribute("Value", 20))))));
+            // io-block-2's output module sets the second byte of its parameter record; the controller's interface is a
+            // Custom one (the catalogue's own file, whose first entry is the 2-port host), as the controller's records need
+            using (Stream catalogue = typeof(Catalog).Assembly.GetManifestResourceStream(Catalog.s_CentralDeviceCatalogResource))
+            using (FileStream custom = File.Create(Path.Combine(m_Folder, "custom.xml")))
+            {
+                catalogue.CopyTo(custom);
+            }
+
+            PnConfigLibResult result = RunFiles((configuration, listOfNodes) =>
+            {
+                Device(configuration, "IOBlock_2").Element("Module").Add(
+                    new XElement("ParameterRecordDataItems", new XElement("ParameterRecordDataItem", new XAttribute("GSDRefIndex", 1),
+                        new XElement("Ref", new XAttribute("ByteOffset", 1), new XAttribute("Value", 20)))));
+                XElement controllerInterface = listOfNodes.Root.Element("PNDriver").Element("Interface");
+                controllerInterface.SetAttributeValue("InterfaceType", "Custom");
+                controllerInterface.SetAttributeValue("CustomInterfacePath", Path.Combine(m_Folder, "custom.xml"));
+            });
 
             Assert.True(result.ReturnCode == PNConfigLibReturnCode.Success, Messages(result));
             XDocument document = Assert.Single(result.ReturnObject, pair => pair.Key == "PNDriver_1").Value;
@@ -146,6 +159,12 @@ namespace Tests003Compile
             string controllerModeData = document.Descendants("Field").Single(field => (string)field.Attribute("Key") == "143615").Value;
             Assert.StartsWith("0204001C0100", controllerModeData);
             Assert.EndsWith(times, controllerModeData);
+
+            // the controller's expected configuration (record 4101): block 0x0104 of one API and its slot 0 with three
+            // submodules, the interface (0x8000) and its ports (0x8001, 0x8002), each without IO data
+            string expectedConfiguration = document.Root.Element("Object").Elements("Variable").Descendants("Field").Single(field => (string)field.Attribute("Key") == "4101").Value;
+            Assert.StartsWith("0104003C0100" + "0001" + "00000000" + "0000" + "00000000" + "0000" + "0003", expectedConfiguration);
+            Assert.Equal(new[] { "8000", "8001", "8002" }, Enumerable.Range(0, 3).Select(i => expectedConfiguration.Substring(44 + 28 * i, 4)));
         }
 
         [Fact]

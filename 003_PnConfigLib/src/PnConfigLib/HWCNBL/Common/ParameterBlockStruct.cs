@@ -367,6 +367,33 @@ namespace PnConfigLib.HWCNBL.Common
     }
 
     /// <summary>
+    ///     ExpectedSubmoduleBlockReq (0x0104) for one API and one slot: the number of APIs, the API,
+    ///     slot, module ident number and properties, the number of submodules, then per submodule
+    ///     its subslot, ident number and properties and one data description (input, no data, one
+    ///     byte each of IOCS and IOPS), as a submodule without IO data has.
+    /// </summary>
+    internal class ExpectedSubmoduleBlockStruct : ParameterBlockStruct
+    {
+        public ExpectedSubmoduleBlockStruct(int slotNumber, uint moduleIdentNumber, IList<KeyValuePair<int, uint>> submodules)
+            : base(0x0104, 16 + 14 * submodules.Count)
+        {
+            BufferManager.Write16(body, 0, 1);
+            BufferManager.Write16(body, 6, slotNumber);
+            BufferManager.Write32(body, 8, moduleIdentNumber);
+            BufferManager.Write16(body, 14, submodules.Count);
+            for (int i = 0; i < submodules.Count; i++)
+            {
+                int offset = 16 + 14 * i;
+                BufferManager.Write16(body, offset, submodules[i].Key);
+                BufferManager.Write32(body, offset + 2, submodules[i].Value);
+                BufferManager.Write16(body, offset + 8, 1);
+                BufferManager.Write8(body, offset + 12, 1);
+                BufferManager.Write8(body, offset + 13, 1);
+            }
+        }
+    }
+
+    /// <summary>
     ///     The identification of an interface: vendor, device and instance ID, one word each.
     /// </summary>
     internal class IdentificationBlock
