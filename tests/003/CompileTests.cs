@@ -125,7 +125,7 @@ namespace Tests003Compile
                         new XElement("Ref", new XAttribute("ByteOffset", 1), new XAttribute("Value", 20)))));
                 XElement controllerInterface = listOfNodes.Root.Element("PNDriver").Element("Interface");
                 controllerInterface.SetAttributeValue("InterfaceType", "Custom");
-                controllerInterface.SetAttributeValue("CustomInterfacePath", Path.Combine(m_Folder, "custom.xml"));
+                controllerInterface.SetAttributeValue("CustomInterfacePath", "custom.xml");
             });
 
             Assert.True(result.ReturnCode == PNConfigLibReturnCode.Success, Messages(result));

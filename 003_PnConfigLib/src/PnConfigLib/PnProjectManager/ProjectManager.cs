@@ -138,6 +138,17 @@ namespace PnConfigLib.PnProjectManager
             var result = new PnConfigLibResult();
             var cm = new ConsistencyManager();
             project = null;
+            // A relative custom interface path is found beside the list of nodes, as the GSDML
+            // paths are, so that every check reads the one file.
+            foreach (PNDriverType driver in listOfNodes.PNDriver ?? new List<PNDriverType>())
+            {
+                string customPath = driver.Interface?.CustomInterfacePath;
+                if (!string.IsNullOrEmpty(customPath) && !Path.IsPathRooted(customPath) && !string.IsNullOrEmpty(listOfNodesPath))
+                {
+                    driver.Interface.CustomInterfacePath = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(listOfNodesPath)), customPath);
+                }
+            }
+
             if (!ListOfNodesChecker.AreGsdmlFilesExist(listOfNodes.DecentralDevice, listOfNodesPath)
                 || !Converter.ImportGSDMLs(listOfNodes, cm, listOfNodesPath)
                 || !cm.AreInputsValid(configuration, listOfNodes, topology, listOfNodesPath))
