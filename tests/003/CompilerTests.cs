@@ -12,6 +12,7 @@ using PclCentralDevice = PnConfigLib.DataModel.PCLObjects.CentralDevice;
 
 namespace Tests003
 {
+    [Collection("003 consistency log")]
     public class CompilerTests
     {
         /// <summary>

@@ -13,6 +13,7 @@ using Xunit;
 
 namespace Tests003.Logic
 {
+    [Collection("003 consistency log")]
     public class DataRecordTests
     {
         [Fact]

@@ -12,6 +12,7 @@ using Xunit;
 
 namespace Tests003
 {
+    [Collection("003 consistency log")]
     public class ModelTests
     {
         [Fact]

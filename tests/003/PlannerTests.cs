@@ -4,6 +4,7 @@ using Xunit;
 
 namespace Tests003Planner
 {
+    [Collection("003 consistency log")]
     public class PlannerTests
     {
         /// <summary>
