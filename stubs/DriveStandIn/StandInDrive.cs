@@ -24,7 +24,9 @@ namespace DriveStandIn
         private const uint UnknownCommand = 1, CommandFailed = 2;
         private const string FileFolder = "/files/", TraceFolder = "/trace/", FkgFolder = "/fkg/", BackupPath = "/backup/backup.acx";
         public const string DeviceInfoPath = "/info/device.acx";
-        private static readonly TimeSpan RecordTime = TimeSpan.FromSeconds(1);
+        // Long enough that a caller taking the trace counter's baseline right after the start, as
+        // WaitUntilTraceFinished does, reads it before the recording ends, even on a loaded machine.
+        private static readonly TimeSpan RecordTime = TimeSpan.FromSeconds(3);
         private static readonly string[] TypeNames = { "", "u8", "i8", "u16", "i16", "u32", "i32", "f32", "", "", "f64" };
 
         public bool LoginRequired;
