@@ -16,18 +16,10 @@ namespace PnConfigLib.HWCNBL
         protected static void FillGeneralAttributes(PclObject pclObject, GeneralType general, string defaultName)
         {
             string name = string.IsNullOrEmpty(general?.Name) ? defaultName : general.Name;
-            SetOrAdd(pclObject, "Name", name ?? string.Empty);
+            pclObject.AttributeAccess.AddAnyAttribute("Name", name ?? string.Empty);
             if (general?.Comment != null)
             {
-                SetOrAdd(pclObject, "Comment", general.Comment);
-            }
-        }
-
-        private static void SetOrAdd(PclObject pclObject, string attributeName, string value)
-        {
-            if (!pclObject.AttributeAccess.SetAnyAttribute(attributeName, value).IsOkay)
-            {
-                pclObject.AttributeAccess.AddAnyAttribute(attributeName, value);
+                pclObject.AttributeAccess.AddAnyAttribute("Comment", general.Comment);
             }
         }
     }

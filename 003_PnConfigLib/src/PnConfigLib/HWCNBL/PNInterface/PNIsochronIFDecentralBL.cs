@@ -151,25 +151,17 @@ namespace PnConfigLib.HWCNBL.PNInterface
         {
             foreach (IsochronParameter parameter in new[] { IsochronParameter.PnIsoT_IO_BASE, IsochronParameter.PnIsoT_DC_BASE, IsochronParameter.PnIsoT_DC_MIN, IsochronParameter.PnIsoT_DC_MAX })
             {
-                SetOrAdd(parameter.ToString(), CalculateIsochronParameters(Interface, parameter));
+                Interface.AttributeAccess.AddAnyAttribute<long>(parameter.ToString(), CalculateIsochronParameters(Interface, parameter));
             }
 
             long timeBase = CalculateIsochronParameters(Interface, IsochronParameter.PnIsoT_IO_BASE);
             Interface controller = Utilities.NavigationUtilities.GetControllerOfDevice(Interface);
             long sendClock = (controller?.AttributeAccess.GetAnyAttribute<long>(Constants.PnConstants.PropertyNamePnIoSendClockFactor, new AttributeAccessCode(), 0) ?? 0) * 31250;
-            SetOrAdd(Constants.PnConstants.AttributeNameTiToMinCal, CalculateIsochronParameters(Interface, IsochronParameter.PnIsoT_IO_InputMin) * timeBase);
-            SetOrAdd(Constants.PnConstants.AttributeNameToMinCal, CalculateIsochronParameters(Interface, IsochronParameter.PnIsoT_IO_OutputMin) * timeBase);
-            SetOrAdd(Constants.PnConstants.AttributeNameTiToRange, sendClock);
-            SetOrAdd(Constants.PnConstants.AttributeNameToRange, sendClock);
+            Interface.AttributeAccess.AddAnyAttribute<long>(Constants.PnConstants.AttributeNameTiToMinCal, CalculateIsochronParameters(Interface, IsochronParameter.PnIsoT_IO_InputMin) * timeBase);
+            Interface.AttributeAccess.AddAnyAttribute<long>(Constants.PnConstants.AttributeNameToMinCal, CalculateIsochronParameters(Interface, IsochronParameter.PnIsoT_IO_OutputMin) * timeBase);
+            Interface.AttributeAccess.AddAnyAttribute<long>(Constants.PnConstants.AttributeNameTiToRange, sendClock);
+            Interface.AttributeAccess.AddAnyAttribute<long>(Constants.PnConstants.AttributeNameToRange, sendClock);
             methodData.ReturnValue = true;
-        }
-
-        private void SetOrAdd(string attributeName, long value)
-        {
-            if (!Interface.AttributeAccess.SetAnyAttribute(attributeName, value).IsOkay)
-            {
-                Interface.AttributeAccess.AddAnyAttribute(attributeName, value);
-            }
         }
     }
 }

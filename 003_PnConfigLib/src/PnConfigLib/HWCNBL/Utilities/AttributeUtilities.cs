@@ -72,10 +72,7 @@ namespace PnConfigLib.HWCNBL.Utilities
 
         internal static void SetTransientPnSendClockFactor(PclObject pclObject, long sendClockFactor)
         {
-            if (!pclObject.AttributeAccess.SetAnyAttribute("PnSendClockFactorTransient", sendClockFactor).IsOkay)
-            {
-                pclObject.AttributeAccess.AddAnyAttribute("PnSendClockFactorTransient", sendClockFactor);
-            }
+            pclObject.AttributeAccess.AddAnyAttribute("PnSendClockFactorTransient", sendClockFactor);
         }
 
         internal static PnIrtSyncRole MapSyncRoleEnum(ConfigReader.Configuration.SyncRole syncRole)
