@@ -31,28 +31,16 @@ namespace Tests003Compile
     /// controller and two IO blocks on one subnet, the first isochronous), copied for each test.
     /// </summary>
     [Collection("003 consistency log")]
-    public class CompileTests : IDisposable
+    public class CompileTests : Tests003.PartState
     {
         private const string s_GsdName = "GSDML-V2.35-Samplemaker-IOBlock-20250101.xml";
 
-        private readonly string m_Folder = Directory.CreateTempSubdirectory("pncompile").FullName;
-
-        public CompileTests()
+        public CompileTests() : base("pncompile")
         {
-            ConsistencyManager.Reset();
-            Catalog.DeviceList.Clear();
-            Catalog.ModuleList.Clear();
-            Catalog.SubmoduleList.Clear();
             foreach (string file in Directory.GetFiles(ExampleFolder(), "*.xml"))
             {
                 File.Copy(file, Path.Combine(m_Folder, Path.GetFileName(file)));
             }
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(m_Folder, true);
-            ConsistencyManager.Reset();
         }
 
         private static string ExampleFolder()

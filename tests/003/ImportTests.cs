@@ -18,24 +18,12 @@ namespace Tests003Import
     /// files a list of nodes names, found beside the list of nodes.
     /// </summary>
     [Collection("003 consistency log")]
-    public class ImportTests : IDisposable
+    public class ImportTests : Tests003.PartState
     {
         private const string s_GsdName = Tests003.GsdTestFile.Name;
 
-        private readonly string m_Folder = Directory.CreateTempSubdirectory("pnimport").FullName;
-
-        public ImportTests()
+        public ImportTests() : base("pnimport")
         {
-            ConsistencyManager.Reset();
-            Catalog.DeviceList.Clear();
-            Catalog.ModuleList.Clear();
-            Catalog.SubmoduleList.Clear();
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(m_Folder, true);
-            ConsistencyManager.Reset();
         }
 
         private bool Import(string gsdPath)

@@ -22,14 +22,10 @@ using PclCentralDevice = PnConfigLib.DataModel.PCLObjects.CentralDevice;
 namespace Tests003ModelApi
 {
     [Collection("003 consistency log")]
-    public class ModelApiTests : IDisposable
+    public class ModelApiTests : Tests003.PartState
     {
-        private readonly string m_Folder = Directory.CreateTempSubdirectory("pnmodel").FullName;
-
-        public void Dispose()
+        public ModelApiTests() : base("pnmodel")
         {
-            Directory.Delete(m_Folder, true);
-            ConsistencyManager.Reset();
         }
 
         private string Write<T>(string name, T model)

@@ -21,24 +21,12 @@ namespace Tests003Checker
     /// inputs checked (ConsistencyManager.AreInputsValid), as a compile orders the steps.
     /// </summary>
     [Collection("003 consistency log")]
-    public class XmlCheckerTests : IDisposable
+    public class XmlCheckerTests : Tests003.PartState
     {
         private const string s_GsdName = Tests003.GsdTestFile.Name;
 
-        private readonly string m_Folder = Directory.CreateTempSubdirectory("pncheck").FullName;
-
-        public XmlCheckerTests()
+        public XmlCheckerTests() : base("pncheck")
         {
-            ConsistencyManager.Reset();
-            Catalog.DeviceList.Clear();
-            Catalog.ModuleList.Clear();
-            Catalog.SubmoduleList.Clear();
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(m_Folder, true);
-            ConsistencyManager.Reset();
         }
 
         private string Write<T>(string name, T model)
