@@ -9,9 +9,11 @@ using System.Linq;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
+using System.Xml;
 using System.Xml.Linq;
 using App.ParameterBlocks;
 using ParameterValues;
+using Siemens.ES.CDParser.Trace;
 
 namespace DriveStandIn
 {
@@ -448,13 +450,16 @@ namespace DriveStandIn
         {
             if (!Files.ContainsKey(configPath))
                 return null;
-            recordings[nextHandle] = new Recording { ConfigPath = configPath };
+            Recording recording = new Recording { ConfigPath = configPath };
+            if (recordings == traces && !recording.Configure(Files[configPath]))
+                return null;
+            recordings[nextHandle] = recording;
             return new List<uint> { nextHandle++ };
         }
 
         /// <summary>
         /// Ends a recording: the trace data file, a zip, holds an ACX document with one RECORDER per
-        /// parameter with its values at this moment, and the drive's trace counter (p7878[18]) rises.
+        /// configured signal, and the drive's trace counter (p7878[18]) rises.
         /// </summary>
         private bool Record(uint handle, bool running)
         {
@@ -463,9 +468,7 @@ namespace DriveStandIn
             Recording trace = traces[handle];
             trace.Status = 4;
             trace.Records++;
-            XElement data = new XElement("TRACE", parameters.OrderBy(p => p.Key).Select(p => new XElement("RECORDER",
-                new XElement("ID", p.Key), new XElement("ARRAYLENGTH", p.Value.Values.Length),
-                p.Value.Values.Select(v => new XElement("VALUE", v.ToString("R", CultureInfo.InvariantCulture))))));
+            XElement data = new XElement("TRACE", trace.Signals.Select(point => Recorder(point, trace.Samples)));
             MemoryStream zip = new MemoryStream();
             using (ZipArchive archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
             using (Stream entry = archive.CreateEntry("data" + handle + ".acx").Open())
@@ -474,6 +477,18 @@ namespace DriveStandIn
             if (parameters.TryGetValue(7878, out DriveParameter counter) && counter.Values.Length > 18)
                 counter.Values[18]++;
             return true;
+        }
+
+        /// <summary>
+        /// A signal's ID, then its samples: the value of the parameter and index that it names, taken
+        /// now; a signal that names no parameter of the drive gets none.
+        /// </summary>
+        private XElement Recorder(ITraceDataPoint point, uint samples)
+        {
+            double[] values = point is TDPUserParameter p && parameters.TryGetValue(p.Number, out DriveParameter parameter) && p.Index < parameter.Values.Length
+                ? Enumerable.Repeat(parameter.Values[p.Index], (int)samples).ToArray() : new double[0];
+            return new XElement("RECORDER", new XElement("ID", point.ToXML().Element("ID")?.Value), new XElement("ARRAYLENGTH", values.Length),
+                values.Select(v => new XElement("VALUE", v.ToString("R", CultureInfo.InvariantCulture))));
         }
 
         private sealed class DriveParameter
@@ -492,9 +507,34 @@ namespace DriveStandIn
         private sealed class Recording
         {
             internal string ConfigPath;
+            internal List<ITraceDataPoint> Signals;
+            internal uint Samples;
             internal uint Status;
             internal uint Records;
             internal DateTime Started;
+
+            /// <summary>
+            /// Reads a trace configuration as 001's writer saves it: the points of its signal group,
+            /// and the sample count of its type group (the other groups' readers keep one sample).
+            /// A file without a signal group is no trace configuration.
+            /// </summary>
+            internal bool Configure(byte[] file)
+            {
+                XElement root, signal;
+                try
+                {
+                    root = Document(file).Root;
+                }
+                catch (XmlException)
+                {
+                    return false;
+                }
+                if ((signal = root.Element("Signal")) == null)
+                    return false;
+                Signals = TRCGroupSignal.FromXElement(signal, true).TraceDataList;
+                Samples = Math.Max(1, root.Elements().Where(e => e != signal).Select(e => TRCGroupType.FromXElement(e).SAMPLE_COUNT).DefaultIfEmpty(1u).Max());
+                return true;
+            }
 
             internal bool Start()
             {

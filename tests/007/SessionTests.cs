@@ -157,7 +157,7 @@ namespace SessionLayerTests
             IConnection connection = Connect();
             ITraceService trace = connection.TraceService;
             string config = Path.GetTempFileName(), data = Path.GetTempFileName();
-            File.WriteAllText(config, "<TRACECONFIG/>");
+            File.WriteAllText(config, "<TRACECONFIG><Signal><TRACED_DATA><ID>1</ID><NUMBER>1082</NUMBER></TRACED_DATA></Signal></TRACECONFIG>");
             (uint handle, CCICmdResult result) = trace.SetConfigWithLocalFile(config);
             Assert.True(result.Succeeded);
             Assert.Equal(new List<uint> { handle }, trace.GetHandles(eTraceType.TraceTypeAny));

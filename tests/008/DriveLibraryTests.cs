@@ -16,6 +16,7 @@ using OMSPlus.Models;
 using PcTool.Communication;
 using PcTool.Communication.Abstractions;
 using Siemens.ES.CDParser.BICO;
+using Siemens.ES.CDParser.Trace;
 using Siemens.ES.CDParser.UMAC;
 using Siemens.ES.OmsPlus;
 using Xunit;
@@ -320,20 +321,25 @@ namespace Tests.Part008
         {
             Connect();
             PcTool.Communication.Abstractions.ITraceService trace = drive.TraceService;
+            // Written as a host writes it: 001's writer, two signals, two samples each.
+            TraceConfig configuration = new TraceConfig();
+            configuration.TraceType.SAMPLE_COUNT = 2;
+            configuration.TraceSignal.TraceDataList.Add(new TDPUserParameter("speed", 1, 1, 1082, 0, 0, 8));
+            configuration.TraceSignal.TraceDataList.Add(new TDPUserParameter("speeds", 2, 1, 1001, 4, 0, 8));
             string config = Path.Combine(TraceParent, "trace-config.xml");
-            File.WriteAllText(config, "<TRACECONFIG/>");
+            TraceConfigParser.XDocToXml(TraceConfigParser.SaveConfig(configuration), config);
+            string other = Path.Combine(TraceParent, "other.xml");
+            File.WriteAllText(other, "<TRACECONFIG/>");
             uint handle = 0;
             Assert.False(trace.TraceSetConfig(Path.Combine(TraceParent, "none.xml"), ref handle));
+            Assert.False(trace.TraceSetConfig(other, ref handle));
             Assert.True(trace.TraceSetConfig(config, ref handle));
             Assert.False(trace.WaitForTraceEnded(handle));
             Assert.True(trace.TraceStart(handle));
             Assert.True(trace.WaitForTraceEnded(handle));
 
             List<List<double>> data = trace.TraceGetData(handle);
-            Assert.Equal(14, data.Count);
-            Assert.Equal(new double[] { -5 }, data[0]);
-            Assert.Equal(new double[] { 0, 150, 300, 600, 1500, 3000, 0, 0 }, data[2]);
-            Assert.Equal(new double[] { 3000 }, data[3]);
+            Assert.Equal(new[] { new List<double> { 3000, 3000 }, new List<double> { 1500, 1500 } }, data);
             Assert.True(trace.TraceReset());
             Assert.Null(trace.TraceGetData(handle));
         }
