@@ -98,8 +98,8 @@ namespace Tests003Compile
         [Fact]
         public void AValidConfigurationWithATopologyCompilesOneDocumentPerControllerWithTheDevicesAddressesAndRecords()
         {
-            // io-block-2's output module sets the second byte of its parameter record; the controller's interface is a
-            // Custom one (the catalogue's own file, whose first entry is the 2-port host), as the controller's records need
+            // the controller's interface is a Custom one (the catalogue's own file, whose first entry is the 2-port host), as
+            // the controller's records need
             using (Stream catalogue = typeof(Catalog).Assembly.GetManifestResourceStream(Catalog.s_CentralDeviceCatalogResource))
             using (FileStream custom = File.Create(Path.Combine(m_Folder, "custom.xml")))
             {
@@ -108,9 +108,6 @@ namespace Tests003Compile
 
             PnConfigLibResult result = RunFiles((configuration, listOfNodes) =>
             {
-                Device(configuration, "IOBlock_2").Element("Module").Add(
-                    new XElement("ParameterRecordDataItems", new XElement("ParameterRecordDataItem", new XAttribute("GSDRefIndex", 1),
-                        new XElement("Ref", new XAttribute("ByteOffset", 1), new XAttribute("Value", 20)))));
                 XElement controllerInterface = listOfNodes.Root.Element("PNDriver").Element("Interface");
                 controllerInterface.SetAttributeValue("InterfaceType", "Custom");
                 controllerInterface.SetAttributeValue("CustomInterfacePath", "custom.xml");
@@ -129,10 +126,6 @@ namespace Tests003Compile
                 .ToDictionary(field => (string)field.Attribute("Key"), field => field.Value);
             Assert.Equal("3000000E0100C0A80003FFFFFF00000000000000", records["4096"]);
             Assert.EndsWith(Convert.ToHexString(System.Text.Encoding.ASCII.GetBytes("io-block-2")), records["4099"]);
-
-            // its device parameters: the record's default first byte (1) and the configured second (20)
-            XElement deviceParameters = IoDevice(document, "io-block-2").Elements("Variable").Single(v => (string)v.Attribute("Name") == "IODevParamConfig");
-            Assert.Equal("0114", deviceParameters.Descendants("Field").Single(field => (string)field.Attribute("Key") == "1").Value);
 
             // its port 1 checks the peer the topology gives it: port 2 of io-block-1 (each name after its length byte)
             Assert.Contains(Convert.ToHexString(System.Text.Encoding.ASCII.GetBytes("port-002\nio-block-1")), records["32811"]);
@@ -153,6 +146,36 @@ namespace Tests003Compile
             string expectedConfiguration = document.Root.Element("Object").Elements("Variable").Descendants("Field").Single(field => (string)field.Attribute("Key") == "4101").Value;
             Assert.StartsWith("0104003C0100" + "0001" + "00000000" + "0000" + "00000000" + "0000" + "0003", expectedConfiguration);
             Assert.Equal(new[] { "8000", "8001", "8002" }, Enumerable.Range(0, 3).Select(i => expectedConfiguration.Substring(44 + 28 * i, 4)));
+        }
+
+        private static string Record1(XElement owner)
+        {
+            return owner.Descendants("Field").Single(field => (string)field.Attribute("Key") == "1").Value;
+        }
+
+        [Fact]
+        public void EachSubmodulesParameterRecordGoesIntoItsOwnRecordsAndNotIntoTheDevicesParameters()
+        {
+            // io-block-2 gets a second output module in slot 2; each sets the second byte of its record 1 (default 01 0A)
+            PnConfigLibResult result = RunFiles((configuration, listOfNodes) =>
+            {
+                XElement first = Device(configuration, "IOBlock_2").Element("Module");
+                var second = new XElement(first);
+                second.SetAttributeValue("ModuleID", "IOBlock_2_Out2");
+                second.SetAttributeValue("SlotNumber", 2);
+                second.Element("IOAddresses").Element("OutputAddresses").SetAttributeValue("StartAddress", 2);
+                first.AddAfterSelf(second);
+                foreach (var (module, value) in new[] { (first, 20), (second, 30) })
+                {
+                    module.Add(new XElement("ParameterRecordDataItems", new XElement("ParameterRecordDataItem", new XAttribute("GSDRefIndex", 1),
+                        new XElement("Ref", new XAttribute("ByteOffset", 1), new XAttribute("Value", value)))));
+                }
+            });
+
+            Assert.True(result.ReturnCode == PNConfigLibReturnCode.Success, Messages(result));
+            XElement device = IoDevice(Assert.Single(result.ReturnObject).Value, "io-block-2");
+            Assert.Equal(new[] { "0114", "011E" }, new[] { "IOBlock_2_Out", "IOBlock_2_Out2" }.Select(name => Record1(device.Elements("Object").Single(o => (string)o.Attribute("Name") == name))));
+            Assert.DoesNotContain(device.Elements("Variable"), v => (string)v.Attribute("Name") == "IODevParamConfig");
         }
 
         [Fact]

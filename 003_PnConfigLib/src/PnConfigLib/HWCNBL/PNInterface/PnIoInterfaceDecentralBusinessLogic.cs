@@ -14,9 +14,9 @@ namespace PnConfigLib.HWCNBL.PNInterface
 {
     /// <summary>
     /// The logic of an IO device's interface: the data records its IO controller writes to it
-    /// at startup, for the interface (PDev records) and for each of its ports, as a parameter
-    /// block of data sets (GetDataRecordsConf), and the parameter records of the device's
-    /// submodules (GetIoDevParam).
+    /// at startup, for the interface (PDev records), for each of its ports and for each submodule
+    /// of its device (parameter records), as a parameter block of data sets (GetDataRecordsConf),
+    /// and the device's own parameters (GetIoDevParam).
     /// </summary>
     internal class PnIoInterfaceDecentralBusinessLogic : IFDecorator
     {
@@ -43,8 +43,9 @@ namespace PnConfigLib.HWCNBL.PNInterface
         }
 
         /// <summary>
-        /// The records of the interface or of one of its ports (the "Module" argument), each a
-        /// data set of the parameter block given back; none for other objects.
+        /// The records of the interface, of one of its ports or of a submodule of its device (the
+        /// "Module" argument), each a data set of the parameter block given back; none for other
+        /// objects.
         /// </summary>
         private void GenericMethodGetDataRecordsConf(IMethodData methodData)
         {
@@ -58,38 +59,43 @@ namespace PnConfigLib.HWCNBL.PNInterface
             {
                 AddInterfaceRecords(block);
             }
+            else if (module is Submodule submodule && submodule.GetDevice() == Interface.GetDevice())
+            {
+                AddSubmoduleRecords(block, submodule);
+            }
 
             methodData.ReturnValue = block.ParamBlockCount == 0 ? null : block.ToByteArray;
         }
 
         /// <summary>
-        /// The parameter records of the device's submodules (its own, then those of its modules),
-        /// each a data set of the parameter block given back: the description's default bytes with
-        /// the values the configuration sets; none where no submodule has a record, unless the
-        /// interface is isochronous: the compiler adds its isochronous mode data after the records.
+        /// The device's own parameters: none of its own records, so an empty parameter block where
+        /// the interface is isochronous, to which the compiler adds its isochronous mode data; none
+        /// otherwise.
         /// </summary>
         private void GenericMethodGetIoDevParam(IMethodData methodData)
         {
-            var block = new ParameterDataBlockStruct();
-            var device = (DecentralDevice)Interface.GetDevice();
-            foreach (Submodule submodule in device.GetVirtualSubmodules().Concat(device.GetModules().SelectMany(module => module.Elements<Submodule>())))
-            {
-                var items = submodule.AttributeAccess.GetAnyAttribute<List<ParameterRecordDataItemsTypeParameterRecordDataItem>>("ParameterRecordDataItems", new AttributeAccessCode(), null);
-                Dictionary<uint, byte[]> configured = FillParameterRecordDataItems(submodule, items, submodule.Id);
-                foreach (ParameterRecordData record in (submodule.PCLCatalogObject as SubmoduleCatalog)?.ParameterRecordDataList?.OfType<ParameterRecordData>() ?? Enumerable.Empty<ParameterRecordData>())
-                {
-                    if (!configured.TryGetValue(record.Index, out byte[] bytes))
-                    {
-                        bytes = new byte[record.Length];
-                        ParameterRecordDataUtilities.FillBytes(record, bytes);
-                    }
-
-                    Add(block, (int)record.Index, bytes);
-                }
-            }
-
             bool isochronous = Interface.AttributeAccess.GetAnyAttribute(Constants.PnConstants.AttributeNamePnIsochron, new AttributeAccessCode(), false);
-            methodData.ReturnValue = block.ParamBlockCount == 0 && !isochronous ? null : block;
+            methodData.ReturnValue = isochronous ? new ParameterDataBlockStruct() : null;
+        }
+
+        /// <summary>
+        /// The submodule's parameter records: the description's default bytes with the values the
+        /// configuration sets.
+        /// </summary>
+        private static void AddSubmoduleRecords(ParameterDataBlockStruct block, Submodule submodule)
+        {
+            var items = submodule.AttributeAccess.GetAnyAttribute<List<ParameterRecordDataItemsTypeParameterRecordDataItem>>("ParameterRecordDataItems", new AttributeAccessCode(), null);
+            Dictionary<uint, byte[]> configured = FillParameterRecordDataItems(submodule, items, submodule.Id);
+            foreach (ParameterRecordData record in (submodule.PCLCatalogObject as SubmoduleCatalog)?.ParameterRecordDataList?.OfType<ParameterRecordData>() ?? Enumerable.Empty<ParameterRecordData>())
+            {
+                if (!configured.TryGetValue(record.Index, out byte[] bytes))
+                {
+                    bytes = new byte[record.Length];
+                    ParameterRecordDataUtilities.FillBytes(record, bytes);
+                }
+
+                Add(block, (int)record.Index, bytes);
+            }
         }
 
         private void AddInterfaceRecords(ParameterDataBlockStruct block)
