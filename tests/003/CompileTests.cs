@@ -179,6 +179,17 @@ namespace Tests003Compile
         }
 
         [Fact]
+        public void EachRunReadsTheDescriptionAsItIsThen()
+        {
+            string Run() => Record1(IoDevice(Assert.Single(RunFiles().ReturnObject).Value, "io-block-2"));
+            string before = Run();
+            string gsd = Path.Combine(m_Folder, s_GsdName);
+            File.WriteAllText(gsd, File.ReadAllText(gsd).Replace("DefaultValue=\"10\"", "DefaultValue=\"30\""));
+
+            Assert.Equal(("010A", "011E"), (before, Run()));
+        }
+
+        [Fact]
         public void TheSameConfigurationWithoutATopologyCompiles()
         {
             PnConfigLibResult result = RunFiles((configuration, listOfNodes) => configuration.Root.Attribute("TopologyRefID").Remove(), withTopology: false);

@@ -127,6 +127,9 @@ namespace PnConfigLib.PnProjectManager
         {
             ConsistencyManager.Reset();
             LAddressContainer.UsedAddresses = new Dictionary<LAddress, PclObject>();
+            DataModel.Catalog.DeviceList.Clear();
+            DataModel.Catalog.ModuleList.Clear();
+            DataModel.Catalog.SubmoduleList.Clear();
         }
 
         /// <summary>
