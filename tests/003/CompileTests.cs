@@ -209,6 +209,19 @@ namespace Tests003Compile
         }
 
         [Fact]
+        public void AnIsochronousDeviceWhoseLeastToExceedsTheSendClockFailsTheCompile()
+        {
+            // a 0.5 ms send clock, which the block offers, and a least To of 0.6 ms in its description
+            string gsd = Path.Combine(m_Folder, s_GsdName);
+            File.WriteAllText(gsd, File.ReadAllText(gsd).Replace("SendClock=\"32 ", "SendClock=\"16 32 ").Replace("T_DC_Min=\"32\"", "T_DC_Min=\"16\"")
+                .Replace("T_IO_OutputMin=\"250\"", "T_IO_OutputMin=\"600\""));
+            PnConfigLibResult result = RunFiles((configuration, listOfNodes) => configuration.Descendants("SyncDomain").Single().SetAttributeValue("SendClock", "0.5"));
+
+            Assert.Equal(PNConfigLibReturnCode.Failure, result.ReturnCode);
+            Assert.Equal("Ti to cannot be calculated (IOBlock_1_Interface, 0.500).", Assert.Single(result.Messages).Message);
+        }
+
+        [Fact]
         public void AWarningAloneStillCompiles()
         {
             // a device of the list of nodes that the configuration does not use

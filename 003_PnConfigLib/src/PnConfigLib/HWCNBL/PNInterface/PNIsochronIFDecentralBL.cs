@@ -1,9 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
+using PnConfigLib.Consistency;
 using PnConfigLib.DataModel.AttributeUtilities;
 using PnConfigLib.DataModel.PCLObjects;
 using PnConfigLib.HWCNBL.Basics;
 using PnConfigLib.HWCNBL.Common;
+using PnConfigLib.HWCNBL.Isochrone;
 
 namespace PnConfigLib.HWCNBL.PNInterface
 {
@@ -65,6 +67,20 @@ namespace PnConfigLib.HWCNBL.PNInterface
         {
             Interface.BaseActions.RegisterMethod(Constants.Methods.CalculateIsochronParametersForGsdml.Name, GenericMethodCalculateIsochronParametersForGsdml);
             Interface.BaseActions.RegisterMethod(Constants.Methods.GetIsochronousModeData.Name, GenericMethodGetIsochronousModeData);
+            ConsistencyManager.RegisterConsistencyCheck(Interface, CheckConsistency, 1);
+        }
+
+        /// <summary>
+        /// The isochronous checks of the interface, on its calculated Ti/To range; after the sync
+        /// domains are planned (their checks have priority 0).
+        /// </summary>
+        private void CheckConsistency()
+        {
+            Interface.BaseActions.CallMethod(new MethodData { Name = Constants.Methods.CalculateIsochronParametersForGsdml.Name });
+            PnIsochronUtilities.CheckUpdateTimeGreaterThanTiToValue(Interface);
+            PnIsochronUtilities.CheckIsochronTiToValueRange(Interface);
+            PnIsochronUtilities.CheckIsochronSubmodulesInIoDevice(Interface);
+            PnIsochronUtilities.CheckIfIsoCouplingSupported(Interface);
         }
 
         /// <summary>
