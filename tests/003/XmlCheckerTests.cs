@@ -176,6 +176,17 @@ namespace Tests003Checker
                 (Action<Configuration, ListOfNodes>)((configuration, listOfNodes) => configuration.Devices.DecentralDevice[0].Module = OutputModule(1)),
                 "XML_ParameterRecordDataRefIDNotExist", new object[] { 5u, 1u, "S200_1_OUT" }
             };
+            yield return new object[]
+            {
+                // 150 for the record's byte 1, whose allowed values are 0..100
+                (Action<Configuration, ListOfNodes>)((configuration, listOfNodes) =>
+                {
+                    configuration.Devices.DecentralDevice[0].Module = OutputModule(1);
+                    var limit = configuration.Devices.DecentralDevice[0].Module[0].ParameterRecordDataItems[0].Ref[0];
+                    (limit.ByteOffset, limit.Value) = (1, "150");
+                }),
+                "XML_ParameterRecordDataNotAllowedValue", new object[0]
+            };
         }
 
         /// <summary>

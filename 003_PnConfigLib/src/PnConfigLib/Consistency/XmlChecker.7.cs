@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml;
@@ -8,6 +9,7 @@ using PnConfigLib.ConfigReader.ListOfNodes;
 using PnConfigLib.DataModel;
 using PnConfigLib.DataModel.AttributeUtilities;
 using PnConfigLib.DataModel.PCLCatalogObjects;
+using PnConfigLib.Gsd.Interpreter;
 using PnConfigLib.Gsd.Interpreter.Common;
 using PnConfigLib.HWCNBL.Constants;
 using PnConfigLib.HWCNBL.Constants.AttributeValues;
@@ -294,7 +296,7 @@ namespace PnConfigLib.Consistency
         /// <summary>
         /// The parameter records a module or submodule sets are records of its catalogue entry
         /// (a module's are those of its virtual submodules), and each value a record sets is a
-        /// changeable ref of that record.
+        /// changeable ref of that record, set to a value the ref allows.
         /// </summary>
         private bool CheckParameterRecordData(Devices devices, ListOfNodes listOfNodes)
         {
@@ -360,10 +362,34 @@ namespace PnConfigLib.Consistency
                         ConsistencyLogger.Log(ConsistencyType.XML, LogSeverity.Error, string.Empty, "XML_ParameterRecordDataIsNotChangeable", xmlRef.ByteOffset, item.GSDRefIndex, ownerId);
                         return false;
                     }
+
+                    if (!IsValueAllowed(refData, xmlRef.Value))
+                    {
+                        ConsistencyLogger.Log(ConsistencyType.XML, LogSeverity.Error, string.Empty, ConsistencyConstants.XML_ParameterRecordDataNotAllowedValue);
+                        return false;
+                    }
                 }
             }
 
             return true;
+        }
+
+        /// <summary>
+        /// A numeric value is one of the ref's named values or lies in its range; a ref that
+        /// names neither takes any value.
+        /// </summary>
+        private static bool IsValueAllowed(RefData refData, string value)
+        {
+            if (refData.Values == null || !decimal.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out decimal number))
+            {
+                return true;
+            }
+
+            decimal Number(object text) => text.ToString().StartsWith("0x", StringComparison.OrdinalIgnoreCase)
+                ? GsdDescription.Number(text.ToString()) : decimal.Parse(text.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture);
+            return refData.ValueType == ValueTypes.Enum
+                ? refData.Values.OfType<ValueItem>().Any(item => Number(item.Value) == number)
+                : refData.Values.OfType<AreaItem>().All(area => Number(area.MinValue) <= number && number <= Number(area.MaxValue));
         }
 
         /// <summary>
