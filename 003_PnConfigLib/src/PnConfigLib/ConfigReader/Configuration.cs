@@ -432,20 +432,35 @@ namespace PnConfigLib.ConfigReader.Configuration
 
     public enum TransmissionRate
     {
+        [XmlEnum("Automatic")]
         Automatic,
+        [XmlEnum("TP 10 Mbps half duplex")]
         TP10MbpsHalfDuplex,
+        [XmlEnum("TP 10 Mbps full duplex")]
         TP10MbpsFullDuplex,
+        [XmlEnum("Async fiber 10 Mbps half duplex")]
         AsyncFiber10MbpsHalfDuplex,
+        [XmlEnum("Async fiber 10 Mbps full duplex")]
         AsyncFiber10MbpsFullDuplex,
+        [XmlEnum("TP 100 Mbps half duplex")]
         TP100MbpsHalfDuplex,
+        [XmlEnum("TP 100 Mbps full duplex")]
         TP100MbpsFullDuplex,
+        [XmlEnum("POF/PCF 100 Mbps full duplex")]
         POFPCF100MbpsFullDuplex,
+        [XmlEnum("FO 100 Mbps full duplex")]
         FO100MbpsFullDuplex,
+        [XmlEnum("X1000 Mbps full duplex")]
         X1000MbpsFullDuplex,
+        [XmlEnum("FO 1000 Mbps full duplex")]
         FO1000MbpsFullDuplex,
+        [XmlEnum("FO 1000 Mbps full duplex LD")]
         FO1000MbpsFullDuplexLD,
+        [XmlEnum("TP 1000 Mbps full duplex")]
         TP1000MbpsFullDuplex,
+        [XmlEnum("FO 10000 Mbps full duplex")]
         FO10000MbpsFullDuplex,
+        [XmlEnum("FO 100 Mbps full duplex LD")]
         FO100MbpsFullDuplexLD
     }
 
