@@ -132,7 +132,7 @@ namespace Tests003Gsd
             Assert.True(port1.DCP_BoundarySupported);
             Assert.False(port1.PTP_BoundarySupported);
             Assert.Equal(new uint[] { 16 }, port1.transmissionValueList.Select(t => t.Value));
-            Assert.Equal("TP 100 Mbps full duplex", port1.transmissionValueList.Single().Description);
+            Assert.Equal("TP100MbpsFullDuplex", port1.transmissionValueList.Single().Description);
 
             PortParameter port2 = m_Manager.GsdQuery.GetPortParameter(s_GsdName, s_Dap, s_Dap, "PORT_2");
             Assert.False(port2.PortDeactivationSupported);

@@ -434,33 +434,33 @@ namespace PnConfigLib.ConfigReader.Configuration
     {
         [XmlEnum("Automatic")]
         Automatic,
-        [XmlEnum("TP 10 Mbps half duplex")]
+        [XmlEnum("TP10MbpsHalfDuplex")]
         TP10MbpsHalfDuplex,
-        [XmlEnum("TP 10 Mbps full duplex")]
+        [XmlEnum("TP10MbpsFullDuplex")]
         TP10MbpsFullDuplex,
-        [XmlEnum("Async fiber 10 Mbps half duplex")]
+        [XmlEnum("AsyncFiber10MbpsHalfDuplex")]
         AsyncFiber10MbpsHalfDuplex,
-        [XmlEnum("Async fiber 10 Mbps full duplex")]
+        [XmlEnum("AsyncFiber10MbpsFullDuplex")]
         AsyncFiber10MbpsFullDuplex,
-        [XmlEnum("TP 100 Mbps half duplex")]
+        [XmlEnum("TP100MbpsHalfDuplex")]
         TP100MbpsHalfDuplex,
-        [XmlEnum("TP 100 Mbps full duplex")]
+        [XmlEnum("TP100MbpsFullDuplex")]
         TP100MbpsFullDuplex,
-        [XmlEnum("POF/PCF 100 Mbps full duplex")]
+        [XmlEnum("POFPCF100MbpsFullDuplex")]
         POFPCF100MbpsFullDuplex,
-        [XmlEnum("FO 100 Mbps full duplex")]
+        [XmlEnum("FO100MbpsFullDuplex")]
         FO100MbpsFullDuplex,
-        [XmlEnum("X1000 Mbps full duplex")]
+        [XmlEnum("X1000MbpsFullDuplex")]
         X1000MbpsFullDuplex,
-        [XmlEnum("FO 1000 Mbps full duplex")]
+        [XmlEnum("FO1000MbpsFullDuplex")]
         FO1000MbpsFullDuplex,
-        [XmlEnum("FO 1000 Mbps full duplex LD")]
+        [XmlEnum("FO1000MbpsFullDuplexLD")]
         FO1000MbpsFullDuplexLD,
-        [XmlEnum("TP 1000 Mbps full duplex")]
+        [XmlEnum("TP1000MbpsFullDuplex")]
         TP1000MbpsFullDuplex,
-        [XmlEnum("FO 10000 Mbps full duplex")]
+        [XmlEnum("FO10000MbpsFullDuplex")]
         FO10000MbpsFullDuplex,
-        [XmlEnum("FO 100 Mbps full duplex LD")]
+        [XmlEnum("FO100MbpsFullDuplexLD")]
         FO100MbpsFullDuplexLD
     }
 
