@@ -432,20 +432,35 @@ namespace PnConfigLib.ConfigReader.Configuration
 
     public enum TransmissionRate
     {
+        [XmlEnum("Automatic")]
         Automatic,
+        [XmlEnum("TP10MbpsHalfDuplex")]
         TP10MbpsHalfDuplex,
+        [XmlEnum("TP10MbpsFullDuplex")]
         TP10MbpsFullDuplex,
+        [XmlEnum("AsyncFiber10MbpsHalfDuplex")]
         AsyncFiber10MbpsHalfDuplex,
+        [XmlEnum("AsyncFiber10MbpsFullDuplex")]
         AsyncFiber10MbpsFullDuplex,
+        [XmlEnum("TP100MbpsHalfDuplex")]
         TP100MbpsHalfDuplex,
+        [XmlEnum("TP100MbpsFullDuplex")]
         TP100MbpsFullDuplex,
+        [XmlEnum("POFPCF100MbpsFullDuplex")]
         POFPCF100MbpsFullDuplex,
+        [XmlEnum("FO100MbpsFullDuplex")]
         FO100MbpsFullDuplex,
+        [XmlEnum("X1000MbpsFullDuplex")]
         X1000MbpsFullDuplex,
+        [XmlEnum("FO1000MbpsFullDuplex")]
         FO1000MbpsFullDuplex,
+        [XmlEnum("FO1000MbpsFullDuplexLD")]
         FO1000MbpsFullDuplexLD,
+        [XmlEnum("TP1000MbpsFullDuplex")]
         TP1000MbpsFullDuplex,
+        [XmlEnum("FO10000MbpsFullDuplex")]
         FO10000MbpsFullDuplex,
+        [XmlEnum("FO100MbpsFullDuplexLD")]
         FO100MbpsFullDuplexLD
     }
 
