@@ -196,7 +196,8 @@ namespace evsatix
             }
             else
             {//非符号链接
-                var fileInfo = new FileInfo(PathName);
+                // A link packed as an ordinary file (-nl) has its target's length, the bytes Build copies.
+                var fileInfo = (FileInfo)(new FileInfo(PathName).ResolveLinkTarget(true) ?? new FileInfo(PathName));
                 if(!fileInfo.Exists)
                 {
                     Console.WriteLine($"file {{{PathName}}} does not exist.");

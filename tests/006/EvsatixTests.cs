@@ -136,8 +136,9 @@ namespace Tests.Evsatix
             Assert.NotEqual(0u, link.Flag & Link);
             Assert.Equal("/img/logo.png", Encoding.UTF8.GetString(link.Content));
 
-            var (withoutLinks, _) = Pack(web, "-nl");
+            var (withoutLinks, plain) = Pack(web, "-nl");
             Assert.Contains("make success !!!", withoutLinks);
+            Assert.Equal(new byte[] { 1, 2, 3, 4, 5 }, Read(File.ReadAllBytes(plain), 0, false).Children.Single(c => c.Name == "logo").Content);
         }
 
         [Fact]
