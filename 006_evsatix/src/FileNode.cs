@@ -161,7 +161,9 @@ namespace evsatix
                 // A link target is kept only if it resolves under the source root; it is stored
                 // root-relative with forward slashes, e.g. root C:\web and target C:\web\img\a.png
                 // give "/img/a.png".
-                var absRoot = Path.GetFullPath(Program.g_src);
+                // The root ends in one separator, so a sibling folder that starts with its name is
+                // outside, and "-sweb/" stores the same "/img/a.png" as "-sweb".
+                var absRoot = Path.TrimEndingDirectorySeparator(Path.GetFullPath(Program.g_src)) + Path.DirectorySeparatorChar;
                 if (!linkTarget.StartsWith(absRoot,true,null))
                 {//目标不是绝对路径
                     // A target not prefixed by the root is treated as relative to the link's own
@@ -174,7 +176,7 @@ namespace evsatix
                         goto end;
                     }
                 }
-                linkTarget = linkTarget.Substring(absRoot.Length);
+                linkTarget = linkTarget.Substring(absRoot.Length - 1);
                 linkTarget = linkTarget.Replace('\\', '/');
                 // A target equal to the root itself strips to an empty string and is rejected.
                 if(string.IsNullOrEmpty(linkTarget))

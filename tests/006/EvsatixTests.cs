@@ -145,7 +145,8 @@ namespace Tests.Evsatix
         public void ALinkOutsideTheFolderFails()
         {
             var web = WebFolder();
-            var outside = Path.Combine(Path.GetDirectoryName(web), "secret.txt");
+            // A sibling folder whose name starts with the folder's own is outside too.
+            var outside = Path.Combine(Directory.CreateDirectory(web + "x").FullName, "secret.txt");
             File.WriteAllText(outside, "x");
             File.CreateSymbolicLink(Path.Combine(web, "secret"), outside);
 
