@@ -100,6 +100,22 @@ namespace Tests.Part002
         }
 
         [Fact]
+        public void AFolderEntryBecomesItsFolder()
+        {
+            string zip = Path.Combine(folder, "folders.zip");
+            using (ZipArchive archive = ZipFile.Open(zip, ZipArchiveMode.Create))
+            {
+                archive.CreateEntry("empty/");
+                using (StreamWriter w = new StreamWriter(archive.CreateEntry("sub/c.txt").Open()))
+                    w.Write("c");
+            }
+            string target = Path.Combine(folder, "target");
+
+            Assert.Equal(new[] { Path.Combine(target, "sub/c.txt") }, ITraceInterface.Decompress(zip, target));
+            Assert.True(Directory.Exists(Path.Combine(target, "empty")));
+        }
+
+        [Fact]
         public void AnEntryLeavingTheTargetFolderIsRefused()
         {
             string zip = Path.Combine(folder, "evil.zip");

@@ -59,6 +59,12 @@ namespace AcxFileHelpers
                         Directory.CreateDirectory(destinationDirectory);
                     }
 
+                    // A folder entry ("sub/") is only its folder, made above; it has no file to write.
+                    if (entry.Name.Length == 0)
+                    {
+                        continue;
+                    }
+
                     // Existing files are overwritten.
                     entry.ExtractToFile(destinationPath, true);
                     extractedFiles.Add(destinationPath);
