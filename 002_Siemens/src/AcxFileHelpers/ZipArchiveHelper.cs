@@ -53,7 +53,7 @@ namespace AcxFileHelpers
                         throw new IOException("Zip entry '" + entry.FullName + "' is outside the target directory.");
                     }
 
-                    string destinationDirectory = Path.GetDirectoryName(destinationPath);
+                    string destinationDirectory = Path.GetDirectoryName(fullDestinationPath);
                     if (!Directory.Exists(destinationDirectory))
                     {
                         Directory.CreateDirectory(destinationDirectory);
