@@ -178,7 +178,7 @@ namespace evsatix
                 }
                 linkTarget = linkTarget.Substring(absRoot.Length - 1);
                 linkTarget = linkTarget.Replace('\\', '/');
-                // A target equal to the root itself strips to an empty string and is rejected.
+                // A target equal to the root itself is outside the root and its separator, refused above.
                 if(string.IsNullOrEmpty(linkTarget))
                 {
                     Console.WriteLine($"{{{PathName}}} invalid link target.");

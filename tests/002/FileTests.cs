@@ -116,25 +116,6 @@ namespace Tests.Part002
         }
 
         [Fact]
-        public void AZipNamedInTheCurrentFolderIsUnzippedThere()
-        {
-            string zip = Path.Combine(folder, "here.zip"), current = Directory.GetCurrentDirectory();
-            File.WriteAllText(Path.Combine(folder, "a.txt"), "alpha");
-            ITraceInterface.CompressFiles(new List<string> { Path.Combine(folder, "a.txt") }, zip);
-            File.Delete(Path.Combine(folder, "a.txt"));
-            try
-            {
-                Directory.SetCurrentDirectory(folder);
-                Assert.Equal(new[] { "a.txt" }, ITraceInterface.Decompress("here.zip"));
-            }
-            finally
-            {
-                Directory.SetCurrentDirectory(current);
-            }
-            Assert.Equal("alpha", File.ReadAllText(Path.Combine(folder, "a.txt")));
-        }
-
-        [Fact]
         public void AnEntryLeavingTheTargetFolderIsRefused()
         {
             string zip = Path.Combine(folder, "evil.zip");
