@@ -111,7 +111,7 @@ namespace DriveStandIn
             Add(StringTable.GetString70(), (p, a) => Done(() => Array.Fill(parameters.TryGetValue(945, out DriveParameter faults) ? faults.Values : new double[0], 0))); // AcknowledgeFaults
             // BicoService2: sink 3 words, source 3 words, spare (value) 2 words
             Add(StringTable.GetString71(), (p, a) => a.Count == 8 ? Done(bico[Key(a)] = a.Skip(3).ToArray()) : null);           // SetBico
-            Add(StringTable.GetString72(), (p, a) => a.Take(3).Concat(bico[Key(a)].Take(3)).Append(0u).Concat(bico[Key(a)].Skip(3)).ToList()); // GetBico
+            Add(StringTable.GetString72(), (p, a) => Answered(a.Take(3)).Concat(Answered(bico[Key(a)].Take(3))).Append(0u).Concat(bico[Key(a)].Skip(3)).ToList()); // GetBico
             // FkgService
             Add(StringTable.GetString74(), (p, a) => Text(FkgFolder));                       // ReadConfigFileName
             Add(StringTable.GetString75(), (p, a) => Text(generators[a[0]].ConfigPath));     // ReadConfigName
@@ -154,6 +154,12 @@ namespace DriveStandIn
         private static string TextOf(List<uint> words, int skip) => AsciiPacking.FromWords(words.Skip(skip).ToList());
 
         private static string Key(List<uint> words) => string.Join(",", words.Take(3));
+
+        /// <summary>
+        /// A BICO parameter as the drive answers it: its header word (type, inversion flag, inversion
+        /// bits from the top down in a request) holds inversion bits, flag and type from the top down.
+        /// </summary>
+        private static IEnumerable<uint> Answered(IEnumerable<uint> words) => words.Select((w, i) => i > 0 ? w : (w & 0xFF) << 24 | (w >> 16 & 0xFF) << 8 | w >> 24);
 
         private static string DataPath(uint handle) => TraceFolder + "data" + handle + ".zip";
 

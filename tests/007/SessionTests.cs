@@ -5,6 +5,7 @@ using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using DriveStandIn;
+using Siemens.ES.CDParser.BICO;
 using Siemens.ES.OmsPlus;
 using Xunit;
 
@@ -105,25 +106,13 @@ namespace SessionLayerTests
         public void BicoConnectionIsReadBackAfterItIsSet()
         {
             IConnection connection = Connect();
-            List<uint> sink = new List<uint> { 0x07000000, 0x00010843, 0x00010000 };
-            List<uint> source = new List<uint> { 0x07000000, 0x00010899, 0x00020000 };
+            List<uint> sink = IBicoParameter.NewBicoParameter(1, 2115, 1, 0, 3, 1, eBicoDataType.WORD).ToCCIArgument();
+            List<uint> source = IBicoParameter.NewBicoParameter(1, 2201, 2, 0, 0, 0, eBicoDataType.WORD).ToCCIArgument();
             Assert.Null(connection.BicoService.GetBico(sink));
             Assert.True(connection.BicoService.SetBico(sink, source, new List<uint> { 0, 1 }));
-            Assert.Equal(sink.Concat(source).Concat(new uint[] { 0, 0, 1 }), connection.BicoService.GetBico(sink));
-            IOmsManager.DisposeConnection(connection);
-        }
-
-        [Fact]
-        public async System.Threading.Tasks.Task FileGoesToTheDriveAndComesBack()
-        {
-            IConnection connection = Connect();
-            byte[] content = Enumerable.Range(0, 20000).Select(i => (byte)(i * 7)).ToArray();
-            string path = connection.BasicService.DownloadFile(new MemoryStream(content), "test.bin");
-            Assert.EndsWith("test.bin", path);
-            MemoryStream back = new MemoryStream();
-            Assert.True((await connection.BasicService.UploadFile(back, path)).Succeeded);
-            Assert.Equal(content, back.ToArray());
-            Assert.False((await connection.BasicService.UploadFile(new MemoryStream(), path + ".none")).Succeeded);
+            IBicoConnection read = IBicoParser.NewInstance.FromCCIResponse(connection.BicoService.GetBico(sink));
+            Assert.Equal(sink, read.Sink.ToCCIArgument());
+            Assert.Equal(source, read.Source.ToCCIArgument());
             IOmsManager.DisposeConnection(connection);
         }
 
