@@ -113,6 +113,21 @@ namespace SessionLayerTests
             IBicoConnection read = IBicoParser.NewInstance.FromCCIResponse(connection.BicoService.GetBico(sink));
             Assert.Equal(sink, read.Sink.ToCCIArgument());
             Assert.Equal(source, read.Source.ToCCIArgument());
+            Assert.Equal(new List<uint> { 0, 1 }, read.SpareValueToCCI());
+            IOmsManager.DisposeConnection(connection);
+        }
+
+        [Fact]
+        public async System.Threading.Tasks.Task FileGoesToTheDriveAndComesBack()
+        {
+            IConnection connection = Connect();
+            byte[] content = Enumerable.Range(0, 20000).Select(i => (byte)(i * 7)).ToArray();
+            string path = connection.BasicService.DownloadFile(new MemoryStream(content), "test.bin");
+            Assert.EndsWith("test.bin", path);
+            MemoryStream back = new MemoryStream();
+            Assert.True((await connection.BasicService.UploadFile(back, path)).Succeeded);
+            Assert.Equal(content, back.ToArray());
+            Assert.False((await connection.BasicService.UploadFile(new MemoryStream(), path + ".none")).Succeeded);
             IOmsManager.DisposeConnection(connection);
         }
 
