@@ -202,8 +202,27 @@ namespace Tests003Compile
             Assert.DoesNotContain(document.Descendants("Field"), field => (string)field.Attribute("Key") == "32811");
         }
 
+        [Fact]
+        public void AnIODevicesDefaultRouterFollowsItsAddressAndMaskInItsIPSuite()
+        {
+            PnConfigLibResult result = RunFiles((configuration, listOfNodes) =>
+                Device(configuration, "IOBlock_2").Descendants("SetInTheProject").Single().SetAttributeValue("RouterAddress", "192.168.0.254"));
+
+            Assert.True(result.ReturnCode == PNConfigLibReturnCode.Success, Messages(result));
+            XElement suite = IoDevice(Assert.Single(result.ReturnObject).Value, "io-block-2").Descendants("Field").Single(field => (string)field.Attribute("Key") == "4096");
+            Assert.Equal("3000000E0100C0A80003FFFFFF00C0A800FE0000", suite.Value);
+        }
+
         public static IEnumerable<object[]> Faults()
         {
+            // a device's default router outside its subnet
+            yield return new object[]
+            {
+                (Action<XDocument, XDocument>)((configuration, listOfNodes) =>
+                    Device(configuration, "IOBlock_2").Descendants("SetInTheProject").Single().SetAttributeValue("RouterAddress", "10.99.0.1")),
+                "Node ip router other than ip address."
+            };
+
             // a device whose GSDML file is missing
             yield return new object[]
             {

@@ -242,6 +242,8 @@ namespace PnConfigLib.DataModel.PCLObjects
             {
                 interfaceBL.Configure(xmlInterface);
             }
+
+            pnInterface.Node.NodeBusinessLogic.Configure(xmlInterface);
         }
 
         private Module NewModule(ModuleType xmlModule, ModuleCatalog catalog, string gsdFileName, string ioSystemId, IOAddressManager ioAddressManager)

@@ -24,8 +24,9 @@ namespace PnConfigLib.HWCNBL.NodeBL
         public abstract bool SetDefaultAddress(Subnet subnet);
 
         /// <summary>
-        /// Addresses set in the project are taken over, an address the IO controller sets is
-        /// marked so; a device name given as text becomes the name of station.
+        /// Addresses set in the project are taken over with the default router (used where one is
+        /// given, unless the router settings follow the IO controller), an address the IO
+        /// controller sets is marked so; a device name given as text becomes the name of station.
         /// </summary>
         public void Configure(DecentralDeviceTypeDecentralDeviceInterface xmlDecentralDeviceInterface)
         {
@@ -33,6 +34,14 @@ namespace PnConfigLib.HWCNBL.NodeBL
             if (addresses?.IPProtocol?.Item is DecentralIPProtocolTypeSetInTheProject inProject)
             {
                 SetAddresses(inProject.IPAddress, inProject.SubnetMask);
+                bool routerUsed = !inProject.SynchronizeRouterSettingsWithIOController && !string.IsNullOrEmpty(inProject.RouterAddress);
+                if (routerUsed)
+                {
+                    Node.AttributeAccess.SetAnyAttribute("NodeIPDefaultRouterAddress", IPAddressBase.Parse(inProject.RouterAddress));
+                }
+
+                Node.AttributeAccess.SetAnyAttribute("NodeIPDefaultRouterAddressUsed", routerUsed);
+                Node.AttributeAccess.AddAnyAttribute("NodeIPDefaultRouterIODSync", inProject.SynchronizeRouterSettingsWithIOController);
             }
             else if (addresses?.IPProtocol != null && addresses.IPProtocol.ItemElementName == ItemChoiceType.SetByTheIOController)
             {
