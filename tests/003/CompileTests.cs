@@ -269,6 +269,46 @@ namespace Tests003Compile
             Assert.Single(result.ReturnObject);
         }
 
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void ASharedDeviceCompilesWithTheModulesItsControllerOwnsAndItsInterfaceWhereThatIsShared(bool pdevShared)
+        {
+            // io-block-2, described as shareable by two controllers, gets an input module (at input 4) before its output
+            // module and is shared with the controller for the input module alone, a controller outside the project
+            // having the rest
+            string gsd = Path.Combine(m_Folder, s_GsdName);
+            File.WriteAllText(gsd, File.ReadAllText(gsd).Replace("FixedInSlots=\"0\">", "FixedInSlots=\"0\" SharedDeviceSupported=\"true\">")
+                .Replace("NumberOfAR=\"1\"", "NumberOfAR=\"2\""));
+            PnConfigLibResult result = RunFiles((configuration, listOfNodes) =>
+            {
+                XElement device = Device(configuration, "IOBlock_2");
+                device.Descendants("EthernetAddresses").Single().Attribute("IOSystemRefID").Remove();
+                XElement synchronization = device.Descendants("Synchronization").Single();
+                synchronization.Attribute("SyncDomainRefID").Remove();
+                synchronization.AddAfterSelf(new XElement("IOCycle", new XElement("SharedDevicePart",
+                    new XAttribute("IOControllerOutsideProjectWithAccessToThisIODevice", 1), new XAttribute("IODeviceSendClock", pdevShared ? 0 : 1))));
+                var inputs = new XElement(Device(configuration, "IOBlock_1").Element("Module"));
+                inputs.SetAttributeValue("ModuleID", "IOBlock_2_In");
+                inputs.Element("Submodule").SetAttributeValue("SubmoduleID", "IOBlock_2_In_1");
+                inputs.Descendants("InputAddresses").Single().SetAttributeValue("StartAddress", 4);
+                device.Element("Module").SetAttributeValue("SlotNumber", 2);
+                device.Element("Module").AddBeforeSelf(inputs);
+                device.Add(new XElement("SharedDevice", new XAttribute("DeviceRefID", "PNDriver_1"), new XAttribute("IsPDEVShared", pdevShared),
+                    new XElement("SharedModule", new XAttribute("ModuleRefID", "IOBlock_2_In"), new XElement("SharedSubmodule", new XAttribute("SubmoduleRefID", "IOBlock_2_In_1")))));
+            });
+
+            Assert.True(result.ReturnCode == PNConfigLibReturnCode.Success, Messages(result));
+            XElement block = IoDevice(Assert.Single(result.ReturnObject).Value, "io-block-2");
+            Assert.Equal("4 4 0 0", IoMapping(block));
+
+            // the head (its module proxy, the interface and its ports where the PDEV is shared; not its own virtual
+            // submodule), then the input module; not the output module
+            string[] pdev = pdevShared ? new[] { "io-block-2", "IOBlock_2_Interface", "Port 1", "Port 2" } : new string[0];
+            Assert.Equal(new[] { "Network Parameters", "io-block-2" }.Concat(pdev).Concat(new[] { "IOBlock_2_In", "IOBlock_2_In_1" }),
+                block.Descendants("Object").Select(o => (string)o.Attribute("Name")));
+        }
+
         /// <summary>
         /// The example's configuration as model objects, its first IO block isochronous or not.
         /// </summary>

@@ -95,11 +95,12 @@ namespace PnConfigLib.GSDImport
 
         /// <summary>
         /// The access point converted as a module, with the device's slots, modules, physical
-        /// subslots, interface and ports.
+        /// subslots, interface and ports, and whether it may be shared by controllers.
         /// </summary>
         private static DecentralDeviceCatalog ConvertDevice(DeviceAccessPoint dap, DeviceObject deviceObject, string fileName)
         {
             var device = (DecentralDeviceCatalog)ConvertModule(dap, new DecentralDeviceCatalog(), fileName);
+            device.AttributeAccess.AddAnyAttribute("PnIoSharedDeviceSupported", dap.IsSharedDeviceSupported);
             new RackConverter(dap).Convert(device);
             foreach (Module module in dap.Modules)
             {

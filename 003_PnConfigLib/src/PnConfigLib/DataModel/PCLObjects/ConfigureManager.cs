@@ -93,6 +93,8 @@ namespace PnConfigLib.DataModel.PCLObjects
                 IPortBL portBL = PNBasePortBL.PortBLCreator(port);
                 m_Interconnections.TryGetValue(port, out (TopologyTypePortInterconnection Interconnection, bool IsLocal) link);
                 portBL.Configure(xmlPort, link.Interconnection, port.GetInterface().GetPorts().Count, link.IsLocal);
+                // A port, which its logic starts unshared, goes with its interface on a shared device.
+                port.AttributeAccess.SetAnyAttribute("SharedIoAssignment", (uint)port.GetInterface().GetSharedAccess());
                 m_Project.BusinessLogicList.Add(portBL);
             }
         }
@@ -191,6 +193,14 @@ namespace PnConfigLib.DataModel.PCLObjects
             ConfigureNode(pnInterface, xmlInterface.EthernetAddresses?.SubnetRefID, ipInProject?.IPAddress, ipInProject?.SubnetMask,
                 xmlInterface.EthernetAddresses?.PROFINETDeviceName?.Item as string ?? lonDevice.DeviceName);
             string ioSystemId = xmlInterface.EthernetAddresses?.IOSystemRefID;
+            // A shared device is in the IO system of the controller its (first) SharedDevice entry
+            // names.
+            SharedDeviceType shared = xmlDevice.SharedDevice?.FirstOrDefault();
+            if (shared != null && m_Devices.TryGetValue(shared.DeviceRefID, out PclObject controller))
+            {
+                ioSystemId = controller.GetInterface().PnIOC.IOSystem?.Id;
+            }
+
             if (ioSystemId != null && m_IoSystems.TryGetValue(ioSystemId, out IOSystem ioSystem))
             {
                 pnInterface.PnIOD.IOSystem = ioSystem;
@@ -225,6 +235,11 @@ namespace PnConfigLib.DataModel.PCLObjects
                 }
             }
 
+            if (shared != null)
+            {
+                AssignSharedDevice(device, shared);
+            }
+
             // The logic comes once the device holds its modules, whose attributes it reads.
             foreach (IsochronousModeTypeIsochronousSubmodule isochronousSubmodule in xmlInterface.IsochronousMode?.IsochronousSubmodule ?? new List<IsochronousModeTypeIsochronousSubmodule>())
             {
@@ -242,6 +257,41 @@ namespace PnConfigLib.DataModel.PCLObjects
             {
                 interfaceBL.Configure(xmlInterface);
             }
+        }
+
+        /// <summary>
+        /// What the device's SharedDevice entry does not list is left to other controllers
+        /// (SharedIoAssignment not assigned): the head's virtual submodules unless it lists the
+        /// device itself, each module it does not list with its submodules, the submodules a
+        /// listed module does not list where it lists any, and the interface unless the PDEV is
+        /// shared (its ports follow it).
+        /// </summary>
+        private static void AssignSharedDevice(DecentralDevice device, SharedDeviceType shared)
+        {
+            var notAssigned = new List<PclObject>();
+            if (!shared.SharedModule.Exists(sharedModule => sharedModule.ModuleRefID == device.Id))
+            {
+                notAssigned.AddRange(device.GetVirtualSubmodules());
+            }
+
+            foreach (Module module in device.GetModules())
+            {
+                SharedModuleType listed = shared.SharedModule.FirstOrDefault(sharedModule => sharedModule.ModuleRefID == module.Id);
+                if (listed == null)
+                {
+                    notAssigned.Add(module);
+                }
+
+                notAssigned.AddRange(module.GetElements().Where(submodule => listed == null
+                    || (listed.SharedSubmodule.Count > 0 && !listed.SharedSubmodule.Exists(sharedSubmodule => sharedSubmodule.SubmoduleRefID == submodule.Id))));
+            }
+
+            if (!shared.IsPDEVShared)
+            {
+                notAssigned.Add(device.GetInterface());
+            }
+
+            notAssigned.ForEach(element => element.AttributeAccess.AddAnyAttribute("SharedIoAssignment", (uint)SharedIoAssignment.NotAssigned));
         }
 
         private Module NewModule(ModuleType xmlModule, ModuleCatalog catalog, string gsdFileName, string ioSystemId, IOAddressManager ioAddressManager)
