@@ -270,6 +270,57 @@ namespace Tests003Compile
         }
 
         /// <summary>
+        /// The blocks described with media redundancy (both ports default ring ports) in a ring of
+        /// their own (port 2 of each to port 1 of the other) in the subnet's MRP domain
+        /// "ring-alpha", the first as manager, the second in the role given.
+        /// </summary>
+        private PnConfigLibResult RunRing(string secondRole)
+        {
+            string gsd = Path.Combine(m_Folder, s_GsdName);
+            File.WriteAllText(gsd, File.ReadAllText(gsd).Replace("<ApplicationRelations NumberOfAR", "<MediaRedundancy SupportedRole=\"Client;Manager;Manager (Auto)\"/><ApplicationRelations NumberOfAR")
+                .Replace("MAUTypes=\"16\"", "MAUTypes=\"16\" IsDefaultRingport=\"true\" SupportsRingportConfig=\"true\""));
+            string topology = Path.Combine(m_Folder, "Topology.xml");
+            File.WriteAllText(topology, File.ReadAllText(topology).Replace("\"PNDriver_1\" InterfaceRefID=\"PNDriver_1_Interface\" PortNumber=\"1\"", "\"IOBlock_2\" InterfaceRefID=\"IOBlock_2_Interface\" PortNumber=\"2\""));
+            return RunFiles((configuration, listOfNodes) =>
+            {
+                configuration.Descendants("DomainManagement").Single().Add(new XElement("MrpDomains", new XElement("MrpDomain", new XAttribute("MrpDomainID", "MRPA"), new XAttribute("MrpDomainName", "ring-alpha"))));
+                foreach ((string device, string role) in new[] { ("IOBlock_1", "Manager"), ("IOBlock_2", secondRole) })
+                {
+                    Device(configuration, device).Descendants("AdvancedOptions").Single().Add(new XElement("MediaRedundancy", new XAttribute("MrpDomainRefID", "MRPA"), new XAttribute("MrpRole", role)));
+                }
+            });
+        }
+
+        [Fact]
+        public void TheDevicesOfAnMrpRingGetTheirRolesAndTheDomainsUuidInTheirMrpRecords()
+        {
+            PnConfigLibResult result = RunRing("Client");
+
+            Assert.True(result.ReturnCode == PNConfigLibReturnCode.Success, Messages(result));
+            string uuid = Convert.ToHexString(MD5.HashData(Encoding.ASCII.GetBytes("ring-alpha")));
+            foreach ((string device, string role) in new[] { ("io-block-1", "0002"), ("io-block-2", "0001") })
+            {
+                ILookup<string, string> records = IoDevice(result.ReturnObject["PNDriver_1"], device).Descendants("Field").ToLookup(field => (string)field.Attribute("Key"), field => field.Value);
+
+                // the interface's record 32850 (the domain's UUID, the role, then the domain's name) and each ring port's 32851
+                string interfaceRecord = Assert.Single(records["32850"]);
+                Assert.Contains(uuid + role, interfaceRecord);
+                Assert.Contains(Convert.ToHexString(Encoding.ASCII.GetBytes("ring-alpha")), interfaceRecord);
+                Assert.Equal(2, records["32851"].Count());
+                Assert.All(records["32851"], record => Assert.EndsWith(uuid, record));
+            }
+        }
+
+        [Fact]
+        public void TwoManagersInOneMrpDomainFailTheCompile()
+        {
+            PnConfigLibResult result = RunRing("Manager");
+
+            Assert.Equal(PNConfigLibReturnCode.Failure, result.ReturnCode);
+            Assert.Equal("Mrp more than one manager.", Assert.Single(result.Messages).Message);
+        }
+
+        /// <summary>
         /// The example's configuration as model objects, its first IO block isochronous or not.
         /// </summary>
         private (PnConfiguration, PnListOfNodes, PnTopology) BuildModel(bool isochronous = true)

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using PnConfigLib.ConfigReader;
 using PnConfigLib.ConfigReader.Configuration;
 using PnConfigLib.DataModel.AttributeUtilities;
 using PnConfigLib.DataModel.PCLCatalogObjects;
@@ -7,6 +8,8 @@ using PnConfigLib.DataModel.PCLObjects;
 using PnConfigLib.Gsd.Interpreter.Common;
 using PnConfigLib.HWCNBL.Basics;
 using PnConfigLib.HWCNBL.Common;
+using PnConfigLib.HWCNBL.Constants;
+using PnConfigLib.HWCNBL.Constants.AttributeValues;
 using PnConfigLib.HWCNBL.Utilities;
 using PnConfigLib.HWCNBL.Utilities.Enums;
 
@@ -40,6 +43,51 @@ namespace PnConfigLib.HWCNBL.PNInterface
         {
             Interface.BaseActions.RegisterMethod(Constants.Methods.GetDataRecordsConf.Name, GenericMethodGetDataRecordsConf);
             Interface.BaseActions.RegisterMethod(Constants.Methods.GetIoDevParam.Name, GenericMethodGetIoDevParam);
+        }
+
+        public override void Configure(IConfigInterface xmlDeviceInterface)
+        {
+            base.Configure(xmlDeviceInterface);
+            ConfigureMediaRedundancy(xmlDeviceInterface as DecentralDeviceTypeDecentralDeviceInterface);
+        }
+
+        public override void Configure(IConfigInterface xmlDeviceInterface, SyncDomainType syncDomainType)
+        {
+            base.Configure(xmlDeviceInterface, syncDomainType);
+            ConfigureMediaRedundancy(xmlDeviceInterface as DecentralDeviceTypeDecentralDeviceInterface);
+        }
+
+        /// <summary>
+        /// Each ring of the interface's media redundancy gives it an instance of the MRP domain of
+        /// its subnet that the ring names, with the ring's role, the ports the description marks as
+        /// default ring ports and the ring's instance number (1 where it gives none), and makes it a
+        /// participant of that domain. The interface's role is then its first ring's role, in place
+        /// of the description's list of roles (which its catalogue entry keeps).
+        /// </summary>
+        private void ConfigureMediaRedundancy(DecentralDeviceTypeDecentralDeviceInterface xmlInterface)
+        {
+            foreach (MrpRingType ring in xmlInterface?.AdvancedOptions?.MediaRedundancy ?? new List<MrpRingType>())
+            {
+                MrpDomain mrpDomain = Interface.Node?.Subnet?.Elements<MrpDomain>().FirstOrDefault(domain => domain.Id == ring.MrpDomainRefID);
+                if (mrpDomain == null)
+                {
+                    continue;
+                }
+
+                PnMrpRole role = AttributeUtilities.MapMrpRoleEnum(ring.MrpRole);
+                List<Port> ringPorts = Interface.GetPorts()
+                    .Where(port => port.AttributeAccess.GetAnyAttribute(AttributeNames.PnMrpIsDefaultRingPort, new AttributeAccessCode(), false)).ToList();
+                Interface.MrpDomainInstances.Add(new MrpDomainInstance(mrpDomain.Id, AttributeUtilities.GetName(mrpDomain), role, ringPorts, ring.InstanceNumberSpecified ? ring.InstanceNumber : 1));
+                if (Interface.MrpDomainInstances.Count == 1)
+                {
+                    Interface.AttributeAccess.AddAnyAttribute(AttributeNames.PnMrpRole, (uint)role);
+                }
+
+                if (!mrpDomain.Participants.Contains(Interface))
+                {
+                    mrpDomain.Participants.Add(Interface);
+                }
+            }
         }
 
         /// <summary>

@@ -88,6 +88,21 @@ namespace PnConfigLib.HWCNBL.Utilities
             }
         }
 
+        internal static PnMrpRole MapMrpRoleEnum(ConfigReader.Configuration.MrpRole mrpRole)
+        {
+            switch (mrpRole)
+            {
+                case ConfigReader.Configuration.MrpRole.Manager:
+                    return PnMrpRole.Manager;
+                case ConfigReader.Configuration.MrpRole.Client:
+                    return PnMrpRole.Client;
+                case ConfigReader.Configuration.MrpRole.ManagerAuto:
+                    return PnMrpRole.NormManagerAuto;
+                default:
+                    return PnMrpRole.NotInRing;
+            }
+        }
+
         internal static Enums.PnTransmissionRate MapTransmissionRateEnum(ConfigReader.Configuration.TransmissionRate transmissionRate)
         {
             return (Enums.PnTransmissionRate)Enum.Parse(typeof(Enums.PnTransmissionRate), transmissionRate.ToString());
