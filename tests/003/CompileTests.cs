@@ -203,6 +203,18 @@ namespace Tests003Compile
         }
 
         [Fact]
+        public void TheControllersApplicationCycleInSendClocksIsTheFactorInTheIsochronousModeData()
+        {
+            // a 2 ms application cycle on a 1 ms send clock
+            PnConfigLibResult result = RunFiles((configuration, listOfNodes) => configuration.Descendants("CentralDeviceInterface").Single().Element("AdvancedOptions")
+                .AddFirst(new XElement("IsochronousMode", new XAttribute("ApplicationCycle", 2), new XElement("AutomaticSetting"))));
+
+            Assert.True(result.ReturnCode == PNConfigLibReturnCode.Success, Messages(result));
+            string controllerModeData = Assert.Single(result.ReturnObject).Value.Descendants("Field").Single(field => (string)field.Attribute("Key") == "143615").Value;
+            Assert.StartsWith("0204001C0100" + "0000" + "0000" + "8000" + "0002" + "0020", controllerModeData);
+        }
+
+        [Fact]
         public void AnIODevicesDefaultRouterFollowsItsAddressAndMaskInItsIPSuite()
         {
             PnConfigLibResult result = RunFiles((configuration, listOfNodes) =>

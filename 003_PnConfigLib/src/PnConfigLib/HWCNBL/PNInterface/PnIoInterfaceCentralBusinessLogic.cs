@@ -120,6 +120,15 @@ namespace PnConfigLib.HWCNBL.PNInterface
                 Interface.AttributeAccess.SetAnyAttribute<long>("PnSendClockFactorTransient", sendClockFactor);
             }
 
+            // The application cycle of the controller's isochronous mode, in its send clocks, is the
+            // IO system's application cycle factor (1 where the controller gives none).
+            CentralAdvancedOptionsTypeIsochronousMode isochronousMode = meInterface.AdvancedOptions.IsochronousMode;
+            long clockFactor = Interface.AttributeAccess.GetAnyAttribute<long>("PnIoSendClockFactor", new AttributeAccessCode(), 0);
+            if (isochronousMode != null && isochronousMode.ApplicationCycleSpecified && clockFactor > 0 && Interface.PnIOC.IOSystem != null)
+            {
+                Interface.PnIOC.IOSystem.AttributeAccess.AddAnyAttribute("PnIsoCacf", Convert.ToInt32(isochronousMode.ApplicationCycle * 32 / clockFactor, CultureInfo.InvariantCulture));
+            }
+
             SyncRole syncRole = meInterface.AdvancedOptions.RealTimeSettings.Synchronization.SynchronizationRole;
             Constants.AttributeValues.PnIrtSyncRole pnSyncRole = AttributeUtilities.MapSyncRoleEnum(syncRole);
             // A primary sync master is registered with the sync domain instead of writing the role
