@@ -179,6 +179,24 @@ namespace Tests003Compile
         }
 
         [Fact]
+        public void APortsParameterRecordGoesIntoItsPortsRecordsWithTheValueItsConfigurationSets()
+        {
+            // both blocks' port 1 described with record 16 (default 00 0A); io-block-2's port 1 sets its second byte to 42
+            string gsd = Path.Combine(m_Folder, s_GsdName);
+            File.WriteAllText(gsd, File.ReadAllText(gsd).Replace("TextId=\"T_P1\" MAUTypes=\"16\"/>", "TextId=\"T_P1\" MAUTypes=\"16\"><RecordDataList>"
+                + "<ParameterRecordDataItem Index=\"16\" Length=\"2\"><Name TextId=\"T_Record\"/><Const Data=\"0x00,0x0A\"/>"
+                + "<Ref DataType=\"Unsigned8\" ByteOffset=\"1\" DefaultValue=\"10\" AllowedValues=\"0..100\" TextId=\"T_Limit\" ID=\"P_LIMIT\"/></ParameterRecordDataItem></RecordDataList></PortSubmoduleItem>"));
+            PnConfigLibResult result = RunFiles((configuration, listOfNodes) => Device(configuration, "IOBlock_2").Descendants("AdvancedOptions").Single().Add(
+                new XElement("Ports", new XElement("Port", new XAttribute("PortNumber", 1), new XElement("ParameterRecordDataItems", new XElement("ParameterRecordDataItem",
+                    new XAttribute("GSDRefIndex", 16), new XElement("Ref", new XAttribute("ByteOffset", 1), new XAttribute("Value", 42))))))));
+
+            Assert.True(result.ReturnCode == PNConfigLibReturnCode.Success, Messages(result));
+            XDocument document = Assert.Single(result.ReturnObject).Value;
+            Assert.Equal(new[] { "000A", "002A" }, new[] { "io-block-1", "io-block-2" }.Select(name => IoDevice(document, name).Descendants("Object")
+                .Single(o => (string)o.Attribute("Name") == "Port 1").Descendants("Field").Single(field => (string)field.Attribute("Key") == "16").Value));
+        }
+
+        [Fact]
         public void EachRunReadsTheDescriptionAsItIsThen()
         {
             string Run() => Record1(IoDevice(Assert.Single(RunFiles().ReturnObject).Value, "io-block-2"));

@@ -126,15 +126,19 @@ namespace PnConfigLib.HWCNBL.PNInterface
             methodData.ReturnValue = isochronous ? new ParameterDataBlockStruct() : null;
         }
 
-        /// <summary>
-        /// The submodule's parameter records: the description's default bytes with the values the
-        /// configuration sets.
-        /// </summary>
         private static void AddSubmoduleRecords(ParameterDataBlockStruct block, Submodule submodule)
         {
             var items = submodule.AttributeAccess.GetAnyAttribute<List<ParameterRecordDataItemsTypeParameterRecordDataItem>>("ParameterRecordDataItems", new AttributeAccessCode(), null);
-            Dictionary<uint, byte[]> configured = FillParameterRecordDataItems(submodule, items, submodule.Id);
-            foreach (ParameterRecordData record in (submodule.PCLCatalogObject as SubmoduleCatalog)?.ParameterRecordDataList?.OfType<ParameterRecordData>() ?? Enumerable.Empty<ParameterRecordData>())
+            AddParameterRecords(block, (submodule.PCLCatalogObject as SubmoduleCatalog)?.ParameterRecordDataList, FillParameterRecordDataItems(submodule, items, submodule.Id));
+        }
+
+        /// <summary>
+        /// The parameter records of a submodule or port (the description's records): their default
+        /// bytes with the values the configuration sets.
+        /// </summary>
+        private static void AddParameterRecords(ParameterDataBlockStruct block, System.Array records, IReadOnlyDictionary<uint, byte[]> configured)
+        {
+            foreach (ParameterRecordData record in records?.OfType<ParameterRecordData>() ?? Enumerable.Empty<ParameterRecordData>())
             {
                 if (!configured.TryGetValue(record.Index, out byte[] bytes))
                 {
@@ -157,7 +161,8 @@ namespace PnConfigLib.HWCNBL.PNInterface
 
         /// <summary>
         /// The port's check and adjust records (copper and fibre) come from the port's
-        /// GetPortParameterBlocks, its MRP adjust record from ConfigUtility.
+        /// GetPortParameterBlocks, its MRP adjust record from ConfigUtility, then its parameter
+        /// records.
         /// </summary>
         private static void AddPortRecords(ParameterDataBlockStruct block, Port port)
         {
@@ -188,6 +193,7 @@ namespace PnConfigLib.HWCNBL.PNInterface
             }
 
             Add(block, s_PDPortMrpDataAdjust, ConfigUtility.GetPDPortMrpDataAdjust(port, out bool _));
+            AddParameterRecords(block, (port.PCLCatalogObject as PortCatalog)?.ParameterRecordDataList, port.ParameterRecordDataItems);
         }
 
         private static void Add(ParameterDataBlockStruct block, int recordNumber, byte[] record)
