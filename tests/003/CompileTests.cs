@@ -451,11 +451,19 @@ namespace Tests003Compile
         [Fact]
         public void TheModelGivesTheSameOutputAsItsFiles()
         {
+            // io-block-2's output module sets the second byte of its record 1 to 20 in both
             var (configuration, listOfNodes, topology) = BuildModel();
+            configuration.DeviceListConf[1].DeviceModules[0].ParameterRecordDataItems.Add(new PnParameterRecordDataItem
+            {
+                GsdRefIndex = 1,
+                RecordDataItemRefs = { new PnParameterRecordDataItemRef { ByteOffset = 1, Value = "20" } }
+            });
             PnConfigLibResult fromModel = new PNProject().Run(configuration, listOfNodes, Path.Combine(m_Folder, "project.db"), topology);
-            PnConfigLibResult fromFiles = RunFiles();
+            PnConfigLibResult fromFiles = RunFiles((files, _) => Device(files, "IOBlock_2").Element("Module").Add(new XElement("ParameterRecordDataItems",
+                new XElement("ParameterRecordDataItem", new XAttribute("GSDRefIndex", 1), new XElement("Ref", new XAttribute("ByteOffset", 1), new XAttribute("Value", 20))))));
 
             Assert.True(fromModel.ReturnCode == PNConfigLibReturnCode.Success, Messages(fromModel));
+            Assert.Equal("0114", Record1(IoDevice(fromModel.ReturnObject["PNDriver_1"], "io-block-2")));
             Assert.Equal(fromFiles.ReturnObject["PNDriver_1"].ToString(), fromModel.ReturnObject["PNDriver_1"].ToString());
         }
 

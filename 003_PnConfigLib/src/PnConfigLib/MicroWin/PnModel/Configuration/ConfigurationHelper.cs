@@ -103,6 +103,7 @@ namespace PnConfigLib.MicroWin.PnModel.Configuration
             var ipProtocol = addresses?.IpProtocol;
             var options = pnInterface?.AdvancedOptions;
             var synchronization = options?.RealTimeSettings?.Synchronization;
+            var updateTime = options?.RealTimeSettings?.IoCycle?.IoCycleUpdateTime;
             var isochronousMode = pnInterface?.IsochronousMode;
 
             return new Reader.DecentralDeviceType
@@ -140,6 +141,10 @@ namespace PnConfigLib.MicroWin.PnModel.Configuration
                             {
                                 SynchronizationRole = synchronization.SyncRole,
                                 SyncDomainRefID = synchronization.SyncDomainRefId
+                            },
+                            IOCycle = updateTime == null ? new Reader.IOCycleType() : new Reader.IOCycleType
+                            {
+                                UpdateTime = new Reader.IOCycleTypeUpdateTime { Mode = updateTime.UpdateTimeMode, ModeSpecified = true, Value = updateTime.UpdateTime }
                             }
                         },
                         Ports = BuildPorts(options.Ports)
@@ -160,12 +165,14 @@ namespace PnConfigLib.MicroWin.PnModel.Configuration
                     SlotNumber = module.SlotNumber,
                     GSDRefID = module.GsdRefId,
                     IOAddresses = BuildIoAddresses(module.IoAddress),
+                    ParameterRecordDataItems = BuildRecords(module.ParameterRecordDataItems),
                     Submodule = module.SubModuleList.Select(submodule => new Reader.ModuleTypeSubmodule
                     {
                         SubmoduleID = submodule.SubModuleId,
                         SubslotNumber = submodule.SubSlotNumber,
                         GSDRefID = submodule.GsdRefId,
-                        IOAddresses = BuildIoAddresses(submodule.IoAddress)
+                        IOAddresses = BuildIoAddresses(submodule.IoAddress),
+                        ParameterRecordDataItems = BuildRecords(submodule.ParameterRecordDataItems)
                     }).ToList(),
                     Port = BuildPorts(module.Ports)
                 }).ToList()
@@ -213,7 +220,31 @@ namespace PnConfigLib.MicroWin.PnModel.Configuration
                     EndOfDetectionOfAccessibleDevices = port.PortOptions.EndOfDetectionOfAccessibleDevices,
                     EndOfTheSyncDomain = port.PortOptions.EndOfTheSyncDomain,
                     EndOfTopologyDiscovery = port.PortOptions.EndOfTopologyDiscovery
-                }
+                },
+                ParameterRecordDataItems = BuildRecords(port.ParameterRecordDataItems)
+            }).ToList();
+        }
+
+        /// <summary>
+        /// The parameter records with the values they set; null when the model gives none.
+        /// </summary>
+        private static List<Reader.ParameterRecordDataItemsTypeParameterRecordDataItem> BuildRecords(List<PnParameterRecordDataItem> items)
+        {
+            if (items == null || items.Count == 0)
+            {
+                return null;
+            }
+
+            return items.Select(item => new Reader.ParameterRecordDataItemsTypeParameterRecordDataItem
+            {
+                GSDRefIndex = item.GsdRefIndex,
+                Ref = item.RecordDataItemRefs.Select(itemRef => new Reader.ParameterRecordDataItemsTypeParameterRecordDataItemRef
+                {
+                    ByteOffset = itemRef.ByteOffset,
+                    BitOffset = (uint)itemRef.BitOffset,
+                    BitOffsetSpecified = itemRef.BitOffsetSpecified,
+                    Value = itemRef.Value
+                }).ToList()
             }).ToList();
         }
 
