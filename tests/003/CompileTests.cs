@@ -197,6 +197,30 @@ namespace Tests003Compile
         }
 
         [Fact]
+        public void AModulesPortsAreMadeAndAPortInterconnectionNamingItsSlotReachesThem()
+        {
+            // a module with two ports in io-block-2's slot 2, its port 1 linked to io-block-1's port 2
+            string gsd = Path.Combine(m_Folder, s_GsdName);
+            File.WriteAllText(gsd, File.ReadAllText(gsd).Replace("</UseableModules>", "<ModuleItemRef ModuleItemTarget=\"MOD_PORTS\" AllowedInSlots=\"1..2\"/></UseableModules>")
+                .Replace("</ModuleList>", "<ModuleItem ID=\"MOD_PORTS\" ModuleIdentNumber=\"0x00000030\"><ModuleInfo><Name TextId=\"T_ModOut\"/></ModuleInfo>"
+                    + "<VirtualSubmoduleList><VirtualSubmoduleItem ID=\"VSM_PORTS\" SubmoduleIdentNumber=\"0x00000031\" FixedInSubslots=\"1\"><IOData/><ModuleInfo><Name TextId=\"T_ModOut\"/></ModuleInfo></VirtualSubmoduleItem></VirtualSubmoduleList>"
+                    + "<SystemDefinedSubmoduleList><PortSubmoduleItem ID=\"MPORT_1\" SubslotNumber=\"32769\" SubmoduleIdentNumber=\"0x00000033\" TextId=\"T_P1\" MAUTypes=\"16\"/>"
+                    + "<PortSubmoduleItem ID=\"MPORT_2\" SubslotNumber=\"32770\" SubmoduleIdentNumber=\"0x00000033\" TextId=\"T_P2\" MAUTypes=\"16\"/></SystemDefinedSubmoduleList></ModuleItem></ModuleList>"));
+            string topology = Path.Combine(m_Folder, "Topology.xml");
+            File.WriteAllText(topology, File.ReadAllText(topology).Replace("InterfaceRefID=\"IOBlock_2_Interface\" PortNumber=\"1\"", "InterfaceRefID=\"IOBlock_2_Interface\" SlotNumber=\"2\" PortNumber=\"1\""));
+            PnConfigLibResult result = RunFiles((configuration, listOfNodes) => Device(configuration, "IOBlock_2").Add(
+                new XElement("Module", new XAttribute("ModuleID", "IOBlock_2_Ports"), new XAttribute("SlotNumber", 2), new XAttribute("GSDRefID", "MOD_PORTS"))));
+
+            Assert.True(result.ReturnCode == PNConfigLibReturnCode.Success, Messages(result));
+            XElement module = IoDevice(Assert.Single(result.ReturnObject).Value, "io-block-2").Elements("Object").Single(o => (string)o.Attribute("Name") == "IOBlock_2_Ports");
+            XElement[] ports = module.Elements("Object").Where(o => ((string)o.Attribute("Name")).StartsWith("Port", StringComparison.Ordinal)).ToArray();
+            Assert.Equal(new[] { "Port 1", "Port 2" }, ports.Select(o => (string)o.Attribute("Name")));
+
+            // port 1 checks its peer, port 2 of io-block-1
+            Assert.Contains(Convert.ToHexString(Encoding.ASCII.GetBytes("port-002\nio-block-1")), ports[0].Descendants("Field").Single(field => (string)field.Attribute("Key") == "32811").Value);
+        }
+
+        [Fact]
         public void EachRunReadsTheDescriptionAsItIsThen()
         {
             string Run() => Record1(IoDevice(Assert.Single(RunFiles().ReturnObject).Value, "io-block-2"));

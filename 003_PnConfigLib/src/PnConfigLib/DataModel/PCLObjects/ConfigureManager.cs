@@ -332,6 +332,7 @@ namespace PnConfigLib.DataModel.PCLObjects
                 submodule.AttributeAccess.AddAnyAttribute("ParameterRecordDataItems", xmlSubmodule.ParameterRecordDataItems);
             }
 
+            AddPorts(module.AddPort, catalog.SystemDefinedPorts.Values, xmlModule.Port);
             return module;
         }
 
