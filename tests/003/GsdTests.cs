@@ -65,6 +65,12 @@ namespace Tests003Gsd
             Assert.Contains(m_Folder, m_Manager.GsdQuery.GSDInstallPath);
             Assert.Equal("Beispiel-IO-Gerät", m_Manager.GsdQuery.GetDeviceCatalogs(s_GsdName).Single().BaseInfo.Name);
             Assert.Equal(new[] { "Eingabemodul", "Output module" }, m_Manager.GsdQuery.GetPluggableModuleCatalog(s_GsdName, s_Dap).Select(m => m.BaseInfo.Name));
+
+            // another folder's file of a name already installed is neither installed nor returned
+            string other = Directory.CreateDirectory(Path.Combine(m_Folder, "other")).FullName;
+            File.Copy(good, Path.Combine(other, s_GsdName));
+            Assert.Empty(m_Manager.InitializeGsdsFromDirectory(other, new HashSet<string>(), "de"));
+            Assert.Equal(good, m_Manager.GsdQuery.GetGSDPath(s_GsdName));
         }
 
         [Fact]

@@ -84,8 +84,10 @@ namespace PnConfigLib.MicroWin.GSD
                     // the lock.
                     lock (lockObj)
                     {
-                        gsdLines.Add(gsdfile);
-                        _curMWGsdQuery.AddInstalledGsd(gsdWrapper.GsdName, gsdWrapper.GsdPath, gsdWrapper);
+                        if (_curMWGsdQuery.AddInstalledGsd(gsdWrapper.GsdName, gsdWrapper.GsdPath, gsdWrapper))
+                        {
+                            gsdLines.Add(gsdfile);
+                        }
                     }
                 }
             });
