@@ -494,15 +494,32 @@ namespace Tests003Compile
         [Fact]
         public void TiToOfAnIsochronousDeviceLiesWithinItsDescriptionsLimits()
         {
+            // beside SUB_IN (T_IO_Base 1000 ns, T_IO_InputMin and T_IO_OutputMin 250) the input module holds the isochronous
+            // SUB_IN2 (base 2000 ns, minimums 100 and 200: 0.2 and 0.4 ms) and SUB_SLOW (0.8 ms), which is not isochronous
+            string gsd = Path.Combine(m_Folder, s_GsdName);
+            string Item(string id, string mode) => $"<SubmoduleItem ID=\"{id}\" SubmoduleIdentNumber=\"0x00000012\"><IOData><Input><DataItem DataType=\"Unsigned8\" TextId=\"T_In\"/></Input></IOData>"
+                + $"<IsochroneMode T_DC_Base=\"1\" T_DC_Min=\"32\" T_DC_Max=\"128\" {mode}/><ModuleInfo><Name TextId=\"T_SubIn\"/></ModuleInfo></SubmoduleItem>";
+            File.WriteAllText(gsd, File.ReadAllText(gsd)
+                .Replace("FixedInSubslots=\"1\"/>", "FixedInSubslots=\"1\"/><SubmoduleItemRef SubmoduleItemTarget=\"SUB_IN2\" AllowedInSubslots=\"2\"/><SubmoduleItemRef SubmoduleItemTarget=\"SUB_SLOW\" AllowedInSubslots=\"3\"/>")
+                .Replace("</SubmoduleList>", Item("SUB_IN2", "T_IO_Base=\"2000\" T_IO_InputMin=\"100\" T_IO_OutputMin=\"200\"")
+                    + Item("SUB_SLOW", "T_IO_Base=\"1000\" T_IO_InputMin=\"800\" T_IO_OutputMin=\"800\"") + "</SubmoduleList>"));
             var (configuration, listOfNodes, topology) = BuildModel();
+            PnDeviceConf device = configuration.DeviceListConf[0];
+            foreach ((string id, int subslot) in new[] { ("SUB_IN2", 2), ("SUB_SLOW", 3) })
+            {
+                device.DeviceModules[0].SubModuleList.Add(new PnDeviceSubModule { SubModuleId = id, SubSlotNumber = (ushort)subslot, GsdRefId = id });
+            }
+
+            device.DeviceInterface.IsochronousMode.IsochronousSubmodules.Add(new PnDeviceIsochronousSubmodule { ModuleRefId = "IOBlock_1_In", SubModuleRefId = "SUB_IN2" });
 
             MicroWinPnTiToResult result = new MWPNProject().CalculateTiTo(configuration, listOfNodes, topology);
 
             Assert.Equal(PNConfigLibReturnCode.Success, result.ReturnCode);
             PNTiToValue value = result.TiToResult;
 
-            // the description: T_IO_Base 1000 ns, T_IO_InputMin and T_IO_OutputMin 250; the send clock is 1 ms
-            Assert.Equal((0.001m, 0.25m, 0.25m, 1m), (value.TiToBase, value.TiMin, value.ToMin, value.TiMax));
+            // each least time in its submodule's own base, the largest of the isochronous ones; the raster the largest base;
+            // the send clock is 1 ms
+            Assert.Equal((0.002m, 0.25m, 0.4m, 1m), (value.TiToBase, value.TiMin, value.ToMin, value.TiMax));
             Assert.InRange(value.Ti, value.TiMin, value.TiMax);
             Assert.InRange(value.To, value.ToMin, value.ToMax);
             Assert.Equal(0m, value.Ti % value.TiToBase);

@@ -126,14 +126,16 @@ namespace PnConfigLib.HWCNBL.PNInterface
         }
 
         /// <summary>
-        /// The parameter for the interface from those of the device's submodules that name it:
-        /// the largest base and minimum, the smallest maximum; 0 where none names it.
+        /// The parameter for the interface from those of the device's isochronous submodules
+        /// (ClockSyncMode) that name it: the largest base and minimum, the smallest maximum; 0
+        /// where none names it. A least input or output time counts in its submodule's own time
+        /// base, in ns.
         /// </summary>
         internal static long CalculateIsochronParameters(Interface decentralInterface, IsochronParameter parameter)
         {
             PclObject device = decentralInterface.GetDevice() ?? decentralInterface;
             var values = new List<long>();
-            CollectValues(device, parameter.ToString(), values);
+            CollectValues(device, parameter, values);
             if (values.Count == 0)
             {
                 return 0;
@@ -142,26 +144,27 @@ namespace PnConfigLib.HWCNBL.PNInterface
             return parameter == IsochronParameter.PnIsoT_DC_MAX ? values.Min() : values.Max();
         }
 
-        private static void CollectValues(PclObject pclObject, string attributeName, List<long> values)
+        private static void CollectValues(PclObject pclObject, IsochronParameter parameter, List<long> values)
         {
             var code = new AttributeAccessCode();
-            uint value = pclObject.AttributeAccess.GetAnyAttribute<uint>(attributeName, code, 0);
-            if (code.IsOkay)
+            uint value = pclObject.AttributeAccess.GetAnyAttribute<uint>(parameter.ToString(), code, 0);
+            if (code.IsOkay && pclObject.AttributeAccess.GetAnyAttribute(Constants.PnConstants.AttributeName_ClockSyncMode, new AttributeAccessCode(), false))
             {
-                values.Add(value);
+                bool isTime = parameter == IsochronParameter.PnIsoT_IO_InputMin || parameter == IsochronParameter.PnIsoT_IO_OutputMin;
+                values.Add(isTime ? value * (long)pclObject.AttributeAccess.GetAnyAttribute<uint>(nameof(IsochronParameter.PnIsoT_IO_BASE), new AttributeAccessCode(), 0) : value);
             }
 
             foreach (PclObject element in pclObject.GetElements())
             {
-                CollectValues(element, attributeName, values);
+                CollectValues(element, parameter, values);
             }
         }
 
         /// <summary>
         /// Keeps the interface's joined isochronous parameters (the descriptions' values as they
         /// stand) in its attributes of the same names, and the Ti and To range they give, in ns:
-        /// from the descriptions' least input and output times (their minimum times the time base)
-        /// up to the controller's send clock.
+        /// from the isochronous submodules' least input and output times (each minimum times its
+        /// own time base) up to the controller's send clock.
         /// </summary>
         private void GenericMethodCalculateIsochronParametersForGsdml(IMethodData methodData)
         {
@@ -170,11 +173,10 @@ namespace PnConfigLib.HWCNBL.PNInterface
                 Interface.AttributeAccess.AddAnyAttribute<long>(parameter.ToString(), CalculateIsochronParameters(Interface, parameter));
             }
 
-            long timeBase = CalculateIsochronParameters(Interface, IsochronParameter.PnIsoT_IO_BASE);
             Interface controller = Utilities.NavigationUtilities.GetControllerOfDevice(Interface);
             long sendClock = (controller?.AttributeAccess.GetAnyAttribute<long>(Constants.PnConstants.PropertyNamePnIoSendClockFactor, new AttributeAccessCode(), 0) ?? 0) * 31250;
-            Interface.AttributeAccess.AddAnyAttribute<long>(Constants.PnConstants.AttributeNameTiToMinCal, CalculateIsochronParameters(Interface, IsochronParameter.PnIsoT_IO_InputMin) * timeBase);
-            Interface.AttributeAccess.AddAnyAttribute<long>(Constants.PnConstants.AttributeNameToMinCal, CalculateIsochronParameters(Interface, IsochronParameter.PnIsoT_IO_OutputMin) * timeBase);
+            Interface.AttributeAccess.AddAnyAttribute<long>(Constants.PnConstants.AttributeNameTiToMinCal, CalculateIsochronParameters(Interface, IsochronParameter.PnIsoT_IO_InputMin));
+            Interface.AttributeAccess.AddAnyAttribute<long>(Constants.PnConstants.AttributeNameToMinCal, CalculateIsochronParameters(Interface, IsochronParameter.PnIsoT_IO_OutputMin));
             Interface.AttributeAccess.AddAnyAttribute<long>(Constants.PnConstants.AttributeNameTiToRange, sendClock);
             Interface.AttributeAccess.AddAnyAttribute<long>(Constants.PnConstants.AttributeNameToRange, sendClock);
             methodData.ReturnValue = true;
