@@ -267,6 +267,16 @@ namespace Tests003Compile
             Assert.Equal("3000000E0100C0A80003FFFFFF00C0A800FE0000", suite.Value);
         }
 
+        [Fact]
+        public void ADeviceInNoIOSystemCompilesOutsideTheControllersDocument()
+        {
+            PnConfigLibResult result = RunFiles((configuration, listOfNodes) => Device(configuration, "IOBlock_2").Descendants("EthernetAddresses").Single().Attribute("IOSystemRefID").Remove());
+
+            Assert.True(result.ReturnCode == PNConfigLibReturnCode.Success, Messages(result));
+            XDocument document = Assert.Single(result.ReturnObject).Value;
+            Assert.Equal(new[] { "io-block-1" }, document.Root.Descendants("Object").Where(o => o.Element("GSDMLFile") != null).Select(o => (string)o.Attribute("Name")));
+        }
+
         public static IEnumerable<object[]> Faults()
         {
             // a device's default router outside its subnet

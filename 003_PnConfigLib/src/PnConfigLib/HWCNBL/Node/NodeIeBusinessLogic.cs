@@ -715,7 +715,7 @@ namespace PnConfigLib.HWCNBL.NodeBL
 				CheckNameOfInterfaceWithinNet(nodesData);
 			}
 
-			if (node != null && node.ParentObject is DecentralDevice)
+			if (node != null && node.ParentObject is DecentralDevice && node.PnIOD?.AssignedController != null)
 			{
 				CheckIODeviceDefaultRouterSupported(node);
 			}
@@ -726,8 +726,7 @@ namespace PnConfigLib.HWCNBL.NodeBL
 		/// Special case: IODevice can overtake the default router address setting from the controller. It is not allowed that IODevice as well as controller has set "default router used"        /// </summary>
 		private void CheckIODeviceDefaultRouterSupported(Interface pnInterface)
 		{
-			// This assumes a decentral device interface always has PnIOD and an AssignedController
-			// with an interface. Any of these being null throws during the consistency check.
+			// Called for a decentral device interface with an assigned controller only.
 			Interface controllerInterface = pnInterface.PnIOD.AssignedController.GetInterface();
 			bool defaultRouterSupported = controllerInterface.AttributeAccess.GetAnyAttribute("PnIoIODDefaultRouterSupported", new AttributeAccessCode(), false);
 			AttributeAccessCode ac = new AttributeAccessCode();
