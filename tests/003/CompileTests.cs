@@ -277,6 +277,30 @@ namespace Tests003Compile
             Assert.Equal(new[] { "io-block-1" }, document.Root.Descendants("Object").Where(o => o.Element("GSDMLFile") != null).Select(o => (string)o.Attribute("Name")));
         }
 
+        [Fact]
+        public void DevicesWhoseAddressTheControllerSetsShareNoAddressInTheChecks()
+        {
+            // a controller that tailors addresses (the catalogue's first entry as its Custom interface), a multiple use IO
+            // system, both blocks' IP set by the controller
+            string custom = Path.Combine(m_Folder, "custom.xml");
+            using (Stream catalogue = typeof(Catalog).Assembly.GetManifestResourceStream(Catalog.s_CentralDeviceCatalogResource))
+            {
+                File.WriteAllText(custom, new StreamReader(catalogue).ReadToEnd().Replace("\"PnIoAddressTailoring\" Type=\"System.Boolean\" Value=\"false\"", "\"PnIoAddressTailoring\" Type=\"System.Boolean\" Value=\"true\""));
+            }
+
+            PnConfigLibResult result = RunFiles((configuration, listOfNodes) =>
+            {
+                XElement controllerInterface = listOfNodes.Root.Element("PNDriver").Element("Interface");
+                controllerInterface.SetAttributeValue("InterfaceType", "Custom");
+                controllerInterface.SetAttributeValue("CustomInterfacePath", "custom.xml");
+                configuration.Descendants("IOSystem").Single().Element("General").SetAttributeValue("MultipleUseIOSystem", true);
+                configuration.Descendants("DecentralDevice").Descendants("SetInTheProject").ToList().ForEach(ip => ip.ReplaceWith(new XElement("SetByTheIOController")));
+            });
+
+            Assert.True(result.ReturnCode == PNConfigLibReturnCode.Success, Messages(result));
+            Assert.DoesNotContain(IoDevice(Assert.Single(result.ReturnObject).Value, "io-block-2").Descendants("Field"), field => (string)field.Attribute("Key") == "4096");
+        }
+
         public static IEnumerable<object[]> Faults()
         {
             // a device's default router outside its subnet

@@ -57,14 +57,14 @@ namespace PnConfigLib.HWCNBL.Net
         }
 
         /// <summary>
-        /// The nodes that share an IP address or a name of station, for the node checks of a
-        /// validation run.
+        /// The nodes that share an IP address set in the project or a name of station, for the
+        /// node checks of a validation run.
         /// </summary>
         internal ConsistencyCheckDataNodesIE CollectNodeData()
         {
             return new ConsistencyCheckDataNodesIE
             {
-                MultipleIPAddresses = Duplicates(Nodes.Where(node => node.AttributeAccess.GetAnyAttribute("NodeIPProtocolUsed", new AttributeAccessCode(), false)),
+                MultipleIPAddresses = Duplicates(Nodes.Where(node => (node.NodeBusinessLogic as NodeBL.INodeIeBusinessLogic)?.IsIPConfiguredInProject == true),
                     node => node.AttributeAccess.GetAnyAttribute<long>("NodeIPAddress", new AttributeAccessCode(), 0)),
                 MultipleInterfaceNames = Duplicates(Nodes.Where(node => node.ParentObject != null), node => Utilities.AttributeUtilities.GetName(node.ParentObject)),
                 MultipleDeviceNames = Duplicates(Nodes.Where(node => !string.IsNullOrEmpty(NameOfStation(node))), NameOfStation)
