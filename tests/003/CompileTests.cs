@@ -301,6 +301,19 @@ namespace Tests003Compile
             Assert.DoesNotContain(IoDevice(Assert.Single(result.ReturnObject).Value, "io-block-2").Descendants("Field"), field => (string)field.Attribute("Key") == "4096");
         }
 
+        [Fact]
+        public void ADeviceNameIsConvertedToItsNameOfStationForItsOwnRecordAndItsPeers()
+        {
+            PnConfigLibResult result = RunFiles((configuration, listOfNodes) => Device(configuration, "IOBlock_2").Descendants("PNDeviceName").Single().Value = "IO Block 2");
+
+            Assert.True(result.ReturnCode == PNConfigLibReturnCode.Success, Messages(result));
+            XDocument document = Assert.Single(result.ReturnObject).Value;
+            string name = Convert.ToHexString(Encoding.ASCII.GetBytes("xn-ioblock2-kiaf"));
+            Assert.Contains(name, IoDevice(document, "io-block-2").Descendants("Field").Single(field => (string)field.Attribute("Key") == "4099").Value);
+            Assert.Contains(name, IoDevice(document, "io-block-1").Descendants("Object").Single(o => (string)o.Attribute("Name") == "Port 2")
+                .Descendants("Field").Single(field => (string)field.Attribute("Key") == "32811").Value);
+        }
+
         public static IEnumerable<object[]> Faults()
         {
             // a device's default router outside its subnet

@@ -26,7 +26,8 @@ namespace PnConfigLib.HWCNBL.NodeBL
         /// <summary>
         /// Addresses set in the project are taken over with the default router (used where one is
         /// given, unless the router settings follow the IO controller), an address the IO
-        /// controller sets is marked so; a device name given as text becomes the name of station.
+        /// controller sets is marked so; a device name given as text becomes the name of station,
+        /// converted where it converts.
         /// </summary>
         public void Configure(DecentralDeviceTypeDecentralDeviceInterface xmlDecentralDeviceInterface)
         {
@@ -77,11 +78,13 @@ namespace PnConfigLib.HWCNBL.NodeBL
                 return;
             }
 
-            Node.AttributeAccess.SetAnyAttribute("PnNameOfStation", name);
             if (PnNameOfStationConverter.EncodePnNameOfStation(name, null, null, out string pnName) == PnNameOfStationConverter.DnsNameConvertStatus.OK)
             {
+                name = pnName;
                 Node.AttributeAccess.SetAnyAttribute("PnNameOfStationVirtual", pnName);
             }
+
+            Node.AttributeAccess.SetAnyAttribute("PnNameOfStation", name);
         }
     }
 }

@@ -9,7 +9,7 @@ namespace PnConfigLib.HWCNBL.Utilities
     /// Converts names to PROFINET names of station: lower case, labels of letters, digits and
     /// hyphens separated by dots, at most 63 characters a label and 240 in all. A label with other
     /// characters is written "xn-" and the label's bootstring encoding (RFC 3492), whose basic
-    /// characters are the allowed ones.
+    /// characters are the allowed ones; a converted name converts to itself.
     /// </summary>
     internal static class PnNameOfStationConverter
     {
@@ -38,7 +38,7 @@ namespace PnConfigLib.HWCNBL.Utilities
             foreach (string label in name.ToLower(CultureInfo.InvariantCulture).Split('.'))
             {
                 bool plain = label.Length > 0 && label.All(IsBasic) && label[0] != '-' && label[label.Length - 1] != '-'
-                    && (allowLeadingNumber || !char.IsDigit(label[0])) && !label.StartsWith("xn-", System.StringComparison.Ordinal);
+                    && (allowLeadingNumber || !char.IsDigit(label[0]));
                 string encoded = plain ? label : "xn-" + Bootstring(label);
                 if (encoded.Length > s_MaxLabelLength)
                 {
