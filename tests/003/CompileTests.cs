@@ -314,6 +314,25 @@ namespace Tests003Compile
                 .Descendants("Field").Single(field => (string)field.Attribute("Key") == "32811").Value);
         }
 
+        [Fact]
+        public void AnAddressChosenForASubmoduleAvoidsOnesTheConfigurationGivesLater()
+        {
+            // io-block-1's inputs without a start address; io-block-2, configured after it, gets inputs at 0
+            PnConfigLibResult result = RunFiles((configuration, listOfNodes) =>
+            {
+                XElement inputs = Device(configuration, "IOBlock_1").Element("Module");
+                var copy = new XElement(inputs);
+                inputs.Descendants("IOAddresses").Remove();
+                copy.SetAttributeValue("ModuleID", "IOBlock_2_In");
+                copy.SetAttributeValue("SlotNumber", 2);
+                copy.Element("Submodule").SetAttributeValue("SubmoduleID", "IOBlock_2_In_1");
+                Device(configuration, "IOBlock_2").Add(copy);
+            });
+
+            Assert.True(result.ReturnCode == PNConfigLibReturnCode.Success, Messages(result));
+            Assert.Equal("4 4 0 0", IoMapping(IoDevice(Assert.Single(result.ReturnObject).Value, "io-block-1")));
+        }
+
         public static IEnumerable<object[]> Faults()
         {
             // a device's default router outside its subnet

@@ -42,6 +42,7 @@ namespace PnConfigLib.DataModel.PCLObjects
         private readonly Dictionary<string, PclObject> m_Devices = new Dictionary<string, PclObject>();
         private readonly Dictionary<Port, (TopologyTypePortInterconnection, bool)> m_Interconnections = new Dictionary<Port, (TopologyTypePortInterconnection, bool)>();
         private readonly List<(Port Port, PortType Xml)> m_Ports = new List<(Port, PortType)>();
+        private readonly List<(Submodule Submodule, string IoSystemId, bool IsInput, uint? Start, int Length)> m_IOAddresses = new List<(Submodule, string, bool, uint?, int)>();
         private int m_NextLAddress = 256;
 
         public ConfigureManager(Project project, Configuration configuration, ListOfNodes listOfNodes, Topology topology)
@@ -68,10 +69,18 @@ namespace PnConfigLib.DataModel.PCLObjects
                 ConfigureCentralDevice(xmlDevice, listOfNodesPath);
             }
 
-            var ioAddressManager = new IOAddressManager();
             foreach (DecentralDeviceType xmlDevice in m_Configuration.Devices?.DecentralDevice ?? new List<DecentralDeviceType>())
             {
-                ConfigureDecentralDevice(xmlDevice, ioAddressManager);
+                ConfigureDecentralDevice(xmlDevice);
+            }
+
+            // The start addresses the configuration gives first, so that those chosen for the
+            // others avoid them; what a shared device leaves to another controller takes none.
+            var ioAddressManager = new IOAddressManager();
+            foreach (var request in m_IOAddresses.Where(request => request.Submodule.GetSharedAccess() != SharedIoAssignment.NotAssigned).OrderBy(request => request.Start.HasValue ? 0 : 1))
+            {
+                uint start = ioAddressManager.Reserve(request.IoSystemId, request.IsInput, request.Start, request.Length);
+                request.Submodule.AttributeAccess.AddAnyAttribute(request.IsInput ? "InputStartAddress" : "OutputStartAddress", (int)start);
             }
 
             foreach (TopologyTypePortInterconnection interconnection in m_Topology?.PortInterconnection ?? new List<TopologyTypePortInterconnection>())
@@ -167,7 +176,7 @@ namespace PnConfigLib.DataModel.PCLObjects
             m_Project.BusinessLogicList.Add(new CentralDeviceBL(device));
         }
 
-        private void ConfigureDecentralDevice(DecentralDeviceType xmlDevice, IOAddressManager ioAddressManager)
+        private void ConfigureDecentralDevice(DecentralDeviceType xmlDevice)
         {
             LonDecentralDevice lonDevice = ProjectManagerUtilities.GetDecentralDeviceFromListOfNodes(m_ListOfNodes, xmlDevice.DeviceRefID);
             string gsdFileName = Path.GetFileName(lonDevice?.GSDPath?.Replace('\\', '/') ?? string.Empty);
@@ -222,7 +231,7 @@ namespace PnConfigLib.DataModel.PCLObjects
                 CopyAttributes(virtualSubmodule, submodule);
                 submodule.LAddress = NewLAddress();
                 device.AddSubmodule(submodule, true);
-                AssignIOAddresses(submodule, headModule?.IOAddresses, ioSystemId, ioAddressManager);
+                AssignIOAddresses(submodule, headModule?.IOAddresses, ioSystemId);
                 submodule.AttributeAccess.AddAnyAttribute("ParameterRecordDataItems", headModule?.ParameterRecordDataItems);
             }
 
@@ -231,7 +240,7 @@ namespace PnConfigLib.DataModel.PCLObjects
                 ModuleCatalog moduleCatalog = xmlModule == headModule ? null : ModuleCatalogHelper.GetModuleCatalogWithGsdName(gsdFileName, xmlModule.GSDRefID);
                 if (moduleCatalog != null)
                 {
-                    device.AddModule(NewModule(xmlModule, moduleCatalog, gsdFileName, ioSystemId, ioAddressManager));
+                    device.AddModule(NewModule(xmlModule, moduleCatalog, gsdFileName, ioSystemId));
                 }
             }
 
@@ -296,7 +305,7 @@ namespace PnConfigLib.DataModel.PCLObjects
             notAssigned.ForEach(element => element.AttributeAccess.AddAnyAttribute("SharedIoAssignment", (uint)SharedIoAssignment.NotAssigned));
         }
 
-        private Module NewModule(ModuleType xmlModule, ModuleCatalog catalog, string gsdFileName, string ioSystemId, IOAddressManager ioAddressManager)
+        private Module NewModule(ModuleType xmlModule, ModuleCatalog catalog, string gsdFileName, string ioSystemId)
         {
             var module = new Module(xmlModule.ModuleID) { PCLCatalogObject = catalog, LAddress = NewLAddress() };
             CopyAttributes(catalog, module);
@@ -309,7 +318,7 @@ namespace PnConfigLib.DataModel.PCLObjects
                 submodule.AttributeAccess.AddAnyAttribute("Name", xmlModule.ModuleID);
                 submodule.LAddress = NewLAddress();
                 module.AddSubmodule(submodule, true);
-                AssignIOAddresses(submodule, xmlModule.IOAddresses, ioSystemId, ioAddressManager);
+                AssignIOAddresses(submodule, xmlModule.IOAddresses, ioSystemId);
                 submodule.AttributeAccess.AddAnyAttribute("ParameterRecordDataItems", xmlModule.ParameterRecordDataItems);
             }
 
@@ -328,7 +337,7 @@ namespace PnConfigLib.DataModel.PCLObjects
                 submodule.Id = xmlSubmodule.SubmoduleID;
                 submodule.LAddress = NewLAddress();
                 module.AddSubmodule(submodule, false);
-                AssignIOAddresses(submodule, xmlSubmodule.IOAddresses, ioSystemId, ioAddressManager);
+                AssignIOAddresses(submodule, xmlSubmodule.IOAddresses, ioSystemId);
                 submodule.AttributeAccess.AddAnyAttribute("ParameterRecordDataItems", xmlSubmodule.ParameterRecordDataItems);
             }
 
@@ -338,22 +347,21 @@ namespace PnConfigLib.DataModel.PCLObjects
 
         /// <summary>
         /// The start addresses the configuration gives, else the lowest free ones of the IO
-        /// system, for the input and output lengths the catalogue gives.
+        /// system, for the input and output lengths the catalogue gives; reserved once all
+        /// devices are made.
         /// </summary>
-        private static void AssignIOAddresses(Submodule submodule, List<object> xmlAddresses, string ioSystemId, IOAddressManager ioAddressManager)
+        private void AssignIOAddresses(Submodule submodule, List<object> xmlAddresses, string ioSystemId)
         {
             int inLength = submodule.AttributeAccess.GetAnyAttribute<int>("InAddressRange", new AttributeAccessCode(), 0);
             int outLength = submodule.AttributeAccess.GetAnyAttribute<int>("OutAddressRange", new AttributeAccessCode(), 0);
             if (inLength > 0)
             {
-                uint? start = xmlAddresses?.OfType<ModuleTypeInputAddresses>().FirstOrDefault()?.StartAddress;
-                submodule.AttributeAccess.AddAnyAttribute("InputStartAddress", (int)ioAddressManager.Reserve(ioSystemId ?? string.Empty, true, start, inLength));
+                m_IOAddresses.Add((submodule, ioSystemId ?? string.Empty, true, xmlAddresses?.OfType<ModuleTypeInputAddresses>().FirstOrDefault()?.StartAddress, inLength));
             }
 
             if (outLength > 0)
             {
-                uint? start = xmlAddresses?.OfType<ModuleTypeOutputAddresses>().FirstOrDefault()?.StartAddress;
-                submodule.AttributeAccess.AddAnyAttribute("OutputStartAddress", (int)ioAddressManager.Reserve(ioSystemId ?? string.Empty, false, start, outLength));
+                m_IOAddresses.Add((submodule, ioSystemId ?? string.Empty, false, xmlAddresses?.OfType<ModuleTypeOutputAddresses>().FirstOrDefault()?.StartAddress, outLength));
             }
         }
 
