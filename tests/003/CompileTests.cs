@@ -526,6 +526,11 @@ namespace Tests003Compile
             Assert.True(File.Exists(Path.Combine(m_Folder, "out", "PROFINET Driver_UIPNDriver_1.xml")));
             Assert.False(File.Exists(Path.Combine(m_Folder, "out", "ConsistencyLog.xml")));
 
+            // the data file: the controller's record first, the devices' records in it (io-block-2's IP suite)
+            byte[] data = File.ReadAllBytes(output);
+            Assert.Equal(2, BitConverter.ToInt32(data, 0));
+            Assert.Contains("3000000E0100C0A80003FFFFFF00000000000000", Convert.ToHexString(data));
+
             // an unused device node warns, and a module the description lacks fails
             listOfNodes.DeviceNodeList.Add(new PnDeviceNode { DeviceId = "IOBlock_3", DeviceName = "io-block-3", GsdPath = Path.Combine(m_Folder, s_GsdName), GsdRefId = "DAP", Interface = new PnDeviceInterfaceNode { InterfaceId = "IOBlock_3_Interface", InterfaceName = "io-block-3-if" } });
             configuration.DeviceListConf[1].DeviceModules[0].GsdRefId = "MOD_UNKNOWN";

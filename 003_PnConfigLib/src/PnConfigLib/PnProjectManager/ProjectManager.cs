@@ -41,7 +41,7 @@ namespace PnConfigLib.PnProjectManager
             {
                 new ConfigReader.ConfigReader().DeserializeXMLFiles(configFilePath, out Configuration configuration,
                     listOfNodesFilePath, out ListOfNodes listOfNodes, topologyFilePath, true, out Topology topology);
-                result = Run(configuration, listOfNodes, topology, listOfNodesFilePath, out _);
+                result = Run(configuration, listOfNodes, topology, listOfNodesFilePath, out _, out _);
             }
             catch (ConsistencyCheckException)
             {
@@ -62,14 +62,21 @@ namespace PnConfigLib.PnProjectManager
 
         /// <summary>
         /// The model's device descriptions are found from the output file's folder where their
-        /// paths are relative.
+        /// paths are relative; a compiled project's data (of its first controller) is written to
+        /// the output file.
         /// </summary>
         internal PnConfigLibResult RunPnConfigLib(Configuration configuration, ListOfNodes listOfNodes, string outputFileFullPath, Topology topology)
         {
             Reset();
             try
             {
-                return Run(AsRead(configuration), AsRead(listOfNodes), AsRead(topology), outputFileFullPath, out _);
+                PnConfigLibResult result = Run(AsRead(configuration), AsRead(listOfNodes), AsRead(topology), outputFileFullPath, out _, out List<HwConfiguration> snapshots);
+                if (result.ReturnObject != null && snapshots.Count > 0 && !string.IsNullOrEmpty(outputFileFullPath))
+                {
+                    new MicroWin.PnData.PnDataParser(snapshots[0].ChildNodes).SaveHwConfigurationData(outputFileFullPath);
+                }
+
+                return result;
             }
             catch (ConsistencyCheckException)
             {
@@ -86,7 +93,7 @@ namespace PnConfigLib.PnProjectManager
         internal PNTiToValue CalculateTiTo(Configuration configuration, ListOfNodes listOfNodes, Topology topology)
         {
             Reset();
-            PnConfigLibResult result = Run(AsRead(configuration), AsRead(listOfNodes), AsRead(topology), null, out Project project);
+            PnConfigLibResult result = Run(AsRead(configuration), AsRead(listOfNodes), AsRead(topology), null, out Project project, out _);
             if (result.ReturnCode == PNConfigLibReturnCode.Failure || project == null)
             {
                 return null;
@@ -136,11 +143,12 @@ namespace PnConfigLib.PnProjectManager
         /// The steps after reading; the project is null when the inputs are found invalid before
         /// it is configured.
         /// </summary>
-        private static PnConfigLibResult Run(Configuration configuration, ListOfNodes listOfNodes, Topology topology, string listOfNodesPath, out Project project)
+        private static PnConfigLibResult Run(Configuration configuration, ListOfNodes listOfNodes, Topology topology, string listOfNodesPath, out Project project, out List<HwConfiguration> snapshots)
         {
             var result = new PnConfigLibResult();
             var cm = new ConsistencyManager();
             project = null;
+            snapshots = new List<HwConfiguration>();
             // A relative custom interface path is found beside the list of nodes, as the GSDML
             // paths are, so that every check reads the one file.
             foreach (PNDriverType driver in listOfNodes.PNDriver ?? new List<PNDriverType>())
@@ -171,7 +179,6 @@ namespace PnConfigLib.PnProjectManager
                 return result;
             }
 
-            var snapshots = new List<HwConfiguration>();
             foreach (CentralDeviceBL centralDeviceBL in project.BusinessLogicList.OfType<CentralDeviceBL>())
             {
                 var snapshot = new HwConfiguration(centralDeviceBL);
