@@ -333,6 +333,22 @@ namespace Tests003Compile
             Assert.Equal("4 4 0 0", IoMapping(IoDevice(Assert.Single(result.ReturnObject).Value, "io-block-1")));
         }
 
+        [Fact]
+        public void ACablesLengthGivesThePortsLineDelay()
+        {
+            // the controller's link to io-block-1 at most 50 m: 300 bit times, and the 50 the check adds
+            string topology = Path.Combine(m_Folder, "Topology.xml");
+            string text = File.ReadAllText(topology);
+            int first = text.IndexOf("max100m", StringComparison.Ordinal);
+            File.WriteAllText(topology, text.Substring(0, first) + "max50m" + text.Substring(first + "max100m".Length));
+
+            PnConfigLibResult result = RunFiles();
+
+            Assert.True(result.ReturnCode == PNConfigLibReturnCode.Success, Messages(result));
+            Assert.EndsWith("020B0008010000000000015E", IoDevice(Assert.Single(result.ReturnObject).Value, "io-block-1").Descendants("Object")
+                .Single(o => (string)o.Attribute("Name") == "Port 1").Descendants("Field").Single(field => (string)field.Attribute("Key") == "32811").Value);
+        }
+
         public static IEnumerable<object[]> Faults()
         {
             // a device's default router outside its subnet

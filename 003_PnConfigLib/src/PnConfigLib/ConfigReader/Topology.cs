@@ -88,7 +88,12 @@ namespace PnConfigLib.ConfigReader.Topology
 
     public enum CableLength
     {
-        max100m
+        max20m,
+        max50m,
+        max100m,
+        max500m,
+        max1000m,
+        max3000m
     }
 
     public enum FiberOpticType
