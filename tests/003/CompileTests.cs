@@ -650,20 +650,39 @@ namespace Tests003Compile
             Assert.True(logic.PNPlannerResults.CalculatedPartRt > 0);
         }
 
-        [Fact]
-        public void AnIsochronousRealTimeSyncDomainFailsWithThePlannersError()
+        /// <summary>
+        /// The blocks also offer the RT class given as sync slaves, and the controller is the domain's sync master.
+        /// </summary>
+        private PnConfigLibResult RunSynchronized(string rtClass, string syncProtocol)
         {
-            // the blocks also offer RT class 3 as sync slaves, and the controller is the domain's sync master
             string gsd = Path.Combine(m_Folder, s_GsdName);
-            File.WriteAllText(gsd, File.ReadAllText(gsd).Replace("SupportedRT_Classes=\"RT_CLASS_1\"", "SupportedRT_Classes=\"RT_CLASS_1 RT_CLASS_3\"")
-                .Replace("<ApplicationRelations NumberOfAR", "<SynchronisationMode SupportedRole=\"SyncSlave\" SupportedSyncProtocols=\"PTCP\"/><ApplicationRelations NumberOfAR"));
-            PnConfigLibResult result = RunFiles((configuration, listOfNodes) =>
+            File.WriteAllText(gsd, File.ReadAllText(gsd).Replace("SupportedRT_Classes=\"RT_CLASS_1\"", $"SupportedRT_Classes=\"RT_CLASS_1 {rtClass}\"")
+                .Replace("<ApplicationRelations NumberOfAR", $"<SynchronisationMode SupportedRole=\"SyncSlave\" SupportedSyncProtocols=\"{syncProtocol}\"/><ApplicationRelations NumberOfAR"));
+            return RunFiles((configuration, listOfNodes) =>
             {
                 foreach (XElement synchronization in configuration.Descendants("Synchronization"))
                 {
                     synchronization.SetAttributeValue("SynchronizationRole", synchronization.Ancestors("CentralDevice").Any() ? "SyncMaster" : "SyncSlave");
                 }
             });
+        }
+
+        [Fact]
+        public void ASynchronizedRealTimeClass2DomainCompilesWithClass2FramesAndTheDevicesSyncData()
+        {
+            PnConfigLibResult result = RunSynchronized("RT_CLASS_2", "RTSync");
+
+            Assert.True(result.ReturnCode == PNConfigLibReturnCode.Success, Messages(result));
+            SyncDomainBusinessLogic logic = SyncDomainLogic();
+            Assert.All(logic.GetFramesOfController(Assert.Single(logic.IOControllerInterfaces)), frame => Assert.Equal(2, frame.FrameClass));
+            XDocument document = Assert.Single(result.ReturnObject).Value;
+            Assert.All(new[] { "io-block-1", "io-block-2" }, name => Assert.Single(IoDevice(document, name).Descendants("Field"), field => (string)field.Attribute("Key") == "32813"));
+        }
+
+        [Fact]
+        public void AnIsochronousRealTimeSyncDomainFailsWithThePlannersError()
+        {
+            PnConfigLibResult result = RunSynchronized("RT_CLASS_3", "PTCP");
 
             Assert.Equal(PNConfigLibReturnCode.Failure, result.ReturnCode);
             Assert.False(SyncDomainLogic().IsPnPlannerSuccessful);

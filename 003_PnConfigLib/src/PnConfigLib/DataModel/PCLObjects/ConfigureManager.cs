@@ -427,8 +427,10 @@ namespace PnConfigLib.DataModel.PCLObjects
             }
 
             pnInterface.SyncDomain = syncDomain.Domain;
-            pnInterface.AttributeAccess.AddAnyAttribute("PnIrtSyncRole",
-                syncRole == SyncRole.SyncMaster ? PnIrtSyncRole.SyncMaster : syncRole == SyncRole.SyncSlave ? PnIrtSyncRole.SyncSlave : PnIrtSyncRole.NotSynchronized);
+            PnIrtSyncRole role = syncRole == SyncRole.SyncMaster ? PnIrtSyncRole.SyncMaster : syncRole == SyncRole.SyncSlave ? PnIrtSyncRole.SyncSlave : PnIrtSyncRole.NotSynchronized;
+            pnInterface.AttributeAccess.AddAnyAttribute("PnIrtSyncRole", role);
+            // the IO connector, whose role the records and the domain's checks read, too
+            ((PclObject)pnInterface.PnIOD ?? pnInterface.PnIOC)?.AttributeAccess.AddAnyAttribute("PnIrtSyncRole", (byte)role);
             return syncDomain.Xml;
         }
 

@@ -73,12 +73,22 @@ namespace PnConfigLib.HWCNBL.PnFrameGeneration
 
         private void AddFrame(Interface deviceInterface, PnIod pnIod, byte direction, int dataLength, long sendClockFactor, long messageId)
         {
-            bool isochronous = deviceInterface.GetAdjustedSyncRole() != PnIrtSyncRole.NotSynchronized;
+            // A synchronized device exchanges RT class 3 frames, or class 2 where its interface
+            // supports that and not class 3; its IO connector keeps the class.
+            PnIoFrameClass frameClass = PnIoFrameClass.Class1Frame;
+            if (deviceInterface.GetAdjustedSyncRole() != PnIrtSyncRole.NotSynchronized)
+            {
+                List<int> supported = (deviceInterface.AttributeAccess.GetAnyAttribute<Enumerated>("PnIoSuppFrameClass", new AttributeAccessCode(), null)?.List ?? new List<object>())
+                    .Select(rtClass => System.Convert.ToInt32(rtClass, System.Globalization.CultureInfo.InvariantCulture)).ToList();
+                frameClass = supported.Contains(2) && !supported.Contains(3) ? PnIoFrameClass.Class2Frame : PnIoFrameClass.Class3Frame;
+            }
+
+            pnIod.AttributeAccess.AddAnyAttribute(Constants.AttributeNames.PN_IO_FRAME_CLASS, (long)frameClass);
             var frame = new PnFrameData(pnIod.GetHashCode())
             {
                 FrameID = messageId,
                 StationNumber = pnIod.AttributeAccess.GetAnyAttribute("PnStationNumber", new AttributeAccessCode(), 0),
-                FrameClass = (long)(isochronous ? PnIoFrameClass.Class3Frame : PnIoFrameClass.Class1Frame),
+                FrameClass = (long)frameClass,
                 FrameDirection = direction,
                 DataLength = dataLength,
                 SendClockFactor = sendClockFactor,
