@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
@@ -49,32 +50,37 @@ namespace Tests.Part001
         [Fact]
         public void ConfigurationIsLoadedSavedToAFileAndLoadedBack()
         {
-            var type = new TRCGroupType { TRACE_GUID = 77, TRACE_COUNT = 3, RECORD_CYCLE = 4, SAMPLE_COUNT = 500, TRIGGER_DELAY = 12 };
+            var type = new TRCGroupType { TRACE_GUID = 77, TRACE_COUNT = 3, RECORD_CYCLE = 4.5f, SAMPLE_COUNT = 500, TRIGGER_DELAY = 12 };
             var trigger = new TRCGroupTrigger();
             trigger.TraceDataList.Add(new TDPUserParameter("speed", 1, 2, 63, 0, 0, 8));
             var triggerXml = Named(trigger.ToXML(), "Trigger");
             triggerXml.Element("TRACED_DATA").Name = Table.TriggerDataElement;
-            var condition = new TRCGroupCondition { Format = Table.TwoValueConditionFormat, COMP_Value1 = 7, COMP_Value2 = 9 };
+            var condition = new TRCGroupCondition { Format = Table.TwoValueConditionFormat, COMP_Value1 = 7.5f, COMP_Value2 = 9 };
             var signalPoint = new TDPInternalVariable("torque", 5, 2, "r80", 1, 3, 8).ToXML();
-            var doc = new XDocument(new XElement("Config", new TRCGroupHeader { Version = 1000003, Mode = 1 }.ToXML(),
+            var doc = new XDocument(new XElement("Config", new TRCGroupHeader { Version = 1000003, Mode = 1, Author = "me", Comment = "a note" }.ToXML(),
                 Named(type.ToXML(), "Type"), triggerXml, Named(condition.ToXML(), "Condition"),
                 new XElement(Table.GroupElement, new XElement(Table.GroupName, "Signal"), new XElement("FORMAT", "IntVar"), signalPoint)));
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
 
+            // read on a machine whose decimal separator is a comma
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
             var loaded = TraceConfigParser.LoadConfigFromXML(doc);
             TraceConfigParser.XDocToXml(TraceConfigParser.SaveConfig(loaded), path);
             string text = File.ReadAllText(path);
             File.Delete(path);
             var saved = XDocument.Parse(text);
             var reloaded = TraceConfigParser.LoadConfigFromXML(saved);
+            CultureInfo.CurrentCulture = culture;
 
             Assert.Contains("\r\n", text);
             foreach (var config in new[] { loaded, reloaded })
             {
                 Assert.Equal(new uint[] { 1000003, 1 }, new uint[] { config.TraceHeader.Version, config.TraceHeader.Mode });
+                Assert.Equal(("me", "a note"), (config.TraceHeader.Author, config.TraceHeader.Comment));
                 Assert.Equal(new[] { 77, 3, 500, 12 }, new[] { config.TraceType.TRACE_GUID, config.TraceType.TRACE_COUNT, (int)config.TraceType.SAMPLE_COUNT, config.TraceType.TRIGGER_DELAY });
-                Assert.Equal(4f, config.TraceType.RECORD_CYCLE);
-                Assert.Equal(new[] { 7f, 9f }, new[] { config.TraceCondition.COMP_Value1, config.TraceCondition.COMP_Value2 });
+                Assert.Equal(4.5f, config.TraceType.RECORD_CYCLE);
+                Assert.Equal(new[] { 7.5f, 9f }, new[] { config.TraceCondition.COMP_Value1, config.TraceCondition.COMP_Value2 });
             }
             var triggerPoint = Assert.IsType<TDPUserParameter>(Assert.Single(loaded.TraceTrigger.TraceDataList));
             Assert.True(XNode.DeepEquals(trigger.TraceDataList[0].ToXML(), triggerPoint.ToXML()));

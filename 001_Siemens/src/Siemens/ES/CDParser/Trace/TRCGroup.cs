@@ -33,10 +33,10 @@ namespace Siemens.ES.CDParser.Trace
             return new XElement("Header",
                         new XElement("Version", new XAttribute("type", "UINT32"), this.Version),
                         new XElement("FormatVersion", new XAttribute("type", "UINT32"), this.FormatVersion),
-                        new XElement("Author", new XAttribute("type", "string"), ""),
+                        new XElement("Author", new XAttribute("type", "string"), this.Author),
                         new XElement("Timestamp", new XAttribute("type", "string"), DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss")),
                         new XElement("Mode", new XAttribute("type", "UINT16"), this.Mode),
-                        new XElement("Comment", new XAttribute("type", "string"), ""));
+                        new XElement("Comment", new XAttribute("type", "string"), this.Comment));
         }
 
         public static TRCGroupHeader FromXElement(XElement headerElement)

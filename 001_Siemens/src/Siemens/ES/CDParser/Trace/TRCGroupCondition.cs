@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 
@@ -301,13 +302,11 @@ namespace Siemens.ES.CDParser.Trace
 
             if (dataName == Resources.StringTable.GetString65())
             {
-                // float.TryParse uses the current culture, so a decimal comma or point is read
-                // according to the machine's settings.
-                group.COMP_Value1 = float.TryParse(value, out float val1) ? val1 : 0f;
+                group.COMP_Value1 = float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out float val1) ? val1 : 0f;
             }
             else if (dataName == Resources.StringTable.GetString66())
             {
-                group.COMP_Value2 = float.TryParse(value, out float val2) ? val2 : 0f;
+                group.COMP_Value2 = float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out float val2) ? val2 : 0f;
             }
             else if (dataName == Resources.StringTable.GetString67())
             {

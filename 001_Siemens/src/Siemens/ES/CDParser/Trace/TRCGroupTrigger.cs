@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 
@@ -471,9 +472,7 @@ namespace Siemens.ES.CDParser.Trace
             }
             else if (dataName == Resources.StringTable.GetString82())
             {
-                // float.TryParse uses the current culture, so the decimal separator depends on the
-                // machine.
-                group.RECORD_CYCLE = float.TryParse(value, out float recordCycle) ? recordCycle : 1f;
+                group.RECORD_CYCLE = float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out float recordCycle) ? recordCycle : 1f;
             }
             else if (dataName == Resources.StringTable.GetString83())
             {
@@ -497,7 +496,7 @@ namespace Siemens.ES.CDParser.Trace
             }
             else if (dataName == Resources.StringTable.GetString88())
             {
-                group.RECORD_TIMEBASE = float.TryParse(value, out float timeBase) ? timeBase : 0f;
+                group.RECORD_TIMEBASE = float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out float timeBase) ? timeBase : 0f;
             }
         }
     }
