@@ -144,6 +144,12 @@ namespace Tests.Part008
 
             Assert.True(parameters.WriteParamBit(Address(8995, 1, ParamDataTypes.UInt16, true, 2)));
             Assert.Equal((ushort)4, parameters.ReadParam(Address(8995, 1)));
+
+            // a bit of a signed value and of an unsigned one with its top bit set
+            Assert.True(parameters.WriteParamBit(Address(29110, 0, ParamDataTypes.Int16, false, 2)));
+            Assert.Equal((short)-5, parameters.ReadParam(Address(29110)));
+            Assert.True(parameters.WriteParamBit(Address(3980, 0, ParamDataTypes.UInt32, true, 31)));
+            Assert.Equal(new[] { "1", "0" }, new[] { 31, 30 }.Select(bit => parameters.ReadParam(Address(3980, 0, ParamDataTypes.UInt32, null, bit)).ToString()));
         }
 
         [Fact]

@@ -24,11 +24,22 @@ internal static class BitMask
     {
         Type type = bitSet.GetType();
         uint num = ((uint)1 << bit);
-        // Round-trips through uint, so the result has the input's runtime type. Setting a bit that
-        // does not fit that type makes ChangeType throw OverflowException.
-        uint num2 = (uint)Convert.ChangeType(bitSet, TypeCode.UInt32, CultureInfo.InvariantCulture);
+        // Round-trips through the value's bits as uint, so the result has the input's runtime type;
+        // a signed value keeps its sign bit. Setting a bit that does not fit an unsigned type makes
+        // ChangeType throw OverflowException.
+        uint num2 = unchecked((uint)Convert.ToInt64(bitSet, CultureInfo.InvariantCulture));
         num2 = (value ? (num2 | num) : (num2 & ~num));
-        return Convert.ChangeType(num2, type, CultureInfo.InvariantCulture);
+        switch (Type.GetTypeCode(type))
+        {
+            case TypeCode.SByte:
+                return unchecked((sbyte)num2);
+            case TypeCode.Int16:
+                return unchecked((short)num2);
+            case TypeCode.Int32:
+                return unchecked((int)num2);
+            default:
+                return Convert.ChangeType(num2, type, CultureInfo.InvariantCulture);
+        }
     }
 
     private static bool IsSingleBit(ulong bit)

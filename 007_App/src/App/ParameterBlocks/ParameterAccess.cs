@@ -111,9 +111,8 @@ namespace App.ParameterBlocks
         private int GetBitValue()
         {
             if (_parameter.BitNumber < 0) throw new ArgumentOutOfRangeException(StringTable.GetString104(), StringTable.GetString105());
-            // Example: a value of 6 with BitNumber 1 gives (6 >> 1) & 1 = 1. Convert.ToInt32
-            // throws if the raw value is above int range.
-            return (Convert.ToInt32(_value) >> _parameter.BitNumber) & 1;
+            // Example: a value of 6 with BitNumber 1 gives (6 >> 1) & 1 = 1.
+            return (int)((Convert.ToInt64(_value) >> _parameter.BitNumber) & 1);
         }
 
         /// <summary>
