@@ -469,11 +469,11 @@ namespace Tests003Compile
         /// their own (port 2 of each to port 1 of the other) in the subnet's MRP domain
         /// "ring-alpha", the first as manager, the second in the role given.
         /// </summary>
-        private PnConfigLibResult RunRing(string secondRole)
+        private PnConfigLibResult RunRing(string secondRole, string ringPorts = "IsDefaultRingport=\"true\" SupportsRingportConfig=\"true\"")
         {
             string gsd = Path.Combine(m_Folder, s_GsdName);
             File.WriteAllText(gsd, File.ReadAllText(gsd).Replace("<ApplicationRelations NumberOfAR", "<MediaRedundancy SupportedRole=\"Client;Manager;Manager (Auto)\"/><ApplicationRelations NumberOfAR")
-                .Replace("MAUTypes=\"16\"", "MAUTypes=\"16\" IsDefaultRingport=\"true\" SupportsRingportConfig=\"true\""));
+                .Replace("MAUTypes=\"16\"", "MAUTypes=\"16\" " + ringPorts));
             string topology = Path.Combine(m_Folder, "Topology.xml");
             File.WriteAllText(topology, File.ReadAllText(topology).Replace("\"PNDriver_1\" InterfaceRefID=\"PNDriver_1_Interface\" PortNumber=\"1\"", "\"IOBlock_2\" InterfaceRefID=\"IOBlock_2_Interface\" PortNumber=\"2\""));
             return RunFiles((configuration, listOfNodes) =>
@@ -513,6 +513,16 @@ namespace Tests003Compile
 
             Assert.Equal(PNConfigLibReturnCode.Failure, result.ReturnCode);
             Assert.Equal("Mrp more than one manager.", Assert.Single(result.Messages).Message);
+        }
+
+        [Fact]
+        public void RingMembersWithoutDefaultRingPortsCompileWithoutRingPortRecords()
+        {
+            // ports that may be configured as ring ports, none of them a default ring port
+            PnConfigLibResult result = RunRing("Client", "SupportsRingportConfig=\"true\"");
+
+            Assert.True(result.ReturnCode == PNConfigLibReturnCode.Success, Messages(result));
+            Assert.DoesNotContain(Assert.Single(result.ReturnObject).Value.Descendants("Field"), field => (string)field.Attribute("Key") == "32851");
         }
 
         /// <summary>

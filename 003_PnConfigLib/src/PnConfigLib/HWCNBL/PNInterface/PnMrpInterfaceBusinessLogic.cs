@@ -23,12 +23,12 @@ namespace PnConfigLib.HWCNBL.PNInterface
         }
 
         /// <summary>
-        /// The ring ports of the interface's ring instances; null where it is in no ring.
+        /// The ring ports of the interface's ring instances; none where it is in no ring.
         /// </summary>
         private void GenericMethodGetSelectedRingPorts(IMethodData methodData)
         {
             List<Port> ringPorts = Interface.MrpDomainInstances.Where(instance => instance.RingPorts != null).SelectMany(instance => instance.RingPorts).Distinct().ToList();
-            methodData.Arguments[Constants.Methods.GetSelectedRingPorts.SelectedRingPorts] = ringPorts.Count == 0 ? null : ringPorts;
+            methodData.Arguments[Constants.Methods.GetSelectedRingPorts.SelectedRingPorts] = ringPorts;
             methodData.ReturnValue = ringPorts.Count != 0;
         }
 
