@@ -424,6 +424,41 @@ namespace Tests003Compile
             Assert.Single(result.ReturnObject);
         }
 
+        [Fact]
+        public void ADeviceSharedByTwoControllersWithOneSendClockCompilesWithoutAWarning()
+        {
+            // a second controller with an IO system of its own in the same sync domain; io-block-2 shared by both
+            string gsd = Path.Combine(m_Folder, s_GsdName);
+            File.WriteAllText(gsd, File.ReadAllText(gsd).Replace("FixedInSlots=\"0\">", "FixedInSlots=\"0\" SharedDeviceSupported=\"true\">")
+                .Replace("NumberOfAR=\"1\"", "NumberOfAR=\"2\""));
+            PnConfigLibResult result = RunFiles((configuration, listOfNodes) =>
+            {
+                XElement Copy(XElement element, params (string Name, object Value)[] attributes)
+                {
+                    var copy = new XElement(element);
+                    foreach ((string name, object value) in attributes)
+                    {
+                        copy.DescendantsAndSelf().First(e => e.Attribute(name) != null).SetAttributeValue(name, value);
+                    }
+
+                    element.AddAfterSelf(copy);
+                    return copy;
+                }
+
+                Copy(listOfNodes.Root.Element("PNDriver"), ("DeviceID", "PNDriver_2"), ("DeviceName", "controller-2"), ("InterfaceID", "PNDriver_2_Interface"));
+                Copy(configuration.Descendants("CentralDevice").Single(), ("DeviceRefID", "PNDriver_2"), ("InterfaceRefID", "PNDriver_2_Interface"),
+                    ("IOSystemRefID", "PROFINETIO-System_101"), ("IPAddress", "192.168.0.10")).Descendants("PNDeviceName").Single().Value = "controller-2";
+                Copy(configuration.Descendants("IOSystem").Single(), ("IOSystemID", "PROFINETIO-System_101"), ("IOSystemNumber", 101));
+                XElement device = Device(configuration, "IOBlock_2");
+                device.Descendants("EthernetAddresses").Single().Attribute("IOSystemRefID").Remove();
+                device.Descendants("Synchronization").Single().Attribute("SyncDomainRefID").Remove();
+                device.Add(new XElement("SharedDevice", new XAttribute("DeviceRefID", "PNDriver_1"), new XAttribute("IsPDEVShared", true), new XElement("SharedModule", new XAttribute("ModuleRefID", "IOBlock_2_Out"))),
+                    new XElement("SharedDevice", new XAttribute("DeviceRefID", "PNDriver_2")));
+            });
+
+            Assert.True(result.ReturnCode == PNConfigLibReturnCode.Success, Messages(result));
+        }
+
         [Theory]
         [InlineData(true)]
         [InlineData(false)]

@@ -202,11 +202,10 @@ namespace PnConfigLib.Consistency
                         else
                         {
                             // The referenced sync domain must exist in some subnet, since the
-                            // result is dereferenced. Unlike the branch above, this path adds the
-                            // value even when it is already in the list.
+                            // result is dereferenced.
                             sendClock = configuration.Subnet.SelectMany(s => s.DomainManagement.SyncDomains).FirstOrDefault(s =>
                                 s.SyncDomainID == assignedCentralDevice.CentralDeviceInterface.AdvancedOptions.RealTimeSettings.Synchronization.SyncDomainRefID).SendClock;
-                            if (!sendClock.Equals(0))
+                            if (!sendClock.Equals(0) && !sendClockList.Contains(sendClock))
                             {
                                 sendClockList.Add(sendClock);
                             }
@@ -242,8 +241,7 @@ namespace PnConfigLib.Consistency
                     }
                 }
 
-                // Differing controller send clocks only produce a warning. Because the sync-domain
-                // path can add duplicates, two equal clocks can also trigger it.
+                // Differing controller send clocks only produce a warning.
                 if (sendClockList.Count > 1)
                 {
                     ConsistencyLogger.Log(ConsistencyType.XML, LogSeverity.Warning, string.Empty, "XML_IOControllersOfIODeviceHasDifferentSendClock", xmlDecentralDevice.DeviceRefID);
