@@ -220,6 +220,28 @@ namespace Tests003Compile
             Assert.Contains(Convert.ToHexString(Encoding.ASCII.GetBytes("port-002\nio-block-1")), ports[0].Descendants("Field").Single(field => (string)field.Attribute("Key") == "32811").Value);
         }
 
+        [Theory]
+        [InlineData("30", false)]
+        [InlineData("60", true)]
+        public void ARecordValueLiesInOneOfTheValuesItsDescriptionAllows(string limit, bool allowed)
+        {
+            // record 1's limit (byte 1) allows 0..20 and 50..100; its mode (byte 0) becomes signed, named by a value list
+            // from -1 to 1
+            string gsd = Path.Combine(m_Folder, s_GsdName);
+            File.WriteAllText(gsd, File.ReadAllText(gsd).Replace("AllowedValues=\"0..100\"", "AllowedValues=\"0..20 50..100\"")
+                .Replace("<Ref DataType=\"Unsigned8\" ByteOffset=\"0\" DefaultValue=\"1\" AllowedValues=\"0..2\"",
+                    "<Ref DataType=\"Integer8\" ByteOffset=\"0\" DefaultValue=\"1\" AllowedValues=\"-1..1\" ValueItemTarget=\"VI_MODE\"")
+                .Replace("</SubmoduleList>", "</SubmoduleList><ValueList><ValueItem ID=\"VI_MODE\"><Assignments><Assign Content=\"-1\" TextId=\"T_Mode\"/>"
+                    + "<Assign Content=\"0\" TextId=\"T_Mode\"/><Assign Content=\"1\" TextId=\"T_Mode\"/></Assignments></ValueItem></ValueList>"));
+            PnConfigLibResult result = RunFiles((configuration, listOfNodes) => Device(configuration, "IOBlock_2").Element("Module").Add(new XElement("ParameterRecordDataItems",
+                new XElement("ParameterRecordDataItem", new XAttribute("GSDRefIndex", 1), new XElement("Ref", new XAttribute("ByteOffset", 0), new XAttribute("Value", -1)),
+                    new XElement("Ref", new XAttribute("ByteOffset", 1), new XAttribute("Value", limit))))));
+
+            Assert.Equal(allowed ? PNConfigLibReturnCode.Success : PNConfigLibReturnCode.Failure, result.ReturnCode);
+            Assert.Equal(allowed ? "FF3C" : "XML: Parameter record data not allowed value.",
+                allowed ? Record1(IoDevice(result.ReturnObject.Values.Single(), "io-block-2")) : Assert.Single(result.Messages).Message);
+        }
+
         [Fact]
         public void EachRunReadsTheDescriptionAsItIsThen()
         {

@@ -375,8 +375,8 @@ namespace PnConfigLib.Consistency
         }
 
         /// <summary>
-        /// A numeric value is one of the ref's named values or lies in its range; a ref that
-        /// names neither takes any value.
+        /// A numeric value is one of the ref's named values or lies in one of its ranges; a ref
+        /// that names neither takes any value.
         /// </summary>
         private static bool IsValueAllowed(RefData refData, string value)
         {
@@ -389,7 +389,7 @@ namespace PnConfigLib.Consistency
                 ? GsdDescription.Number(text.ToString()) : decimal.Parse(text.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture);
             return refData.ValueType == ValueTypes.Enum
                 ? refData.Values.OfType<ValueItem>().Any(item => Number(item.Value) == number)
-                : refData.Values.OfType<AreaItem>().All(area => Number(area.MinValue) <= number && number <= Number(area.MaxValue));
+                : refData.Values.OfType<AreaItem>().Any(area => Number(area.MinValue) <= number && number <= Number(area.MaxValue));
         }
 
         /// <summary>

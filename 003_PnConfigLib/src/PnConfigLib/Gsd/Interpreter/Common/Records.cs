@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
@@ -103,12 +104,14 @@ namespace PnConfigLib.Gsd.Interpreter.Common
             Name = description.Text(NameTextID);
             ParamID = (string)element.Attribute("ID");
 
-            string allowedValues = (string)element.Attribute("AllowedValues");
-            string[] allowed = allowedValues?.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            // each allowed entry a single value or a range "a..b", values signed or hexadecimal
+            AreaItem[] areas = ((string)element.Attribute("AllowedValues"))?.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(entry => entry.Split(new[] { ".." }, StringSplitOptions.None)).Select(ends => new AreaItem(ends[0], ends[ends.Length - 1])).ToArray();
+            decimal Value(object text) => text.ToString().StartsWith("0x", StringComparison.OrdinalIgnoreCase)
+                ? GsdDescription.Number(text.ToString()) : decimal.Parse(text.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture);
             XElement valueItem = description.ById((string)element.Attribute("ValueItemTarget"));
-            uint[] allowedNumbers = valueItem != null ? GsdDescription.ValueList(allowedValues) : null;
             ValueItem[] items = valueItem?.Elements(GsdDescription.Ns + "Assignments").Elements(GsdDescription.Ns + "Assign")
-                .Where(assign => allowedNumbers == null || allowedNumbers.Contains(GsdDescription.Number((string)assign.Attribute("Content"))))
+                .Where(assign => areas == null || areas.Any(area => Value(area.MinValue) <= Value((string)assign.Attribute("Content")) && Value((string)assign.Attribute("Content")) <= Value(area.MaxValue)))
                 .Select(assign => new ValueItem((string)assign.Attribute("Content"), description.TextOf(assign)))
                 .ToArray();
             if (items != null && items.Length > 0)
@@ -116,10 +119,9 @@ namespace PnConfigLib.Gsd.Interpreter.Common
                 Values = items;
                 ValueType = ValueTypes.Enum;
             }
-            else if (allowed != null && allowed.Length > 0)
+            else if (areas != null && areas.Length > 0)
             {
-                string first = allowed[0], last = allowed[allowed.Length - 1];
-                Values = new[] { new AreaItem(first.Split(new[] { ".." }, StringSplitOptions.None)[0], last.Split(new[] { ".." }, StringSplitOptions.None).Last()) };
+                Values = areas;
                 ValueType = ValueTypes.Area;
             }
         }
