@@ -243,6 +243,29 @@ namespace Tests003Compile
         }
 
         [Fact]
+        public void AModulesVirtualSubmodulesSitInTheirSubslotsAndOneTheConfigurationNamesIsMadeOnce()
+        {
+            // a module of an input submodule fixed in subslot 1 and an output submodule fixed in subslot 2, the latter
+            // configured with its outputs at 10
+            string Item(string id, int subslot, string data) => $"<VirtualSubmoduleItem ID=\"{id}\" SubmoduleIdentNumber=\"0x0000004{subslot}\" FixedInSubslots=\"{subslot}\">"
+                + $"<IOData>{data}</IOData><ModuleInfo><Name TextId=\"T_ModOut\"/></ModuleInfo></VirtualSubmoduleItem>";
+            string gsd = Path.Combine(m_Folder, s_GsdName);
+            File.WriteAllText(gsd, File.ReadAllText(gsd).Replace("</UseableModules>", "<ModuleItemRef ModuleItemTarget=\"MOD_TWO\" AllowedInSlots=\"1..2\"/></UseableModules>")
+                .Replace("</ModuleList>", "<ModuleItem ID=\"MOD_TWO\" ModuleIdentNumber=\"0x00000040\"><ModuleInfo><Name TextId=\"T_ModOut\"/></ModuleInfo><VirtualSubmoduleList>"
+                    + Item("TWO_IN", 1, "<Input><DataItem DataType=\"Unsigned8\" TextId=\"T_In\"/></Input>") + Item("TWO_OUT", 2, "<Output><DataItem DataType=\"Unsigned16\" TextId=\"T_Out\"/></Output>")
+                    + "</VirtualSubmoduleList></ModuleItem></ModuleList>"));
+            PnConfigLibResult result = RunFiles((configuration, listOfNodes) => Device(configuration, "IOBlock_2").Add(
+                new XElement("Module", new XAttribute("ModuleID", "IOBlock_2_Two"), new XAttribute("SlotNumber", 2), new XAttribute("GSDRefID", "MOD_TWO"),
+                    new XElement("Submodule", new XAttribute("SubmoduleID", "IOBlock_2_Two_Out"), new XAttribute("SubslotNumber", 2), new XAttribute("GSDRefID", "TWO_OUT"),
+                        new XElement("IOAddresses", new XElement("OutputAddresses", new XAttribute("StartAddress", 10)))))));
+
+            Assert.True(result.ReturnCode == PNConfigLibReturnCode.Success, Messages(result));
+            XElement module = IoDevice(Assert.Single(result.ReturnObject).Value, "io-block-2").Elements("Object").Single(o => (string)o.Attribute("Name") == "IOBlock_2_Two");
+            Assert.Equal(new[] { ("1", "4 1 0 0"), ("2", "0 0 10 2") }, module.Elements("Object").Where(o => o.Descendants("Variable").Any(v => (string)v.Attribute("Name") == "IOmapping"))
+                .Select(o => (o.Elements("Key").Single(key => (string)key.Attribute("AID") == "2").Value, IoMapping(o))).OrderBy(pair => pair.Item1));
+        }
+
+        [Fact]
         public void EachRunReadsTheDescriptionAsItIsThen()
         {
             string Run() => Record1(IoDevice(Assert.Single(RunFiles().ReturnObject).Value, "io-block-2"));

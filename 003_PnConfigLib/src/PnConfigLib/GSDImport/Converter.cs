@@ -119,9 +119,9 @@ namespace PnConfigLib.GSDImport
 
         /// <summary>
         /// Converts the module and hands the subslot layout the conversion collected on to the
-        /// entry given, with the attributes of the conversion: its virtual submodules, its
-        /// pluggable submodules and ports with their subslots, and its system-defined ports by
-        /// subslot.
+        /// entry given, with the attributes of the conversion: its virtual submodules (in their
+        /// subslots), its pluggable submodules and ports with their subslots, and its
+        /// system-defined ports by subslot.
         /// </summary>
         private static ModuleCatalog ConvertModule(Module gsdModule, ModuleCatalog module, string fileName)
         {
@@ -134,9 +134,17 @@ namespace PnConfigLib.GSDImport
 
             module.AvailableSubSlots = converted.AvailableSubSlots;
             SubslotHelper subslots = converter.SubslotHelper;
-            foreach (VirtualSubmodule submodule in subslots.VirtualSubmodules.Values)
+            foreach (KeyValuePair<string, VirtualSubmodule> submodule in subslots.VirtualSubmodules)
             {
-                module.VirtualSubmoduleList.Add(new SubmoduleConverter(submodule).Convert(fileName));
+                // in the first subslot its plug data fixes it in
+                SubmoduleCatalog virtualSubmodule = new SubmoduleConverter(submodule.Value).Convert(fileName);
+                uint[] fixedIn = subslots.VirtualSubmodulePlugData.GetValueOrDefault(submodule.Key)?.FixedInSlots;
+                if (fixedIn != null && fixedIn.Length > 0)
+                {
+                    virtualSubmodule.AttributeAccess.AddAnyAttribute("PnSubslotNumber", (int)fixedIn[0]);
+                }
+
+                module.VirtualSubmoduleList.Add(virtualSubmodule);
             }
 
             foreach (KeyValuePair<string, ModulePlugData> plugData in subslots.PhysicalSubmodulePlugData)

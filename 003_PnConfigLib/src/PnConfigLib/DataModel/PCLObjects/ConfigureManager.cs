@@ -311,7 +311,9 @@ namespace PnConfigLib.DataModel.PCLObjects
             CopyAttributes(catalog, module);
             module.AttributeAccess.AddAnyAttribute("Name", xmlModule.ModuleID);
             module.AttributeAccess.AddAnyAttribute("PositionNumber", xmlModule.SlotNumber);
-            foreach (SubmoduleCatalog virtualSubmodule in catalog.VirtualSubmoduleList)
+            // a virtual submodule the configuration names is made as it configures it, below
+            foreach (SubmoduleCatalog virtualSubmodule in catalog.VirtualSubmoduleList.Where(virtualSubmodule => xmlModule.Submodule?.Any(xmlSubmodule =>
+                xmlSubmodule.GSDRefID == virtualSubmodule.AttributeAccess.GetAnyAttribute<string>("GsdId", new AttributeAccessCode(), null)) != true))
             {
                 var submodule = new Submodule(virtualSubmodule, virtualSubmodule.AttributeAccess.GetAnyAttribute<int>("PnSubslotNumber", new AttributeAccessCode(), 1));
                 CopyAttributes(virtualSubmodule, submodule);
