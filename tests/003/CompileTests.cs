@@ -266,6 +266,27 @@ namespace Tests003Compile
         }
 
         [Fact]
+        public void APluggablePortTheConfigurationPlugsIsMadeInItsSubslot()
+        {
+            // io-block-2's access point takes a pluggable port in subslot 32771, which its port 3 plugs; io-block-1's port 1
+            // (the controller's partner before) is linked to it
+            string gsd = Path.Combine(m_Folder, s_GsdName);
+            File.WriteAllText(gsd, File.ReadAllText(gsd).Replace("FixedInSlots=\"0\">", "FixedInSlots=\"0\" PhysicalSubslots=\"32771\">")
+                .Replace("</UseableModules>", "</UseableModules><UseableSubmodules><SubmoduleItemRef SubmoduleItemTarget=\"PORT_PLUG\" AllowedInSubslots=\"32771\"/></UseableSubmodules>")
+                .Replace("</SubmoduleList>", "<PortSubmoduleItem ID=\"PORT_PLUG\" SubslotNumber=\"32771\" SubmoduleIdentNumber=\"0x00000004\" TextId=\"T_P2\" MAUTypes=\"16\"/></SubmoduleList>"));
+            string topology = Path.Combine(m_Folder, "Topology.xml");
+            File.WriteAllText(topology, File.ReadAllText(topology).Replace("DeviceRefID=\"PNDriver_1\" InterfaceRefID=\"PNDriver_1_Interface\" PortNumber=\"1\"",
+                "DeviceRefID=\"IOBlock_2\" InterfaceRefID=\"IOBlock_2_Interface\" PortNumber=\"3\""));
+            PnConfigLibResult result = RunFiles((configuration, listOfNodes) => Device(configuration, "IOBlock_2").Descendants("AdvancedOptions").Single().Add(
+                new XElement("Ports", new XElement("Port", new XAttribute("PortNumber", 3), new XAttribute("GSDRefID", "PORT_PLUG"), new XAttribute("SubslotNumber", 32771)))));
+
+            Assert.True(result.ReturnCode == PNConfigLibReturnCode.Success, Messages(result));
+            XElement port = IoDevice(Assert.Single(result.ReturnObject).Value, "io-block-2").Descendants("Object").Single(o => (string)o.Attribute("Name") == "Port 3");
+            Assert.Equal("32771", port.Elements("Key").Single(key => (string)key.Attribute("AID") == "2").Value);
+            Assert.Contains(Convert.ToHexString(Encoding.ASCII.GetBytes("port-001\nio-block-1")), port.Descendants("Field").Single(field => (string)field.Attribute("Key") == "32811").Value);
+        }
+
+        [Fact]
         public void EachRunReadsTheDescriptionAsItIsThen()
         {
             string Run() => Record1(IoDevice(Assert.Single(RunFiles().ReturnObject).Value, "io-block-2"));

@@ -158,6 +158,7 @@ namespace PnConfigLib.GSDImport
                 if (plugData != null)
                 {
                     module.PluggableSubmoduleList[port.GsdID] = plugData;
+                    module.PluggablePorts[port.GsdID] = new PortSubmoduleConverter(port).Convert(fileName);
                 }
             }
 

@@ -68,6 +68,11 @@ namespace PnConfigLib.DataModel.PCLCatalogObjects
         /// The ports the module brings, by subslot number.
         /// </summary>
         public Dictionary<uint, PortCatalog> SystemDefinedPorts { get; } = new Dictionary<uint, PortCatalog>();
+
+        /// <summary>
+        /// The pluggable port submodules the module takes, by ID.
+        /// </summary>
+        public Dictionary<string, PortCatalog> PluggablePorts { get; } = new Dictionary<string, PortCatalog>();
     }
 
     /// <summary>

@@ -217,7 +217,7 @@ namespace PnConfigLib.DataModel.PCLObjects
 
             Dictionary<uint, PortCatalog> ports = new Dictionary<uint, PortCatalog>();
             FillSystemDefinedValuesToPort(FillPortCatalogValues(catalog, gsdFileName), null, ports);
-            AddPorts(pnInterface.AddPort, ports.Values, xmlInterface.AdvancedOptions?.Ports);
+            AddPorts(pnInterface.AddPort, ports.Values, xmlInterface.AdvancedOptions?.Ports, catalog);
             SyncDomainType syncDomain = Synchronize(pnInterface, xmlInterface.EthernetAddresses?.SubnetRefID, xmlInterface.AdvancedOptions?.RealTimeSettings?.Synchronization?.SyncDomainRefID,
                 xmlInterface.AdvancedOptions?.RealTimeSettings?.Synchronization?.SynchronizationRole ?? SyncRole.Unsynchronized);
             pnInterface.AttributeAccess.AddAnyAttribute(PnConstants.AttributeNamePnIsochron, xmlInterface.IsochronousMode?.IsoModeEnabled ?? false);
@@ -343,7 +343,7 @@ namespace PnConfigLib.DataModel.PCLObjects
                 submodule.AttributeAccess.AddAnyAttribute("ParameterRecordDataItems", xmlSubmodule.ParameterRecordDataItems);
             }
 
-            AddPorts(module.AddPort, catalog.SystemDefinedPorts.Values, xmlModule.Port);
+            AddPorts(module.AddPort, catalog.SystemDefinedPorts.Values, xmlModule.Port, catalog);
             return module;
         }
 
@@ -455,21 +455,27 @@ namespace PnConfigLib.DataModel.PCLObjects
         }
 
         /// <summary>
-        /// One port per catalogue entry, numbered from 1 in subslot order, named as the
+        /// One port per catalogue entry, and per pluggable port of the module that the
+        /// configuration plugs in a subslot, numbered from 1 in subslot order, named as the
         /// configuration's port of that number names it.
         /// </summary>
-        private void AddPorts(Action<Port> add, IEnumerable<PortCatalog> catalogPorts, List<PortType> xmlPorts)
+        private void AddPorts(Action<Port> add, IEnumerable<PortCatalog> catalogPorts, List<PortType> xmlPorts, ModuleCatalog module = null)
         {
+            IEnumerable<(int Subslot, PortCatalog Catalog)> plugged = (xmlPorts ?? new List<PortType>())
+                .Where(xmlPort => xmlPort.SubslotNumberSpecified && xmlPort.GSDRefID != null && module?.PluggablePorts.ContainsKey(xmlPort.GSDRefID) == true)
+                .Select(xmlPort => ((int)xmlPort.SubslotNumber, module.PluggablePorts[xmlPort.GSDRefID]));
             int portNumber = 0;
-            foreach (PortCatalog catalogPort in catalogPorts.OrderBy(port => port.AttributeAccess.GetAnyAttribute<int>("PnSubslotNumber", new AttributeAccessCode(), 0)))
+            foreach ((int subslot, PortCatalog catalogPort) in catalogPorts.Select(port => (port.AttributeAccess.GetAnyAttribute<int>("PnSubslotNumber", new AttributeAccessCode(), 0), port))
+                .Concat(plugged).OrderBy(port => port.Item1))
             {
                 portNumber++;
-                var port = new Port(portNumber, catalogPort.AttributeAccess.GetAnyAttribute<int>("PnSubslotNumber", new AttributeAccessCode(), 32768 + portNumber))
+                var port = new Port(portNumber, subslot == 0 ? 32768 + portNumber : subslot)
                 {
                     PCLCatalogObject = catalogPort,
                     LAddress = NewLAddress()
                 };
                 CopyAttributes(catalogPort, port);
+                port.AttributeAccess.AddAnyAttribute("PnSubslotNumber", subslot == 0 ? 32768 + portNumber : subslot);
                 port.AttributeAccess.AddAnyAttribute("PnPortNumber", portNumber);
                 port.AttributeAccess.AddAnyAttribute("PositionNumber", portNumber);
                 add(port);
