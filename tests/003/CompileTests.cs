@@ -245,14 +245,16 @@ namespace Tests003Compile
         [Fact]
         public void AModulesVirtualSubmodulesSitInTheirSubslotsAndOneTheConfigurationNamesIsMadeOnce()
         {
-            // a module of an input submodule fixed in subslot 1 and an output submodule fixed in subslot 2, the latter
-            // configured with its outputs at 10
+            // a module of an input submodule fixed in subslot 1 (a byte, a value with its status byte, two bytes with status
+            // bits and a 4-byte safety trailer: 12 bytes) and an output submodule fixed in subslot 2, the latter configured
+            // with its outputs at 10
             string Item(string id, int subslot, string data) => $"<VirtualSubmoduleItem ID=\"{id}\" SubmoduleIdentNumber=\"0x0000004{subslot}\" FixedInSubslots=\"{subslot}\">"
                 + $"<IOData>{data}</IOData><ModuleInfo><Name TextId=\"T_ModOut\"/></ModuleInfo></VirtualSubmoduleItem>";
             string gsd = Path.Combine(m_Folder, s_GsdName);
             File.WriteAllText(gsd, File.ReadAllText(gsd).Replace("</UseableModules>", "<ModuleItemRef ModuleItemTarget=\"MOD_TWO\" AllowedInSlots=\"1..2\"/></UseableModules>")
                 .Replace("</ModuleList>", "<ModuleItem ID=\"MOD_TWO\" ModuleIdentNumber=\"0x00000040\"><ModuleInfo><Name TextId=\"T_ModOut\"/></ModuleInfo><VirtualSubmoduleList>"
-                    + Item("TWO_IN", 1, "<Input><DataItem DataType=\"Unsigned8\" TextId=\"T_In\"/></Input>") + Item("TWO_OUT", 2, "<Output><DataItem DataType=\"Unsigned16\" TextId=\"T_Out\"/></Output>")
+                    + Item("TWO_IN", 1, "<Input>" + string.Concat(new[] { "Unsigned8", "Float32+Status", "Unsigned16_S", "F_MessageTrailer4Byte" }
+                    .Select(type => $"<DataItem DataType=\"{type}\" TextId=\"T_In\"/>")) + "</Input>") + Item("TWO_OUT", 2, "<Output><DataItem DataType=\"Unsigned16\" TextId=\"T_Out\"/></Output>")
                     + "</VirtualSubmoduleList></ModuleItem></ModuleList>"));
             PnConfigLibResult result = RunFiles((configuration, listOfNodes) => Device(configuration, "IOBlock_2").Add(
                 new XElement("Module", new XAttribute("ModuleID", "IOBlock_2_Two"), new XAttribute("SlotNumber", 2), new XAttribute("GSDRefID", "MOD_TWO"),
@@ -261,7 +263,7 @@ namespace Tests003Compile
 
             Assert.True(result.ReturnCode == PNConfigLibReturnCode.Success, Messages(result));
             XElement module = IoDevice(Assert.Single(result.ReturnObject).Value, "io-block-2").Elements("Object").Single(o => (string)o.Attribute("Name") == "IOBlock_2_Two");
-            Assert.Equal(new[] { ("1", "4 1 0 0"), ("2", "0 0 10 2") }, module.Elements("Object").Where(o => o.Descendants("Variable").Any(v => (string)v.Attribute("Name") == "IOmapping"))
+            Assert.Equal(new[] { ("1", "4 12 0 0"), ("2", "0 0 10 2") }, module.Elements("Object").Where(o => o.Descendants("Variable").Any(v => (string)v.Attribute("Name") == "IOmapping"))
                 .Select(o => (o.Elements("Key").Single(key => (string)key.Attribute("AID") == "2").Value, IoMapping(o))).OrderBy(pair => pair.Item1));
         }
 

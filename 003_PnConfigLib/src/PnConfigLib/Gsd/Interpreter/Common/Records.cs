@@ -163,15 +163,15 @@ namespace PnConfigLib.Gsd.Interpreter.Common
         {
             switch (dataType)
             {
-                case "Bit": case "BitArea": case "Boolean": case "Integer8": case "Unsigned8":
+                case "Bit": case "BitArea": case "Boolean": case "Integer8": case "Unsigned8": case "Unsigned8_S":
                     return 1;
-                case "Integer16": case "Unsigned16": case "Unsigned8+Unsigned8": case "N2": case "X2": case "R2": case "T2": case "D2":
+                case "Integer16": case "Unsigned16": case "Integer16_S": case "Unsigned16_S": case "Unsigned8+Unsigned8": case "N2": case "X2": case "R2": case "T2": case "D2":
                     return 2;
                 case "OctetString2+Unsigned8":
                     return 3;
-                case "Integer32": case "Unsigned32": case "Float32": case "N4": case "X4": case "T4":
+                case "Integer32": case "Unsigned32": case "Float32": case "N4": case "X4": case "T4": case "F_MessageTrailer4Byte":
                     return 4;
-                case "Float32+Unsigned8":
+                case "Float32+Unsigned8": case "Float32+Status": case "F_MessageTrailer5Byte":
                     return 5;
                 case "Date":
                     return 7;
