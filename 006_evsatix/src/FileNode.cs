@@ -192,9 +192,8 @@ namespace evsatix
                     PathName = PathName.Substring(0, PathName.Length - 4);
                 }
                 Flag = FILE_FLAG_FOR_READ | FILE_FLAG_READY_READ | FILE_FLAG_SHARE_READ | FILE_FLAG_LINK;
-                // Uses the character count; this matches the bytes Build writes only while the
-                // target is single-byte in the default code page.
-                Size = _linkTarget.Length;
+                // The bytes Build writes, as for names.
+                Size = Encoding.Default.GetByteCount(_linkTarget);
             }
             else
             {//非符号链接

@@ -127,14 +127,16 @@ namespace Tests.Evsatix
         [Fact]
         public void ALinkInsideTheFolderIsStoredAsALinkWithItsRootRelativeTarget()
         {
+            // a target whose name is longer in bytes than in characters
             var web = WebFolder();
-            File.CreateSymbolicLink(Path.Combine(web, "logo"), Path.Combine(web, "img", "logo.png"));
+            File.Copy(Path.Combine(web, "img", "logo.png"), Path.Combine(web, "img", "lögo.png"));
+            File.CreateSymbolicLink(Path.Combine(web, "logo"), Path.Combine(web, "img", "lögo.png"));
 
             var (output, image) = Pack(web);
             Assert.Contains("make success !!!", output);
             var link = Read(File.ReadAllBytes(image), 0, false).Children.Single(c => c.Name == "logo");
             Assert.NotEqual(0u, link.Flag & Link);
-            Assert.Equal("/img/logo.png", Encoding.UTF8.GetString(link.Content));
+            Assert.Equal("/img/lögo.png", Encoding.UTF8.GetString(link.Content));
 
             var (withoutLinks, plain) = Pack(web, "-nl");
             Assert.Contains("make success !!!", withoutLinks);
