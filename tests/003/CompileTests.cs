@@ -141,6 +141,9 @@ namespace Tests003Compile
             Assert.StartsWith("0204001C0100", controllerModeData);
             Assert.EndsWith(times, controllerModeData);
 
+            // the IO system's number, 100
+            Assert.Equal("000000000064", document.Descendants("Field").Single(field => (string)field.Attribute("Key") == "143616").Value);
+
             // the controller's expected configuration (record 4101): block 0x0104 of one API and its slot 0 with three
             // submodules, the interface (0x8000) and its ports (0x8001, 0x8002), each without IO data
             string expectedConfiguration = document.Root.Element("Object").Elements("Variable").Descendants("Field").Single(field => (string)field.Attribute("Key") == "4101").Value;
@@ -372,10 +375,17 @@ namespace Tests003Compile
         [Fact]
         public void ADeviceNameIsConvertedToItsNameOfStationForItsOwnRecordAndItsPeers()
         {
-            PnConfigLibResult result = RunFiles((configuration, listOfNodes) => Device(configuration, "IOBlock_2").Descendants("PNDeviceName").Single().Value = "IO Block 2");
+            // the controller's name of station comes from the list of nodes where its configuration names none
+            PnConfigLibResult result = RunFiles((configuration, listOfNodes) =>
+            {
+                Device(configuration, "IOBlock_2").Descendants("PNDeviceName").Single().Value = "IO Block 2";
+                configuration.Descendants("CentralDevice").Descendants("PROFINETDeviceName").Remove();
+                listOfNodes.Root.Element("PNDriver").SetAttributeValue("DeviceName", "PN Controller");
+            });
 
             Assert.True(result.ReturnCode == PNConfigLibReturnCode.Success, Messages(result));
             XDocument document = Assert.Single(result.ReturnObject).Value;
+            Assert.Contains(Convert.ToHexString(Encoding.ASCII.GetBytes("xn-pncontroller-7la")), document.Descendants("Field").First(field => (string)field.Attribute("Key") == "4099").Value);
             string name = Convert.ToHexString(Encoding.ASCII.GetBytes("xn-ioblock2-kiaf"));
             Assert.Contains(name, IoDevice(document, "io-block-2").Descendants("Field").Single(field => (string)field.Attribute("Key") == "4099").Value);
             Assert.Contains(name, IoDevice(document, "io-block-1").Descendants("Object").Single(o => (string)o.Attribute("Name") == "Port 2")

@@ -119,7 +119,7 @@ namespace PnConfigLib.DataModel.PCLObjects
             {
                 var ioSystem = new IOSystem(xmlIoSystem.IOSystemID) { LAddress = NewLAddress() };
                 ioSystem.AttributeAccess.AddAnyAttribute("Name", string.IsNullOrEmpty(xmlIoSystem.General?.IOSystemName) ? xmlIoSystem.IOSystemID : xmlIoSystem.General.IOSystemName);
-                ioSystem.AttributeAccess.AddAnyAttribute("IOSystemNumber", xmlIoSystem.General != null && xmlIoSystem.General.IOSystemNumberSpecified ? xmlIoSystem.General.IOSystemNumber : 100);
+                ioSystem.AttributeAccess.AddAnyAttribute(AttributeNames.PositionNumber, (int)(xmlIoSystem.General != null && xmlIoSystem.General.IOSystemNumberSpecified ? xmlIoSystem.General.IOSystemNumber : 100));
                 LAddressContainer.UsedAddresses[ioSystem.LAddress] = ioSystem;
                 m_IoSystems[xmlIoSystem.IOSystemID] = ioSystem;
             }

@@ -1,4 +1,5 @@
 using PnConfigLib.ConfigReader.Configuration;
+using PnConfigLib.DataModel.AttributeUtilities;
 using PnConfigLib.DataModel.PCLObjects;
 using PnConfigLib.HWCNBL.Constants.AttributeValues;
 using PnConfigLib.HWCNBL.Utilities;
@@ -49,7 +50,7 @@ namespace PnConfigLib.HWCNBL.NodeBL
                 Node.AttributeAccess.SetAnyAttribute("NodeIPConfiguration", (int)NodeIPConfiguration.ViaIoController);
             }
 
-            SetNameOfStation(addresses?.PROFINETDeviceName?.Item as string);
+            SetNameOfStation(addresses?.PROFINETDeviceName?.Item as string ?? Node.AttributeAccess.GetAnyAttribute("PnNameOfStation", new AttributeAccessCode(), string.Empty));
         }
 
         public void Configure(CentralDeviceTypeCentralDeviceInterface xmlCentralDeviceInterface)
@@ -60,7 +61,7 @@ namespace PnConfigLib.HWCNBL.NodeBL
                 SetAddresses(inProject.IPAddress, inProject.SubnetMask);
             }
 
-            SetNameOfStation(addresses?.PROFINETDeviceName?.Item as string);
+            SetNameOfStation(addresses?.PROFINETDeviceName?.Item as string ?? Node.AttributeAccess.GetAnyAttribute("PnNameOfStation", new AttributeAccessCode(), string.Empty));
         }
 
         private void SetAddresses(string ipAddress, string subnetMask)
