@@ -66,10 +66,11 @@ namespace Tests003Gsd
             Assert.Equal("Beispiel-IO-Gerät", m_Manager.GsdQuery.GetDeviceCatalogs(s_GsdName).Single().BaseInfo.Name);
             Assert.Equal(new[] { "Eingabemodul", "Output module" }, m_Manager.GsdQuery.GetPluggableModuleCatalog(s_GsdName, s_Dap).Select(m => m.BaseInfo.Name));
 
-            // another folder's file of a name already installed is neither installed nor returned
+            // another folder's file of a name already installed is neither installed nor returned; one named in lower case is
             string other = Directory.CreateDirectory(Path.Combine(m_Folder, "other")).FullName;
             File.Copy(good, Path.Combine(other, s_GsdName));
-            Assert.Empty(m_Manager.InitializeGsdsFromDirectory(other, new HashSet<string>(), "de"));
+            File.Copy(good, Path.Combine(other, "gsdml-v2.35-examplevendor-second-20240101.xml"));
+            Assert.Equal(new[] { Path.Combine(other, "gsdml-v2.35-examplevendor-second-20240101.xml") }, m_Manager.InitializeGsdsFromDirectory(other, new HashSet<string>(), "de"));
             Assert.Equal(good, m_Manager.GsdQuery.GetGSDPath(s_GsdName));
         }
 
@@ -205,6 +206,25 @@ namespace Tests003Gsd
             Assert.Equal(new uint[] { 32, 64, 128 }, result.TimeProperties.SendClock);
             Assert.Equal(new KeyValuePair<uint, float>(128, 4.0f), result.UpdateTime);
             Assert.Equal(new uint[] { 128, 256, 512, 1024, 2048, 4096, 8192, 16384 }, result.Selector.Select(s => s.Key));
+        }
+
+        [Fact]
+        public void OlderAndLessCommonFormsOfADescriptionAreAnswered()
+        {
+            // the interface's application relations on the access point (older descriptions), a MAU type that names no
+            // transmission rate, an extended diagnosis whose text takes its second data item
+            string text = File.ReadAllText(Tests003.GsdTestFile.Path());
+            int start = text.IndexOf("<ApplicationRelations", StringComparison.Ordinal), end = text.IndexOf("</ApplicationRelations>", StringComparison.Ordinal) + "</ApplicationRelations>".Length;
+            text = text.Remove(start, end - start).Insert(text.IndexOf("<SystemDefinedSubmoduleList>", StringComparison.Ordinal), text.Substring(start, end - start))
+                .Replace("MAUTypes=\"16\" PortDeactivationSupported", "MAUTypes=\"16 17\" PortDeactivationSupported")
+                .Replace("</ExtChannelDiagList>", "<ExtChannelDiagItem ErrorType=\"2\"><Name TextId=\"T_DiagExt2\"/><ExtChannelAddValue><DataItem Id=\"2\" DataType=\"Unsigned16\"/></ExtChannelAddValue></ExtChannelDiagItem></ExtChannelDiagList>")
+                .Replace("<Text TextId=\"T_Diag\" Value=\"Overload\"/>", "<Text TextId=\"T_Diag\" Value=\"Overload\"/><Text TextId=\"T_DiagExt2\" Value=\"Supply {2:d} mV\"/>");
+            GsdImportResult imported = m_Manager.GsdQuery.ImportGSD(CopyAs(s_GsdName, text));
+            Assert.True(imported.IsSuccess, string.Join(Environment.NewLine, imported.ErrorMessages ?? new List<string>()));
+
+            Assert.True(m_Manager.GsdQuery.CalcIoDeviceUpdateTime(s_GsdName, s_Dap, 1.0f).IsValid);
+            Assert.Equal(new[] { "TP100MbpsFullDuplex", "Unknown" }, m_Manager.GsdQuery.GetPortParameter(s_GsdName, s_Dap, s_Dap, "PORT_1").transmissionValueList.Select(t => t.Description));
+            Assert.Equal("Supply 4800 mV", m_Manager.GsdQuery.GetChannalDiagDescription(s_GsdName, 256, true, 2, 4800, 0).AlarmExtNameText);
         }
 
         [Fact]

@@ -1984,8 +1984,8 @@ namespace PnConfigLib.MicroWin.GSD
             if (dap == null) return result;
             var submod = dap.GetSystemDefinedSubmodules(SystemDefinedSubmoduleTypes.AnyInterfaceSubmodule)?.ArrayToList<GSDI.Common.InterfaceSubmodule>()?.FirstOrDefault();
 
-            result.TimeProperties = submod
-                ?.ApplicationRelations
+            // the interface's application relations, else (older descriptions) the access point's
+            result.TimeProperties = (submod?.ApplicationRelations ?? dap.ApplicationRelations)
                 ?.TimingProperties
                 ?.GenerateSendClockFactor();
 
@@ -2121,9 +2121,8 @@ namespace PnConfigLib.MicroWin.GSD
 
             try
             {
-                // Only the first "{n" placeholder number is used to choose the data item, but the
-                // replacement looks for the literal "{1:d}". Any other placeholder form stays in
-                // the text unchanged.
+                // Only the first "{n" placeholder number is used to choose the data item, whose
+                // value replaces "{n:d}". Any other placeholder form stays in the text unchanged.
                 Match m = Regex.Match(alarmExtNameText, @"\{(\d+)", RegexOptions.None, TimeSpan.FromMilliseconds(500));
                 if (!m.Success)
                 { return alarmExtNameAction; }
@@ -2164,7 +2163,7 @@ namespace PnConfigLib.MicroWin.GSD
                                 tempIt = Convert.ToSingle(extChannelAddValue).ToString(); break;
                         }
 
-                        alarmExtNameAction = alarmExtNameText.Replace("{1:d}", tempIt);
+                        alarmExtNameAction = alarmExtNameText.Replace("{" + group + ":d}", tempIt);
                         break;
                     }
                 }

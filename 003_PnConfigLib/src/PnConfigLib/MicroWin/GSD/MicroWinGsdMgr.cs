@@ -27,8 +27,8 @@ namespace PnConfigLib.MicroWin.GSD
             if (string.IsNullOrEmpty(directoryPath) || !System.IO.Directory.Exists(directoryPath))
                 return new List<string>();
 
-            // search directory for GSD files
-            var gsdFiles = System.IO.Directory.GetFiles(directoryPath, "GSDML*.xml", System.IO.SearchOption.TopDirectoryOnly);
+            // search directory for GSD files, whatever the case of their names (as the name check)
+            var gsdFiles = System.IO.Directory.GetFiles(directoryPath, "GSDML*.xml", new System.IO.EnumerationOptions { MatchCasing = System.IO.MatchCasing.CaseInsensitive });
 
             // Directory.GetFiles does not return null, so this branch is never taken in practice.
             if (gsdFiles == null)

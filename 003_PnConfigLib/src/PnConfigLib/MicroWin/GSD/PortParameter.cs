@@ -64,11 +64,11 @@ namespace PnConfigLib.MicroWin.GSD
             get { return _value; }
             set
             {
-                // The raw value is cast to PnTransmissionRate first, so a value with no member
-                // there throws here and neither _value nor _description is changed.
-                var convertPnToTrans = ConvertPNTransToTrans((PnTransmissionRate)value);
+                // A value with no PnTransmissionRate member has no TransmissionRate either.
+                bool isRate = Enum.IsDefined(typeof(PnTransmissionRate), (PnTransmissionRate)value);
+                var convertPnToTrans = isRate ? ConvertPNTransToTrans((PnTransmissionRate)value) : default(TransmissionRate);
                 // 检查传入的值是否是TransmissionRate枚举中定义的值
-                if (Enum.IsDefined(typeof(TransmissionRate), convertPnToTrans))
+                if (isRate && Enum.IsDefined(typeof(TransmissionRate), convertPnToTrans))
                 {
                     // 获取枚举类型
                     TransmissionRate enumValue = convertPnToTrans;
