@@ -42,7 +42,7 @@ namespace Tests.Part002
             XElement root = doc.Root;
             XElement Value(string type, string value) => new XElement(Text.ResourceText17(), type == null ? null : new XAttribute(Text.ResourceText19(), type), value);
             root.Add(new XElement(Text.ResourceText15(), new XElement(Text.ResourceText59(), 1001),
-                Value(Text.ResourceText34(), "0"), Value(Text.ResourceText34(), "150"), Value(Text.ResourceText34(), "300")));
+                Value(Text.ResourceText34(), "0"), Value(Text.ResourceText34(), "150.5"), Value(Text.ResourceText34(), "300")));
             root.Add(new XElement(Text.ResourceText15(), new XElement(Text.ResourceText59(), 31),
                 Value(Text.ResourceText26(), "-5"), Value(Text.ResourceText28(), "7"), Value(null, "x1"), Value(Text.ResourceText35(), "True")));
             string zip = Zip("project.zip", "config.acx", doc, true);
@@ -54,8 +54,12 @@ namespace Tests.Part002
                 IParameter.NewInstance(1001, 2), IParameter.NewInstance(1001, 1), IParameter.NewInstance(31, 0),
                 IParameter.NewInstance(31, 1), IParameter.NewInstance(31, 2), IParameter.NewInstance(31, 3),
             };
+            // read on a machine whose decimal separator is a comma
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
             List<IParameterAccess> read = IFileInterface.ReadParameters(zip, "config.acx", wanted).ToList();
-            Assert.Equal(new object[] { 300f, 150f, -5, (ushort)7, "x1", true }, read.Select(a => a.Value));
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+            Assert.Equal(new object[] { 300f, 150.5f, -5, (ushort)7, "x1", true }, read.Select(a => a.Value));
             Assert.Same(wanted[3], read[3].ParameterDescription);
             Assert.Throws<Exception>(() => IFileInterface.ReadParameters(zip, "config.acx", new List<IParameter> { IParameter.NewInstance(1001, 3) }));
             Assert.Throws<Exception>(() => IFileInterface.ReadParameters(zip, "config.acx", new List<IParameter> { IParameter.NewInstance(1002, 0) }));

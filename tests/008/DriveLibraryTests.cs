@@ -326,6 +326,7 @@ namespace Tests.Part008
         public void TraceIsConfiguredRecordedAndItsDataComesBack()
         {
             Connect();
+            Assert.True(drive.ParameterService.WriteParam(Address(1001, 4, ParamDataTypes.Float32, 1500.5f)));
             PcTool.Communication.Abstractions.ITraceService trace = drive.TraceService;
             // Written as a host writes it: 001's writer, two signals, two samples each.
             TraceConfig configuration = new TraceConfig();
@@ -344,8 +345,12 @@ namespace Tests.Part008
             Assert.True(trace.TraceStart(handle));
             Assert.True(trace.WaitForTraceEnded(handle));
 
+            // read on a machine whose decimal separator is a comma
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
             List<List<double>> data = trace.TraceGetData(handle);
-            Assert.Equal(new[] { new List<double> { 3000, 3000 }, new List<double> { 1500, 1500 } }, data);
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+            Assert.Equal(new[] { new List<double> { 3000, 3000 }, new List<double> { 1500.5, 1500.5 } }, data);
             Assert.True(trace.TraceReset());
             Assert.Null(trace.TraceGetData(handle));
         }

@@ -272,9 +272,9 @@ namespace AcxFileHelpers
                 if (access == StringTable.ResourceText30())
                     return ulong.Parse(value);
                 if (access == StringTable.ResourceText34())
-                    return float.Parse(value);
+                    return float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
                 if (access == StringTable.ResourceText31())
-                    return double.Parse(value);
+                    return double.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
                 if (access == StringTable.ResourceText32() || access == StringTable.ResourceText33())
                     return value;
                 if (access == StringTable.ResourceText35())

@@ -94,9 +94,7 @@ namespace PcTool.Communication.Drives
                         }
                         eachTrace.ValueList.Add(eachTraceDataVal);
                         double tempValue;
-                        // Parsed with the current culture, so a decimal point may be read
-                        // differently on some locales.
-                        if (double.TryParse(eachTraceDataVal.Value, out tempValue))
+                        if (double.TryParse(eachTraceDataVal.Value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out tempValue))
                         {
                             eachTraceVal.Add(tempValue);
                         }
