@@ -465,17 +465,18 @@ namespace PnConfigLib.DataModel.PCLObjects
                 .Where(xmlPort => xmlPort.SubslotNumberSpecified && xmlPort.GSDRefID != null && module?.PluggablePorts.ContainsKey(xmlPort.GSDRefID) == true)
                 .Select(xmlPort => ((int)xmlPort.SubslotNumber, module.PluggablePorts[xmlPort.GSDRefID]));
             int portNumber = 0;
-            foreach ((int subslot, PortCatalog catalogPort) in catalogPorts.Select(port => (port.AttributeAccess.GetAnyAttribute<int>("PnSubslotNumber", new AttributeAccessCode(), 0), port))
-                .Concat(plugged).OrderBy(port => port.Item1))
+            foreach ((int subslot, PortCatalog catalogPort) in catalogPorts.Select(port => (Subslot: port.AttributeAccess.GetAnyAttribute<int>("PnSubslotNumber", new AttributeAccessCode(), 0), Catalog: port))
+                .Concat(plugged).OrderBy(port => port.Subslot))
             {
                 portNumber++;
-                var port = new Port(portNumber, subslot == 0 ? 32768 + portNumber : subslot)
+                int subslotNumber = subslot == 0 ? 32768 + portNumber : subslot;
+                var port = new Port(portNumber, subslotNumber)
                 {
                     PCLCatalogObject = catalogPort,
                     LAddress = NewLAddress()
                 };
                 CopyAttributes(catalogPort, port);
-                port.AttributeAccess.AddAnyAttribute("PnSubslotNumber", subslot == 0 ? 32768 + portNumber : subslot);
+                port.AttributeAccess.AddAnyAttribute("PnSubslotNumber", subslotNumber);
                 port.AttributeAccess.AddAnyAttribute("PnPortNumber", portNumber);
                 port.AttributeAccess.AddAnyAttribute("PositionNumber", portNumber);
                 add(port);

@@ -50,7 +50,7 @@ namespace PnConfigLib.HWCNBL.NodeBL
                 Node.AttributeAccess.SetAnyAttribute("NodeIPConfiguration", (int)NodeIPConfiguration.ViaIoController);
             }
 
-            SetNameOfStation(addresses?.PROFINETDeviceName?.Item as string ?? Node.AttributeAccess.GetAnyAttribute("PnNameOfStation", new AttributeAccessCode(), string.Empty));
+            SetNameOfStation(addresses?.PROFINETDeviceName?.Item as string);
         }
 
         public void Configure(CentralDeviceTypeCentralDeviceInterface xmlCentralDeviceInterface)
@@ -61,7 +61,7 @@ namespace PnConfigLib.HWCNBL.NodeBL
                 SetAddresses(inProject.IPAddress, inProject.SubnetMask);
             }
 
-            SetNameOfStation(addresses?.PROFINETDeviceName?.Item as string ?? Node.AttributeAccess.GetAnyAttribute("PnNameOfStation", new AttributeAccessCode(), string.Empty));
+            SetNameOfStation(addresses?.PROFINETDeviceName?.Item as string);
         }
 
         private void SetAddresses(string ipAddress, string subnetMask)
@@ -72,8 +72,13 @@ namespace PnConfigLib.HWCNBL.NodeBL
             Node.AttributeAccess.SetAnyAttribute("NodeIPAddresseSetByUser", true);
         }
 
+        /// <summary>
+        /// The name given, else the one the node has (from the list of nodes), converted where it
+        /// converts.
+        /// </summary>
         private void SetNameOfStation(string name)
         {
+            name = name ?? Node.AttributeAccess.GetAnyAttribute("PnNameOfStation", new AttributeAccessCode(), string.Empty);
             if (string.IsNullOrEmpty(name))
             {
                 return;
