@@ -74,6 +74,15 @@ namespace Tests003Compile
                 : new PNProject().Run(configuration, listOfNodes);
         }
 
+        /// <summary>
+        /// The copied file of the name given, changed as the case needs.
+        /// </summary>
+        private void Change(string file, Func<string, string> change)
+        {
+            string path = Path.Combine(m_Folder, file);
+            File.WriteAllText(path, change(File.ReadAllText(path)));
+        }
+
         private static XElement Device(XDocument configuration, string id)
         {
             return configuration.Descendants("DecentralDevice").Single(device => (string)device.Attribute("DeviceRefID") == id);
@@ -133,16 +142,15 @@ namespace Tests003Compile
             // the isochronous io-block-1's isochronous mode data (after the 8 bytes of its dataset header) and the
             // controller's: block 0x0204 ending in Ti, To and their valid times, the least times CalculateTiTo gives (0.25 ms, in ns)
             string times = string.Concat(Enumerable.Repeat("0003D090", 4));
-            string deviceModeData = IoDevice(document, "io-block-1").Elements("Variable").Single(v => (string)v.Attribute("Name") == "IODevParamConfig")
-                .Descendants("Field").Single(field => (string)field.Attribute("Key") == "32816").Value;
+            string deviceModeData = IoDevice(document, "io-block-1").Elements("Variable").Single(v => (string)v.Attribute("Name") == "IODevParamConfig").Field("32816");
             Assert.StartsWith("0204001C0100", deviceModeData.Substring(16));
             Assert.EndsWith(times, deviceModeData);
-            string controllerModeData = document.Descendants("Field").Single(field => (string)field.Attribute("Key") == "143615").Value;
+            string controllerModeData = document.Field("143615");
             Assert.StartsWith("0204001C0100", controllerModeData);
             Assert.EndsWith(times, controllerModeData);
 
             // the IO system's number, 100
-            Assert.Equal("000000000064", document.Descendants("Field").Single(field => (string)field.Attribute("Key") == "143616").Value);
+            Assert.Equal("000000000064", document.Field("143616"));
 
             // the controller's expected configuration (record 4101): block 0x0104 of one API and its slot 0 with three
             // submodules, the interface (0x8000) and its ports (0x8001, 0x8002), each without IO data
@@ -151,9 +159,10 @@ namespace Tests003Compile
             Assert.Equal(new[] { "8000", "8001", "8002" }, Enumerable.Range(0, 3).Select(i => expectedConfiguration.Substring(44 + 28 * i, 4)));
         }
 
+
         private static string Record1(XElement owner)
         {
-            return owner.Descendants("Field").Single(field => (string)field.Attribute("Key") == "1").Value;
+            return owner.Field("1");
         }
 
         [Fact]
@@ -185,8 +194,7 @@ namespace Tests003Compile
         public void APortsParameterRecordGoesIntoItsPortsRecordsWithTheValueItsConfigurationSets()
         {
             // both blocks' port 1 described with record 16 (default 00 0A); io-block-2's port 1 sets its second byte to 42
-            string gsd = Path.Combine(m_Folder, s_GsdName);
-            File.WriteAllText(gsd, File.ReadAllText(gsd).Replace("TextId=\"T_P1\" MAUTypes=\"16\"/>", "TextId=\"T_P1\" MAUTypes=\"16\"><RecordDataList>"
+            Change(s_GsdName, content => content.Replace("TextId=\"T_P1\" MAUTypes=\"16\"/>", "TextId=\"T_P1\" MAUTypes=\"16\"><RecordDataList>"
                 + "<ParameterRecordDataItem Index=\"16\" Length=\"2\"><Name TextId=\"T_Record\"/><Const Data=\"0x00,0x0A\"/>"
                 + "<Ref DataType=\"Unsigned8\" ByteOffset=\"1\" DefaultValue=\"10\" AllowedValues=\"0..100\" TextId=\"T_Limit\" ID=\"P_LIMIT\"/></ParameterRecordDataItem></RecordDataList></PortSubmoduleItem>"));
             PnConfigLibResult result = RunFiles((configuration, listOfNodes) => Device(configuration, "IOBlock_2").Descendants("AdvancedOptions").Single().Add(
@@ -195,22 +203,19 @@ namespace Tests003Compile
 
             Assert.True(result.ReturnCode == PNConfigLibReturnCode.Success, Messages(result));
             XDocument document = Assert.Single(result.ReturnObject).Value;
-            Assert.Equal(new[] { "000A", "002A" }, new[] { "io-block-1", "io-block-2" }.Select(name => IoDevice(document, name).Descendants("Object")
-                .Single(o => (string)o.Attribute("Name") == "Port 1").Descendants("Field").Single(field => (string)field.Attribute("Key") == "16").Value));
+            Assert.Equal(new[] { "000A", "002A" }, new[] { "io-block-1", "io-block-2" }.Select(name => IoDevice(document, name).Object("Port 1").Field("16")));
         }
 
         [Fact]
         public void AModulesPortsAreMadeAndAPortInterconnectionNamingItsSlotReachesThem()
         {
             // a module with two ports in io-block-2's slot 2, its port 1 linked to io-block-1's port 2
-            string gsd = Path.Combine(m_Folder, s_GsdName);
-            File.WriteAllText(gsd, File.ReadAllText(gsd).Replace("</UseableModules>", "<ModuleItemRef ModuleItemTarget=\"MOD_PORTS\" AllowedInSlots=\"1..2\"/></UseableModules>")
+            Change(s_GsdName, content => content.Replace("</UseableModules>", "<ModuleItemRef ModuleItemTarget=\"MOD_PORTS\" AllowedInSlots=\"1..2\"/></UseableModules>")
                 .Replace("</ModuleList>", "<ModuleItem ID=\"MOD_PORTS\" ModuleIdentNumber=\"0x00000030\"><ModuleInfo><Name TextId=\"T_ModOut\"/></ModuleInfo>"
                     + "<VirtualSubmoduleList><VirtualSubmoduleItem ID=\"VSM_PORTS\" SubmoduleIdentNumber=\"0x00000031\" FixedInSubslots=\"1\"><IOData/><ModuleInfo><Name TextId=\"T_ModOut\"/></ModuleInfo></VirtualSubmoduleItem></VirtualSubmoduleList>"
                     + "<SystemDefinedSubmoduleList><PortSubmoduleItem ID=\"MPORT_1\" SubslotNumber=\"32769\" SubmoduleIdentNumber=\"0x00000033\" TextId=\"T_P1\" MAUTypes=\"16\"/>"
                     + "<PortSubmoduleItem ID=\"MPORT_2\" SubslotNumber=\"32770\" SubmoduleIdentNumber=\"0x00000033\" TextId=\"T_P2\" MAUTypes=\"16\"/></SystemDefinedSubmoduleList></ModuleItem></ModuleList>"));
-            string topology = Path.Combine(m_Folder, "Topology.xml");
-            File.WriteAllText(topology, File.ReadAllText(topology).Replace("InterfaceRefID=\"IOBlock_2_Interface\" PortNumber=\"1\"", "InterfaceRefID=\"IOBlock_2_Interface\" SlotNumber=\"2\" PortNumber=\"1\""));
+            Change("Topology.xml", content => content.Replace("InterfaceRefID=\"IOBlock_2_Interface\" PortNumber=\"1\"", "InterfaceRefID=\"IOBlock_2_Interface\" SlotNumber=\"2\" PortNumber=\"1\""));
             PnConfigLibResult result = RunFiles((configuration, listOfNodes) => Device(configuration, "IOBlock_2").Add(
                 new XElement("Module", new XAttribute("ModuleID", "IOBlock_2_Ports"), new XAttribute("SlotNumber", 2), new XAttribute("GSDRefID", "MOD_PORTS"))));
 
@@ -220,7 +225,7 @@ namespace Tests003Compile
             Assert.Equal(new[] { "Port 1", "Port 2" }, ports.Select(o => (string)o.Attribute("Name")));
 
             // port 1 checks its peer, port 2 of io-block-1
-            Assert.Contains(Convert.ToHexString(Encoding.ASCII.GetBytes("port-002\nio-block-1")), ports[0].Descendants("Field").Single(field => (string)field.Attribute("Key") == "32811").Value);
+            Assert.Contains(Convert.ToHexString(Encoding.ASCII.GetBytes("port-002\nio-block-1")), ports[0].Field("32811"));
         }
 
         [Theory]
@@ -230,8 +235,7 @@ namespace Tests003Compile
         {
             // record 1's limit (byte 1) allows 0..20 and 50..100; its mode (byte 0) becomes signed, named by a value list
             // from -1 to 1
-            string gsd = Path.Combine(m_Folder, s_GsdName);
-            File.WriteAllText(gsd, File.ReadAllText(gsd).Replace("AllowedValues=\"0..100\"", "AllowedValues=\"0..20 50..100\"")
+            Change(s_GsdName, content => content.Replace("AllowedValues=\"0..100\"", "AllowedValues=\"0..20 50..100\"")
                 .Replace("<Ref DataType=\"Unsigned8\" ByteOffset=\"0\" DefaultValue=\"1\" AllowedValues=\"0..2\"",
                     "<Ref DataType=\"Integer8\" ByteOffset=\"0\" DefaultValue=\"1\" AllowedValues=\"-1..1\" ValueItemTarget=\"VI_MODE\"")
                 .Replace("</SubmoduleList>", "</SubmoduleList><ValueList><ValueItem ID=\"VI_MODE\"><Assignments><Assign Content=\"-1\" TextId=\"T_Mode\"/>"
@@ -253,8 +257,7 @@ namespace Tests003Compile
             // with its outputs at 10
             string Item(string id, int subslot, string data) => $"<VirtualSubmoduleItem ID=\"{id}\" SubmoduleIdentNumber=\"0x0000004{subslot}\" FixedInSubslots=\"{subslot}\">"
                 + $"<IOData>{data}</IOData><ModuleInfo><Name TextId=\"T_ModOut\"/></ModuleInfo></VirtualSubmoduleItem>";
-            string gsd = Path.Combine(m_Folder, s_GsdName);
-            File.WriteAllText(gsd, File.ReadAllText(gsd).Replace("</UseableModules>", "<ModuleItemRef ModuleItemTarget=\"MOD_TWO\" AllowedInSlots=\"1..2\"/></UseableModules>")
+            Change(s_GsdName, content => content.Replace("</UseableModules>", "<ModuleItemRef ModuleItemTarget=\"MOD_TWO\" AllowedInSlots=\"1..2\"/></UseableModules>")
                 .Replace("</ModuleList>", "<ModuleItem ID=\"MOD_TWO\" ModuleIdentNumber=\"0x00000040\"><ModuleInfo><Name TextId=\"T_ModOut\"/></ModuleInfo><VirtualSubmoduleList>"
                     + Item("TWO_IN", 1, "<Input>" + string.Concat(new[] { "Unsigned8", "Float32+Status", "Unsigned16_S", "F_MessageTrailer4Byte" }
                     .Select(type => $"<DataItem DataType=\"{type}\" TextId=\"T_In\"/>")) + "</Input>") + Item("TWO_OUT", 2, "<Output><DataItem DataType=\"Unsigned16\" TextId=\"T_Out\"/></Output>")
@@ -275,20 +278,18 @@ namespace Tests003Compile
         {
             // io-block-2's access point takes a pluggable port in subslot 32771, which its port 3 plugs; io-block-1's port 1
             // (the controller's partner before) is linked to it
-            string gsd = Path.Combine(m_Folder, s_GsdName);
-            File.WriteAllText(gsd, File.ReadAllText(gsd).Replace("FixedInSlots=\"0\">", "FixedInSlots=\"0\" PhysicalSubslots=\"32771\">")
+            Change(s_GsdName, content => content.Replace("FixedInSlots=\"0\">", "FixedInSlots=\"0\" PhysicalSubslots=\"32771\">")
                 .Replace("</UseableModules>", "</UseableModules><UseableSubmodules><SubmoduleItemRef SubmoduleItemTarget=\"PORT_PLUG\" AllowedInSubslots=\"32771\"/></UseableSubmodules>")
                 .Replace("</SubmoduleList>", "<PortSubmoduleItem ID=\"PORT_PLUG\" SubslotNumber=\"32771\" SubmoduleIdentNumber=\"0x00000004\" TextId=\"T_P2\" MAUTypes=\"16\"/></SubmoduleList>"));
-            string topology = Path.Combine(m_Folder, "Topology.xml");
-            File.WriteAllText(topology, File.ReadAllText(topology).Replace("DeviceRefID=\"PNDriver_1\" InterfaceRefID=\"PNDriver_1_Interface\" PortNumber=\"1\"",
+            Change("Topology.xml", content => content.Replace("DeviceRefID=\"PNDriver_1\" InterfaceRefID=\"PNDriver_1_Interface\" PortNumber=\"1\"",
                 "DeviceRefID=\"IOBlock_2\" InterfaceRefID=\"IOBlock_2_Interface\" PortNumber=\"3\""));
             PnConfigLibResult result = RunFiles((configuration, listOfNodes) => Device(configuration, "IOBlock_2").Descendants("AdvancedOptions").Single().Add(
                 new XElement("Ports", new XElement("Port", new XAttribute("PortNumber", 3), new XAttribute("GSDRefID", "PORT_PLUG"), new XAttribute("SubslotNumber", 32771)))));
 
             Assert.True(result.ReturnCode == PNConfigLibReturnCode.Success, Messages(result));
-            XElement port = IoDevice(Assert.Single(result.ReturnObject).Value, "io-block-2").Descendants("Object").Single(o => (string)o.Attribute("Name") == "Port 3");
+            XElement port = IoDevice(Assert.Single(result.ReturnObject).Value, "io-block-2").Object("Port 3");
             Assert.Equal("32771", port.Elements("Key").Single(key => (string)key.Attribute("AID") == "2").Value);
-            Assert.Contains(Convert.ToHexString(Encoding.ASCII.GetBytes("port-001\nio-block-1")), port.Descendants("Field").Single(field => (string)field.Attribute("Key") == "32811").Value);
+            Assert.Contains(Convert.ToHexString(Encoding.ASCII.GetBytes("port-001\nio-block-1")), port.Field("32811"));
         }
 
         [Fact]
@@ -296,8 +297,7 @@ namespace Tests003Compile
         {
             string Run() => Record1(IoDevice(Assert.Single(RunFiles().ReturnObject).Value, "io-block-2"));
             string before = Run();
-            string gsd = Path.Combine(m_Folder, s_GsdName);
-            File.WriteAllText(gsd, File.ReadAllText(gsd).Replace("DefaultValue=\"10\"", "DefaultValue=\"30\""));
+            Change(s_GsdName, content => content.Replace("DefaultValue=\"10\"", "DefaultValue=\"30\""));
 
             Assert.Equal(("010A", "011E"), (before, Run()));
         }
@@ -323,7 +323,7 @@ namespace Tests003Compile
                 .AddFirst(new XElement("IsochronousMode", new XAttribute("ApplicationCycle", 2), new XElement("AutomaticSetting"))));
 
             Assert.True(result.ReturnCode == PNConfigLibReturnCode.Success, Messages(result));
-            string controllerModeData = Assert.Single(result.ReturnObject).Value.Descendants("Field").Single(field => (string)field.Attribute("Key") == "143615").Value;
+            string controllerModeData = Assert.Single(result.ReturnObject).Value.Field("143615");
             Assert.StartsWith("0204001C0100" + "0000" + "0000" + "8000" + "0002" + "0020", controllerModeData);
         }
 
@@ -387,9 +387,8 @@ namespace Tests003Compile
             XDocument document = Assert.Single(result.ReturnObject).Value;
             Assert.Contains(Convert.ToHexString(Encoding.ASCII.GetBytes("xn-pncontroller-7la")), document.Descendants("Field").First(field => (string)field.Attribute("Key") == "4099").Value);
             string name = Convert.ToHexString(Encoding.ASCII.GetBytes("xn-ioblock2-kiaf"));
-            Assert.Contains(name, IoDevice(document, "io-block-2").Descendants("Field").Single(field => (string)field.Attribute("Key") == "4099").Value);
-            Assert.Contains(name, IoDevice(document, "io-block-1").Descendants("Object").Single(o => (string)o.Attribute("Name") == "Port 2")
-                .Descendants("Field").Single(field => (string)field.Attribute("Key") == "32811").Value);
+            Assert.Contains(name, IoDevice(document, "io-block-2").Field("4099"));
+            Assert.Contains(name, IoDevice(document, "io-block-1").Object("Port 2").Field("32811"));
         }
 
         [Fact]
@@ -423,8 +422,7 @@ namespace Tests003Compile
             PnConfigLibResult result = RunFiles();
 
             Assert.True(result.ReturnCode == PNConfigLibReturnCode.Success, Messages(result));
-            Assert.EndsWith("020B0008010000000000015E", IoDevice(Assert.Single(result.ReturnObject).Value, "io-block-1").Descendants("Object")
-                .Single(o => (string)o.Attribute("Name") == "Port 1").Descendants("Field").Single(field => (string)field.Attribute("Key") == "32811").Value);
+            Assert.EndsWith("020B0008010000000000015E", IoDevice(Assert.Single(result.ReturnObject).Value, "io-block-1").Object("Port 1").Field("32811"));
         }
 
         public static IEnumerable<object[]> Faults()
@@ -479,8 +477,7 @@ namespace Tests003Compile
         public void AnIsochronousDeviceWhoseLeastToExceedsTheSendClockFailsTheCompile()
         {
             // a 0.5 ms send clock, which the block offers, and a least To of 0.6 ms in its description
-            string gsd = Path.Combine(m_Folder, s_GsdName);
-            File.WriteAllText(gsd, File.ReadAllText(gsd).Replace("SendClock=\"32 ", "SendClock=\"16 32 ").Replace("T_DC_Min=\"32\"", "T_DC_Min=\"16\"")
+            Change(s_GsdName, content => content.Replace("SendClock=\"32 ", "SendClock=\"16 32 ").Replace("T_DC_Min=\"32\"", "T_DC_Min=\"16\"")
                 .Replace("T_IO_OutputMin=\"250\"", "T_IO_OutputMin=\"600\""));
             PnConfigLibResult result = RunFiles((configuration, listOfNodes) => configuration.Descendants("SyncDomain").Single().SetAttributeValue("SendClock", "0.5"));
 
@@ -506,8 +503,7 @@ namespace Tests003Compile
         public void ADeviceSharedByTwoControllersWithOneSendClockCompilesWithoutAWarning()
         {
             // a second controller with an IO system of its own in the same sync domain; io-block-2 shared by both
-            string gsd = Path.Combine(m_Folder, s_GsdName);
-            File.WriteAllText(gsd, File.ReadAllText(gsd).Replace("FixedInSlots=\"0\">", "FixedInSlots=\"0\" SharedDeviceSupported=\"true\">")
+            Change(s_GsdName, content => content.Replace("FixedInSlots=\"0\">", "FixedInSlots=\"0\" SharedDeviceSupported=\"true\">")
                 .Replace("NumberOfAR=\"1\"", "NumberOfAR=\"2\""));
             PnConfigLibResult result = RunFiles((configuration, listOfNodes) =>
             {
@@ -545,8 +541,7 @@ namespace Tests003Compile
             // io-block-2, described as shareable by two controllers, gets an input module (at input 4) before its output
             // module and is shared with the controller for the input module alone, a controller outside the project
             // having the rest
-            string gsd = Path.Combine(m_Folder, s_GsdName);
-            File.WriteAllText(gsd, File.ReadAllText(gsd).Replace("FixedInSlots=\"0\">", "FixedInSlots=\"0\" SharedDeviceSupported=\"true\">")
+            Change(s_GsdName, content => content.Replace("FixedInSlots=\"0\">", "FixedInSlots=\"0\" SharedDeviceSupported=\"true\">")
                 .Replace("NumberOfAR=\"1\"", "NumberOfAR=\"2\""));
             PnConfigLibResult result = RunFiles((configuration, listOfNodes) =>
             {
@@ -584,11 +579,9 @@ namespace Tests003Compile
         /// </summary>
         private PnConfigLibResult RunRing(string secondRole, string ringPorts = "IsDefaultRingport=\"true\" SupportsRingportConfig=\"true\"")
         {
-            string gsd = Path.Combine(m_Folder, s_GsdName);
-            File.WriteAllText(gsd, File.ReadAllText(gsd).Replace("<ApplicationRelations NumberOfAR", "<MediaRedundancy SupportedRole=\"Client;Manager;Manager (Auto)\"/><ApplicationRelations NumberOfAR")
+            Change(s_GsdName, content => content.Replace("<ApplicationRelations NumberOfAR", "<MediaRedundancy SupportedRole=\"Client;Manager;Manager (Auto)\"/><ApplicationRelations NumberOfAR")
                 .Replace("MAUTypes=\"16\"", "MAUTypes=\"16\" " + ringPorts));
-            string topology = Path.Combine(m_Folder, "Topology.xml");
-            File.WriteAllText(topology, File.ReadAllText(topology).Replace("\"PNDriver_1\" InterfaceRefID=\"PNDriver_1_Interface\" PortNumber=\"1\"", "\"IOBlock_2\" InterfaceRefID=\"IOBlock_2_Interface\" PortNumber=\"2\""));
+            Change("Topology.xml", content => content.Replace("\"PNDriver_1\" InterfaceRefID=\"PNDriver_1_Interface\" PortNumber=\"1\"", "\"IOBlock_2\" InterfaceRefID=\"IOBlock_2_Interface\" PortNumber=\"2\""));
             return RunFiles((configuration, listOfNodes) =>
             {
                 configuration.Descendants("DomainManagement").Single().Add(new XElement("MrpDomains", new XElement("MrpDomain", new XAttribute("MrpDomainID", "MRPA"), new XAttribute("MrpDomainName", "ring-alpha"))));
@@ -706,10 +699,9 @@ namespace Tests003Compile
         {
             // beside SUB_IN (T_IO_Base 1000 ns, T_IO_InputMin and T_IO_OutputMin 250) the input module holds the isochronous
             // SUB_IN2 (base 2000 ns, minimums 100 and 200: 0.2 and 0.4 ms) and SUB_SLOW (0.8 ms), which is not isochronous
-            string gsd = Path.Combine(m_Folder, s_GsdName);
             string Item(string id, string mode) => $"<SubmoduleItem ID=\"{id}\" SubmoduleIdentNumber=\"0x00000012\"><IOData><Input><DataItem DataType=\"Unsigned8\" TextId=\"T_In\"/></Input></IOData>"
                 + $"<IsochroneMode T_DC_Base=\"1\" T_DC_Min=\"32\" T_DC_Max=\"128\" {mode}/><ModuleInfo><Name TextId=\"T_SubIn\"/></ModuleInfo></SubmoduleItem>";
-            File.WriteAllText(gsd, File.ReadAllText(gsd)
+            Change(s_GsdName, content => content
                 .Replace("FixedInSubslots=\"1\"/>", "FixedInSubslots=\"1\"/><SubmoduleItemRef SubmoduleItemTarget=\"SUB_IN2\" AllowedInSubslots=\"2\"/><SubmoduleItemRef SubmoduleItemTarget=\"SUB_SLOW\" AllowedInSubslots=\"3\"/>")
                 .Replace("</SubmoduleList>", Item("SUB_IN2", "T_IO_Base=\"2000\" T_IO_InputMin=\"100\" T_IO_OutputMin=\"200\"")
                     + Item("SUB_SLOW", "T_IO_Base=\"1000\" T_IO_InputMin=\"800\" T_IO_OutputMin=\"800\"") + "</SubmoduleList>"));
@@ -778,8 +770,7 @@ namespace Tests003Compile
         /// </summary>
         private PnConfigLibResult RunSynchronized(string rtClass, string syncProtocol)
         {
-            string gsd = Path.Combine(m_Folder, s_GsdName);
-            File.WriteAllText(gsd, File.ReadAllText(gsd).Replace("SupportedRT_Classes=\"RT_CLASS_1\"", $"SupportedRT_Classes=\"RT_CLASS_1 {rtClass}\"")
+            Change(s_GsdName, content => content.Replace("SupportedRT_Classes=\"RT_CLASS_1\"", $"SupportedRT_Classes=\"RT_CLASS_1 {rtClass}\"")
                 .Replace("<ApplicationRelations NumberOfAR", $"<SynchronisationMode SupportedRole=\"SyncSlave\" SupportedSyncProtocols=\"{syncProtocol}\"/><ApplicationRelations NumberOfAR"));
             return RunFiles((configuration, listOfNodes) =>
             {
@@ -871,6 +862,28 @@ namespace Tests003Compile
             Assert.Equal(MD5.HashData(Encoding.ASCII.GetBytes("00100096006Sync domain")), uuids[0]);
             Assert.Equal(uuids[0], uuids[2]);
             Assert.NotEqual(uuids[0], uuids[1]);
+        }
+    }
+
+    /// <summary>
+    /// The parts of an output document the compile tests read.
+    /// </summary>
+    internal static class OutputDocument
+    {
+        /// <summary>
+        /// The value of the one field with the key given below the element.
+        /// </summary>
+        internal static string Field(this XContainer owner, string key)
+        {
+            return owner.Descendants("Field").Single(field => (string)field.Attribute("Key") == key).Value;
+        }
+
+        /// <summary>
+        /// The one object of the name given below the element.
+        /// </summary>
+        internal static XElement Object(this XContainer owner, string name)
+        {
+            return owner.Descendants("Object").Single(o => (string)o.Attribute("Name") == name);
         }
     }
 }
