@@ -143,6 +143,7 @@ namespace Tests.Part002
             TraceConfig loaded = ITraceInterface.LoadTraceConfig(archive);
 
             Assert.True(File.Exists(archive));
+            Assert.Equal(archive, ITraceInterface.GenerateTraceConfig(config, folder));
             Assert.True(Directory.GetFileSystemEntries(folder).SequenceEqual(new[] { archive }));
             Assert.Equal(new uint[] { 1000003, 1 }, new uint[] { loaded.TraceHeader.Version, loaded.TraceHeader.Mode });
             Assert.Equal(new[] { 77, 3, 500, 12 }, new[] { loaded.TraceType.TRACE_GUID, loaded.TraceType.TRACE_COUNT, (int)loaded.TraceType.SAMPLE_COUNT, loaded.TraceType.TRIGGER_DELAY });

@@ -68,7 +68,7 @@ namespace AcxFileHelpers
             string tdataZipName = Path.Combine(targetDir, StringTable.ResourceText55());
             string lvctrFileName = Path.Combine(targetDir, StringTable.ResourceText56());
             // The final archive lands directly in destDir under a fixed name. A second export to
-            // the same destDir makes File.Move throw, and the failure value is returned.
+            // the same destDir replaces the earlier archive.
             string fullPathFileName = Path.Combine(destDir, StringTable.ResourceText56());
             try
             {
@@ -90,7 +90,7 @@ namespace AcxFileHelpers
                 // The outer archive is built inside targetDir first. It must be moved out before
                 // the recursive delete removes it.
                 ITraceInterface.CompressFiles(new List<string> { axaRelPath, tdataZipName }, lvctrFileName);
-                File.Move(lvctrFileName, fullPathFileName);
+                File.Move(lvctrFileName, fullPathFileName, true);
                 Directory.Delete(targetDir, true);
                 return fullPathFileName;
             }
