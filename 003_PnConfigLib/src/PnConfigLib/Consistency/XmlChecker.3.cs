@@ -121,7 +121,7 @@ namespace PnConfigLib.Consistency
             // If the device is synchronized and any ring gives it a role other than
             // Notdeviceinthering, the whole domain check fails. Returning true here means an error
             // was logged.
-            if (syncRole != SyncRole.Unsynchronized && mrpRings.Any(r => r.MrpRole != MrpRole.Notdeviceinthering))
+            if (syncRole != SyncRole.Unsynchronized && mrpRings != null && mrpRings.Any(r => r.MrpRole != MrpRole.Notdeviceinthering))
             {
                 ConsistencyLogger.Log(ConsistencyType.XML, LogSeverity.Error, string.Empty, "XML_MrpdNotSupported", deviceId, syncRole);
                 return true;
@@ -161,8 +161,8 @@ namespace PnConfigLib.Consistency
                     return false;
                 }
 
-                // This check comes after IsMrpdConfigured, which has already called Any on
-                // mrpRings, so it guards only the steps below.
+                // This check comes after IsMrpdConfigured, which skips a null mrpRings, so it
+                // guards only the steps below.
                 if (mrpRings == null)
                 {
                     continue;
