@@ -138,15 +138,15 @@ namespace PnConfigLib.Consistency
                 // get the possible sync roles
                 var syncRoleAttr = centralDeviceCatalog.Interface.AttributeAccess.GetAnyAttribute<DataModel.AttributeUtilities.Enumerated>("PnIrtSyncRoleSupp", new DataModel.AttributeUtilities.AttributeAccessCode());
                 if (syncRoleAttr == null) continue;
-                // Unlike the decentral check, the catalog list is read as XML sync roles and
-                // mapped one by one before comparing with the mapped configured role.
-                var supportedSyncRoles = syncRoleAttr.List.Cast<SyncRole>().ToList();
+                // Like the decentral check, the catalog list is read as mapped roles and
+                // compared with the mapped configured role.
+                var supportedSyncRoles = syncRoleAttr.List.Cast<HWCNBL.Constants.AttributeValues.PnIrtSyncRole>().ToList();
 
-                // map the supported syncroles to pcl enums
+                // collect the supported syncroles as pcl enums
                 var pclSupportedSyncRoles = new List<HWCNBL.Constants.AttributeValues.PnIrtSyncRole>();
                 foreach (var syncRole in supportedSyncRoles)
                 {
-                    pclSupportedSyncRoles.Add(AttributeUtilities.MapSyncRoleEnum(syncRole));
+                    pclSupportedSyncRoles.Add(syncRole);
                 }
 
                 // if the set sync role is valid you don't need to search any further
