@@ -92,6 +92,19 @@ namespace Tests003Checker
             Assert.DoesNotContain(ConsistencyLogger.s_Logs, log => log.Severity == LogSeverity.Error);
         }
 
+        [Fact]
+        public void AControllerOnNoSubnetPassesTheChecks()
+        {
+            bool valid = Check((configuration, listOfNodes) =>
+            {
+                var pnInterface = configuration.Devices.CentralDevice[0].CentralDeviceInterface;
+                (pnInterface.EthernetAddresses.SubnetRefID, pnInterface.EthernetAddresses.IOSystemRefID) = (null, null);
+                pnInterface.AdvancedOptions.RealTimeSettings.Synchronization.SyncDomainRefID = null;
+            });
+
+            Assert.True(valid, string.Join(Environment.NewLine, ConsistencyLogger.s_Logs.Select(l => l.Message)));
+        }
+
         public static IEnumerable<object[]> Faults()
         {
             // a device whose GSDML file is missing

@@ -128,7 +128,7 @@ namespace PnConfigLib.Consistency
                 }
 
                 Subnet subnet = configuration.Subnet.SingleOrDefault(e => e.SubnetID == subnetRefId);
-                if (subnet == null)
+                if (subnet == null && !string.IsNullOrEmpty(subnetRefId))
                 {
                     ConsistencyLogger.Log(
                         ConsistencyType.XML,
