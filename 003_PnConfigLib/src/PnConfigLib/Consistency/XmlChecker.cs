@@ -72,13 +72,14 @@ namespace PnConfigLib.Consistency
             {
                 if (Catalog.ModuleList[moduleCatalogPath].VirtualSubmoduleList != null)
                 {
-                    // The Any guard with ContainsKey makes sure at least one candidate has a GsdId
-                    // before the FindAll below reads that attribute.
+                    // The Any guard with ContainsKey makes sure at least one candidate has a matching
+                    // GsdId, and the FindAll below checks for that attribute on each entry before reading it.
                     if (Catalog.ModuleList[moduleCatalogPath].VirtualSubmoduleList.Any(vsm =>
                         vsm.AttributeAccess.AttributeList.ContainsKey("GsdId") &&
                         vsm.AttributeAccess.AttributeList["GsdId"].ToString() == xmlSubmodule.GSDRefID))
                     {
                         foreach (var vsm in Catalog.ModuleList[moduleCatalogPath].VirtualSubmoduleList.FindAll(vsm =>
+                            vsm.AttributeAccess.AttributeList.ContainsKey("GsdId") &&
                             vsm.AttributeAccess.AttributeList["GsdId"].ToString() == xmlSubmodule.GSDRefID))
                         {
                             // If the catalog has no PnSubslotNumber, subslot 1 is assumed. For
@@ -271,6 +272,11 @@ namespace PnConfigLib.Consistency
                     lonDevice.GSDPath,
                     lonDevice.GSDRefID);
 
+                if (deviceCatalog == null)
+                {
+                    continue;
+                }
+
                 // deviceIdPath is only the identifier passed to log messages. Catalog lookups use
                 // moduleIdPath below.
                 string deviceIdPath = StringOperations.CombineParametersWithBackSlash(
@@ -416,7 +422,7 @@ namespace PnConfigLib.Consistency
 
                     bool moduleIoAddress = CheckModuleVsmIOAddressDefinition(
                         xmlPlugModule,
-                        Catalog.ModuleList[moduleIdPath].VirtualSubmoduleList.Where(vsm =>
+                        Catalog.ModuleList[moduleIdPath].VirtualSubmoduleList?.Where(vsm =>
                             vsm.IOData != null &&
                             (vsm.IOData.InputDataItems != null ||
                              vsm.IOData.OutputDataItems != null)),
@@ -441,7 +447,7 @@ namespace PnConfigLib.Consistency
 
                 bool moduleIoAddress = CheckModuleVsmIOAddressDefinition(
                     xmlPlugModule,
-                    Catalog.ModuleList[moduleIdPath].VirtualSubmoduleList.Where(vsm =>
+                    Catalog.ModuleList[moduleIdPath].VirtualSubmoduleList?.Where(vsm =>
                         vsm.IOData != null &&
                         (vsm.IOData.InputDataItems != null ||
                          vsm.IOData.OutputDataItems != null)),
@@ -480,9 +486,9 @@ namespace PnConfigLib.Consistency
                 if (xmlModule.IOAddresses != null &&
                     xmlModule.IOAddresses.Count > 0 &&
                     ((moduleCatalog != null && moduleCatalog.VirtualSubmoduleList.All(vsm =>
-                         vsm.IOData.InputDataItems == null && vsm.IOData.OutputDataItems == null)) ||
+                         vsm.IOData?.InputDataItems == null && vsm.IOData?.OutputDataItems == null)) ||
                      (decentralDeviceCatalog != null && decentralDeviceCatalog.VirtualSubmoduleList.All(vsm =>
-                         vsm.IOData.InputDataItems == null && vsm.IOData.OutputDataItems == null))))
+                         vsm.IOData?.InputDataItems == null && vsm.IOData?.OutputDataItems == null))))
                 {
                     ConsistencyLogger.Log(
                         ConsistencyType.XML,
