@@ -108,6 +108,22 @@ namespace Tests003Import
         }
 
         [Fact]
+        public void AnInterfaceWithoutApplicationRelationsAndAPortWithoutAnAllowedFiberOpticTypeAreImported()
+        {
+            Directory.CreateDirectory(Path.Combine(m_Folder, "GSD"));
+            string text = File.ReadAllText(Tests003.GsdTestFile.Path());
+            int start = text.IndexOf("<ApplicationRelations NumberOfAR", StringComparison.Ordinal);
+            int end = text.IndexOf("</ApplicationRelations>", start, StringComparison.Ordinal) + "</ApplicationRelations>".Length;
+            text = text.Remove(start, end - start).Replace("TextId=\"T_Port1\" MAUTypes=\"16\"", "TextId=\"T_Port1\" MAUTypes=\"16\" FiberOpticTypes=\"6\"");
+            File.WriteAllText(Path.Combine(m_Folder, "GSD", s_GsdName), text);
+
+            Assert.True(Import("GSD/" + s_GsdName), string.Join(Environment.NewLine, ConsistencyLogger.s_Logs.Select(l => l.Message)));
+            DecentralDeviceCatalog device = Catalog.DeviceList[s_GsdName + @"\DAP_1"];
+            Assert.Equal(new object[] { (int)PnIoArStartupMode.Legacy }, Attribute<Enumerated>(device.Interface, "PnIoArStartupMode").List);
+            Assert.False(device.Interface.PortList[0].AttributeAccess.AttributeList.ContainsKey("PnFiberOptic"));
+        }
+
+        [Fact]
         public void AMissingFileGivesItsError()
         {
             Assert.False(Import("GSD/missing.xml"));

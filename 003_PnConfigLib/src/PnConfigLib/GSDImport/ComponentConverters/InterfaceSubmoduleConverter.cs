@@ -598,7 +598,7 @@ namespace PnConfigLib.GSDImport.ComponentConverters
             startupMode.DefaultValue = (int)HWCNBLConstants.PnIoArStartupMode.Legacy;
 
             // get IOAS related supported startup modes
-            if (m_InterfaceSubmoduleItem.ApplicationRelations.Rtc12StartupMode != null)
+            if (m_InterfaceSubmoduleItem.ApplicationRelations?.Rtc12StartupMode != null)
             {
                 foreach (string startupModeValue in m_InterfaceSubmoduleItem.ApplicationRelations.Rtc12StartupMode)
                 {
