@@ -55,7 +55,7 @@ namespace PnConfigLib.DataModel.PCLCatalogObjects
         public List<SubmoduleCatalog> VirtualSubmoduleList { get; set; } = new List<SubmoduleCatalog>();
 
         /// <summary>
-        /// The named subslots (<see cref="Subslot"/>) of the description.
+        /// The physical subslot numbers of the description, its available subslots.
         /// </summary>
         public Array AvailableSubSlots { get; set; }
 

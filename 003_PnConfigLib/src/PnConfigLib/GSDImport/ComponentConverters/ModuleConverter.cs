@@ -129,9 +129,9 @@ namespace PnConfigLib.GSDImport.ComponentConverters
             m_ModuleCatalog = new ModuleCatalog();
             // store the gsd file name for later checks
             m_ModuleCatalog.AttributeAccess.AddAnyAttribute<string>("GSDFileName", fileName);
-            // This is the same array the subslot descriptions were read from above, so the catalog
+            // This is the same array the physical subslots were read from above, so the catalog
             // and the helper see the same subslots.
-            m_ModuleCatalog.AvailableSubSlots = m_Module.Subslots;
+            m_ModuleCatalog.AvailableSubSlots = physicalSubslots;
 
             // 3) add attributes (if defined)
             AddAttributes();
