@@ -307,9 +307,12 @@ namespace PnConfigLib.GSDImport.ComponentConverters
                 }
 
                 // Requires at least one match; if no listed type yields an allowed combination the
-                // list is empty and indexing fails.
-                enumerated.DefaultValue = enumerated.List[0];
-                this.m_Port.AttributeAccess.AddAnyAttribute<Enumerated>("PnFiberOptic", enumerated);
+                // attribute is left out.
+                if (enumerated.List.Count > 0)
+                {
+                    enumerated.DefaultValue = enumerated.List[0];
+                    this.m_Port.AttributeAccess.AddAnyAttribute<Enumerated>("PnFiberOptic", enumerated);
+                }
             }
         }
 
