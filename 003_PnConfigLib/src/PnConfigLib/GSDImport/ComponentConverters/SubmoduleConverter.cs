@@ -208,8 +208,8 @@ namespace PnConfigLib.GSDImport.ComponentConverters
                 invariantTypeName = name;
             }
 
-            // When a name was found, the TypeName set above is overwritten here with the GsdID.
-            if (!string.IsNullOrEmpty(name))
+            // When no name was found, the GsdID is used as TypeName.
+            if (string.IsNullOrEmpty(name))
             {
                 this.m_Submodule.AttributeAccess.AddAnyAttribute<string>("TypeName", this.m_SubmoduleItem.GsdID);
             }
