@@ -854,7 +854,7 @@ namespace PnConfigLib.HWCNBL.DomainManagement
                 List<IPnFrameData> frameList = new List<IPnFrameData>();
                 if (currentInterface.PnIOC != null)
                 {
-                    frameList = (List<IPnFrameData>)syncDomainBl.GetFramesOfInterface(currentInterface);
+                    frameList = (List<IPnFrameData>)syncDomainBl.GetFramesOfInterface(currentInterface) ?? new List<IPnFrameData>();
                 }
                 foreach (PclObject iOConnector in ioConnectors)
                 {
