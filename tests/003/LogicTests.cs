@@ -117,6 +117,21 @@ namespace Tests003.Logic
         }
 
         [Fact]
+        public void TheMrpAdjustRecordNumbersEachInstanceAsItsCheckRecordDoes()
+        {
+            var pnInterface = new Interface("if1");
+            pnInterface.AttributeAccess.AddAnyAttribute("PnMrpMaxInstances", 4u);
+            pnInterface.MrpDomainInstances.Add(new MrpDomainInstance("mrp1", "mrpdomain-1", PnMrpRole.Manager, new List<Port>(), 1));
+            pnInterface.MrpDomainInstances.Add(new MrpDomainInstance("mrp2", "mrpdomain-2", PnMrpRole.NotInRing, new List<Port>(), 2));
+            pnInterface.MrpDomainInstances.Add(new MrpDomainInstance("mrp3", "mrpdomain-3", PnMrpRole.Client, new List<Port>(), 3));
+            byte[] adjust = PnConfigLib.HWCNBL.MultipleMrp.MultipleMrpConfigUtility.GetPDInterfaceMultipleMrpDataAdjust(pnInterface);
+            Assert.Equal(2, adjust[7]);
+            int second = 8 + ((adjust[10] << 8) | adjust[11]) + 4;
+            // instance 3 is written as 2 in the adjust record, as in its check record
+            Assert.Equal(2, adjust[second + 7]);
+        }
+
+        [Fact]
         public void TheResourcePartitioningBlockHoldsTheSendClockAndThePhasesOfEachApplication()
         {
             var block = new ResourcePartitioningStruct { SendClockFormat = 0, SendClock = 1000, IOApplicationPhases = new[] { 1, 2, 3, 4, 5, 6, 7, 8 } };

@@ -40,8 +40,9 @@ namespace PnConfigLib.HWCNBL.MultipleMrp
                 else
                 {
                     // In multiple-instance mode instanceNumber is one-based, so it must be 1 or
-                    // more and no larger than the instance count; 0 here would index -1 and throw.
-                    mrpDomainInstance = interfaceSubmodule.MrpDomainInstances[instanceNumber - 1]; // list index starts with zero
+                    // more; a number above the instance count falls back to the default domain
+                    // name, and 0 here would index -1 and throw.
+                    mrpDomainInstance = instanceNumber <= interfaceSubmodule.MrpDomainInstances.Count ? interfaceSubmodule.MrpDomainInstances[instanceNumber - 1] : null; // list index starts with zero
                 }
             }
 
@@ -107,9 +108,9 @@ namespace PnConfigLib.HWCNBL.MultipleMrp
             for (int instance = 0; instance < iMrpInstances; instance++)
             {
                 PDInterfaceMrpDataAdjustStruct singleInstanceBlock = new PDInterfaceMrpDataAdjustStruct();
-                // MrpInstance takes the running count of written records rather than the loop
-                // index, so skipped not-in-ring instances leave no gaps in the numbering.
-                singleInstanceBlock.MrpInstance = (byte)numberOfInstances;
+                // MrpInstance takes the zero-based loop index, so it matches the instance number
+                // in the check and port records even when not-in-ring instances are skipped.
+                singleInstanceBlock.MrpInstance = (byte)instance;
                 // When multiple instances are not available at all, the UUID always comes from the
                 // first or default domain.
                 if (!MultipleMrpUtilities.IsMultipleInstancesAvailable(interfaceSubmodule))
