@@ -636,7 +636,7 @@ namespace PnConfigLib.HWCNBL.NodeBL
 			if (methodData.Arguments["SelectedDataset"] != null)
 			{
 				int selectedDataset = Convert.ToInt32(methodData.Arguments["SelectedDataset"], CultureInfo.InvariantCulture);
-				methodData.ReturnValue = helper.GetNetworkParameters(isControllerAlignment, isDecentral, blockVersion, selectedDataset, false);
+				methodData.ReturnValue = helper.GetNetworkParameters(isControllerAlignment, isDecentral, blockVersion, selectedDataset, selectedDataset == 4103 && isControllerSupportBv0X0100);
 				return;
 			}
 
