@@ -711,16 +711,16 @@ namespace PnConfigLib.HWCNBL.PNInterface
                     continue;
                 }
 
-                // Connectable is tested before connected, so a pair matching both yields the
-                // warning, not the error.
-                if (CheckInterfacesTopologicalConnectable(controllerInterfaceSubmodule, device))
-                {
-                    ConsistencyLogger.Log(ConsistencyType.PN, LogSeverity.Warning, Interface, "PNDriverPrioStartupNotAllowedWarning", controllerInterfaceSubmodule.Id);
-                    return;
-                }
-                else if (CheckInterfacesTopologicalConnected(controllerInterfaceSubmodule, device))
+                // Connected is tested before connectable, so a pair matching both yields the
+                // error, not the warning.
+                if (CheckInterfacesTopologicalConnected(controllerInterfaceSubmodule, device))
                 {
                     ConsistencyLogger.Log(ConsistencyType.PN, LogSeverity.Error, Interface, "PNDriverPrioStartupNotAllowedError");
+                    return;
+                }
+                else if (CheckInterfacesTopologicalConnectable(controllerInterfaceSubmodule, device))
+                {
+                    ConsistencyLogger.Log(ConsistencyType.PN, LogSeverity.Warning, Interface, "PNDriverPrioStartupNotAllowedWarning", controllerInterfaceSubmodule.Id);
                     return;
                 }
             }
