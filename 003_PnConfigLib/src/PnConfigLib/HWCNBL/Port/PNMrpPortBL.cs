@@ -217,6 +217,8 @@ namespace PnConfigLib.HWCNBL.PortBL
             // A partner without an interface counts as outside the subnet. This check assumes this
             // port's interface, node and subnet are present.
             if( ( partnerInterface == null ) ||
+                ( partnerInterface.Node == null ) ||
+                ( partnerInterface.Node.Subnet == null ) ||
                 ( sortedInterface.Node.Subnet.Id != partnerInterface.Node.Subnet.Id ) )
             {
                ConsistencyLogger.Log(
