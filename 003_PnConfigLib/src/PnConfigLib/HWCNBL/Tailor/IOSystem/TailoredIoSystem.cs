@@ -590,7 +590,7 @@ namespace PnConfigLib.HWCNBL.Tailor.TailorIOSystem
             }
             else
             {
-              ownerIOControllerName = AttributeUtilities.GetName(partnerPortInterfaceConfigObject);
+              ownerIOControllerName = AttributeUtilities.GetName(partnerPortInterfaceConfigObject.GetOwnerOfInterface());
             }
 
             if (!string.IsNullOrEmpty(ownerIOControllerName))
@@ -633,8 +633,8 @@ namespace PnConfigLib.HWCNBL.Tailor.TailorIOSystem
       switch ((PnIoOperatingModes)partnerPortInterfaceConfigObject.AttributeAccess.GetAnyAttribute<uint>("PnIoOperatingMode", new PnConfigLib.DataModel.AttributeUtilities.AttributeAccessCode(), 0u))
       {
         case PnIoOperatingModes.IOControllerAndIODevice:
-          var ioSystemInside = partnerPortInterfaceConfigObject.GetIoSystem();
-          var ioSystemOutside = partnerPortInterfaceConfigObject.GetIoSystem();
+          var ioSystemInside = partnerPortInterfaceConfigObject.PnIOC?.IOSystem;
+          var ioSystemOutside = partnerPortInterfaceConfigObject.PnIOD?.IOSystem;
           if ((ioSystemOutside == null) && (ioSystemInside == null))
           {
             return false;
