@@ -57,6 +57,33 @@ namespace Tests003.Logic
         }
 
         [Fact]
+        public void APortOfAnInterfaceWithoutFrameClassesStillGetsItsCheckRecord()
+        {
+            ConsistencyManager.Reset();
+            try
+            {
+                var catalog = new InterfaceCatalog();
+                catalog.DecorationList.Add(typeof(PnIoInterfaceDecentralBusinessLogic));
+                Interface device = DeviceInterface("d1", catalog);
+                device.AttributeAccess.AttributeList.Remove("PnIoSuppFrameClass");
+                Interface partner = DeviceInterface("d2", null);
+                var partnerPort = new Port(1, 0x8001);
+                partner.AddPort(partnerPort);
+                var port = new Port(1, 0x8001) { PCLCatalogObject = new PortCatalog() };
+                device.AddPort(port);
+                PNBasePortBL.PortBLCreator(port);
+                port.SetPartnerPort(partnerPort);
+                PnIoInterfaceBusinessLogic.InterfaceBLCreator(device);
+
+                Assert.Equal(0x802Bu, Records(device, port).Single().ParaDS_Nr);
+            }
+            finally
+            {
+                ConsistencyManager.Reset();
+            }
+        }
+
+        [Fact]
         public void AnMrpClientInterfaceGivesItsMrpRecordWithTheDomainsUuid()
         {
             ConsistencyManager.Reset();

@@ -1395,7 +1395,7 @@ namespace PnConfigLib.HWCNBL.Utilities
             isRtSync = attributeAccessCode2.IsOkay;
             attributeAccessCode2.Reset();
 
-            Enumerated supportedFrameClasses = interfaceSubmodule.AttributeAccess.GetAnyAttribute<Enumerated>("PnIoSuppFrameClass", attributeAccessCode, null);
+            Enumerated supportedFrameClasses = interfaceSubmodule.AttributeAccess.GetAnyAttribute<Enumerated>("PnIoSuppFrameClass", attributeAccessCode2, null);
 
             if (attributeAccessCode2.IsOkay)
             {
@@ -1619,10 +1619,9 @@ namespace PnConfigLib.HWCNBL.Utilities
             {
                 AttributeAccessCode attrAccode = new AttributeAccessCode();
                 uint selectedPeMode = pnInterface.AttributeAccess.GetAnyAttribute<uint>(AttributeNames.PnPdevSupportedModel,
-                    new AttributeAccessCode(), 0);
+                    attrAccode, 0);
 
-                // attrAccode is never passed to the attribute read, so its state decides the
-                // result together with the model value 0..3.
+                // The attribute has to exist, and its model value has to be in 0..3.
                 return attrAccode.IsOkay && selectedPeMode <= 3;
             }
 
@@ -1847,7 +1846,8 @@ namespace PnConfigLib.HWCNBL.Utilities
             byte[] tempByte = BitConverter.GetBytes(val);
             byte[] tempByteByteSwapped = new byte[2];
 
-            Array.Copy(tempByte, tempByteByteSwapped, 2);
+            tempByteByteSwapped[0] = tempByte[1];
+            tempByteByteSwapped[1] = tempByte[0];
 
             return tempByteByteSwapped;
         }
@@ -1871,13 +1871,13 @@ namespace PnConfigLib.HWCNBL.Utilities
             out PclObject ioConnector)
         {
             // FrameClass 2 is the only one that supports the SyncMechanism
-            isFrameClass2Supported = suppFrameClasses.List.Any(suppFrameClass => Convert.ToInt32(suppFrameClass, CultureInfo.InvariantCulture) == (int)PnIoFrameClass.Class2Frame);
+            isFrameClass2Supported = suppFrameClasses != null && suppFrameClasses.List != null && suppFrameClasses.List.Any(suppFrameClass => Convert.ToInt32(suppFrameClass, CultureInfo.InvariantCulture) == (int)PnIoFrameClass.Class2Frame);
 
             endOfTopologyDiscovery = portModule.AttributeAccess.GetAnyAttribute<UInt32>(AttributeNames.PnPTPBoundary, new AttributeAccessCode(), 0) != 0;
 
             ioConnector = NavigationUtilities.GetIOConnector(interfaceSubmodule);
 
-            if (suppFrameClasses.List != null && suppFrameClasses.List.Count > 0)
+            if (suppFrameClasses != null && suppFrameClasses.List != null && suppFrameClasses.List.Count > 0)
             {
                 Enumerated junctionResult = interfaceSubmodule.AttributeAccess.GetAnyAttribute<Enumerated>(AttributeNames.PnIrtSupportedSyncProtocols, new AttributeAccessCode(), null);
                 bool isRTClass3Supported = junctionResult != null && junctionResult.List != null &&
