@@ -30,9 +30,8 @@ namespace PnConfigLib.HWCNBL.Utilities {
       if (!isCombinedObjSupported) {
         return false;
       }
-      // This throws when no controller is assigned, because AssignedController is dereferenced
-      // without a check.
-      var controller = interfaceSubmoduleOfIODevice.PnIOD.AssignedController.ParentObject as Interface;
+      // When no controller is assigned, only the device attribute decides the result.
+      var controller = interfaceSubmoduleOfIODevice.PnIOD.AssignedController?.ParentObject as Interface;
       if (controller != null) {
         isCombinedObjSupported &= controller.AttributeAccess.GetAnyAttribute("PnIoControllerPdevCombinedObjectSupported", accessCode.GetNew(), false);
       }
