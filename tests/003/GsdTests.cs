@@ -197,6 +197,18 @@ namespace Tests003Gsd
         }
 
         [Fact]
+        public void SystemErrorTypesAndWordsOfAUnitDiagnosisAreReadAsTheStandardSays()
+        {
+            string text = File.ReadAllText(Tests003.GsdTestFile.Path())
+                .Replace("</ChannelDiagList>", "<SystemDefinedChannelDiagItem ErrorType=\"16\"><ExtChannelDiagList><ExtChannelDiagItem ErrorType=\"1\"><Name TextId=\"T_DiagExt\"/><ExtChannelAddValue><DataItem Id=\"1\" DataType=\"Unsigned16\"/></ExtChannelAddValue></ExtChannelDiagItem></ExtChannelDiagList></SystemDefinedChannelDiagItem></ChannelDiagList>")
+                .Replace("<Ref DataType=\"Unsigned8\" ByteOffset=\"0\"", "<Ref DataType=\"Unsigned16\" ByteOffset=\"0\"");
+            Assert.True(m_Manager.GsdQuery.ImportGSD(CopyAs(s_GsdName, text)).IsSuccess);
+
+            Assert.Equal("Current 300 mA too high", m_Manager.GsdQuery.GetChannalDiagDescription(s_GsdName, 16, true, 1, 300, 0).AlarmExtNameText);
+            Assert.Equal("Error code 300. ", m_Manager.GsdQuery.GetUnitDiagDescription(s_GsdName, "4096", new byte[] { 0x01, 0x2C }).RefText);
+        }
+
+        [Fact]
         public void TheUpdateTimeIsTheShortestMultipleOfTheSendClockOfAtLeast4Ms()
         {
             Import();

@@ -334,6 +334,10 @@ namespace PnConfigLib.MicroWin.GSD
                 if (_hasInstalled)
                 {
                     UpdateProperties(gsdPath);
+                    _GSDTemplateCatalogs = new Lazy<List<GSDTemplateCatalog>>();
+                    _deviceCatalogs = new Lazy<List<DeviceCatalog>>();
+                    _moduleCatalogs = new Lazy<List<ModuleCatalog>>();
+                    _gsdDeviceInfo = new Lazy<GsdDeviceInfo>();
                 }
                 else
                 {
@@ -342,11 +346,12 @@ namespace PnConfigLib.MicroWin.GSD
             }
             catch (Exception ex)
             {
+                _hasInstalled = false;
                 _lastValidMessages.Add(ex.Message);
             }
 
-            // If an exception is thrown, _hasInstalled keeps its earlier value, so a previous
-            // successful install can still read as installed.
+            // If an exception is thrown, _hasInstalled is cleared, so the wrapper no longer
+            // reads as installed.
             return _hasInstalled;
         }
 
@@ -1685,40 +1690,40 @@ namespace PnConfigLib.MicroWin.GSD
                 }
                 else if (re.DataType == DataTypes.Integer16)
                 {
-                    // BitConverter uses the machine's byte order, and the offset must leave enough
+                    // The field is read in big-endian order, and the offset must leave enough
                     // bytes in the buffer. If it does not, the call throws ArgumentException and
                     // the exception is not caught here.
-                    short o = BitConverter.ToInt16(bytes.ToArray(), byteOff);
+                    short o = BitConverter.ToInt16(ToHostOrder(bytes, byteOff, 2), 0);
                     value.Append(o.ToString());
                 }
                 else if (re.DataType == DataTypes.Unsigned16)
                 {
-                    ushort o = BitConverter.ToUInt16(bytes.ToArray(), byteOff);
+                    ushort o = BitConverter.ToUInt16(ToHostOrder(bytes, byteOff, 2), 0);
                     value.Append(o.ToString());
                 }
                 else if (re.DataType == DataTypes.Integer32)
                 {
-                    int o = BitConverter.ToInt32(bytes.ToArray(), byteOff);
+                    int o = BitConverter.ToInt32(ToHostOrder(bytes, byteOff, 4), 0);
                     value.Append(o.ToString());
                 }
                 else if (re.DataType == DataTypes.Unsigned32)
                 {
-                    uint o = BitConverter.ToUInt32(bytes.ToArray(), byteOff);
+                    uint o = BitConverter.ToUInt32(ToHostOrder(bytes, byteOff, 4), 0);
                     value.Append(o.ToString());
                 }
                 else if (re.DataType == DataTypes.Float32)
                 {
-                    float o = BitConverter.ToSingle(bytes.ToArray(), byteOff);
+                    float o = BitConverter.ToSingle(ToHostOrder(bytes, byteOff, 4), 0);
                     value.Append(o.ToString());
                 }
                 else if (re.DataType == DataTypes.Float64)
                 {
-                    double o = BitConverter.ToDouble(bytes.ToArray(), byteOff);
+                    double o = BitConverter.ToDouble(ToHostOrder(bytes, byteOff, 8), 0);
                     value.Append(o.ToString());
                 }
                 else if (re.DataType == DataTypes.Unsigned64)
                 {
-                    ulong o = BitConverter.ToUInt64(bytes.ToArray(), byteOff);
+                    ulong o = BitConverter.ToUInt64(ToHostOrder(bytes, byteOff, 8), 0);
                     value.Append(o.ToString());
                 }
 
@@ -1778,7 +1783,7 @@ namespace PnConfigLib.MicroWin.GSD
             // Three error type ranges are handled here: user-defined codes from the device file,
             // system codes (0x0000–0x001F and 0x8000–0x8FFF), and profile codes (0x9000–0x9FFF),
             // which are also matched on API. A code outside all of these gives empty texts.
-            if (GSDI.ErrorTypes.UserDefined_0x000F <= (GSDI.ErrorTypes)errorType
+            if (GSDI.ErrorTypes.ChannelError_0x001F < (GSDI.ErrorTypes)errorType
                  && (GSDI.ErrorTypes)errorType <= GSDI.ErrorTypes.UserDefined_0x7FFF)
             {
                 if (this._gsdInterpreter.GetChannelDiagnostics() == null)
@@ -2097,6 +2102,17 @@ namespace PnConfigLib.MicroWin.GSD
         }
 
         #region local mehtods   
+
+        private static byte[] ToHostOrder(byte[] bytes, int byteOff, int size)
+        {
+            byte[] part = new byte[size];
+            Array.Copy(bytes, byteOff, part, 0, size);
+            if (BitConverter.IsLittleEndian)
+            {
+                Array.Reverse(part);
+            }
+            return part;
+        }
 
         /// <summary>
         /// Fills the add-value into the extended diagnostic name. Any failure, including a
