@@ -647,8 +647,8 @@ namespace PnConfigLib.MicroWin.GSD
 
             List<VirtualSubmodule> virDefaultModules = dap.GetDapDefaultVirtualSubmodules();
             // GetDapDefaultVirtualSubmodules can return null when the DAP has no virtual
-            // submodules, and Count() would then throw.
-            if (virDefaultModules.Count() == 1)
+            // submodules, so that case is skipped.
+            if (virDefaultModules != null && virDefaultModules.Count() == 1)
             {
                 VirtualSubmodule virSubmod = virDefaultModules[0];
                 // A single default virtual submodule with no IO data is recorded as the reference
