@@ -11,11 +11,15 @@ namespace PnConfigLib.MicroWin.PnModel.Configuration
     }
 
     /// <summary>
-    /// Carries no parameterless constructor, so XmlSerializer cannot create it on deserialization;
-    /// it can only be built in code.
+    /// Carries a parameterless constructor so XmlSerializer can create it on deserialization;
+    /// it can also be built in code with the address values.
     /// </summary>
     public class PnControllerIpProtocolSetInProject
     {
+        public PnControllerIpProtocolSetInProject()
+        {
+        }
+
         public PnControllerIpProtocolSetInProject(string ipAddress, string subnetMask, string routerAddress)
         {
             IpAddress = ipAddress;
