@@ -13,7 +13,7 @@ namespace PnConfigLib.MicroWin.PnModel.Configuration
         /// Manual Ti and To times; on deserialization they are only used when IsochronousModeTiTo
         /// selects manual values.
         /// </summary>
-        [XmlAttribute]
+        [XmlElement]
         public PnDeviceIsochronousModeTiToValuesManual TiToValuesManual { get; set; }
     }
 }
