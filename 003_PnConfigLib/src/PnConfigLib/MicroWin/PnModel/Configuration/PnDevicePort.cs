@@ -14,9 +14,9 @@ namespace PnConfigLib.MicroWin.PnModel.Configuration
         public string GsdRefId { get; set; }
 
         /// <summary>
-        /// Declared as int but written as unsignedShort, so values must lie in 0 to 65535.
+        /// Declared as int; the written value must lie in 0 to 65535.
         /// </summary>
-        [XmlAttribute(DataType = "unsignedShort")]
+        [XmlAttribute]
         public int SubslotNumber { get; set; }
 
         /// <summary>
