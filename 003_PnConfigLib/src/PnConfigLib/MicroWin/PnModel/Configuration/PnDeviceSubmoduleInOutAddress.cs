@@ -3,10 +3,14 @@ using System.Xml.Serialization;
 namespace PnConfigLib.MicroWin.PnModel.Configuration
 {
     /// <summary>
-    /// Carries no parameterless constructor, so XmlSerializer cannot create it when reading.
+    /// Carries a parameterless constructor, so XmlSerializer can create it when reading.
     /// </summary>
     public class PnDeviceSubModuleInputAddress
     {
+        public PnDeviceSubModuleInputAddress()
+        {
+        }
+
         public PnDeviceSubModuleInputAddress(uint startAddress)
         {
             StartAddress = startAddress;
@@ -18,10 +22,14 @@ namespace PnConfigLib.MicroWin.PnModel.Configuration
     }
 
     /// <summary>
-    /// Carries no parameterless constructor, so XmlSerializer cannot create it when reading.
+    /// Carries a parameterless constructor, so XmlSerializer can create it when reading.
     /// </summary>
     public class PnDeviceSubModuleOutputAddress
     {
+        public PnDeviceSubModuleOutputAddress()
+        {
+        }
+
         public PnDeviceSubModuleOutputAddress(uint startAddress)
         {
             StartAddress = startAddress;
