@@ -45,13 +45,16 @@ namespace App.ParameterBlocks
         {
             byte[] payload = BitConverter.GetBytes((ushort)4);
             AppendBytes(ref payload, BitConverter.GetBytes((ushort)3));
-            // The length is the character count, taken before encoding.
-            AppendBytes(ref payload, BitConverter.GetBytes((ushort)_userName.Length));
-            AppendBytes(ref payload, Encoding.UTF8.GetBytes(_userName));
-            AppendBytes(ref payload, BitConverter.GetBytes((ushort)_password.Length));
-            AppendBytes(ref payload, EncodeSecureString(_password));
-            AppendBytes(ref payload, BitConverter.GetBytes((ushort)_accessCode.Length));
-            AppendBytes(ref payload, EncodeSecureString(_accessCode));
+            // The length is the byte count of the encoded data.
+            byte[] userNameBytes = Encoding.UTF8.GetBytes(_userName);
+            AppendBytes(ref payload, BitConverter.GetBytes((ushort)userNameBytes.Length));
+            AppendBytes(ref payload, userNameBytes);
+            byte[] passwordBytes = EncodeSecureString(_password);
+            AppendBytes(ref payload, BitConverter.GetBytes((ushort)passwordBytes.Length));
+            AppendBytes(ref payload, passwordBytes);
+            byte[] accessCodeBytes = EncodeSecureString(_accessCode);
+            AppendBytes(ref payload, BitConverter.GetBytes((ushort)accessCodeBytes.Length));
+            AppendBytes(ref payload, accessCodeBytes);
             return payload;
         }
 
