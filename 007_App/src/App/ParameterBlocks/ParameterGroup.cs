@@ -97,9 +97,9 @@ internal class ParameterGroup : MessageCodec<IEnumerable<IParameterAccess>>
                     parameter
                 };
                 // Sizes restart for a group that holds only this parameter. Example: with a 4-byte
-                // type, responseSize becomes 8 + 4 = 12.
-                requestSize = 12;
-                responseSize = 8;
+                // type, responseSize becomes 12 + 4 + 4 = 20.
+                requestSize = (ushort)((groups.Count == 0 ? 12 + offcet : 12) + 8);
+                responseSize = 12 + 4;
                 responseSize += GetDataLength(parameter.AcxType);
             }
             else
