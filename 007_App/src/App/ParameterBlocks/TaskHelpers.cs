@@ -89,8 +89,8 @@ namespace App.ParameterBlocks
         /// <param name="task"></param>
         private static void ConsumeExceptional(Task task)
         {
-            // The empty continuation only touches the exception so it counts as observed.
-            task.ContinueWith(t => { }, TaskContinuationOptions.OnlyOnFaulted);
+            // The continuation only touches the exception so it counts as observed.
+            task.ContinueWith(t => { var ignored = t.Exception; }, TaskContinuationOptions.OnlyOnFaulted);
         }
     }
 }
