@@ -88,7 +88,17 @@ namespace Communication.Services
             {
                 // Reads the config before building the new one. The version, format version and DO
                 // class have to be carried over to the generated XML.
-                TelegramConfig telegramConfig = GetTelegramConfig();
+                TelegramConfig telegramConfig;
+                locker.AcquireWriterLock(Timeout.Infinite);
+                try
+                {
+                    var current = Siemens.ES.DataHandler.IOmsInterface.GetTelegramConfig(_communication.Connection);
+                    telegramConfig = new TelegramConfig().GetTelegramConfigFromXML(current);
+                }
+                finally
+                {
+                    locker.ReleaseWriterLock();
+                }
                 var config = new TelegramConfig
                 {
                     Version = telegramConfig.Version,
