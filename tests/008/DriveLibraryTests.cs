@@ -93,7 +93,7 @@ namespace Tests.Part008
         public void NamedUserLogsInWithTheRightsOfItsRolesAndLogsOut()
         {
             var users = new UserRoster();
-            users.Users.Add(new User("admin", new[] { "Viewer", "Engineer" }));
+            users.Users.Add(new User("admin", new[] { "Viewer", "Retired", "Engineer" }));
             users.Users.Add(new User("operator", new[] { "Viewer" }));
             var roles = new RoleList();
             roles.ReadRolesFromText("");

@@ -144,6 +144,8 @@ namespace Communication.Services
             foreach (var role in user.Roles)
             {
                 var role2 = roles?.Find(v2 => v2.Name == role);
+                if (role2 is null)
+                    continue;
                 logger.Debug(Messages.wx() + user.Name + Messages.wy() + role2.Name + Messages.wz() + string.Join<byte>(Messages.nn(), role2.Privileges));
 
                 var list3 = role2.Privileges.Select(v2 => (ePrivilegeType)v2).ToList();
