@@ -691,7 +691,7 @@ namespace S7DosBridge.Net
                 // 开始读取列表，如果读取结果异常直接退出
                 long retVal_Enum = Environment.Is64BitProcess
                     ? NativeMethods64.LogDeviceGetEnum(MSTCP, index, strBuff, ref txtSize)
-                    : NativeMethods32.LogDeviceGetEnum(MSTCP, index, strBuff, ref txtSize);
+                    : (int)NativeMethods32.LogDeviceGetEnum(MSTCP, index, strBuff, ref txtSize);
                 if (retVal_Enum != 0)
                 {
                     break;
@@ -707,7 +707,7 @@ namespace S7DosBridge.Net
                 // 开始读取列表，如果读取结果异常直接退出循环
                 long retVal_GetValue = Environment.Is64BitProcess
                     ? NativeMethods64.LogDeviceGetValue(logDeviceName, DEVICE_ID, strBuff2, ref txtSize2)
-                    : NativeMethods32.LogDeviceGetValue(logDeviceName, DEVICE_ID, strBuff2, ref txtSize2);
+                    : (int)NativeMethods32.LogDeviceGetValue(logDeviceName, DEVICE_ID, strBuff2, ref txtSize2);
                 // A device whose DeviceID cannot be read is skipped, not treated as the end of the
                 // list.
                 if (retVal_GetValue == 0)
