@@ -2410,7 +2410,7 @@ namespace App.Users {
     /// a 4-byte field, a UTF-8 name with a 2-byte byte length, a 1-byte privilege count, and then
     /// that many privilege bytes.
     /// </summary>
-    internal class RoleList : k {
+    internal class RoleList : RoleListBase {
         
         /// <summary>
         /// This is null until ReadRoles runs. HasPrivilege handles null, but Serialize reads Count
@@ -2442,7 +2442,7 @@ namespace App.Users {
             reader.ReadUInt32();
             // Serialize writes the name as a 2-byte byte length followed by UTF-8 bytes. Whatever
             // this call reads must consume that same layout.
-            string name = k.bv(reader);
+            string name = ReadUtf8String(reader);
             // The privilege count is one byte, so a role carries 0 to 255 privileges.
             byte privilegeCount = reader.ReadByte();
             // ReadBytes returns fewer bytes than requested when the stream ends. It does not throw
@@ -2458,7 +2458,7 @@ namespace App.Users {
         internal bool HasPrivilege(string roleName, byte privilege) {
             Siemens.ES.CDParser.UMAC.Role role = this.Roles?.Find(r => r.Name == roleName);
             if ((role != null 
-                        && role.cf(privilege))) {
+                        && role.HasPrivilege(privilege))) {
                 return true;
             }
             return false;

@@ -21,7 +21,7 @@ namespace Siemens.ES.CDParser.UMAC
         /// <summary>
         /// True when the role holds the privilege.
         /// </summary>
-        internal bool cf(byte privilege)
+        internal bool HasPrivilege(byte privilege)
         {
             return Privileges.Contains(privilege);
         }

@@ -29,7 +29,7 @@ namespace Siemens.ES.CDParser.UMAC
 
         protected static string ReadString(BinaryReader reader)
         {
-            return App.Users.k.bv(reader);
+            return App.Users.RoleListBase.ReadUtf8String(reader);
         }
 
         protected static string ReadHexString(BinaryReader reader)

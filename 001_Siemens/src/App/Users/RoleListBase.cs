@@ -8,7 +8,7 @@ namespace App.Users
     /// Base of the role list: turns the text form (see Utils.ParseBinaryString) into the binary
     /// records that ReadRoles reads.
     /// </summary>
-    internal abstract class k
+    internal abstract class RoleListBase
     {
         protected abstract bool ReadRoles(BinaryReader reader);
 
@@ -27,7 +27,7 @@ namespace App.Users
         /// <summary>
         /// Reads a string written as a 16-bit byte length and UTF-8.
         /// </summary>
-        internal static string bv(BinaryReader reader)
+        internal static string ReadUtf8String(BinaryReader reader)
         {
             ushort length = reader.ReadUInt16();
             return Encoding.UTF8.GetString(reader.ReadBytes(length));
