@@ -109,7 +109,7 @@ namespace DriveStandIn
             Add(StringTable.GetString68(), (p, a) => Done(saved = Clone(parameters)));       // SaveAllParameters
             Add(StringTable.GetString69(), (p, a) => Text(DeviceInfoPath));                  // ReadProductName: the device information file
             Add(StringTable.GetString70(), (p, a) => Done(() => Array.Fill(parameters.TryGetValue(945, out DriveParameter faults) ? faults.Values : new double[0], 0))); // AcknowledgeFaults
-            // BicoService2: sink 3 words, source 3 words, spare (value) 2 words
+            // BicoService: sink 3 words, source 3 words, spare (value) 2 words
             Add(StringTable.GetString71(), (p, a) => a.Count == 8 ? Done(bico[Key(a)] = a.Skip(3).ToArray()) : null);           // SetBico
             Add(StringTable.GetString72(), (p, a) => Answered(a.Take(3)).Concat(Answered(bico[Key(a)].Take(3))).Append(0u).Concat(bico[Key(a)].Skip(3)).ToList()); // GetBico
             // FkgService
@@ -121,7 +121,7 @@ namespace DriveStandIn
             Add(StringTable.GetString79(), (p, a) => Done(generators[a[0]].Status = 0));     // Stop
             Add(StringTable.GetString80(), (p, a) => Done(generators[a[0]].Status = 0));     // Reset
             Add(StringTable.GetString81(), (p, a) => generators.Keys.Prepend(0u).ToList());  // GetHandles
-            // TraceService2
+            // TraceService
             Add(StringTable.GetString83(), (p, a) => NewRecording(traces, TextOf(a, 0)));    // SendConfigFile
             Add(StringTable.GetString84(), (p, a) => Text(traces[a[0]].ConfigPath));         // GetConfigName
             Add(StringTable.GetString85(), (p, a) => traces.Keys.Prepend(0u).ToList());      // GetHandles

@@ -16,11 +16,11 @@ namespace App.ParameterBlocks
 	{
 		private BasicDriveService basicService;
 
-		private BicoService2 bicoService;
+		private BicoService bicoService;
 
 		private DeviceFileService applicationService;
 
-		private TraceService2 traceService;
+		private TraceService traceService;
 
 		private FkgService fkgService;
 
@@ -90,12 +90,12 @@ namespace App.ParameterBlocks
 
 		public Task<OnlineError> UploadStreamAsync(MemoryStream destFile, string srcFile, CancellationToken token, IProgress progress)
 		{
-			return new StreamUploadJob(this.sessionContext).jo(destFile, srcFile, token, progress);
+			return new StreamUploadJob(this.sessionContext).RunAsync(destFile, srcFile, token, progress);
 		}
 
 		public Task<OnlineError> UploadStreamAlternateAsync(MemoryStream destFile, string destPath, CancellationToken token, IProgress progress)
 		{
-			return new StreamUploadAlternateJob(this.sessionContext).jo(destFile, destPath, token, progress);
+			return new StreamUploadAlternateJob(this.sessionContext).RunAsync(destFile, destPath, token, progress);
 		}
 
 		private static Task<CCICmdResult> CreateNoConnectionResult()
@@ -191,7 +191,7 @@ namespace App.ParameterBlocks
 				}
 				this.commandRunners.Clear();
 				this.IsClosing = true;
-				Task.WaitAll(this.sessionContext?.gw().Values.ToArray<Task>() ?? new Task[0]);
+				Task.WaitAll(this.sessionContext?.RunningJobs().Values.ToArray<Task>() ?? new Task[0]);
 				((Task)this.CloseSessionAsync()).Wait();
 				this.sessionContext?.Dispose();
 				this.sessionContext = null;
@@ -207,13 +207,13 @@ namespace App.ParameterBlocks
 			{
 				return TaskHelpers.FromResult<IEnumerable<IParameterAccess>>(new List<IParameterAccess>());
 			}
-			if (this.sessionContext == null || !this.sessionContext.gx() || this.IsClosing)
+			if (this.sessionContext == null || !this.sessionContext.IsUsable() || this.IsClosing)
 			{
 				return CreateNoConnectionResults(@params);
 			}
 			// Reads are batched with a size of 1024 and tagged with the current session token.
 			ParameterBatchReader reader = new ParameterBatchReader(this.sessionContext, 1024, this.SessionToken);
-			Task<IEnumerable<IParameterAccess>> readTask = reader.ih(@params, (int)readIntervalInMs);
+			Task<IEnumerable<IParameterAccess>> readTask = reader.RunAsync(@params, (int)readIntervalInMs);
 
 			return TaskHelpers.ObserveContinuation<IEnumerable<IParameterAccess>>(readTask, delegate(Task t)
 			{
@@ -234,13 +234,13 @@ namespace App.ParameterBlocks
 			{
 				return TaskHelpers.FromResult<IEnumerable<IParameterAccess>>(new List<IParameterAccess>());
 			}
-			if (this.sessionContext == null || !this.sessionContext.gx() || this.IsClosing)
+			if (this.sessionContext == null || !this.sessionContext.IsUsable() || this.IsClosing)
 			{
 				return CreateNoConnectionResults(from a in pAccesses
 				select a.ParameterDescription);
 			}
 			ParameterAccessBatchReader reader = new ParameterAccessBatchReader(this.sessionContext, 1024, this.SessionToken);
-			Task<IEnumerable<IParameterAccess>> accessTask = reader.ih(pAccesses, (int)accessIntervalInMs);
+			Task<IEnumerable<IParameterAccess>> accessTask = reader.RunAsync(pAccesses, (int)accessIntervalInMs);
 
 			return TaskHelpers.ObserveContinuation<IEnumerable<IParameterAccess>>(accessTask, delegate(Task t)
 			{
@@ -257,22 +257,22 @@ namespace App.ParameterBlocks
 
 		public Task<Tuple<bool, OnlineError>> ProbeConnectionAsync()
 		{
-			if (this.sessionContext == null || !this.sessionContext.gx() || this.IsClosing)
+			if (this.sessionContext == null || !this.sessionContext.IsUsable() || this.IsClosing)
 			{
 				return TaskHelpers.FromResult<Tuple<bool, OnlineError>>(new Tuple<bool, OnlineError>(true, OnlineError.FromInternalError(eInternalErrorType.E_NO_CONNECTION)));
 			}
-			return new ConnectionStateProbe(this.sessionContext).ih(null, -1);
+			return new ConnectionStateProbe(this.sessionContext).RunAsync(null, -1);
 		}
 
 		private Task<OnlineError> LoginAsync(string userName, SecureString password)
 		{
-			if (this.sessionContext == null || !this.sessionContext.gx() || this.IsClosing)
+			if (this.sessionContext == null || !this.sessionContext.IsUsable() || this.IsClosing)
 			{
 				return TaskHelpers.FromResult<OnlineError>(OnlineError.FromInternalError(eInternalErrorType.E_NO_CONNECTION));
 			}
 			Tuple<string, SecureString> parameters = new Tuple<string, SecureString>(userName, password);
 			LoginCommand loginCommand = new LoginCommand(this.sessionContext);
-			Task<ReadResult> loginTask = loginCommand.ih(parameters, -1);
+			Task<ReadResult> loginTask = loginCommand.RunAsync(parameters, -1);
 			return TaskHelpers.ObserveContinuation<OnlineError>(loginTask, delegate(Task t)
 			{
 				// The token is kept even on a failed result when data came back, so
@@ -287,7 +287,7 @@ namespace App.ParameterBlocks
 
 		private Task<OnlineError> CloseSessionAsync()
 		{
-			if (this.sessionContext == null || !this.sessionContext.gx())
+			if (this.sessionContext == null || !this.sessionContext.IsUsable())
 			{
 				this.SessionToken = null;
 				return TaskHelpers.FromResult<OnlineError>(OnlineError.FromInternalError(eInternalErrorType.E_NO_CONNECTION));
@@ -298,7 +298,7 @@ namespace App.ParameterBlocks
 			{
 				return TaskHelpers.FromResult<OnlineError>(OnlineError.FromInternalError(eInternalErrorType.None));
 			}
-			Task<OnlineError> result = new SessionCloseCommand(this.sessionContext).ih(this.SessionToken, -1);
+			Task<OnlineError> result = new SessionCloseCommand(this.sessionContext).RunAsync(this.SessionToken, -1);
 			// The token is cleared as soon as the close is issued, not when it completes. A second
 			// close then returns without sending.
 			this.SessionToken = null;
@@ -307,13 +307,13 @@ namespace App.ParameterBlocks
 
 		internal Task<OnlineError> LegitimateAsync(string userName, SecureString oldPassword, SecureString newPassword)
 		{
-			if (this.sessionContext == null || !this.sessionContext.gx() || this.IsClosing)
+			if (this.sessionContext == null || !this.sessionContext.IsUsable() || this.IsClosing)
 			{
 				this.SessionToken = null;
 				return TaskHelpers.FromResult<OnlineError>(OnlineError.FromInternalError(eInternalErrorType.E_NO_CONNECTION));
 			}
 			Tuple<string, SecureString, SecureString> parameters_ = new Tuple<string, SecureString, SecureString>(userName, oldPassword, newPassword);
-			return new LegitimateCommand(this.sessionContext).ih(parameters_, -1);
+			return new LegitimateCommand(this.sessionContext).RunAsync(parameters_, -1);
 		}
 
 		public CommandRunner FindCommandSlot(int ope)
@@ -383,7 +383,7 @@ namespace App.ParameterBlocks
 			{
 				return new CCICmdResult(eCCIErrorType.E_JOBCANCELED_ERROR);
 			}
-			if (this.sessionContext == null || !this.sessionContext.gx() || this.IsClosing)
+			if (this.sessionContext == null || !this.sessionContext.IsUsable() || this.IsClosing)
 			{
 				return CreateNoConnectionResult().Result;
 			}
@@ -398,9 +398,9 @@ namespace App.ParameterBlocks
 		private void CreateServices()
 		{
 			this.basicService = new BasicDriveService(this);
-			this.bicoService = new BicoService2(this);
+			this.bicoService = new BicoService(this);
 			this.applicationService = new DeviceFileService(this);
-			this.traceService = new TraceService2(this);
+			this.traceService = new TraceService(this);
 			this.fkgService = new FkgService(this);
 		}
 

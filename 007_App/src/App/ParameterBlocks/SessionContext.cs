@@ -27,13 +27,13 @@ namespace App.ParameterBlocks
         }
 
         /// <summary>Usable: not disposed and the transport is up.</summary>
-        internal bool gx()
+        internal bool IsUsable()
         {
             return !disposed && clientSession.L4Status == L4Statuses.Connected;
         }
 
         /// <summary>The jobs still running, by job number.</summary>
-        internal ConcurrentDictionary<int, Task> gw()
+        internal ConcurrentDictionary<int, Task> RunningJobs()
         {
             return runningJobs;
         }

@@ -1,7 +1,7 @@
 namespace App.ParameterBlocks
 {
     /// <summary>
-    /// A job of a session: ih runs it on the session context with its parameters and a time value
+    /// A job of a session: RunAsync runs it on the session context with its parameters and a time value
     /// (-1 = none), and gives its result as a task.
     /// </summary>
     internal abstract class SessionJob<TParam, TResult>
@@ -13,7 +13,7 @@ namespace App.ParameterBlocks
             this.context = context;
         }
 
-        internal System.Threading.Tasks.Task<TResult> ih(TParam parameters, int milliseconds)
+        internal System.Threading.Tasks.Task<TResult> RunAsync(TParam parameters, int milliseconds)
         {
             return context.Run(() => Run(parameters, milliseconds));
         }

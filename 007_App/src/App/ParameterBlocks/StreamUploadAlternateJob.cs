@@ -17,7 +17,7 @@ namespace App.ParameterBlocks
             this.context = context;
         }
 
-        internal Task<OnlineError> jo(MemoryStream destination, string devicePath, CancellationToken token, IProgress progress)
+        internal Task<OnlineError> RunAsync(MemoryStream destination, string devicePath, CancellationToken token, IProgress progress)
         {
             return context.Run(() =>
             {

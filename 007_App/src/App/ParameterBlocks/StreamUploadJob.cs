@@ -18,7 +18,7 @@ namespace App.ParameterBlocks
             this.context = context;
         }
 
-        internal Task<OnlineError> jo(MemoryStream source, string devicePath, CancellationToken token, IProgress progress)
+        internal Task<OnlineError> RunAsync(MemoryStream source, string devicePath, CancellationToken token, IProgress progress)
         {
             return context.Run(() =>
             {

@@ -11,7 +11,7 @@ namespace App.ParameterBlocks
     /// <summary>
     /// oms+ trace interface implementation
     /// </summary>
-    internal class TraceService2 : ITraceService
+    internal class TraceService : ITraceService
     {
         /// <summary>
         /// All trace commands go through this connection; file uploads of recorded data use the
@@ -20,7 +20,7 @@ namespace App.ParameterBlocks
         private readonly SessionConnection _manager;
         private readonly BasicDriveService _ccifsSdk;
 
-        internal TraceService2(SessionConnection manager)
+        internal TraceService(SessionConnection manager)
         {
             _manager = manager;
             _ccifsSdk = new BasicDriveService(_manager);
@@ -51,12 +51,12 @@ namespace App.ParameterBlocks
             // If the directory lookup fails, this default result still reports no error, so
             // callers must also check the handle against uint.MaxValue.
             var result = new CCICmdResult(eCCIErrorType.None);
-            var ekclass = GetDirectory();
-            if (!string.IsNullOrEmpty(ekclass))
+            var directory = GetDirectory();
+            if (!string.IsNullOrEmpty(directory))
             {
                 // The config is always written under the same file name in the remote trace
                 // directory, so each call overwrites the previous upload.
-                var remoteFilePath = ekclass + StringTable.GetString82();
+                var remoteFilePath = directory + StringTable.GetString82();
                 // Blocks on the upload by reading Result; a faulted upload surfaces as an
                 // AggregateException here.
                 var fileuploadresult = _manager.UploadStreamAsync(configFileMem, remoteFilePath, CancellationToken.None, null);

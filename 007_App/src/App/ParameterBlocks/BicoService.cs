@@ -11,7 +11,7 @@ namespace App.ParameterBlocks
     /// <summary>
     /// BICO 服务类
     /// </summary>
-    internal class BicoService2 : IBicoService
+    internal class BicoService : IBicoService
     {
         /// <summary>
         /// CCI 客户端接口实现
@@ -21,7 +21,7 @@ namespace App.ParameterBlocks
         /// <summary>
         /// BICO 服务的构造函数
         /// </summary>
-        internal BicoService2(SessionConnection ci)
+        internal BicoService(SessionConnection ci)
         {
             // The same session instance is kept, so BICO commands share the connection with the
             // other services built on it.
