@@ -53,8 +53,8 @@ namespace App.ParameterBlocks
         public override void ChangeBitValue(byte bitNumber, object value)
         {
             // Accepts any value Convert.ToBoolean can read, such as 0/1 or "true".
-            bool ssd = Convert.ToBoolean(value);
-            SetBit(bitNumber, ssd);
+            bool bitValue = Convert.ToBoolean(value);
+            SetBit(bitNumber, bitValue);
         }
 
         /// <summary>

@@ -35,7 +35,7 @@ internal class ParameterGroup : MessageCodec<IEnumerable<IParameterAccess>>
         ushort head,
         IEnumerable<IParameter> param2create,
         ushort maxSize,
-        ushort offcet)
+        ushort offset)
     {
         // Sorting by number then index puts neighbouring indices of one parameter next to each
         // other, so runs can be found in a single pass. The parsed response is matched to runs in
@@ -47,8 +47,8 @@ internal class ParameterGroup : MessageCodec<IEnumerable<IParameterAccess>>
         List<IParameter> current = null;
         IParameter previous = null;
         // Running byte estimates for the current group. The first group's request also counts the
-        // caller's offcet; later groups start from a plain 12.
-        ushort requestSize = (ushort)(12 + offcet);
+        // caller's offset; later groups start from a plain 12.
+        ushort requestSize = (ushort)(12 + offset);
         ushort responseSize = 12;
         foreach (IParameter parameter in sorted)
         {
@@ -98,7 +98,7 @@ internal class ParameterGroup : MessageCodec<IEnumerable<IParameterAccess>>
                 };
                 // Sizes restart for a group that holds only this parameter. Example: with a 4-byte
                 // type, responseSize becomes 12 + 4 + 4 = 20.
-                requestSize = (ushort)((groups.Count == 0 ? 12 + offcet : 12) + 8);
+                requestSize = (ushort)((groups.Count == 0 ? 12 + offset : 12) + 8);
                 responseSize = 12 + 4;
                 responseSize += GetDataLength(parameter.AcxType);
             }

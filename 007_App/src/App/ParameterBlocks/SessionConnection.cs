@@ -120,7 +120,7 @@ namespace App.ParameterBlocks
 			{
 				return onlineError;
 			}
-			OnlineError onlineError2 = new OnlineError(true);
+			OnlineError loginError = new OnlineError(true);
 			Tuple<bool, OnlineError> result = this.ProbeConnectionAsync().Result;
 			// An error code of 4 from the probe ends the reconnect here with that error, even if
 			// LoginSession succeeded.
@@ -138,15 +138,15 @@ namespace App.ParameterBlocks
 				{
 					return new OnlineError(eOnlineErrorType.E_ONLINE_AUTHENTICATION_PASSWORD_EMPTY, 0);
 				}
-				onlineError2 = this.LoginAsync(this.userName, this.password).Result;
+				loginError = this.LoginAsync(this.userName, this.password).Result;
 			}
 			// justGetSession only restores the session. The existing service objects are kept and
 			// are not replaced.
-			if (onlineError2.Succeeded && !justGetSession)
+			if (loginError.Succeeded && !justGetSession)
 			{
 				this.CreateServices();
 			}
-			return onlineError2;
+			return loginError;
 		}
 
 		private OnlineError LoginSession()
@@ -312,17 +312,17 @@ namespace App.ParameterBlocks
 				this.SessionToken = null;
 				return TaskHelpers.FromResult<OnlineError>(OnlineError.FromInternalError(eInternalErrorType.E_NO_CONNECTION));
 			}
-			Tuple<string, SecureString, SecureString> parameters_ = new Tuple<string, SecureString, SecureString>(userName, oldPassword, newPassword);
-			return new LegitimateCommand(this.sessionContext).RunAsync(parameters_, -1);
+			Tuple<string, SecureString, SecureString> parameters = new Tuple<string, SecureString, SecureString>(userName, oldPassword, newPassword);
+			return new LegitimateCommand(this.sessionContext).RunAsync(parameters, -1);
 		}
 
-		public CommandRunner FindCommandSlot(int ope)
+		public CommandRunner FindCommandSlot(int sequence)
 		{
 			// This scan runs without the runner lock. It returns only a suspended runner whose
 			// Sequence matches.
 			foreach (CommandRunner runner in this.commandRunners)
 			{
-				if (runner != null && runner.Sequence() == ope && runner.IsSuspended)
+				if (runner != null && runner.Sequence() == sequence && runner.IsSuspended)
 				{
 					return runner;
 				}
