@@ -1,5 +1,6 @@
 using OMSPlus.Enums;
 using OMSPlus.Models;
+using PcTool.Communication;
 using PcTool.Communication.Abstractions;
 using System;
 using System.Collections.Generic;
@@ -74,7 +75,7 @@ namespace Communication.Services
                 // Bit number 255 asks for the whole parameter rather than a single bit. Passing
                 // eVoid lets the drive report the real type, which is then read from the parameter
                 // description.
-                var access = _communication.Connection.BasicService.ReadParameter(1,
+                var access = _communication.Connection.BasicService.ReadParameter(Util.DRIVEOBJECT_CU,
                     (ushort)param.ParameterNumber.Value,
                     (ushort)param.Index.Value,
                     ES.eAcxDataType.eVoid,
@@ -189,7 +190,7 @@ namespace Communication.Services
                 locker.AcquireWriterLock(Timeout.Infinite);
                 // .Result blocks while the lock is held, and any exception from the task arrives
                 // wrapped in an AggregateException.
-                var accesses = _communication.Connection.BasicService.ReadParameters(1, listItemByIndex).Result;
+                var accesses = _communication.Connection.BasicService.ReadParameters(Util.DRIVEOBJECT_CU, listItemByIndex).Result;
                 foreach (var access in accesses)
                 {
                     if (access.OnlineError.Succeeded)
@@ -277,7 +278,7 @@ namespace Communication.Services
                     param.BitNumber.HasValue ? (byte)param.BitNumber.Value : (byte)255);
                 // The value goes out as given. The matching type is not checked here.
                 ES.IParameterAccess paramAccess = ES.IParameterAccess.NewInstance(parameter, val);
-                var res = _communication.Connection.BasicService.WriteParameter(1, paramAccess);
+                var res = _communication.Connection.BasicService.WriteParameter(Util.DRIVEOBJECT_CU, paramAccess);
                 if (res)
                 {
                     _logger.Debug(string.Format("WriteParam: {0}={1}",
@@ -328,7 +329,7 @@ namespace Communication.Services
                     }
                 }
 
-                var res = _communication.Connection.BasicService.WriteParameters(1, list).Result;
+                var res = _communication.Connection.BasicService.WriteParameters(Util.DRIVEOBJECT_CU, list).Result;
                 foreach (var i in res)
                 {
                     // This logs every result, whether or not it succeeded.
@@ -375,7 +376,7 @@ namespace Communication.Services
                     param.BitNumber.HasValue ? (byte)param.BitNumber.Value : (byte)255);
                 // The (bool) cast throws unless Value is a boxed bool. The catch then returns
                 // false.
-                var res = _communication.Connection.BasicService.WriteParameterBit(1, parameter, (bool)val);
+                var res = _communication.Connection.BasicService.WriteParameterBit(Util.DRIVEOBJECT_CU, parameter, (bool)val);
                 if (res)
                 {
                     _logger.Debug(string.Format("WriteParamBit: {0}={1}",

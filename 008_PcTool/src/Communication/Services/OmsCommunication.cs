@@ -148,9 +148,9 @@ namespace Communication.Services
                     continue;
                 logger.Debug(Messages.wx() + user.Name + Messages.wy() + role2.Name + Messages.wz() + string.Join<byte>(Messages.nn(), role2.Privileges));
 
-                var list3 = role2.Privileges.Select(v2 => (ePrivilegeType)v2).ToList();
+                var privileges = role2.Privileges.Select(v2 => (ePrivilegeType)v2).ToList();
 
-                if (requiredPrivileges.All(v2 => list3.Any(v3 => v3 == v2)))
+                if (requiredPrivileges.All(v2 => privileges.Any(v3 => v3 == v2)))
                     return true;
             }
 

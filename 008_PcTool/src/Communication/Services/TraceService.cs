@@ -45,12 +45,12 @@ namespace Communication.Services
                 return false;
 
             var fileName = Path.GetFileNameWithoutExtension(text) + Messages.vh();
-            var text2    = Path.Combine(Path.GetDirectoryName(text), fileName);
-            if (File.Exists(text2))
-                File.Delete(text2);
+            var xmlFilePath = Path.Combine(Path.GetDirectoryName(text), fileName);
+            if (File.Exists(xmlFilePath))
+                File.Delete(xmlFilePath);
 
-            AcxTool.AcxToXmlFile(text, text2);
-            var result = TraceFileAccess.GetInstance(logger).ReadTraceDataFromXml(text2, ref tracedData);
+            AcxTool.AcxToXmlFile(text, xmlFilePath);
+            var result = TraceFileAccess.GetInstance(logger).ReadTraceDataFromXml(xmlFilePath, ref tracedData);
             if (Directory.Exists(arg))
                 Directory.Delete(arg, true);
 
@@ -259,9 +259,9 @@ namespace Communication.Services
                 var traceService = communication.Connection.TraceService;
 
                 // find a trace that is still running
-                var traceHandle2 = uint.MaxValue;
-                var handles2 = traceService.GetHandles(eTraceType.TraceTypeAny);
-                foreach (var item in handles2)
+                var runningHandle = uint.MaxValue;
+                var handles = traceService.GetHandles(eTraceType.TraceTypeAny);
+                foreach (var item in handles)
                 {
                     var traceStatus = traceService.GetState(item).Item1;
 
@@ -270,37 +270,37 @@ namespace Communication.Services
                     if (traceStatus != eTraceStatus.InTrace)
                         continue;
 
-                    traceHandle2 = item;
+                    runningHandle = item;
                     break;
                 }
 
-                if (traceHandle2 == uint.MaxValue)
+                if (runningHandle == uint.MaxValue)
                 {
-                    var num = traceService.Reset(0);
-                    logger.Debug(string.Format(Messages.vy(), num));
+                    var resetResult = traceService.Reset(0);
+                    logger.Debug(string.Format(Messages.vy(), resetResult));
                 }
 
                 // Set the configuration file
-                var setConfigResult2 = traceService.SetConfigWithLocalFile(configFilePath);
-                if (setConfigResult2.Item2.Succeeded)
+                var setConfigResult = traceService.SetConfigWithLocalFile(configFilePath);
+                if (setConfigResult.Item2.Succeeded)
                 {
-                    traceHandle = setConfigResult2.Item1;
+                    traceHandle = setConfigResult.Item1;
                     logger.Debug(string.Format(Messages.vz(), configFilePath, traceHandle));
                 }
-                else if (setConfigResult2.Item2.ErrorType != eCCIErrorType.OK)
+                else if (setConfigResult.Item2.ErrorType != eCCIErrorType.OK)
                 {
-                    var enumerable = setConfigResult2.Item2.ResponseArguments.ToList();
+                    var enumerable = setConfigResult.Item2.ResponseArguments.ToList();
                     logger.Debug(string.Format(Messages.wa(), enumerable.First()));
-                    var num2 = (uint)(enumerable.Count > 1 ? enumerable.ElementAt(1) : 0);
+                    var errorCount = (uint)(enumerable.Count > 1 ? enumerable.ElementAt(1) : 0);
 
                     // index 0 : request return value
                     // index 1 : number of error entries 
                     // [EntryNo1 , EntryValue1, EntryNo2 , EntryValue2 ...]
-                    for (var i = 0; i < num2; i++)
+                    for (var i = 0; i < errorCount; i++)
                         logger.Debug(string.Format(Messages.wb(), enumerable.ElementAt((i + 1) * 2 + 1), (i + 1) * 2));
                 }
 
-                result = setConfigResult2.Item2.Succeeded;
+                result = setConfigResult.Item2.Succeeded;
             }
             catch (Exception arg4)
             {
@@ -385,14 +385,14 @@ namespace Communication.Services
                     break;
                 }
 
-                var num = GetTraceStatus(handle);
-                if (num == -1)
+                var status = GetTraceStatus(handle);
+                if (status == -1)
                 {
                     result = false;
                     break;
                 }
 
-                if (num == 4)
+                if (status == (int)eTraceStatus.TRACE_FINISHED)
                 {
                     result = true;
                     break;
