@@ -185,7 +185,7 @@ namespace PnConfigLib.GSDImport.ComponentConverters
             else
             {
                 //dummy port
-                helperList.Add(32769);
+                helperList.Add(DummyPortSubslot);
                 m_SubslotHelper.SystemDefinedSubslots.AddRange(helperList.ToArray());
             }
 
