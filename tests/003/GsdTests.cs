@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests003Gsd
 {
     /// <summary>
-    /// Job 16: device descriptions managed through MicroWinGsdMgr and its GsdQuery, over the
+    /// Device descriptions managed through MicroWinGsdMgr and its GsdQuery, over the
     /// GSDML file in tests/003/gsd. Validation shares the consistency log, so these tests run in
     /// its collection.
     /// </summary>
