@@ -2447,7 +2447,7 @@ namespace App.Users {
             byte privilegeCount = reader.ReadByte();
             // ReadBytes returns fewer bytes than requested when the stream ends. It does not throw
             // in that case, so a short role is built silently.
-            System.Collections.Generic.IEnumerable<byte> privileges = reader.ReadBytes(((int)(privilegeCount)));
+            System.Collections.Generic.IEnumerable<byte> privileges = reader.ReadBytes(privilegeCount);
             return new Siemens.ES.CDParser.UMAC.Role(name, privileges);
         }
         

@@ -79,7 +79,7 @@ namespace App.Users
             // Packs quality in bits 0-3, source inversion flag at bit 4 and sink data type from
             // bit 8; quality above 15 spills into the flag bits. Example: quality 10, flag 1, type
             // 2 gives 0x21A.
-            var lengthAndFlag = (ulong)quality |
+            var lengthAndFlag = quality |
                                        ((ulong)this.source.InversionFlag << 4) |
                                        ((ulong)(int)this.sink.DataType << 8);
 

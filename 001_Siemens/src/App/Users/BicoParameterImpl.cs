@@ -33,7 +33,7 @@ namespace App.Users
 
         public override byte InversionFlag { get => inversionFlag; set => inversionFlag = value; }
         public override eBicoDataType DataType { get => dataType; set => dataType = value; }
-        public BicoParameterImpl(ushort doID, ushort number, ushort index, ushort bit, byte inversionBits = (byte)0, byte inversionFlag = (byte)0, eBicoDataType dataType = eBicoDataType.INVALID)
+        public BicoParameterImpl(ushort doID, ushort number, ushort index, ushort bit, byte inversionBits = 0, byte inversionFlag = 0, eBicoDataType dataType = eBicoDataType.INVALID)
         {
             this.DO = doID; this.Number = number; this.Index = index; this.Bit = bit;
             this.DataType = dataType; this.SetInversionBits(inversionBits); this.InversionFlag = inversionFlag;

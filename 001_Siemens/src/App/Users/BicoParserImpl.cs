@@ -23,20 +23,20 @@ namespace App.Users
             // inversion flag and the low byte the data type.
             var arr_1_4 = (eBicoDataType)(byte)(cciRes[0]&0xFF);
 
-            var do_1 = (ushort)((uint)cciRes[1] >> 16);
-            var number_1 = (ushort)((uint)cciRes[1] & 0xFFFF);
-            var index_1 = (ushort)((uint)cciRes[2] >> 16);
-            var bit_1 = (ushort)((uint)cciRes[2] & 0xFFFF);
+            var do_1 = (ushort)(cciRes[1] >> 16);
+            var number_1 = (ushort)(cciRes[1] & 0xFFFF);
+            var index_1 = (ushort)(cciRes[2] >> 16);
+            var bit_1 = (ushort)(cciRes[2] & 0xFFFF);
             var res1 = new BicoParameterImpl(do_1, number_1, index_1, bit_1, arr_1_2, arr_1_3, arr_1_4);
 
             var arr_2_2 = (byte)((cciRes[3] >> 24)&0xFF);
             var arr_2_3 = (byte)((cciRes[3] >> 8) & 0xFF);
             var arr_2_4 = (eBicoDataType)(byte)(cciRes[3]&0xFF);
 
-            var do_2 = (ushort)((uint)cciRes[4] >> 16);
-            var number_2 = (ushort)((uint)cciRes[4] & 0xFFFF);
-            var index_2 = (ushort)((uint)cciRes[5] >> 16);
-            var bit_2 = (ushort)((uint)cciRes[5] & 0xFFFF);
+            var do_2 = (ushort)(cciRes[4] >> 16);
+            var number_2 = (ushort)(cciRes[4] & 0xFFFF);
+            var index_2 = (ushort)(cciRes[5] >> 16);
+            var bit_2 = (ushort)(cciRes[5] & 0xFFFF);
             var res2 = new BicoParameterImpl(do_2, number_2, index_2, bit_2, arr_2_2, arr_2_3, arr_2_4);
 
             var quality_3 = (byte)cciRes[6];

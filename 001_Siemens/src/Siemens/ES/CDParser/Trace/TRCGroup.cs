@@ -56,10 +56,10 @@ namespace Siemens.ES.CDParser.Trace
                     case "VERSION":
                         // A missing or non-numeric Version falls back to 1000000, the same value
                         // the constructor sets.
-                        header.Version = (uint)(UInt32.TryParse(child.Value, out UInt32 version) ? version : 1000000);
+                        header.Version = UInt32.TryParse(child.Value, out UInt32 version) ? version : 1000000;
                         break;
                     case "FORMATVERSION":
-                        header.FormatVersion = (uint)(UInt32.TryParse(child.Value, out UInt32 formatversion) ? formatversion : 0x00);
+                        header.FormatVersion = UInt32.TryParse(child.Value, out UInt32 formatversion) ? formatversion : 0x00;
                         break;
                     case "AUTHOR":
                         header.Author = child.Value;
@@ -139,7 +139,7 @@ namespace Siemens.ES.CDParser.Trace
                 switch (child.Name.ToString().ToUpperInvariant())
                 {
                     case "VERSION":
-                        signalGroup.Version = (uint)(UInt32.TryParse(child.Value, out UInt32 version) ? version : 1000000);
+                        signalGroup.Version = UInt32.TryParse(child.Value, out UInt32 version) ? version : 1000000;
                         break;
                     case "NAME":
                         signalGroup.Name = child.Value;
