@@ -219,10 +219,10 @@ namespace AcxFileHelpers
                 }
 
                 // Read access of the parameter type must be aligned with actual data
-                string access = data[(int)param.ParameterIndex].Attribute(StringTable.ResourceText19())?.Value;
+                string access = data[param.ParameterIndex].Attribute(StringTable.ResourceText19())?.Value;
 
                 // Value read from drive
-                string value = data[(int)param.ParameterIndex].Value;
+                string value = data[param.ParameterIndex].Value;
 
                 // Cast the string to the access type
                 return IParameterAccess.NewInstance(param, Cast(value, access));

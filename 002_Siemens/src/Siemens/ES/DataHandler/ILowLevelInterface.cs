@@ -118,7 +118,7 @@ namespace AcxFileHelpers
         {
             // Both groups come from a single partial upload, so both group names must be present
             // in the one returned document.
-            XDocument acxZip = AcxTool.LoadAcxFromMem((MemoryStream)conn.ApplicationService.PartialUpload(new List<string>() { StringTable.ResourceText60(), StringTable.ResourceText61() }));
+            XDocument acxZip = AcxTool.LoadAcxFromMem(conn.ApplicationService.PartialUpload(new List<string>() { StringTable.ResourceText60(), StringTable.ResourceText61() }));
             List<string> deviceDescVal = AcxXmlHelper.ReadValueList(acxZip, StringTable.ResourceText61(), StringTable.ResourceText62());
             List<string> MCint = AcxXmlHelper.ReadValueList(acxZip, StringTable.ResourceText60(), StringTable.ResourceText63());
             // An empty value list becomes an empty string and does not throw, so the parser
@@ -132,7 +132,7 @@ namespace AcxFileHelpers
         public static XDocument LoadTelegramDocument(IConnection conn)
         {
             // Get telegram configuartion from drive device
-            return AcxTool.LoadAcxFromMem((MemoryStream)conn.ApplicationService.PartialUpload(new List<string>() { StringTable.ResourceText64() }));
+            return AcxTool.LoadAcxFromMem(conn.ApplicationService.PartialUpload(new List<string>() { StringTable.ResourceText64() }));
         }
 
         public static bool UploadTelegramConfig(IConnection conn, XDocument xdoc)
@@ -145,7 +145,7 @@ namespace AcxFileHelpers
 
         public static List<IBicoConnection> ReadBicoConnections(IConnection conn)
         {
-            XDocument msInfaceACX = AcxTool.LoadAcxFromMem((MemoryStream)conn.ApplicationService.PartialUpload(new List<string>() { StringTable.ResourceText66() }));
+            XDocument msInfaceACX = AcxTool.LoadAcxFromMem(conn.ApplicationService.PartialUpload(new List<string>() { StringTable.ResourceText66() }));
             List<string> bicoDefVal = AcxXmlHelper.ReadValueList(msInfaceACX, StringTable.ResourceText66(), StringTable.ResourceText67());
             // All definition values are joined into one string before parsing, so the parser sees
             // the group as a single text and not as separate entries.
@@ -178,7 +178,7 @@ namespace AcxFileHelpers
 
             List<string> mscAcx = new List<string>();
             mscAcx.Add(StringTable.ResourceText72());
-            XDocument acxZip = AcxTool.LoadAcxFromMem((MemoryStream)conn.ApplicationService.PartialUpload(mscAcx));
+            XDocument acxZip = AcxTool.LoadAcxFromMem(conn.ApplicationService.PartialUpload(mscAcx));
             string eposEnabled = AcxXmlHelper.ReadFirstValue(acxZip, StringTable.ResourceText72(), StringTable.ResourceText73(), StringTable.ResourceText74());
             // A missing or empty value is stored as the disabled text, so every key is always
             // present in the result.
@@ -190,7 +190,7 @@ namespace AcxFileHelpers
             sucAcx.Add(StringTable.ResourceText76());
             // A second upload is needed because the motion flag sits in a different group than the
             // enable flags.
-            XDocument sucAcxZip = AcxTool.LoadAcxFromMem((MemoryStream)conn.ApplicationService.PartialUpload(sucAcx));
+            XDocument sucAcxZip = AcxTool.LoadAcxFromMem(conn.ApplicationService.PartialUpload(sucAcx));
             string eposMotion = AcxXmlHelper.ReadFirstValue(sucAcxZip, StringTable.ResourceText76(), StringTable.ResourceText77(), StringTable.ResourceText74());
             eposStatus.Add(StringTable.ResourceText77(), string.IsNullOrEmpty(eposMotion) ? StringTable.ResourceText7() : eposMotion);
 
@@ -206,7 +206,7 @@ namespace AcxFileHelpers
             List<string> mscAcx = new List<string>() { StringTable.ResourceText76() };
             IOmsMemStream originalAcx = conn.ApplicationService.PartialUpload(mscAcx);
 
-            XDocument acxZip = AcxTool.LoadAcxFromMem((MemoryStream)originalAcx);
+            XDocument acxZip = AcxTool.LoadAcxFromMem(originalAcx);
             // The return value is ignored; flags whose XPath finds no element are skipped
             // silently.
             AcxXmlHelper.SetCommonFlags(ref acxZip, enable, isS200PTI);
@@ -220,7 +220,7 @@ namespace AcxFileHelpers
                 mscAcx = new List<string>() { StringTable.ResourceText72() };
                 originalAcx = conn.ApplicationService.PartialUpload(mscAcx);
 
-                acxZip = AcxTool.LoadAcxFromMem((MemoryStream)originalAcx);
+                acxZip = AcxTool.LoadAcxFromMem(originalAcx);
                 AcxXmlHelper.SetCommonFlags(ref acxZip, enable, isS200PTI);
                 modifiedAcx = AcxTool.SaveToAcxMem(acxZip, originalAcx.IsCompressed());
                 // If this second step fails, the first group has already been changed and is not
@@ -242,7 +242,7 @@ namespace AcxFileHelpers
         {
             List<string> mscAcx = new List<string>() { StringTable.ResourceText72() };
             IOmsMemStream originalMs = conn.ApplicationService.PartialUpload(mscAcx);
-            XDocument acxZip = AcxTool.LoadAcxFromMem((MemoryStream)originalMs);
+            XDocument acxZip = AcxTool.LoadAcxFromMem(originalMs);
             // Nothing is sent when the flag element is not found; the call then reports false.
             if (AcxXmlHelper.SetMotionFlag(ref acxZip, rotatingMode))
             {
@@ -256,14 +256,14 @@ namespace AcxFileHelpers
         {
             // The component list comes from the device info document and not from a partial
             // upload, so no group name is needed.
-            XDocument msInfaceACX = AcxTool.LoadAcxFromMem((MemoryStream)conn.ApplicationService.GetDeviceInfo());
+            XDocument msInfaceACX = AcxTool.LoadAcxFromMem(conn.ApplicationService.GetDeviceInfo());
             return AcxXmlHelper.ReadComponents(msInfaceACX);
         }
 
         public static Siemens.ES.DataHandler.PnInterface ReadPnInterface(IConnection conn)
         {
             List<string> plcAcx = new List<string>() { StringTable.ResourceText78() };
-            XDocument acxZip = AcxTool.LoadAcxFromMem((MemoryStream)conn.ApplicationService.PartialUpload(plcAcx));
+            XDocument acxZip = AcxTool.LoadAcxFromMem(conn.ApplicationService.PartialUpload(plcAcx));
 
             return new Siemens.ES.DataHandler.PnInterface
             {
@@ -281,7 +281,7 @@ namespace AcxFileHelpers
             // write-back.
             IOmsMemStream originalAcx = conn.ApplicationService.PartialUpload(plcAcx);
 
-            XDocument acxZip = AcxTool.LoadAcxFromMem((MemoryStream)originalAcx);
+            XDocument acxZip = AcxTool.LoadAcxFromMem(originalAcx);
 
             // Write IP Address only if not null
             if (!string.IsNullOrEmpty(pnInterface.IpAddress))
