@@ -22,7 +22,7 @@ namespace PnConfigLib
         /// </summary>
         public PnConfigLibResult Run(string configFilePath, string listOfNodesFilePath)
         {
-            return Run(configFilePath, listOfNodesFilePath, (string)null);
+            return Run(configFilePath, listOfNodesFilePath, null);
         }
 
         /// <summary>

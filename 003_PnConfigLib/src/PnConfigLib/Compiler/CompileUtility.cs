@@ -466,7 +466,7 @@ namespace PnConfigLib.Compiler
                     // 24 it becomes 0xFF000000, which is negative and sign-extends, but the bits
                     // above 31 are zero in transSeqNr, and the shift back and the cast to byte
                     // keep only the wanted byte.
-                    transferSequenceBytes.Add((byte)(((long)transSeqNr & 0xFF << byteIdx) >> byteIdx));
+                    transferSequenceBytes.Add((byte)((transSeqNr & 0xFF << byteIdx) >> byteIdx));
                 }
             }
 

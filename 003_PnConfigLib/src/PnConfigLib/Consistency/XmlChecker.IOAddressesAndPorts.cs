@@ -513,7 +513,7 @@ namespace PnConfigLib.Consistency
                 // A port id is accepted if it is either a pluggable submodule or one of the
                 // system-defined submodules of the device.
                 if (!deviceCatalog.PluggableSubmoduleList.ContainsKey(xmlPort.GSDRefID) &&
-                    deviceCatalog.SystemDefinedSubmoduleList.All(sysDef => ((ModuleObject) sysDef).GsdID != xmlPort.GSDRefID))
+                    deviceCatalog.SystemDefinedSubmoduleList.All(sysDef => sysDef.GsdID != xmlPort.GSDRefID))
                 {
                     ConsistencyLogger.Log(ConsistencyType.XML, LogSeverity.Error, string.Empty,
                         "XML_NotValidPortGsdId", xmlPort.GSDRefID, deviceId);
@@ -535,7 +535,7 @@ namespace PnConfigLib.Consistency
                 // A system-defined port is bound to its subslot. The same id at any other subslot
                 // is rejected, even if the pluggable check passed.
                 bool isSystemDefinedSubmodule = deviceCatalog.SystemDefinedSubmoduleList.Any(
-                    sysDef => ((ModuleObject) sysDef).GsdID == xmlPort.GSDRefID &&
+                    sysDef => sysDef.GsdID == xmlPort.GSDRefID &&
                     sysDef.SubslotNumber != xmlPort.SubslotNumber);
 
                 // Both checks must pass. An id that is only system-defined leaves

@@ -84,7 +84,7 @@ namespace PnConfigLib.Consistency
             var physicalSubslotsUsedByPorts = new List<int>();
             foreach (var xmlPort in completePorts)
             {
-                Port portModel = new Port(xmlPort.PortNumber, (int)xmlPort.SubslotNumber);
+                Port portModel = new Port(xmlPort.PortNumber, xmlPort.SubslotNumber);
                 int subModSlot = portModel.AttributeAccess.GetAnyAttribute<int>("PnSubslotNumber", new AttributeAccessCode());
                 // Each nonzero PnSubslotNumber may be claimed by one port only. The
                 // physical-subslot check is made only when a port catalog is given.

@@ -313,7 +313,7 @@ namespace PnConfigLib.GSDImport.ComponentConverters
             // if not present, module count computes from submodule count
             if (m_DAP.NumberOfSubmodules != 0)
             {
-                m_Interface.AttributeAccess.AddAnyAttribute("PnIoNumberOfSubmodules", (uint)m_DAP.NumberOfSubmodules);
+                m_Interface.AttributeAccess.AddAnyAttribute("PnIoNumberOfSubmodules", m_DAP.NumberOfSubmodules);
             }
         }
         private void AddDelayMeasurementSupportAttribute()

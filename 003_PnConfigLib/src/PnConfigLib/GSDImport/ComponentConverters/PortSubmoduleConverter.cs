@@ -147,7 +147,7 @@ namespace PnConfigLib.GSDImport.ComponentConverters
             {
                 foreach (MauTypeItem mauItem in this.m_PortSubmoduleItem.MAUTypeList.MAUTypeItems)
                 {
-                    enumerated.List.Add((uint)mauItem.Value);
+                    enumerated.List.Add(mauItem.Value);
                 }
             }
             else if (m_PortSubmoduleItem.MAUTypes != null && m_PortSubmoduleItem.MAUTypes.Length > 0)

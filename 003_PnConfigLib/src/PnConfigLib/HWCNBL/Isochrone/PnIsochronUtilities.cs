@@ -176,13 +176,13 @@ namespace PnConfigLib.HWCNBL.Isochrone
             // direct Submodules
             List<Submodule> submodules = modules
                                          .Where(m => m is Module)
-                                         .SelectMany(m => ((Module)m).GetSubmodules())
+                                         .SelectMany(m => m.GetSubmodules())
                                          .ToList();
 
             // virtual Submodules
             List<Submodule> virtualSubmodules = modules
                                                 .Where(m => m is Module)
-                                                .SelectMany(m => ((Module)m).GetVirtualSubmodules())
+                                                .SelectMany(m => m.GetVirtualSubmodules())
                                                 .ToList();
 
             // Virtual submodules take part in the same checks as plugged ones, so the
@@ -583,7 +583,7 @@ namespace PnConfigLib.HWCNBL.Isochrone
             long tiToBase = GeneralUtilities.GetTiToTimeBase(pnInterface);
 
             // convert ns to ms
-            return (decimal)tiToBase / MillisecToNanosec;
+            return tiToBase / MillisecToNanosec;
         }
 
         /// <summary>

@@ -401,7 +401,7 @@ namespace PnConfigLib.HWCNBL.MultipleMrp
             }
             else
             {
-                portDataAdjust.MrpInstance = (byte)(0);
+                portDataAdjust.MrpInstance = 0;
             }
 
             Interface associatedInterface = NavigationUtilities.GetInterfaceOfPort(portSubmodule);

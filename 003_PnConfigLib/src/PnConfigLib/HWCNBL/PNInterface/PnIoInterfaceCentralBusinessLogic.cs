@@ -175,7 +175,7 @@ namespace PnConfigLib.HWCNBL.PNInterface
             // Block is 20 bytes: a 4-byte header whose length field counts the remaining 16 bytes,
             // then 16-bit fields at offsets 8 to 16; offsets 4 to 7 and 18 to 19 stay zero.
             byte[] ioSysParamConfig = new byte[20];
-            Transformator.WriteHeader(ioSysParamConfig, (ushort)0x3040, (ushort)(ioSysParamConfig.Length - 4));
+            Transformator.WriteHeader(ioSysParamConfig, 0x3040, (ushort)(ioSysParamConfig.Length - 4));
 
             AttributeAccessCode code = new AttributeAccessCode();
             // A customized vendor and device id on the parent replace the fixed vendor id and the
@@ -192,7 +192,7 @@ namespace PnConfigLib.HWCNBL.PNInterface
             }
             else
             {
-                Transformator.Write16(ioSysParamConfig, 8, (ushort)0x002A);
+                Transformator.Write16(ioSysParamConfig, 8, 0x002A);
 
                 int deviceId = Interface.AttributeAccess.GetAnyAttribute<int>("PnDeviceId", null, 0);
                 Transformator.Write16(ioSysParamConfig, 10, (ushort)deviceId);
@@ -202,9 +202,9 @@ namespace PnConfigLib.HWCNBL.PNInterface
             // central interface.
             ushort instanceId = PnInstanceIdUtilities.GetInstanceIdForDecentralIoSystem(Interface);
 
-            Transformator.Write16(ioSysParamConfig, 12, (ushort)instanceId);
-            Transformator.Write16(ioSysParamConfig, 14, (ushort)600);
-            Transformator.Write16(ioSysParamConfig, 16, (ushort)300);
+            Transformator.Write16(ioSysParamConfig, 12, instanceId);
+            Transformator.Write16(ioSysParamConfig, 14, 600);
+            Transformator.Write16(ioSysParamConfig, 16, 300);
             return ioSysParamConfig;
         }
 

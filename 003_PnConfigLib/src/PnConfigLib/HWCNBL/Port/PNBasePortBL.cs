@@ -542,7 +542,7 @@ namespace PnConfigLib.HWCNBL.PortBL
 		private void InitAttributes()
 		{
 			//Explicit port number
-			Port.AttributeAccess.AddAnyAttribute<int>("PnPortNumber", (int)Port.PortNumber);
+			Port.AttributeAccess.AddAnyAttribute<int>("PnPortNumber", Port.PortNumber);
 			
 			// Media is set implicit, because of model reasons
 			Port.AttributeAccess.AddAnyAttribute<bool>(PnAttributes.PnLinkStateDiagnosis, false);

@@ -393,7 +393,7 @@ namespace PnConfigLib.HWCNBL.Utilities
       tlvParamSubBlock.TLVParamSubSlotNumber = (ushort)portModule.AttributeAccess.GetAnyAttribute<int>("PnSubslotNumber", new AttributeAccessCode(), 0);
       // The cast assumes GetPartnerPorts returns a List<Port>, because the line delay builder
       // takes the list by ref.
-      var partnerPorts = (List<Port>)portModule.GetPartnerPorts();
+      var partnerPorts = portModule.GetPartnerPorts();
       //collect peer infos
       tlvParamSubBlock.AddSubblock(ConfigUtility.CreateCheckPeersBlock(portModule, pdPortData, partnerPorts));
       tlvParamSubBlock.AddSubblock(ConfigUtility.CreateLineDelayBlock(ref pdPortData, ref portModule, ref partnerPorts));

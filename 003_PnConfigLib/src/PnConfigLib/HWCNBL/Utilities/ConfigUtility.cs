@@ -214,7 +214,7 @@ namespace PnConfigLib.HWCNBL.Utilities
             int smallestFrameIDOfInterface;
             int biggestFrameIDOfInterface;
             GetStartEndOfReqFrameIDsList(interfaceSubmodule, out smallestFrameIDOfInterface, out biggestFrameIDOfInterface);
-            List<Port> ports = (List<Port>)interfaceSubmodule.GetPorts();
+            List<Port> ports = interfaceSubmodule.GetPorts();
 
             beginEndData.SetStartOfReqFrameID(smallestFrameIDOfInterface);
             beginEndData.SetEndOfReqFrameID(biggestFrameIDOfInterface);
@@ -222,7 +222,7 @@ namespace PnConfigLib.HWCNBL.Utilities
 
             // The order of the BeginEnd assignments within the current BeginEndData class is transferred into PNIO-DS.
             // For this reason, the port sequence is sorted before
-            List<Port> portsSorted = (List<Port>)interfaceSubmodule.GetPortModulesSorted();
+            List<Port> portsSorted = interfaceSubmodule.GetPortModulesSorted();
 
             foreach (Port port in portsSorted)
             {
@@ -266,7 +266,7 @@ namespace PnConfigLib.HWCNBL.Utilities
 
             //for device only:
             AttributeAccessCode code = new AttributeAccessCode();
-            Enumerated forwardingModeEnumerated = (Enumerated)interfaceSubmodule.AttributeAccess.GetAnyAttribute<Enumerated>(AttributeNames.PnIrtForwardingMode, code, default(Enumerated));
+            Enumerated forwardingModeEnumerated = interfaceSubmodule.AttributeAccess.GetAnyAttribute<Enumerated>(AttributeNames.PnIrtForwardingMode, code, default(Enumerated));
             PnIrtForwardingMode pnIrtForwardingMode = code.IsOkay ? (PnIrtForwardingMode)(int)forwardingModeEnumerated.DefaultValue : PnIrtForwardingMode.None;
             bool relativeTimeMode = pnIrtForwardingMode == PnIrtForwardingMode.Relative;
 
@@ -357,7 +357,7 @@ namespace PnConfigLib.HWCNBL.Utilities
             pdIrGlobalData.IRDataID = GetIRDataIDOfInterface(interfaceSubmodule);
             pdIrGlobalData.BridgeDelay = interfaceSubmodule.AttributeAccess.GetAnyAttribute<uint>(AttributeNames.PnIrtSwitchActualBridgingDelay, attributeAccessCode.GetNew(), 0);
 
-            List<Port> portsSorted = (List<Port>)interfaceSubmodule.GetPortModulesSorted();
+            List<Port> portsSorted = interfaceSubmodule.GetPortModulesSorted();
             // With no sorted port list, the block is returned with the bridge delay and IRDataID
             // but no port entries.
             if (portsSorted == null)
@@ -780,7 +780,7 @@ namespace PnConfigLib.HWCNBL.Utilities
                     bool allowLeadingNumber = interfaceSubmodule.AttributeAccess.GetAnyAttribute<bool>("PnAllowLeadingNumInNoI", new AttributeAccessCode(), false);
 
                     string convertedName;
-                    if ((int)PnNameOfStationConverter.EncodePnNameOfStation(AttributeUtilities.GetName(mrpDomain), null, null, out convertedName, allowLeadingNumber) != 0)
+                    if (PnNameOfStationConverter.EncodePnNameOfStation(AttributeUtilities.GetName(mrpDomain), null, null, out convertedName, allowLeadingNumber) != 0)
                     {
                         Debug.Fail("unconvertible Domain Name.");
                     }
@@ -1057,7 +1057,7 @@ namespace PnConfigLib.HWCNBL.Utilities
                 {
                     // need to know if this port is part of any instance
                     int portInstance = MultipleMrpUtilities.GetInstanceOfPort(portSubmodule);
-                    if (portInstance > 0 && (int)MultipleMrpUtilities.GetMultipleRole(interfaceSubmodule, portInstance) != 0)
+                    if (portInstance > 0 && MultipleMrpUtilities.GetMultipleRole(interfaceSubmodule, portInstance) != 0)
                     {
                         returnValueOk = true;
                     }
@@ -1522,7 +1522,7 @@ namespace PnConfigLib.HWCNBL.Utilities
 
         private static bool IsCheckPeersSubBlockToGenerate(Port portModule)
         {
-            List<Port> connectedPorts = (List<Port>)portModule.GetPartnerPorts();
+            List<Port> connectedPorts = portModule.GetPartnerPorts();
 
             bool isProgrammablePeerEnabled = MachineTailor.MachineTailorUtility.IsProgrammablePeerEnabled(portModule);
 
@@ -1943,10 +1943,10 @@ namespace PnConfigLib.HWCNBL.Utilities
             CheckPeersSubBlockStruct peersSubBlock = new CheckPeersSubBlockStruct { NumberOfPeerPorts = 1 };
 
             List<byte> peersContentList = new List<byte>();
-            const byte tempLengthOfPortId = (byte)0;
+            const byte tempLengthOfPortId = 0;
             peersContentList.Add(tempLengthOfPortId);
             peersContentList.AddRange(Encoding.ASCII.GetBytes(string.Empty));
-            const byte tempLengthOfStationName = (byte)0;
+            const byte tempLengthOfStationName = 0;
             peersContentList.Add(tempLengthOfStationName);
             peersContentList.AddRange(Encoding.ASCII.GetBytes(string.Empty));
 
@@ -2248,7 +2248,7 @@ namespace PnConfigLib.HWCNBL.Utilities
             StringBuilder portIdBuilder = new StringBuilder("port-");
             int portIdModule = 0;
             // Port numbers above 255 are truncated by the byte cast before formatting.
-            byte portNumber = (byte)connectedPortModule.AttributeAccess.GetAnyAttribute<int>(AttributeNames.PnPortNumber, new AttributeAccessCode(), (int)1);
+            byte portNumber = (byte)connectedPortModule.AttributeAccess.GetAnyAttribute<int>(AttributeNames.PnPortNumber, new AttributeAccessCode(), 1);
             portIdBuilder.Append(portNumber.ToString("000", CultureInfo.InvariantCulture));
 
             DecentralDevice deviceObject = connectedPortModule.ParentObject.ParentObject as DecentralDevice;
@@ -2428,7 +2428,7 @@ namespace PnConfigLib.HWCNBL.Utilities
 
             var io = (IoTypes)module.AttributeAccess.GetAnyAttribute<int>(AttributeNames.IoType, new AttributeAccessCode(), 0);
             // Interfaces and ports with IoType 0 are treated as None by the sort order checker.
-            if ((int)io == 0 && (module is Interface || module is Port))
+            if (io == 0 && (module is Interface || module is Port))
             {
                 io = IoTypes.None;
             }

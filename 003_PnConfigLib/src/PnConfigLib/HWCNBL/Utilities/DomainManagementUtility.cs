@@ -118,7 +118,7 @@ namespace PnConfigLib.HWCNBL.Utilities {
           var portModules = NavigationUtilities.GetPortModules(subordinateInterface);
           foreach (var port in portModules) {
             // The direct cast throws if GetPartnerPorts returns something other than a List<Port>.
-            var partnerPorts = (List<Port>)port.GetPartnerPorts();
+            var partnerPorts = port.GetPartnerPorts();
             if (partnerPorts.Count == 0) {
               continue;
             }

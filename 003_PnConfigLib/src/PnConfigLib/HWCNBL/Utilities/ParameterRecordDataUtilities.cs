@@ -19,8 +19,8 @@ namespace PnConfigLib.HWCNBL.Utilities
 
         private static readonly int s_HexadecimalValue = 0x10;
         private static readonly string s_TrueString = "true";
-        private static readonly uint s_GSDUnsigned8Length = (uint)0x1;
-        private static readonly uint s_GSDFloat32Length = (uint)0x4;
+        private static readonly uint s_GSDUnsigned8Length = 0x1;
+        private static readonly uint s_GSDFloat32Length = 0x4;
         private static readonly int s_HexadecimalPartLength = 0x2;
 
         #endregion Fields
@@ -497,7 +497,7 @@ namespace PnConfigLib.HWCNBL.Utilities
                 hour = hour + 128;
             }
             // Only two digits of the year are kept, for example 2021 becomes 21.
-            var yearValue = (Int32)(year % 100);
+            var yearValue = year % 100;
 
             // first byte start
             Byte[] millisecondBytes = BitConverter.GetBytes((UInt16)millisecondTotal);

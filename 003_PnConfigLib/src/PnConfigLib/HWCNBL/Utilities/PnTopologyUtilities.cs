@@ -79,7 +79,7 @@ namespace PnConfigLib.HWCNBL.Utilities
 						visitedPorts.Add(port);
 
 					// Array count can be at most 2
-					List<Port> partnerPorts = (List<Port>)port.GetPartnerPorts();
+					List<Port> partnerPorts = port.GetPartnerPorts();
 
 					if (partnerPorts == null)
 					{
@@ -350,7 +350,7 @@ namespace PnConfigLib.HWCNBL.Utilities
 						IList<Port> portsOfInterface = currCycle[0].GetPorts();
 						foreach (Port port in portsOfInterface)
 						{
-							List<Port> partnerPorts = (List<Port>)port.GetPartnerPorts();
+							List<Port> partnerPorts = port.GetPartnerPorts();
 							if (partnerPorts == null)
 								continue;
 							foreach (Port partnerPort in partnerPorts)

@@ -45,12 +45,12 @@ namespace PnConfigLib.MicroWin.GSD
 
             // The name is checked before the main family; the result is the same either way, as
             // either match returns true.
-            if (DeviceIrtTypeFilter._devNameWhiteList.Contains(((ModuleObject)dap).Info.Name))
+            if (DeviceIrtTypeFilter._devNameWhiteList.Contains(dap.Info.Name))
             {
                 return true;
             }
 
-            if (DeviceIrtTypeFilter._mainFamilyWhiteList.Contains(((ModuleObject)dap).Info.MainFamily))
+            if (DeviceIrtTypeFilter._mainFamilyWhiteList.Contains(dap.Info.MainFamily))
             {
                 return true;
             }

@@ -1490,7 +1490,7 @@ namespace PnConfigLib.MicroWin.GSD
         {
             var disallowed = false;
             // There is no null check: an unknown device ID throws when the next line runs.
-            var dap = (GSDI.Common.DeviceAccessPoint)_gsdInterpreter.GetDeviceAccessPoint(devRefId);
+            var dap = _gsdInterpreter.GetDeviceAccessPoint(devRefId);
             if (dap.HasSystemDefinedSubmodules(SystemDefinedSubmoduleTypes.AnyInterfaceSubmodule))
             {
                 var isubmod = dap.GetSystemDefinedSubmodules(SystemDefinedSubmoduleTypes.AnyInterfaceSubmodule)?.ArrayToList<GSDI.Common.InterfaceSubmodule>()
@@ -1515,7 +1515,7 @@ namespace PnConfigLib.MicroWin.GSD
                 {
                     virsubInfo.isExist = true;
                     virsubInfo.virSubslot = 1;
-                    virsubInfo.virAPI = (uint)(vModSubMods.FirstOrDefault()?.API ?? 0);
+                    virsubInfo.virAPI = vModSubMods.FirstOrDefault()?.API ?? 0;
                 }
             }
             else
@@ -1526,7 +1526,7 @@ namespace PnConfigLib.MicroWin.GSD
                 {
                     virsubInfo.isExist = true;
                     virsubInfo.virSubslot = vModSubMods.Keys.FirstOrDefault();
-                    virsubInfo.virAPI = (uint)(vModSubMods.Values.FirstOrDefault().Item1?.API ?? 0);
+                    virsubInfo.virAPI = vModSubMods.Values.FirstOrDefault().Item1?.API ?? 0;
                 }
             }
             return virsubInfo;
@@ -2073,7 +2073,7 @@ namespace PnConfigLib.MicroWin.GSD
                 return null;
 
             GSDI.Common.DeviceAccessPoint dap =
-                (GSDI.Common.DeviceAccessPoint)_gsdInterpreter.GetDeviceAccessPoint(devRefId);
+                _gsdInterpreter.GetDeviceAccessPoint(devRefId);
             if (dap == null)
                 return null;
 
@@ -2172,7 +2172,7 @@ namespace PnConfigLib.MicroWin.GSD
                             case DataItemTypes.Unsigned16:
                                 tempIt = ((UInt16)(extChannelAddValue & 0xFFFF)).ToString(); break;
                             case DataItemTypes.Unsigned32:
-                                tempIt = ((UInt32)(extChannelAddValue & 0xFFFFFFFF)).ToString(); break;
+                                tempIt = (extChannelAddValue & 0xFFFFFFFF).ToString(); break;
                             case DataItemTypes.Float32:
                                 // Float32 converts the integer numerically rather than
                                 // reinterpreting its bits, so 3 becomes "3".

@@ -193,11 +193,11 @@ namespace PnConfigLib.MicroWin.GSD
             // T_Cycle_MinMs is T_DC_Min times T_DC_Base times 31.25, so the result is in 31.25 µs
             // units, not divided down to milliseconds. For example, T_DC_Min 4 and T_DC_Base 8
             // give 4 × 8 × 31.25 = 1000.
-            isochroneParameters.T_Cycle_MinMs = (float)(isochroneParameters.T_DC_Min * isochroneParameters.T_DC_Base) * GsdWrapper.s_PNTimeBase;
+            isochroneParameters.T_Cycle_MinMs = isochroneParameters.T_DC_Min * isochroneParameters.T_DC_Base * GsdWrapper.s_PNTimeBase;
             // The input minimum is T_IO_InputMin times T_IO_Base divided by 1000. For example, 500
             // × 2 / 1000 = 1.0. The product is taken before the float cast.
-            isochroneParameters.T_IO_InputMinMs = (float)(isochroneParameters.T_IO_InputMin * isochroneParameters.T_IO_Base) / 1000.0F;
-            isochroneParameters.T_IO_OutputMinMs = (float)(isochroneParameters.T_IO_OutputMin * isochroneParameters.T_IO_Base) / 1000.0F;
+            isochroneParameters.T_IO_InputMinMs = isochroneParameters.T_IO_InputMin * isochroneParameters.T_IO_Base / 1000.0F;
+            isochroneParameters.T_IO_OutputMinMs = isochroneParameters.T_IO_OutputMin * isochroneParameters.T_IO_Base / 1000.0F;
             return isochroneParameters;
         }
 

@@ -528,7 +528,7 @@ namespace PnConfigLib.MicroWin.MWPNProject
             {
                 // The PhysicalSubslots attribute is removed whenever the access point is found,
                 // even if no submodule is added afterwards.
-                XmlAttribute physicalSubslots = (XmlAttribute)devideAccessPoint.Attributes["PhysicalSubslots"];
+                XmlAttribute physicalSubslots = devideAccessPoint.Attributes["PhysicalSubslots"];
                 if (physicalSubslots != null)
                 {
                     devideAccessPoint.Attributes.Remove(physicalSubslots);

@@ -104,7 +104,7 @@ namespace PnConfigLib.Gsd.Interpreter.Common
         public Array GetSystemDefinedSubmodules(SystemDefinedSubmoduleTypes type)
         {
             Array submodules = type == SystemDefinedSubmoduleTypes.AnyInterfaceSubmodule || type == SystemDefinedSubmoduleTypes.isochrone
-                ? (Array)InterfaceSubmodules
+                ? InterfaceSubmodules
                 : PortSubmodules;
             return submodules.Length > 0 ? submodules : null;
         }

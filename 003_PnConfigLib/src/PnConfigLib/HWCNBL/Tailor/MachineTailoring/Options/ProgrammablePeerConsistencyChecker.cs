@@ -58,7 +58,7 @@ namespace PnConfigLib.HWCNBL.Tailor.MachineTailoring.Options
       var ioSystemOfDevice = ioDevice.GetIoSystem();
       if (ioSystemOfDevice != null)
       {
-        var participants = (List<PnIod>)ioSystemOfDevice.GetParticipants();
+        var participants = ioSystemOfDevice.GetParticipants();
 
         foreach (var participant in participants)
         {
@@ -73,7 +73,7 @@ namespace PnConfigLib.HWCNBL.Tailor.MachineTailoring.Options
           // Another participant counts when it is an enabled optional device or has a programmable
           // peer port; the first one found is enough.
           if (!MachineTailorUtility.IsOptionalDeviceEnabled(ioDeviceOfIOSystem) &&
-              !MachineTailorUtility.HasInterfaceProgrammablePeer(ioDeviceOfIOSystem as Interface))
+              !MachineTailorUtility.HasInterfaceProgrammablePeer(ioDeviceOfIOSystem))
           {
             continue;
           }
