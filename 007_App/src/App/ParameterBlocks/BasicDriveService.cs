@@ -44,7 +44,7 @@ namespace App.ParameterBlocks
             List<uint> args = new List<uint>();
             // The enum is cut to 16 bits and then widened, so only its low 16 bits reach the
             // drive; a mode of 3 is sent as 0x00000003.
-            args.Add((uint)(ushort)mode);
+            args.Add((ushort)mode);
             CCICmdResult res = client.ExecuteCommand(cmd, args, cancellationToken);
             if (res.Succeeded)
             {
@@ -190,7 +190,7 @@ namespace App.ParameterBlocks
             List<uint> args = new List<uint>();
             // As in ReadBackup, only the low 16 bits of the mode are sent, and they must come
             // before the path words.
-            args.Add((uint)(ushort)mode);
+            args.Add((ushort)mode);
             args.AddRange(pathArgs);
             var res = client.ExecuteCommand(cmd, args, System.Threading.CancellationToken.None);
             // The raw result is handed back unchanged so the caller can read the error type

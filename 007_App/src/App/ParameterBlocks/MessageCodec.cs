@@ -56,7 +56,7 @@ namespace App.ParameterBlocks
                 // parsing goes on.
                 TryReadField(response, ref offset, out ushort status);
                 if (status != 0)
-                    return ErrorFromCode((int)status);
+                    return ErrorFromCode(status);
             }
             return ParsePayload(response, offset);
         }

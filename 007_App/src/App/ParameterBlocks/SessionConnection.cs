@@ -192,7 +192,7 @@ namespace App.ParameterBlocks
 				this.commandRunners.Clear();
 				this.IsClosing = true;
 				Task.WaitAll(this.sessionContext?.RunningJobs().Values.ToArray<Task>() ?? new Task[0]);
-				((Task)this.CloseSessionAsync()).Wait();
+				this.CloseSessionAsync().Wait();
 				this.sessionContext?.Dispose();
 				this.sessionContext = null;
 				this.IsClosing = false;
@@ -213,7 +213,7 @@ namespace App.ParameterBlocks
 			}
 			// Reads are batched with a size of 1024 and tagged with the current session token.
 			ParameterBatchReader reader = new ParameterBatchReader(this.sessionContext, 1024, this.SessionToken);
-			Task<IEnumerable<IParameterAccess>> readTask = reader.RunAsync(@params, (int)readIntervalInMs);
+			Task<IEnumerable<IParameterAccess>> readTask = reader.RunAsync(@params, readIntervalInMs);
 
 			return TaskHelpers.ObserveContinuation<IEnumerable<IParameterAccess>>(readTask, delegate(Task t)
 			{
@@ -240,7 +240,7 @@ namespace App.ParameterBlocks
 				select a.ParameterDescription);
 			}
 			ParameterAccessBatchReader reader = new ParameterAccessBatchReader(this.sessionContext, 1024, this.SessionToken);
-			Task<IEnumerable<IParameterAccess>> accessTask = reader.RunAsync(pAccesses, (int)accessIntervalInMs);
+			Task<IEnumerable<IParameterAccess>> accessTask = reader.RunAsync(pAccesses, accessIntervalInMs);
 
 			return TaskHelpers.ObserveContinuation<IEnumerable<IParameterAccess>>(accessTask, delegate(Task t)
 			{

@@ -96,7 +96,7 @@ bool IEquatable<CCICmdResult>.Equals(CCICmdResult cciCmdResult)
     {
         return true;
     }
-    if (cciCmdResult.ErrorType == this.ErrorType && Equals((object)cciCmdResult.SpecificCommandWriteError, (object)this.SpecificCommandWriteError))
+    if (cciCmdResult.ErrorType == this.ErrorType && Equals(cciCmdResult.SpecificCommandWriteError, this.SpecificCommandWriteError))
     {
         return cciCmdResult.ResponseArguments.SequenceEqual(this.ResponseArguments);
     }
