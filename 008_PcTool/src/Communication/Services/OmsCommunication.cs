@@ -123,8 +123,8 @@ namespace Communication.Services
                 return true;
             }
 
-            var xMLDocument     = AcxTool.LoadAcxFromMem((System.IO.MemoryStream)connection.ApplicationService.PartialUpload(new List<string> { Messages.wt() }));
-            var xMLDocument2    = AcxTool.LoadAcxFromMem((System.IO.MemoryStream)connection.ApplicationService.PartialUpload(new List<string> { Messages.wu() }));
+            var xMLDocument     = AcxTool.LoadAcxFromMem(connection.ApplicationService.PartialUpload(new List<string> { Messages.wt() }));
+            var xMLDocument2    = AcxTool.LoadAcxFromMem(connection.ApplicationService.PartialUpload(new List<string> { Messages.wu() }));
             var list            = GetSectionValues(xMLDocument, Messages.wt(), Messages.wv());
             var list2           = GetSectionValues(xMLDocument2, Messages.wu(), Messages.ww());
             var umacConfigDoc          = list.Count > 0 ? list.First() : string.Empty;

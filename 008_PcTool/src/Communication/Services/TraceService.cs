@@ -291,7 +291,7 @@ namespace Communication.Services
                 {
                     var enumerable = setConfigResult.Item2.ResponseArguments.ToList();
                     logger.Debug(string.Format(Messages.wa(), enumerable.First()));
-                    var errorCount = (uint)(enumerable.Count > 1 ? enumerable.ElementAt(1) : 0);
+                    var errorCount = enumerable.Count > 1 ? enumerable.ElementAt(1) : 0;
 
                     // index 0 : request return value
                     // index 1 : number of error entries 
