@@ -906,7 +906,7 @@ namespace S7DosBridge.Net
         {
             // The length byte is capped at the array size, so a driver length larger than the
             // fixed field cannot overrun it.
-            int safeLen = Math.Min((int)maxLen, arr.Length);
+            int safeLen = Math.Min(maxLen, arr.Length);
             // 如果驱动没传长度，我们检测字符串真正的结尾 (0x00)
             if (safeLen == 0)
             {
@@ -1029,7 +1029,7 @@ namespace S7DosBridge.Net
 
         private static string NameOfStationToString(NameConfigBlock info)
         {
-            int validLen = (int)info.NameLength;
+            int validLen = info.NameLength;
 
             // Lengh = 0
             if (validLen <= 0 || validLen > info.NameBytes.Length)
