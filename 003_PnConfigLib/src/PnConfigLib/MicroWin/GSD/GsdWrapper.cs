@@ -1,4 +1,5 @@
 using System;
+using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -1691,39 +1692,39 @@ namespace PnConfigLib.MicroWin.GSD
                 else if (re.DataType == DataTypes.Integer16)
                 {
                     // The field is read in big-endian order, and the offset must leave enough
-                    // bytes in the buffer. If it does not, the call throws ArgumentException and
+                    // bytes in the buffer. If it does not, the call throws an ArgumentException and
                     // the exception is not caught here.
-                    short o = BitConverter.ToInt16(ToHostOrder(bytes, byteOff, 2), 0);
+                    short o = BinaryPrimitives.ReadInt16BigEndian(bytes.AsSpan(byteOff));
                     value.Append(o.ToString());
                 }
                 else if (re.DataType == DataTypes.Unsigned16)
                 {
-                    ushort o = BitConverter.ToUInt16(ToHostOrder(bytes, byteOff, 2), 0);
+                    ushort o = BinaryPrimitives.ReadUInt16BigEndian(bytes.AsSpan(byteOff));
                     value.Append(o.ToString());
                 }
                 else if (re.DataType == DataTypes.Integer32)
                 {
-                    int o = BitConverter.ToInt32(ToHostOrder(bytes, byteOff, 4), 0);
+                    int o = BinaryPrimitives.ReadInt32BigEndian(bytes.AsSpan(byteOff));
                     value.Append(o.ToString());
                 }
                 else if (re.DataType == DataTypes.Unsigned32)
                 {
-                    uint o = BitConverter.ToUInt32(ToHostOrder(bytes, byteOff, 4), 0);
+                    uint o = BinaryPrimitives.ReadUInt32BigEndian(bytes.AsSpan(byteOff));
                     value.Append(o.ToString());
                 }
                 else if (re.DataType == DataTypes.Float32)
                 {
-                    float o = BitConverter.ToSingle(ToHostOrder(bytes, byteOff, 4), 0);
+                    float o = BinaryPrimitives.ReadSingleBigEndian(bytes.AsSpan(byteOff));
                     value.Append(o.ToString());
                 }
                 else if (re.DataType == DataTypes.Float64)
                 {
-                    double o = BitConverter.ToDouble(ToHostOrder(bytes, byteOff, 8), 0);
+                    double o = BinaryPrimitives.ReadDoubleBigEndian(bytes.AsSpan(byteOff));
                     value.Append(o.ToString());
                 }
                 else if (re.DataType == DataTypes.Unsigned64)
                 {
-                    ulong o = BitConverter.ToUInt64(ToHostOrder(bytes, byteOff, 8), 0);
+                    ulong o = BinaryPrimitives.ReadUInt64BigEndian(bytes.AsSpan(byteOff));
                     value.Append(o.ToString());
                 }
 
@@ -2102,17 +2103,6 @@ namespace PnConfigLib.MicroWin.GSD
         }
 
         #region local mehtods   
-
-        private static byte[] ToHostOrder(byte[] bytes, int byteOff, int size)
-        {
-            byte[] part = new byte[size];
-            Array.Copy(bytes, byteOff, part, 0, size);
-            if (BitConverter.IsLittleEndian)
-            {
-                Array.Reverse(part);
-            }
-            return part;
-        }
 
         /// <summary>
         /// Fills the add-value into the extended diagnostic name. Any failure, including a
