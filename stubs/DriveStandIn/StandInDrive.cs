@@ -251,7 +251,7 @@ namespace DriveStandIn
                 if (Users.TryGetValue(user, out string password) && password == ReadText(r))
                 {
                     Users[user] = ReadText(r);
-                    w.Write((ushort)0);
+                    w.Write((ushort)4);
                 }
                 else
                 {

@@ -51,6 +51,10 @@ namespace SessionLayerTests
             Assert.True(connection.IsConnected());
             Assert.True(connection.Reconnect().Succeeded);
             Assert.True(connection.BasicService.ReadParameter(1, 1082).Succeeded);
+            Assert.False(connection.BasicService.ChangePasswordAsync("admin", "nimda", "secret").Result.Succeeded);
+            Assert.True(connection.BasicService.ChangePasswordAsync("admin", "admin", "secret").Result.Succeeded);
+            IOmsManager.DisposeConnection(Connect("admin", "secret"));
+            Assert.True(connection.BasicService.ChangePasswordAsync("admin", "secret", "admin").Result.Succeeded);
             IOmsManager.DisposeConnection(connection);
             Assert.False(connection.IsConnected());
             Assert.Equal(eOnlineErrorType.E_INTERNAL_ERROR, connection.BasicService.ReadParameter(1, 1082).OnlineError.ErrorType);

@@ -65,8 +65,8 @@ namespace App.ParameterBlocks
 
         /// <summary>
         /// Only the first status word is inspected. A truncated buffer yields an internal error,
-        /// status 4 yields a project mismatch, and any other status becomes a device error with
-        /// code 65535.
+        /// status 4 is the only success, and any other status becomes a device error with code
+        /// 65535.
         /// </summary>
         protected override OnlineError ParsePayload(byte[] response, int offset)
         {
@@ -77,7 +77,7 @@ namespace App.ParameterBlocks
             }
             if (status == 4)
             {
-                return new OnlineError(eOnlineErrorType.OnlineError_ProjectDoesNotMatch, 0);
+                return new OnlineError(true);
             }
             // The error status carries a device error code after two further bytes, which are
             // skipped before the code is read.
