@@ -15,6 +15,7 @@ using OMSPlus.Keywords;
 using OMSPlus.Models;
 using PcTool.Communication;
 using PcTool.Communication.Abstractions;
+using PcTool.Communication.Models;
 using Siemens.ES.CDParser.BICO;
 using Siemens.ES.CDParser.Trace;
 using Siemens.ES.CDParser.UMAC;
@@ -150,6 +151,10 @@ namespace Tests.Part008
             Assert.Equal((short)-5, parameters.ReadParam(Address(29110)));
             Assert.True(parameters.WriteParamBit(Address(3980, 0, ParamDataTypes.UInt32, true, 31)));
             Assert.Equal(new[] { "1", "0" }, new[] { 31, 30 }.Select(bit => parameters.ReadParam(Address(3980, 0, ParamDataTypes.UInt32, null, bit)).ToString()));
+
+            DriveParamIndicator indicator = new DriveParamIndicator(1, 1082, 0);
+            DriveParamIndicator.SetNull(ref indicator);
+            Assert.True(DriveParamIndicator.IsNull(indicator));
         }
 
         [Fact]

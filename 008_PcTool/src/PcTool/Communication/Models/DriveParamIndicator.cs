@@ -46,7 +46,7 @@ namespace PcTool.Communication.Models
         /// Setzt den Indikator statisch auf null ('-1')
         /// </summary>
         /// <param name="indicator">Der zu setzende Indikator</param>
-        public static void SetNull(DriveParamIndicator indicator)
+        public static void SetNull(ref DriveParamIndicator indicator)
         {
             indicator.DriveObject = -1;
             indicator.ParamId = -1;
