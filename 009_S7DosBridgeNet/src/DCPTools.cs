@@ -1455,31 +1455,31 @@ namespace S7DosBridge.Net
             [DllImport("s7epaapi.dll", EntryPoint = "LogNameGetLogDevice", CharSet = CharSet.Unicode, SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
             public static extern int LogNameGetLogDevice(string logName, StringBuilder buffer, ref uint size);
 
-            [DllImport("s7otbxdx64.dll", EntryPoint = "s7ie_SetNetworkParam", CallingConvention = CallingConvention.StdCall)]
+            [DllImport("s7otbxdx.dll", EntryPoint = "s7ie_SetNetworkParam", CallingConvention = CallingConvention.StdCall)]
             public static extern int s7ie_SetNetworkParam(nint hOp, nint hTarget, nint reserved, uint flags, nint data, uint length);
 
-            [DllImport("s7otbxdx64.dll", EntryPoint = "s7ie_Identify", CallingConvention = CallingConvention.StdCall)]
+            [DllImport("s7otbxdx.dll", EntryPoint = "s7ie_Identify", CallingConvention = CallingConvention.StdCall)]
             public static extern int s7ie_Identify(nint hOp, nint hTarget, nint reserved, uint flags, [In] byte[] sendData, uint sendLength, [Out] byte[] recvData, uint recvLength, out uint receivedLength);
 
-            [DllImport("s7otbxdx64.dll", EntryPoint = "s7ie_IdentifyName", CallingConvention = CallingConvention.StdCall)]
+            [DllImport("s7otbxdx.dll", EntryPoint = "s7ie_IdentifyName", CallingConvention = CallingConvention.StdCall)]
             public static extern int s7ie_IdentifyName(nint hOp, nint hTarget, nint reserved, uint flags, [In] byte[] sendData, uint sendLength, [Out] byte[] recvData, uint recvLength, out uint receivedLength);
 
-            [DllImport("s7otbxdx64.dll", EntryPoint = "s7ie_GetIeParam", CallingConvention = CallingConvention.StdCall)]
+            [DllImport("s7otbxdx.dll", EntryPoint = "s7ie_GetIeParam", CallingConvention = CallingConvention.StdCall)]
             public static extern int s7ie_GetIeParam(nint hOp, nint hTarget, nint reserved, uint flags, [In] byte[] sendData, uint sendLength, [Out] byte[] recvData, uint recvLength, out uint receivedLength);
 
-            [DllImport("s7otbxdx64.dll", EntryPoint = "s7ie_ShowLocation", CallingConvention = CallingConvention.StdCall)]
+            [DllImport("s7otbxdx.dll", EntryPoint = "s7ie_ShowLocation", CallingConvention = CallingConvention.StdCall)]
             public static extern int s7ie_ShowLocation(nint hOp, nint hTarget, nint reserved, uint flags, [In] byte[] sendData, uint sendLength);
 
-            [DllImport("s7otbxdx64.dll", EntryPoint = "s7ie_SetIeParam", CallingConvention = CallingConvention.StdCall)]
+            [DllImport("s7otbxdx.dll", EntryPoint = "s7ie_SetIeParam", CallingConvention = CallingConvention.StdCall)]
             public static extern int s7ie_SetIeParam(nint hOp, nint hTarget, nint reserved, uint flags, nint data, uint length);
 
-            [DllImport("s7otbxdx64.dll", EntryPoint = "s7ie_SetNameOfStation", CallingConvention = CallingConvention.StdCall)]
+            [DllImport("s7otbxdx.dll", EntryPoint = "s7ie_SetNameOfStation", CallingConvention = CallingConvention.StdCall)]
             public static extern int s7ie_SetNameOfStation(nint hOp, nint hTarget, nint reserved, uint flags, nint data, uint length);
 
-            [DllImport("s7otbxdx64.dll", EntryPoint = "s7db_open", CallingConvention = CallingConvention.StdCall)]
+            [DllImport("s7otbxdx.dll", EntryPoint = "s7db_open", CallingConvention = CallingConvention.StdCall)]
             public static extern int s7db_open(nint hOs, nint hWnd, uint mode, ref TARGET_OBJ target, out nint hOp, ref DB_INFO_BLK info, uint infoSize);
 
-            [DllImport("s7otbxdx64.dll", EntryPoint = "s7db_close", CallingConvention = CallingConvention.StdCall)]
+            [DllImport("s7otbxdx.dll", EntryPoint = "s7db_close", CallingConvention = CallingConvention.StdCall)]
             public static extern void s7db_close(nint hOp, nint hTarget, nint reserved);
         }
 
