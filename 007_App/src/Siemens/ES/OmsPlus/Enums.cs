@@ -7,7 +7,6 @@ namespace Siemens.ES.OmsPlus
         E_CONNECTIOIN_ERROR,
         E_CONNECTION_LEGITIMIZATION_FAILED,
         E_ONLINE_AUTHENTICATION_PASSWORD_EMPTY,
-        OnlineError_ProjectDoesNotMatch,
         E_INTERNAL_ERROR,
         E_SX3_ERROR,
         E_DRIVE_ERROR,
